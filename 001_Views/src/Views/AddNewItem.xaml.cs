@@ -1,0 +1,78 @@
+#pragma warning disable
+using TelraRix;
+
+ using System.Windows;
+ using System.Windows.Controls;
+ using System.Windows.Input;
+ 
+ using Microsoft.Win32;
+ 
+ using TelraRix.Definition;
+ 
+ namespace Views
+ {
+     /// <summary>
+     /// Interaction logic for AddNewItem.xaml
+     /// </summary>
+     public partial class RoverPanel2 : ContentControl
+     {
+         public RoverPanel2()
+         {
+             InitializeComponent();
+             this.ToggleBorder.MouseEnter += OnToggleMouseEnter;
+             this.ToggleBorder.MouseLeave += OnToggleMouseLeave;
+             this.ApplyButton.Click += OnApplyClick;
+ 
+             this.MouseLeftButtonDown += OnLeftButtonDown;
+             this.MouseRightButtonUp += OnRightButtonUp;
+             // Marking these tunnelling events handled means that presses inside the grid never
+             // reach this control's own MouseLeftButtonDown or MouseRightButtonUp handlers, so
+             // those handlers only fire for clicks outside the grid.
+             LayoutGrid.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(delegate(object sender, MouseButtonEventArgs e) { e.Handled = true; });
+             LayoutGrid.PreviewMouseRightButtonDown += new MouseButtonEventHandler(delegate(object sender, MouseButtonEventArgs e) { e.Handled = true; });
+             LayoutGrid.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(delegate(object sender, MouseButtonEventArgs e) { e.Handled = true; });
+             LayoutGrid.PreviewMouseRightButtonUp += delegate(object sender, MouseButtonEventArgs e) { e.Handled = true; };
+         }
+ 
+         /// <summary>
+         /// A right-button release is passed to the main window's context-menu handler.
+         /// </summary>
+         void OnRightButtonUp(object sender, MouseButtonEventArgs e)
+         {
+             if (Application.Current.MainWindow != null)
+                 ((Application.Current.MainWindow as MainWindow2)).OnRoverGridContextMenu(sender, e);
+         }
+ 
+         void OnLeftButtonDown(object sender, MouseButtonEventArgs e)
+         {
+             // ClickCount above 1 means only a double or later click is passed on, never a single
+             // press.
+             if (e.ClickCount > 1 && Application.Current.MainWindow != null)
+                 ((Application.Current.MainWindow as MainWindow2)).OnResultsMouseDown(sender, e);
+         }
+ 
+         /// <summary>
+         /// The overlay stays visible only while the pointer is over ToggleBorder.
+         /// </summary>
+         void OnToggleMouseEnter(object sender, MouseEventArgs e)
+         {
+             this.FilterBorder.Visibility = Visibility.Visible;
+         }
+ 
+         void OnToggleMouseLeave(object sender, MouseEventArgs e)
+         {
+             this.FilterBorder.Visibility = Visibility.Collapsed;
+         }
+ 
+         void OnApplyClick(object sender, RoutedEventArgs e)
+         {
+             if (Application.Current.MainWindow is MainWindow2)
+             {
+                 (Application.Current.MainWindow as MainWindow2).RoverListBox2.SelectedItem = this.DataContext as RoverData;
+                 (Application.Current.MainWindow as MainWindow2).UpdateSelectionState();
+             }
+             // Marking the click handled keeps it from bubbling to containers of this tile.
+             e.Handled = true;
+         }
+     }
+ }

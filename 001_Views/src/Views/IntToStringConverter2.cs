@@ -1,0 +1,43 @@
+using System;
+using System.Text;
+using System.Windows.Data;
+using TelraRix;
+
+namespace Views
+{
+    [ValueConversion(typeof(int), typeof(string))]
+    public class IntToStringConverter2 : IValueConverter
+    {
+        object IValueConverter.Convert(object aValue, Type aTargetType, object aParameter, System.Globalization.CultureInfo aCulture)
+        {
+            // The cast throws on null or a non-int value, so the bound source must always supply
+            // an int.
+            switch ((int)aValue)
+            {
+                // The extreme ends of the int range and -1 are status codes, shown as text instead
+                // of numbers.
+                case int.MinValue:
+                    return TrackerData.DecodeString6(2142989995);
+                case -1:
+                    return TrackerData.DecodeString(1703544183);
+                case int.MaxValue:
+                    return TrackerData.DecryptString(747579743);
+                case 2147483646:
+                    return TrackerData.DecodeString4(1906302311);
+                case 2147483645:
+                    return TrackerData.DecodeString3(361327458);
+                case 2147483644:
+                    return TrackerData.DecodeString5(30271813);
+                // Every other value, including zero and other negative numbers, is shown as plain
+                // digits.
+                default:
+                    return ((int)aValue).ToString();
+            }
+        }
+
+        object IValueConverter.ConvertBack(object aValue, Type aTargetType, object aParameter, System.Globalization.CultureInfo aCulture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

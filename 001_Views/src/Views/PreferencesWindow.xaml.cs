@@ -1,0 +1,578 @@
+using System.Collections.ObjectModel;
+using System.Windows;
+using TelraRix;
+using TelraRix.Extension;
+using TelraRix.Properties;
+
+namespace Views
+{
+    /// <summary>
+    /// Interaction logic for OptionsWindow
+    /// </summary>
+    public partial class OptionsWindow : SizeRestoringWindow
+    {
+        public void SaveSettings(bool closing)
+        {
+            // Without a main window of type MainWindow2, nothing is saved and the app's IsEnabled
+            // flag is not touched.
+            if (Application.Current == null || Application.Current.MainWindow == null)
+                return;
+
+            var mainWindow = Application.Current.MainWindow as MainWindow2;
+            if (mainWindow == null)
+                return;
+
+            ((TelraRixApp)Application.Current).IsEnabled = true;
+
+            // settings window
+            Settings.Default.SaveOnClose = AllFormatsCheck.IsChecked == true;
+            Settings.Default.SaveOnRover = MinimizeToTrayCheck.IsChecked == true;
+            Settings.Default.SaveOnSearch = BooksCheckBox.IsChecked == true;
+            Settings.Default.SaveOnTorrent = MovieCheck.IsChecked == true;
+            Settings.Default.MinimizeToTray = CloseToTrayCheck.IsChecked == true;
+            Settings.Default.CloseToTray = EnableLoggingCheck.IsChecked == true;
+            Settings.Default.AlwaysShowTray = CheckUpdatesCheck.IsChecked == true;
+            Settings.Default.SingleClickTrayToOpen = AdultCheckBox.IsChecked == true;
+            // Reload runs only after the tray and save options above are stored, so it reads the
+            // new values.
+            mainWindow.Reload();
+
+            Settings.Default.ShowRoversFileInTooltip = DarkThemeCheck.IsChecked == true;
+            Settings.Default.ShowSearchInTooltip = OptionCheckBox09.IsChecked == true;
+            Settings.Default.ShowBalloonNotifications = DubCheck.IsChecked == true;
+            // Tooltip and balloon options must be stored before the window state is refreshed.
+            mainWindow.UpdateWindowState();
+
+            Settings.Default.TorrentDoubleClickAction = (string)FirstComboBox.SelectedItem;
+            Settings.Default.ShowQuickStart = ShowLeechersCheck.IsChecked == true;
+            Settings.Default.ShowGettingPrepared = ConfirmDeleteCheck.IsChecked == true;
+            Settings.Default.TelraRixOpen = (string)LanguageCombo.SelectedValue;
+
+            // A shortcut is created only when the box is checked and the app reports it is not
+            // initialized. In every other case, auto-start is registered.
+            if (EnableFiltersCheck.IsChecked == true && !((TelraRixApp)Application.Current).IsInitialized)
+                AppActions.CreateShortcut();
+            else
+                AppActions.RegisterAutoStart();
+
+            Settings.Default.ConfirmOnExit = FilterByKeywordCheck.IsChecked == true;
+            Settings.Default.ConfirmOnDeleteRover = ExactMatchCheckBox.IsChecked == true;
+            Settings.Default.ConfirmOnDeleteRoverSearch = OptionCheckBox15.IsChecked == true;
+            Settings.Default.ConfirmOnUnfinishTorrent = CaseSensitiveCheckBox.IsChecked == true;
+            Settings.Default.ShowRoversFileInTitle = DownloadNewCheck.IsChecked == true;
+            Settings.Default.ShowSearchInTitle = HiddenCheck.IsChecked == true;
+            Settings.Default.MultiSelectFiltersWOModifiers = LockedCheck.IsChecked == true;
+            // Selection modes are rebuilt after the multi-select option is stored.
+            mainWindow.UpdateSelectionModes();
+
+            // colors
+            var colors = new ObservableCollection<TorrentData>();
+            // The old highlight settings are compared here, before they are overwritten further
+            // down, so the rows to repaint must be gathered first. Rows are collected only when a
+            // torrent highlight option actually changes.
+            if (Settings.Default.HighlightTorrents != (LimitByAgeCheck.IsChecked == true)
+                || Settings.Default.HighlightTorrentsWeighted != (AgeLimitCheck.IsChecked == true))
+            {
+                if (mainWindow.TorrentGrid.ItemsSource is ObservableCollection<TorrentData> collection && collection.Count > 0)
+                {
+                    foreach (var item in collection)
+                    {
+                        colors.Add(item);
+                    }
+                }
+            }
+
+            ObservableCollection<FileData> filesColors = new ObservableCollection<FileData>();
+            // Same rule for file rows, but they come from every open DetailsWindow, not just one
+            // grid.
+            if (Settings.Default.HighlightFiles != (OptionCheckBox18.IsChecked == true)
+                || Settings.Default.HighlightFilesWeighted != (AdvancedOptionsCheck.IsChecked == true))
+            {
+                if (Application.Current != null && Application.Current.Windows != null && Application.Current.Windows.Count > 0)
+                {
+                    foreach (Window window in Application.Current.Windows)
+                    {
+                        if (window is DetailsWindow detailsWindow
+                            && detailsWindow.FilesGrid.ItemsSource is ObservableCollection<FileData> collection && collection.Count > 0)
+                        {
+                            foreach (var item in collection)
+                            {
+                                filesColors.Add(item);
+                            }
+                        }
+                    }
+                }
+            }
+
+            Settings.Default.HighlightTorrents = LimitByAgeCheck.IsChecked == true;
+            Settings.Default.HighlightTorrentsWeighted = AgeLimitCheck.IsChecked == true;
+            Settings.Default.HighlightFiles = OptionCheckBox18.IsChecked == true;
+            Settings.Default.HighlightFilesWeighted = AdvancedOptionsCheck.IsChecked == true;
+
+            // The highlight settings now hold the new values, so each gathered row recomputes its
+            // background against them. If this ran before the assignments above, the rows would
+            // repaint with the old options.
+            if (colors.Count > 0)
+            {
+                foreach (var item in colors)
+                {
+                    item.OnBackgroundOpacityChanged();
+                }
+            }
+
+            if (filesColors.Count > 0)
+            {
+                foreach (var item in filesColors)
+                {
+                    item.OnBackgroundOpacityChanged();
+                }
+            }
+
+            Settings.Default.ShowRecentTRFsInJumpList = OptionCheckBox19.IsChecked == true;
+            Settings.Default.ShowFrequentTRFsInJumpList = OptionCheckBox20.IsChecked == true;
+            Settings.Default.ShowQuickLinkInJumpList = ArchiveCheck.IsChecked == true;
+            // The jump list is rebuilt after all three jump-list options are stored.
+            AppActions.BuildJumpList();
+
+            // This must be stored before the quick and default point limits below, because both
+            // are raised to it. For example, a minimum of 10 with a limit box holding 4 saves 10
+            // and rewrites the box to "10".
+            Settings.Default.MinManualActionLimit = KeywordListTextBox.Text.SafeToInt32(int.MinValue);
+
+            // rover quick action
+            Settings.Default.QueueRoverQuick = ShowHiddenCheck.IsChecked == true;
+            Settings.Default.AddToTopQuick = ShowSystemCheck.IsChecked == true;
+            // A selection is required in these combos. A null SelectedItem throws on ToString and
+            // ends the save partway through.
+            Settings.Default.ResolutionQuick = DurationCombo.SelectedItem.ToString();
+            Settings.Default.ActionQuick = LanguageComboBox.SelectedItem.ToString();
+
+            var reset = false;
+            // A disabled quick-limit box is neither checked nor saved, so the previous
+            // AutoActionManualPointLimitQuick stays as it was.
+            if (AutoActionManualPointLimitQuickBox.IsEnabled)
+            {
+                if (AutoActionManualPointLimitQuickBox.Text.SafeToInt32(int.MinValue) < Settings.Default.MinManualActionLimit)
+                {
+                    reset = true;
+                    Settings.Default.AutoActionManualPointLimitQuick = Settings.Default.MinManualActionLimit;
+                    // The box is rewritten so the user sees the raised value.
+                    AutoActionManualPointLimitQuickBox.Text = Settings.Default.AutoActionManualPointLimitQuick.ToString();
+                }
+                else
+                    Settings.Default.AutoActionManualPointLimitQuick = AutoActionManualPointLimitQuickBox.Text.SafeToInt32(int.MinValue);
+            }
+
+            Settings.Default.DownloadAllQuick = ExcludeCheck.IsChecked == true;
+            Settings.Default.DontStopQuick = IncludeCheck.IsChecked == true;
+
+            // Failed checks do not stop the save. Everything else is still written, and each
+            // failure only adds a line to the message shown at the end.
+            var missingSites = false;
+            if (!HasSelectedSites())
+                missingSites = true;
+
+            var formatsFailed = false;
+            if (!BuildFormatList())
+                formatsFailed = true;
+
+            // rover defaults
+            Settings.Default.QueueRover = NotifyCheck.IsChecked == true;
+            Settings.Default.AddToTop = LogCheck.IsChecked == true;
+            Settings.Default.Label = LogLevelCombo.SelectedItem.ToString();
+            Settings.Default.Resolution = LogTargetCombo.SelectedItem.ToString();
+            Settings.Default.HowOften = SelectorComboBox.SelectedItem.ToString();
+            Settings.Default.Action = FontCombo.SelectedItem.ToString();
+
+            Settings.Default.AutoGenerateAutoActionPointLimit = WordWrapCheck.IsChecked == true;
+            // Unlike the quick limit, the default limit is always checked against the minimum,
+            // whether or not its box is enabled.
+            if (AutoActionManualPointLimitBox.Text.SafeToInt32(int.MinValue) < Settings.Default.MinManualActionLimit)
+            {
+                reset = true;
+                Settings.Default.AutoActionManualPointLimit = Settings.Default.MinManualActionLimit;
+                AutoActionManualPointLimitBox.Text = Settings.Default.AutoActionManualPointLimit.ToString();
+            }
+            else
+                Settings.Default.AutoActionManualPointLimit = AutoActionManualPointLimitBox.Text.SafeToInt32(int.MinValue);
+
+            Settings.Default.DownloadAll = CompactCheck.IsChecked == true;
+            Settings.Default.DontStop = TrayIconCheck.IsChecked == true;
+
+            var missingSources = false;
+            if (!HasSelectedSources())
+                missingSources = true;
+
+            var firstInvalid = false;
+            if (!ValidateFirstSelection())
+                firstInvalid = true;
+
+            var secondInvalid = false;
+            if (!ValidateSecondSelection())
+                secondInvalid = true;
+
+            var fourthInvalid = false;
+            if (!ValidateFourthSelection())
+                fourthInvalid = true;
+
+            // age limits
+            var filterHoursChanged = false;
+            // This compares the stored value's text with the raw box text before clamping. So "05"
+            // against a stored 5, or "2" that is later raised to 3, still counts as a change and
+            // triggers UpdateFilterCounts.
+            if (Settings.Default.NewLessThanXHours.ToString() != NewLessThanXHoursBox.Text
+                || Settings.Default.CurrentLessThanXHours.ToString() != CurrentLessThanXHoursBox.Text
+                || Settings.Default.LateLessThanXHours.ToString() != LateLessThanXHoursBox.Text)
+                filterHoursChanged = true;
+
+            // The age limits are clamped to 3–72, 6–168 and 12–720 hours. Any result below the
+            // lower bound, including int.MinValue, takes the lower bound. For example, "800" in
+            // the late box saves 720 and sets reset.
+            if (NewLessThanXHoursBox.Text.SafeToInt32(int.MinValue) < 3)
+            {
+                reset = true;
+                Settings.Default.NewLessThanXHours = 3;
+                NewLessThanXHoursBox.Text = Settings.Default.NewLessThanXHours.ToString();
+            }
+            else if (NewLessThanXHoursBox.Text.SafeToInt32(int.MinValue) > 72)
+            {
+                reset = true;
+                Settings.Default.NewLessThanXHours = 72;
+                NewLessThanXHoursBox.Text = Settings.Default.NewLessThanXHours.ToString();
+            }
+            else
+                Settings.Default.NewLessThanXHours = NewLessThanXHoursBox.Text.SafeToInt32(int.MinValue);
+
+            if (CurrentLessThanXHoursBox.Text.SafeToInt32(int.MinValue) < 6)
+            {
+                reset = true;
+                Settings.Default.CurrentLessThanXHours = 6;
+                CurrentLessThanXHoursBox.Text = Settings.Default.CurrentLessThanXHours.ToString();
+            }
+            else if (CurrentLessThanXHoursBox.Text.SafeToInt32(int.MinValue) > 168)
+            {
+                reset = true;
+                Settings.Default.CurrentLessThanXHours = 168;
+                CurrentLessThanXHoursBox.Text = Settings.Default.CurrentLessThanXHours.ToString();
+            }
+            else
+                Settings.Default.CurrentLessThanXHours = CurrentLessThanXHoursBox.Text.SafeToInt32(int.MinValue);
+
+            if (LateLessThanXHoursBox.Text.SafeToInt32(int.MinValue) < 12)
+            {
+                reset = true;
+                Settings.Default.LateLessThanXHours = 12;
+                LateLessThanXHoursBox.Text = Settings.Default.LateLessThanXHours.ToString();
+            }
+            else if (LateLessThanXHoursBox.Text.SafeToInt32(int.MinValue) > 720)
+            {
+                reset = true;
+                Settings.Default.LateLessThanXHours = 720;
+                LateLessThanXHoursBox.Text = Settings.Default.LateLessThanXHours.ToString();
+            }
+            else
+                Settings.Default.LateLessThanXHours = LateLessThanXHoursBox.Text.SafeToInt32(int.MinValue);
+
+            // Filter counts are refreshed only after all three age limits are stored, so the
+            // counts use the clamped values.
+            if (filterHoursChanged)
+                mainWindow.UpdateFilterCounts();
+
+            // colors of states
+            Settings.Default.ColorWaiting = BackgroundColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorNew = ForegroundColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorCurrent = AccentColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorLate = HeaderColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorVeryLate = BorderColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorFinished = SelectionColorPicker.SelectedColor.ToString();
+            // All six state colours are stored before the labels refresh, so they repaint in one
+            // pass.
+            mainWindow.RefreshAllLabels();
+
+            // search frequency
+            var searchHoursChanged = false;
+            // Same raw-text comparison as the age limits. Any textual difference marks the search
+            // hours as changed, even if clamping later restores the old number.
+            if (Settings.Default.NewSearchEveryXHours.ToString() != FontSizeTextBox.Text
+                || Settings.Default.CurrentSearchEveryXHours.ToString() != CurrentSearchEveryXHoursBox.Text
+                || Settings.Default.LateSearchEveryXHours.ToString() != LateSearchEveryXHoursBox.Text
+                || Settings.Default.VeryLateSearchEveryXHours.ToString() != PaddingTextBox.Text
+                || Settings.Default.FinishedSearchEveryXHours.ToString() != FinishedSearchEveryXHoursBox.Text)
+                searchHoursChanged = true;
+
+            // Unlike the integer boxes, these fields go through double.Parse with the current
+            // culture. Empty or non-numeric text throws instead of being clamped. Only a lower
+            // bound is enforced; there is no upper limit.
+            if (double.Parse(FontSizeTextBox.Text) < 0.25)
+            {
+                reset = true;
+                Settings.Default.NewSearchEveryXHours = 0.25;
+                FontSizeTextBox.Text = Settings.Default.NewSearchEveryXHours.ToString();
+            }
+            else
+                Settings.Default.NewSearchEveryXHours = double.Parse(FontSizeTextBox.Text);
+
+            if (double.Parse(CurrentSearchEveryXHoursBox.Text) < 1d)
+            {
+                reset = true;
+                Settings.Default.CurrentSearchEveryXHours = 1d;
+                CurrentSearchEveryXHoursBox.Text = Settings.Default.CurrentSearchEveryXHours.ToString();
+            }
+            else
+                Settings.Default.CurrentSearchEveryXHours = double.Parse(CurrentSearchEveryXHoursBox.Text);
+
+            if (double.Parse(LateSearchEveryXHoursBox.Text) < 4d)
+            {
+                reset = true;
+                Settings.Default.LateSearchEveryXHours = 6d;
+                LateSearchEveryXHoursBox.Text = Settings.Default.LateSearchEveryXHours.ToString();
+            }
+            else
+                Settings.Default.LateSearchEveryXHours = double.Parse(LateSearchEveryXHoursBox.Text);
+
+            if (double.Parse(PaddingTextBox.Text) < 12d)
+            {
+                reset = true;
+                Settings.Default.VeryLateSearchEveryXHours = 12d;
+                PaddingTextBox.Text = Settings.Default.VeryLateSearchEveryXHours.ToString();
+            }
+            else
+                Settings.Default.VeryLateSearchEveryXHours = double.Parse(PaddingTextBox.Text);
+
+            if (double.Parse(FinishedSearchEveryXHoursBox.Text) < 1d)
+            {
+                reset = true;
+                Settings.Default.FinishedSearchEveryXHours = 1d;
+                FinishedSearchEveryXHoursBox.Text = Settings.Default.FinishedSearchEveryXHours.ToString();
+            }
+            else
+                Settings.Default.FinishedSearchEveryXHours = double.Parse(FinishedSearchEveryXHoursBox.Text);
+
+            // Rovers are notified only when a search interval changed and both the grid and the
+            // rover list exist, so their bound values are re-read with the new hours.
+            if (searchHoursChanged && mainWindow.RoversDataGrid != null
+                && ((TelraRixApp)Application.Current).model.Rovers != null)
+            {
+                foreach (var rover in ((TelraRixApp)Application.Current).model.Rovers)
+                {
+                    rover.PublicOnPropertyChanged(TrackerData.DecodeString(1703544103));
+                }
+            }
+
+            // limits and timeouts
+            if (PassLimitBox.Text.SafeToInt32(int.MinValue) > 5)
+            {
+                // The upper bound is tested first, so a result of int.MinValue falls through to
+                // the lower branch and saves 1. The allowed range is 1 to 5.
+                reset = true;
+                Settings.Default.PassLimit = 5;
+                PassLimitBox.Text = Settings.Default.PassLimit.ToString();
+            }
+            else if (PassLimitBox.Text.SafeToInt32(int.MinValue) < 1)
+            {
+                reset = true;
+                Settings.Default.PassLimit = 1;
+                PassLimitBox.Text = Settings.Default.PassLimit.ToString();
+            }
+            else
+                Settings.Default.PassLimit = PassLimitBox.Text.SafeToInt32(int.MinValue);
+
+            // Search and download timeouts are kept within 10–30. The added-seconds values are
+            // kept within 0–30. Each out-of-range entry is written back to its box and sets reset.
+            if (PortTextBox.Text.SafeToInt32(int.MinValue) < 10)
+            {
+                reset = true;
+                Settings.Default.SearchTimeout = 10;
+                PortTextBox.Text = Settings.Default.SearchTimeout.ToString();
+            }
+            else if (PortTextBox.Text.SafeToInt32(int.MinValue) > 30)
+            {
+                reset = true;
+                Settings.Default.SearchTimeout = 30;
+                PortTextBox.Text = Settings.Default.SearchTimeout.ToString();
+            }
+            else
+                Settings.Default.SearchTimeout = PortTextBox.Text.SafeToInt32(int.MinValue);
+
+            if (HostTextBox.Text.SafeToInt32(int.MinValue) < 0)
+            {
+                reset = true;
+                Settings.Default.SearchTimeoutAddSeconds = 0;
+                HostTextBox.Text = Settings.Default.SearchTimeoutAddSeconds.ToString();
+            }
+            else if (HostTextBox.Text.SafeToInt32(int.MinValue) > 30)
+            {
+                reset = true;
+                Settings.Default.SearchTimeoutAddSeconds = 30;
+                HostTextBox.Text = Settings.Default.SearchTimeoutAddSeconds.ToString();
+            }
+            else
+                Settings.Default.SearchTimeoutAddSeconds = HostTextBox.Text.SafeToInt32(int.MinValue);
+
+            if (ApiKeyTextBox.Text.SafeToInt32(int.MinValue) < 10)
+            {
+                reset = true;
+                Settings.Default.DownloadTimeout = 10;
+                ApiKeyTextBox.Text = Settings.Default.DownloadTimeout.ToString();
+            }
+            else if (ApiKeyTextBox.Text.SafeToInt32(int.MinValue) > 30)
+            {
+                reset = true;
+                Settings.Default.DownloadTimeout = 30;
+                ApiKeyTextBox.Text = Settings.Default.DownloadTimeout.ToString();
+            }
+            else
+                Settings.Default.DownloadTimeout = ApiKeyTextBox.Text.SafeToInt32(int.MinValue);
+
+            if (DownloadTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue) < 0)
+            {
+                reset = true;
+                Settings.Default.DownloadTimeoutAddSeconds = 0;
+                DownloadTimeoutAddSecondsBox.Text = Settings.Default.DownloadTimeoutAddSeconds.ToString();
+            }
+            else if (DownloadTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue) > 30)
+            {
+                reset = true;
+                Settings.Default.DownloadTimeoutAddSeconds = 30;
+                DownloadTimeoutAddSecondsBox.Text = Settings.Default.DownloadTimeoutAddSeconds.ToString();
+            }
+            else
+                Settings.Default.DownloadTimeoutAddSeconds = DownloadTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue);
+
+            // torrents
+            Settings.Default.HidePeerlessTorrents = LimitByRatioCheck.IsChecked == true;
+            Settings.Default.HideSeedlessTorrents = RatioLimitCheck.IsChecked == true;
+            Settings.Default.RemoveTorrentsLessThanXPoints = RemoveTorrentsCheck.IsChecked == true;
+            // The threshold is validated and saved only while the option is checked. Otherwise the
+            // previous RemoveTorrentsLessThanX is kept unchanged.
+            if (RemoveTorrentsCheck.IsChecked == true)
+            {
+                if (RemoveThresholdTextBox.Text.SafeToInt32(int.MinValue) < 1)
+                {
+                    reset = true;
+                    Settings.Default.RemoveTorrentsLessThanX = 1;
+                    RemoveThresholdTextBox.Text = Settings.Default.RemoveTorrentsLessThanX.ToString();
+                }
+                else
+                    Settings.Default.RemoveTorrentsLessThanX = RemoveThresholdTextBox.Text.SafeToInt32(int.MinValue);
+            }
+
+            Settings.Default.RemoveTorrentsLessThanXPointsUnlessNoneLeft = RemoveUnlessNoneLeftCheck.IsChecked == true;
+            Settings.Default.FilterPorn = ShowTooltipsCheck.IsChecked == true;
+            Settings.Default.FilterTitles = ShowAllCheckBox.IsChecked == true;
+            Settings.Default.FilterFileNames = KeywordMatchCheck.IsChecked == true;
+            // Keywords are taken from the box only when the same checkbox that sets FilterTitles
+            // is checked. Otherwise the stored keywords are kept.
+            Settings.Default.FilterKeywords = ShowAllCheckBox.IsChecked == true ? FilterKeywordsTextBox.Text : Settings.Default.FilterKeywords;
+
+            // browser
+            var strBrowser = BrowserComboBox.SelectedItem as string;
+            // An empty or non-string selection stores null instead of a parsed browser value.
+            Settings.Default.Browser = string.IsNullOrEmpty(strBrowser) ? null : AppActions.ParseBrowser(strBrowser).ToString();
+            Settings.Default.PrivateMode = PrivateModeCheckBox.IsChecked == true;
+            Settings.Default.Chrome = StatusInput.Text;
+            Settings.Default.Firefox = FirstHelpTextBox.Text;
+            Settings.Default.Safari = FourthHelpTextBox.Text;
+            Settings.Default.Opera = SecondHelpTextBox.Text;
+            Settings.Default.IE = ThirdHelpTextBox.Text;
+
+            // services
+            Settings.Default.CheckForStableVersions = AutoUpdateToggle.IsChecked == true;
+            Settings.Default.CheckForBetaVersions = AutoUpdateCheckBox.IsChecked == true;
+            Settings.Default.CheckForAppUpdatesOnSchedule = CompactHelpCheck.IsChecked == true;
+            // The day interval is checked, with a minimum of 1, only when scheduled app update
+            // checks are on. Otherwise the old interval is left as it is.
+            if (CompactHelpCheck.IsChecked == true)
+            {
+                if (CheckForAppUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue) < 1)
+                {
+                    reset = true;
+                    Settings.Default.CheckForAppUpdatesEveryXDays = 1;
+                    CheckForAppUpdatesEveryXDaysBox.Text = Settings.Default.CheckForAppUpdatesEveryXDays.ToString();
+                }
+                else
+                    Settings.Default.CheckForAppUpdatesEveryXDays = CheckForAppUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue);
+            }
+
+            Settings.Default.CheckForDefinitionUpdates = EnableHelpCheck.IsChecked == true;
+            Settings.Default.CheckForDefinitionUpdatesOnSchedule = KeywordFilterCheck.IsChecked == true;
+            // Same rule for definition updates: the interval is checked and saved only while the
+            // schedule is enabled.
+            if (KeywordFilterCheck.IsChecked == true)
+            {
+                if (CheckForDefinitionUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue) < 1)
+                {
+                    reset = true;
+                    Settings.Default.CheckForDefinitionUpdatesEveryXDays = 1;
+                    CheckForDefinitionUpdatesEveryXDaysBox.Text = Settings.Default.CheckForDefinitionUpdatesEveryXDays.ToString();
+                }
+                else
+                    Settings.Default.CheckForDefinitionUpdatesEveryXDays = CheckForDefinitionUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue);
+            }
+
+            Settings.Default.Proxy = (string)KeywordScopeCombo.SelectedValue;
+            Settings.Default.AutoOpenDownloadedTorrents = CaseSensitiveCheck.IsChecked == true;
+            Settings.Default.BanTorrentBidirectional = WholeWordCheck.IsChecked == true;
+            Settings.Default.DownloadDirectory = ExcludeTextBox.Text;
+
+            // messages
+            var errors = string.Empty;
+            // The first message added and any later one use different strings, chosen by whether
+            // errors is still empty.
+            if (missingSites)
+                errors += TrackerData.DecryptString4(481312081);
+
+            if (missingSources)
+                errors += string.IsNullOrEmpty(errors) ? TrackerData.DecodeString4(1906302208) : TrackerData.DecodeString2(306486746);
+
+            if (firstInvalid)
+                errors += string.IsNullOrEmpty(errors) ? TrackerData.DecryptString3(1354512481) : TrackerData.DecodeString6(2142990042);
+
+            if (secondInvalid)
+                errors += string.IsNullOrEmpty(errors) ? TrackerData.DecodeString5(30271782) : TrackerData.DecryptString(747579677);
+
+            if (fourthInvalid)
+                errors += string.IsNullOrEmpty(errors) ? TrackerData.DecodeString(1703544100) : TrackerData.DecryptString2(1140769411);
+
+            if (formatsFailed)
+                errors += string.IsNullOrEmpty(errors) ? TrackerData.DecryptString4(481312078) : TrackerData.DecodeString3(361327405);
+
+            // This assigns rather than appends, so when any value was clamped, the text built
+            // above is replaced by one of two strings, picked by whether an earlier message
+            // existed.
+            if (reset)
+                errors = string.IsNullOrEmpty(errors) ? TrackerData.DecodeString5(30271777) : TrackerData.DecryptString(747579678);
+
+            if (!string.IsNullOrEmpty(errors))
+            {
+                // When saving as the dialog closes, the message is owned by the main window
+                // instead of this window.
+                Window owner = closing ? Application.Current.MainWindow : this;
+                MessageWindow.Show(owner, TrackerData.DecodeString4(1906302271) + errors, TrackerData.DecodeString(1703544101),
+                    MessageBoxImage.Information, MessageBoxButton.OK, null, null, null, null, false);
+            }
+
+            // If either action differs from the compared value, the purchase check runs. When it
+            // returns true, both actions are reset and both combos are set to Actions.None before
+            // saving.
+            if (Settings.Default.Action != TrackerData.DecryptString3(1354512480)
+                || Settings.Default.ActionQuick != TrackerData.DecryptString4(481312079))
+            {
+                if (AppActions.TryHandlePurchase(PurchaseReason.Automation, mainWindow))
+                {
+                    Settings.Default.Action = TrackerData.DecodeString(1703544106);
+                    Settings.Default.ActionQuick = TrackerData.DecodeString6(2142990053);
+                    FontCombo.SelectedItem = Actions.None;
+                    LanguageComboBox.SelectedItem = Actions.None;
+                }
+            }
+
+            // This runs after every clamp and reset above, so only corrected values are persisted.
+            AppActions.SaveSettings();
+            ((TelraRixApp)Application.Current).IsEnabled = false;
+            // Reloading the controls from the saved settings makes the dialog show the clamped and
+            // reset values, not what was typed.
+            LoadSettingsControls();
+        }
+    }
+}

@@ -1,0 +1,135 @@
+using Microsoft.Win32;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Media.Effects;
+using System.Windows.Media.Imaging;
+using System.Windows.Media.Animation;
+using System.Xml.Serialization;
+using System.IO.Compression;
+using System.Windows.Threading;
+using TelraRix;
+
+namespace Views
+{
+    /// <summary>
+    /// Interaction logic for SearchFilterWindow.xaml
+    /// </summary>
+    public partial class SearchFilterWindow : MainWindow5
+    {
+        bool contentLoaded = false;
+        RoverData selectedRover;
+        List<RoverData> roverList;
+        bool isBusy = false;
+        CheckBox activeOnlyBox;
+        bool isDirty = false;
+        MainWindow2 filterState = Application.Current.MainWindow as MainWindow2;
+        public SearchFilterWindow()
+        {
+            AppActions.LogUiEvent("Creating Details dialog", null);
+            InitializeComponent();
+            this.Icon = BitmapFrame.Create(Application.GetResourceStream(new Uri("/Resources/Rabbit-Eyes-icon.png", UriKind.Relative)).Stream);
+            LoadActions();
+        }
+
+        public SearchFilterWindow(RoverData Info)
+        {
+            AppActions.LogUiEvent("Opening Details dialog", null);
+            InitializeComponent();
+            this.selectedRover = Info;
+            this.Title = "Details for: " + this.selectedRover.Search;
+            this.Icon = BitmapFrame.Create(Application.GetResourceStream(new Uri("/Resources/Rabbit-Eyes-icon.png", UriKind.Relative)).Stream);
+            this.Tag = this.selectedRover.GUID;
+            LoadActions();
+        }
+
+        public SearchFilterWindow(List<RoverData> Info, string ID)
+        {
+            AppActions.LogUiEvent("Opening Details dialog", null);
+            InitializeComponent();
+            roverList = Info;
+            this.Title = "MULTIPLE";
+            this.Icon = BitmapFrame.Create(Application.GetResourceStream(new Uri("/Resources/Rabbit-Eyes-icon.png", UriKind.Relative)).Stream);
+            this.Tag = ID;
+            LoadActions();
+        }
+
+        private void LoadActions()
+        {
+            DataObject.AddPastingHandler(QueryTextBox, new DataObjectPastingEventHandler(OnPasteText));
+            this.Loaded += PopulateControls;
+            SiteComboBox.ItemsSource = AppActions.ExcludedWords;
+            SortComboBox.ItemsSource = AppActions.SecondaryLookupKeys;
+            OrderComboBox.ItemsSource = Enum.GetValues(typeof(TelraRix.HowOftens));
+            // The end date defaults to the current local date and time.
+            endDatePicker.SelectedDate = DateTime.Now;
+            ObservableCollection<Actions> Reversed = new ObservableCollection<Actions>();
+            foreach (Actions Act in Enum.GetValues(typeof(Actions)))
+            {
+                // Mark and Alert are left out of the follow-up action list; every other enum value
+                // is offered.
+                if (Act != Actions.Mark && Act != Actions.Alert)
+                {
+                    Reversed.Add(Act);
+                }
+            }
+            LanguageComboBox.ItemsSource = Reversed;
+            StatusTextBlock.Text = "Sets max amount of seconds allowed to perform a manual action (" + TelraRix.Properties.Settings.Default.MinManualActionLimit + " is the default in WPF)";
+            RefreshFilterState();
+            RebuildFormatList(false);
+            RebuildSeasonPanel();
+            RebuildMoviePanel();
+        }
+
+        void OnPasteText(object sender, DataObjectPastingEventArgs e)
+        {
+
+            if (e.DataObject.GetDataPresent(DataFormats.Text, true))
+            {
+                string text = (string)e.DataObject.GetData(DataFormats.Text);
+                // Ampersands must be escaped first; doing it after the other replacements would
+                // turn "&gt;" into "&amp;gt;".
+                text = text.Replace("&", "&amp;");
+                text = text.Replace(">", "&gt;");
+                text = text.Replace("<", "&lt;");
+
+                while (text.Contains("<"))
+                {
+                    text = text.Replace("<", "&lt;");
+                }
+                while (text.Contains("/"))
+                {
+                    text = text.Replace("/", "&#47;");
+                }
+
+                int selectionStart = QueryTextBox.SelectionStart;
+                int selectionLength = QueryTextBox.SelectionLength;
+                int caretIndex = QueryTextBox.CaretIndex;
+
+                // The current selection is removed before inserting, so a paste over selected text
+                // replaces it, as a normal paste would.
+                string remaining = QueryTextBox.Text.Substring(0, selectionStart);
+                remaining += QueryTextBox.Text.Substring(selectionStart + selectionLength);
+
+                // The insert point is the caret index measured before the selection was cut. When
+                // the caret sits at the end of the selection, it can lie past the end of the
+                // shortened text and Substring throws. Example: in "abcdef" with "cd" selected and
+                // the caret at 4, the remaining text "abef" accepts index 4 only because it is
+                // exactly its length.
+                string temp = remaining.Substring(0, QueryTextBox.CaretIndex) + text;
+                temp += remaining.Substring(caretIndex);
+                QueryTextBox.Text = temp;
+                // This moves the caret to just after the inserted escaped text. Escaping can make
+                // that text longer than what was copied, for example "<" becomes four characters.
+                QueryTextBox.CaretIndex = caretIndex + text.Length;
+                e.CancelCommand();
+            }
+        }
+    }
+}

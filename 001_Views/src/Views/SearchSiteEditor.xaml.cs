@@ -1,0 +1,85 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using TelraRix.Definition;
+using TelraRix.Extension;
+
+namespace Views
+{
+    /// <summary>
+    /// Interaction logic for SearchSiteEditor.xaml
+    /// </summary>
+    public partial class MainWindow3 : SizeRestoringWindow
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MainWindow3"/> class.
+        /// </summary>
+        public MainWindow3()
+            : base(SizeToContent.WidthAndHeight, false, false)
+        {
+            // Logging runs before InitializeComponent, so the event is recorded even if loading
+            // the XAML throws.
+            AppActions.LogUiEvent(TelraRix.TrackerData.DecodeString2(306486304), null);
+            this.InitializeComponent();
+            // The window icon is set after InitializeComponent, so it is applied on top of
+            // whatever the XAML defines.
+            this.Icon = AppActions.LoadDefaultImage();
+            ((TelraRixApp)Application.Current).NextCheckTime = DateTime.Now;
+        }
+
+        /// <summary>
+        /// Each link button passes the address it opens to AppActions.RegisterBrowser; only the
+        /// forums button takes its address from settings, so it can change without a rebuild.
+        /// </summary>
+        private void LinkButton1_Click(object sender, RoutedEventArgs e)
+        {
+            AppActions.RegisterBrowser(TelraRix.TrackerData.DecryptString2(1140769719));
+            // Marking the click handled stops it bubbling to parent elements of the button.
+            e.Handled = true;
+        }
+
+        private void LinkButton2_Click(object sender, RoutedEventArgs e)
+        {
+            AppActions.RegisterBrowser(TelraRix.TrackerData.DecryptString4(481311844));
+            e.Handled = true;
+        }
+
+        private void ForumsButton_Click(object sender, RoutedEventArgs e)
+        {
+            AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.ForumsUrl);
+            e.Handled = true;
+        }
+
+        private void LinkButton4_Click(object sender, RoutedEventArgs e)
+        {
+            AppActions.RegisterBrowser(TelraRix.TrackerData.DecodeString5(30271538));
+            e.Handled = true;
+        }
+
+        private void LinkButton5_Click(object sender, RoutedEventArgs e)
+        {
+            AppActions.RegisterBrowser(TelraRix.TrackerData.DecodeString3(361327152));
+            e.Handled = true;
+        }
+
+        private void LinkButton6_Click(object sender, RoutedEventArgs e)
+        {
+            AppActions.RegisterBrowser(TelraRix.TrackerData.DecryptString(747579446));
+            e.Handled = true;
+        }
+
+        private void LinkButton7_Click(object sender, RoutedEventArgs e)
+        {
+            AppActions.RegisterBrowser(TelraRix.TrackerData.DecodeString4(1906302050));
+            e.Handled = true;
+        }
+
+        private void DonateImage_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            // Opens the donate message for PayPal; the image has no Click event, so the left
+            // button release stands in for it.
+            AppActions.ShowDonateMessage(TelraRix.PaymentSites.PayPal, false, false);
+            e.Handled = true;
+        }
+    }
+}
