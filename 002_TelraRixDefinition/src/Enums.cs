@@ -125,7 +125,8 @@ namespace TelraRix.Definition
         PasswordNotComplexEnough,
         UserNotActivated,
         UserAlreadyRegistered,
-        Success
+        Success,
+        Error
     }
 
     [Serializable]
@@ -133,7 +134,8 @@ namespace TelraRix.Definition
     {
         UserNotActivated,
         InvalidCredentials,
-        UserLoggedIn
+        UserLoggedIn,
+        Error
     }
 
     [Serializable]
@@ -141,7 +143,8 @@ namespace TelraRix.Definition
     {
         UserNotActivated,
         NotValidUsernameOrEmail,
-        Success
+        Success,
+        Error
     }
 
     [Serializable]
@@ -150,7 +153,8 @@ namespace TelraRix.Definition
         InvalidCredentials,
         PasswordTooShort,
         PasswordNotComplexEnough,
-        Success
+        Success,
+        Failed
     }
 
     // Connect, FindTorrents, Details, Plugins

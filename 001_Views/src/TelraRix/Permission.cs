@@ -1,4 +1,5 @@
 using System;
+using TelraRix.Definition;
 
 namespace TelraRix
 {

@@ -17,7 +17,7 @@ namespace TelraRix {
             parameters.Add(sei);
             // Unlike the torrent URLs below, search patterns are parsed with false as the last
             // flag.
-            string url = site.UrlSearch.ParsePattern(parameters,
+            string url = site.SearchURLPattern.ParsePattern(parameters,
                 site.SearchReplacementStrings,
                 site.UrlEncodeSearch,
                 false);
@@ -35,7 +35,7 @@ namespace TelraRix {
             List<object> parameters = new List<object>();
             parameters.Add(torrent.Parent);
             parameters.Add(torrent);
-            string url = site.UrlDownloadPage.ParsePattern(parameters,
+            string url = site.DownloadPageURLPattern.ParsePattern(parameters,
                 site.SearchReplacementStrings,
                 site.UrlEncodeSearch,
                 true);
@@ -53,7 +53,7 @@ namespace TelraRix {
             parameters.Add(torrent.Parent.Parent);
             parameters.Add(torrent.Parent);
             parameters.Add(torrent);
-            string url = site.UrlDetails.ParsePattern(parameters,
+            string url = site.DetailsURLPattern.ParsePattern(parameters,
                 site.SearchReplacementStrings,
                 site.UrlEncodeSearch,
                 true);
@@ -69,7 +69,7 @@ namespace TelraRix {
             parameters.Add(torrent.Parent.Parent);
             parameters.Add(torrent.Parent);
             parameters.Add(torrent);
-            string url = site.UrlFiles.ParsePattern(parameters,
+            string url = site.FilesURLPattern.ParsePattern(parameters,
                 site.SearchReplacementStrings,
                 site.UrlEncodeSearch,
                 true);
@@ -85,7 +85,7 @@ namespace TelraRix {
             parameters.Add(torrent.Parent.Parent);
             parameters.Add(torrent.Parent);
             parameters.Add(torrent);
-            string url = site.UrlTrackers.ParsePattern(parameters,
+            string url = site.TrackersURLPattern.ParsePattern(parameters,
                 site.SearchReplacementStrings,
                 site.UrlEncodeSearch,
                 true);
@@ -101,7 +101,7 @@ namespace TelraRix {
             parameters.Add(torrent.Parent.Parent);
             parameters.Add(torrent.Parent);
             parameters.Add(torrent);
-            string url = site.UrlUploaderComments.ParsePattern(parameters,
+            string url = site.UploaderCommentURLPattern.ParsePattern(parameters,
                 site.SearchReplacementStrings,
                 site.UrlEncodeSearch,
                 true);
@@ -120,7 +120,7 @@ namespace TelraRix {
             // The page number is offered to the pattern through a PageHelper so that the comments
             // URL can hold a page placeholder.
             parameters.Add(new PageHelper { Page = page });
-            string url = site.UrlComments.ParsePattern(parameters,
+            string url = site.CommentsURLPattern.ParsePattern(parameters,
                 site.SearchReplacementStrings,
                 site.UrlEncodeSearch,
                 true);
@@ -210,7 +210,7 @@ namespace TelraRix {
             // Plain TimeSpan text such as "02:30:00" is accepted before any site regex is tried.
             if (TimeSpan.TryParse(input, out ageOfTimeSpan))
                 return site.ConvertTimespanToDateTime(ageOfTimeSpan);
-            if (string.IsNullOrEmpty(site.AgeRegex))
+            if (string.IsNullOrEmpty(site.RgxAgeFormat))
             {
                 AppActions.DispatchEvent(new Event(6004, "No age regex", EventLevels.Debug, "Parser",
                     null, null, null, null, null, null,
@@ -219,7 +219,7 @@ namespace TelraRix {
             }
             // The site's AgeRegex is written for IgnorePatternWhitespace, so literal spaces in it
             // must be escaped or put in a character class.
-            Regex ageRegex = new Regex(site.AgeRegex,
+            Regex ageRegex = new Regex(site.RgxAgeFormat,
                 RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
             Match timeMatch = ageRegex.Match(input);
             if (!timeMatch.Success)
@@ -426,12 +426,12 @@ namespace TelraRix {
                 return default(DateTime);
             DateTime localTorrentDate;
             // The current culture's parser is tried first, so a site date that the local culture
-            // can read never reaches TorrentDateRegex.
+            // can read never reaches RgxDateFormat.
             if (DateTime.TryParse(input, out localTorrentDate))
                 return localTorrentDate;
-            if (!string.IsNullOrEmpty(site.TorrentDateRegex))
+            if (!string.IsNullOrEmpty(site.RgxDateFormat))
             {
-                Regex ageRegex = new Regex(site.TorrentDateRegex,
+                Regex ageRegex = new Regex(site.RgxDateFormat,
                     RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
                 MatchCollection matchCollection = ageRegex.Matches(input);
                 Match timeMatch = null;

@@ -53,101 +53,26 @@ namespace TelraRix
         public static readonly CultureInfo culture = new CultureInfo("en-US");
 
         public static readonly int emailLength = 62500;
-    }
 
-    public enum ConnectTypes
-    {
-        Unknown,
-        Connect,
-        Download,
-        Details
-    }
-
-    public enum DefinitionTypes
-    {
-        SearchSite,
-        Proxy,
-        Plugin,
-        FormatEnding,
-        LanguagePack,
-        LayoutScheme,
-        ColorScheme,
-        ScoringAlgorithm,
-        Condition
-    }
-
-    public enum PermissionTypes
-    {
-// ReSharper disable InconsistentNaming
-        None,
-        Run,
-        ReadCopy,
-        WriteEdit,
-        PermissionsAdmin,
-        Admin
-// ReSharper restore InconsistentNaming
-    }
-
-    public enum PrivacyTypes
-    {
-        Public,
-        Private,
-        Mixed
-    }
-
-    public enum SearchTypes
-    {
-        Documentary,
-        Movie,
-        TV,
-        Other
-    }
-
-    public enum SocialSiteTypes
-    {
-        Unknown,
-        Facebook,
-        Twitter
-    }
-
-    public enum SubscriptionTypes
-    {
-        Unknown,
-        Free,
-        Plus,
-        Pro
-    }
-
-    public enum SupportTypes
-    {
-        None,
-        Basic,
-        Prioritized
-    }
-
-    public enum TrialModes
-    {
-        BothMustBeSatisfiedToBeInTrial,
-        EitherCanBeSatisfiedToBeInTrial
-    }
-
-    public enum VersionHistoryTypes
-    {
-        Current,
-        Newer,
-        Older,
-        CurrentAndNewer,
-        CurrentAndOlder,
-        All
-    }
-
-    public enum VersionTypes
-    {
-        Unknown,
-        Dev,
-        Alpha,
-        Beta,
-        Stable
+        /// <summary>
+        /// Names of the groups a site's comment pattern (RgxComment) captures, one per CommentData
+        /// value it fills. A site's pattern may leave any group out.
+        /// </summary>
+        public static class Comments
+        {
+            /// <summary>
+            /// The commenter's name (CommentData.Username).
+            /// </summary>
+            public const string SearchCommentData = "Username";
+            public const string SearchAvatar = "Avatar";
+            public const string SearchLocation = "Location";
+            public const string SearchStatus = "Status";
+            public const string SearchReputation = "Reputation";
+            public const string SearchAge = "Age";
+            public const string SearchPostedDate = "PostedDate";
+            public const string SearchScore = "Score";
+            public const string SearchComment = "Comment";
+        }
     }
 
     public static class Helpers

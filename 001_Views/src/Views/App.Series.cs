@@ -12,7 +12,7 @@ namespace Views
     {
         /// <summary>
         /// Rebuilds the name and id lookups from the loaded lists. Each lookup is cleared first so
-        /// a second sync does not hit existing keys. Add throws on a repeated key, so AgentName,
+        /// a second sync does not hit existing keys. Add throws on a repeated key, so Name,
         /// Format and SeriesId must each be unique within their list.
         /// </summary>
         public static void SyncSitesToApplication()
@@ -23,7 +23,7 @@ namespace Views
             var searchSites = (Application.Current as TelraRixApp).SearchSites;
             foreach (var searchSite in searchSites)
             {
-                (Application.Current as TelraRixApp).SearchSitesByName.Add(searchSite.AgentName, searchSite);
+                (Application.Current as TelraRixApp).SearchSitesByName.Add(searchSite.Name, searchSite);
                 (Application.Current as TelraRixApp).SearchSitesById.Add(searchSite.SeriesId, searchSite);
             }
 
@@ -77,7 +77,7 @@ namespace Views
                     }
 
                     // An entry is either a numeric id or a site name. A name adds every site whose
-                    // AgentName matches it exactly, using a case-sensitive ordinal comparison.
+                    // Name matches it exactly, using a case-sensitive ordinal comparison.
                     if (long.TryParse(str, out var seriesId))
                     {
                         SeriesIds.Add(seriesId);
@@ -97,7 +97,7 @@ namespace Views
 
                     foreach (var searchSite in list)
                     {
-                        if (!string.Equals(searchSite.AgentName, str))
+                        if (!string.Equals(searchSite.Name, str))
                         {
                             continue;
                         }

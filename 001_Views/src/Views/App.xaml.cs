@@ -42,7 +42,7 @@ namespace Views
 
         public static Assembly LoadedAssembly;
 
-        public ChannelFactory ServiceChannelFactory;
+        public ChannelFactory<TelraRix.SVC.IServices> ServiceChannelFactory;
 
         public List<DownloadTorrentStruct> ActiveDownloads = new List<DownloadTorrentStruct>();
 

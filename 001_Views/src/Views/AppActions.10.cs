@@ -16,6 +16,9 @@ namespace Views
 
     public static partial class AppActions
     {
+        // Created once on first use, then reused.
+        private static Action onWindowClosing;
+
         /// <summary>
         /// Handles a failed page fetch for a search site. It sorts the failure into one event kind,
         /// dispatches that event and then reports back through the request's callback. A multi-pass

@@ -14,6 +14,11 @@ namespace Views
 {
     public static partial class AppActions
     {
+        // Created once on first use, then reused.
+        private static System.Action NoClientDialogAction;
+        private static System.Action ReportFailureAction;
+        private static System.Action PeerBlockWarningAction;
+
         /// <summary>
         /// Not really logging per se, but more checking HTML for errors, then acting appropriately
         /// </summary>

@@ -7,6 +7,12 @@ namespace Views
 {
 public static partial class AppActions
 {
+		// Created once on first use, then reused.
+		private static TelraRix.SendMessageCallback sendMessageCallback;
+		private static Action onFilterChanged;
+		private static Action applySettingsAction;
+		private static Action notifyUiAction;
+
 
 	public static void SendLogOffRequest()
 	{

@@ -14,6 +14,9 @@ namespace Views
 {
     public static partial class AppActions
     {
+        // Created once on first use, then reused.
+        private static Action onDialogClosed;
+
         private static string BuildDiagnostics(bool flag, bool brief)
         {
             // A fixed date printed with the current culture, so reports from different machines

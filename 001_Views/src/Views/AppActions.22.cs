@@ -18,6 +18,9 @@ namespace Views
     /// </summary>
     public static partial class AppActions
     {
+        // Created once on first use, then reused.
+        private static Action deferredAction;
+
         #region Public Methods
 
         /// <summary>

@@ -12,6 +12,10 @@ using TelraRix.Extension;
 
 namespace Views {
 	public static partial class AppActions {
+		// Created once on first use, then reused.
+		private static MessageCallback statusMessageHandler;
+		private static MessageCallback errorMessageHandler;
+
 		/// <summary>
 		/// Returns null on every path, so the result holds no meaning to the caller.
 		/// </summary>

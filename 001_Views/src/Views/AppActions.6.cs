@@ -14,6 +14,9 @@ namespace Views
 {
     public static partial class AppActions
     {
+        // Created once on first use, then reused.
+        private static Action onSettingsSaved;
+
         /// <summary>
         /// Returns a path that neither exists on disk nor appears in the open list, or null when
         /// the input is empty or the folder is too long. Each collision retries recursively with

@@ -69,7 +69,7 @@ namespace Views
             }
         }
 
-        internal static Version2 GetDefinitionVersion(DefinitionBase definition, int key, int check)
+        internal static Version2 GetDefinitionVersion(TelraRix.Definition.DefinitionBase definition, int key, int check)
         {
             return definition.Version;
         }

@@ -97,8 +97,8 @@ namespace Views
         /// </summary>
         public static bool TitlesMatch(string first, string second)
         {   var result = false;
-            var normalizedFirst = UpdateProgress.RegexReplace(first, TelraRix.Extension.Statics.regexSeparator, TrackerData.DecryptString3(1354512414), RegexOptions.IgnoreCase | RegexOptions.CultureInvariant, 703, 746);
-            var normalizedSecond = UpdateProgress.RegexReplace(second, TelraRix.Extension.Statics.regexSeparator, TrackerData.DecryptString4(481312062), RegexOptions.IgnoreCase | RegexOptions.CultureInvariant, 875, 830);
+            var normalizedFirst = UpdateProgress.RegexReplace(first, TelraRix.Statics.regexSeparator, TrackerData.DecryptString3(1354512414), RegexOptions.IgnoreCase | RegexOptions.CultureInvariant, 703, 746);
+            var normalizedSecond = UpdateProgress.RegexReplace(second, TelraRix.Statics.regexSeparator, TrackerData.DecryptString4(481312062), RegexOptions.IgnoreCase | RegexOptions.CultureInvariant, 875, 830);
 
             // Normalization runs before the try, so an exception thrown while replacing separators
             // is not caught by the handler below.

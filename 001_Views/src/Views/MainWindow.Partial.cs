@@ -9,6 +9,15 @@ namespace Views
 {
 	public partial class MainWindow2
 	{
+		/// <summary>
+		/// Asks the server which definitions have updates; UpdateCheckResultHandler takes the answer.
+		/// </summary>
+		public void CheckForUpdates(bool isQuiet, Window dialog, List<UpdateInfo> updates, bool installUpdates, QuickDelegate onComplete)
+		{
+			var handler = new UpdateCheckResultHandler { Owner = this, Silent = isQuiet, Dialog = dialog, Callback = onComplete, ShowPrompt = installUpdates };
+			TelraRix.Services.CheckForDefinitionUpdates(updates, new CheckForDefinitionUpdatesCallback(handler.HandleUpdateResult));
+		}
+
 		private void RunUpdateCheck(bool isQuiet, Window dialog, List<UpdateInfo> updates, bool installUpdates, QuickDelegate onComplete)
 		{
 			var startupChecks = new StartupChecks();
@@ -167,7 +176,7 @@ namespace Views
 					handler.Progress.Owner = handler.ParentWindow;
 				}
 
-				handler.Progress.statusText.Text = TrackerData.DecryptString2(1140769771) + handler.Updates[0].TrackerName + TrackerData.DecodeString2(306486506) + handler.Updates[0].NewVersion.ToString() + TrackerData.DecryptString4(481311797) + handler.Updates[0].DefinitionType.ToString() + TrackerData.DecryptString3(1354512478);
+				handler.Progress.statusText.Text = TrackerData.DecryptString2(1140769771) + handler.Updates[0].Name + TrackerData.DecodeString2(306486506) + handler.Updates[0].NewVersion.ToString() + TrackerData.DecryptString4(481311797) + handler.Updates[0].DefinitionType.ToString() + TrackerData.DecryptString3(1354512478);
 			}
 
 			// Only the first update is fetched here; its callback handles what happens after that
@@ -237,14 +246,14 @@ namespace Views
 				{
 					if (definitionTypes.Contains(DefinitionTypes.SearchSite))
 					{
-						(window as SearchFilterWindow).RebuildSitePanel();
+						(window as SearchFilterWindow).BuildSiteCheckBoxes();
 					}
 
 					if (definitionTypes.Contains(DefinitionTypes.FormatEnding))
 					{
 						(window as SearchFilterWindow).RebuildMoviePanel();
 						(window as SearchFilterWindow).RebuildSeasonPanel();
-						(window as SearchFilterWindow).RefreshFilterPanels();
+						(window as SearchFilterWindow).RefreshFormats();
 					}
 				}
 			}

@@ -8,6 +8,48 @@ namespace Views {
     
     public partial class SearchFilterWindow : Views.MainWindow5, System.Windows.Markup.IComponentConnector {
         
+        internal System.Windows.Controls.StackPanel RootPanel;
+        internal System.Windows.Controls.Grid MainGrid;
+        internal System.Windows.Controls.TextBox QueryTextBox;
+        internal System.Windows.Controls.CheckBox SeedOptionCheckBox;
+        internal System.Windows.Controls.CheckBox AllCategoriesCheckBox;
+        internal System.Windows.Controls.ComboBox SiteComboBox;
+        internal System.Windows.Controls.TextBlock SiteLabel;
+        internal System.Windows.Controls.ComboBox SortComboBox;
+        internal System.Windows.Controls.ComboBox OrderComboBox;
+        internal System.Windows.Controls.StackPanel DateFromPanel;
+        internal Microsoft.Windows.Controls.DatePicker startDatePicker;
+        internal System.Windows.Controls.GroupBox dateGroup;
+        internal System.Windows.Controls.TextBox MinSizeTextBox;
+        internal System.Windows.Controls.TextBox MaxSizeTextBox;
+        internal System.Windows.Controls.GroupBox DateToGroup;
+        internal Microsoft.Windows.Controls.DatePicker endDatePicker;
+        internal System.Windows.Controls.StackPanel DateToPanel;
+        internal System.Windows.Controls.CheckBox IncludeVideoCheckBox;
+        internal System.Windows.Controls.CheckBox IncludeAudioCheckBox;
+        internal System.Windows.Controls.CheckBox EpisodeCheckBox;
+        internal System.Windows.Controls.CheckBox IncludeGamesCheckBox;
+        internal System.Windows.Controls.CheckBox IncludeAppsCheckBox;
+        internal System.Windows.Controls.CheckBox IncludeOtherCheckBox;
+        internal System.Windows.Controls.CheckBox SafeOnlyCheckBox;
+        internal System.Windows.Controls.ComboBox LanguageComboBox;
+        internal System.Windows.Controls.CheckBox DubbedCheckBox;
+        internal System.Windows.Controls.TextBlock ResultCountLabel;
+        internal System.Windows.Controls.TextBox NameTextBox;
+        internal System.Windows.Controls.TextBlock StatusTextBlock;
+        internal System.Windows.Controls.CheckBox VerifiedOnlyCheckBox;
+        internal System.Windows.Controls.CheckBox TrustedOnlyCheckBox;
+        internal System.Windows.Controls.StackPanel FilterPanel;
+        internal System.Windows.Controls.Grid FilterGrid;
+        internal System.Windows.Controls.StackPanel MoviePanel;
+        internal System.Windows.Controls.Grid ResultsGrid;
+        internal System.Windows.Controls.StackPanel ButtonPanel;
+        internal System.Windows.Controls.Grid FooterGrid;
+        internal System.Windows.Controls.StackPanel EpisodePanel;
+        internal System.Windows.Controls.Button ApplyButton;
+        internal System.Windows.Controls.Button CancelButton;
+        private bool contentLoaded2;
+
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
         void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {

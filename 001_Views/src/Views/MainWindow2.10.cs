@@ -84,23 +84,23 @@ namespace Views
                     return;
                 case 11:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStopAllRovers), 167, 206);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnMoveRoverUp), 17, 26);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(MoveRoversUp_OnExecuted), 17, 26);
                     return;
                 case 12:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRoverRank), 650, 739);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnMoveRoverDown), 201, 194);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(MoveRoversDown_OnCanExecute), 650, 739);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(MoveRoversDown_OnExecuted), 201, 194);
                     return;
                 case 13:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteSortRovers), 260, 365);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnShowEpisodes), 71, 76);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OpenFirstSiteSearch_OnCanExecute), 260, 365);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenFirstSiteSearch_OnExecuted), 71, 76);
                     return;
                 case 14:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteShowEpisodes), 993, 904);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnRefreshEpisodeList), 45, 38);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OpenSecondSiteSearch_OnCanExecute), 993, 904);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSecondSiteSearch_OnExecuted), 45, 38);
                     return;
                 case 15:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRefreshEpisodeList), 617, 512);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnRefreshTorrents), 912, 923);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OpenThirdSiteSearch_OnCanExecute), 617, 512);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenThirdSiteSearch_OnExecuted), 912, 923);
                     return;
                 case 16:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteSearchCommand), 572, 597);
@@ -232,11 +232,11 @@ namespace Views
                     return;
                 case 47:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStopAllRovers), 230, 143);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnMoveRoverUp), 733, 726);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(MoveRoversUp_OnExecuted), 733, 726);
                     return;
                 case 48:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRoverRank), 648, 737);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnMoveRoverDown), 239, 228);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(MoveRoversDown_OnCanExecute), 648, 737);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(MoveRoversDown_OnExecuted), 239, 228);
                     return;
                 case 49:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteDeleteSearch), 954, 979);
@@ -285,16 +285,16 @@ namespace Views
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ExecutePluginsCommand), 590, 581);
                     return;
                 case 60:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteSortRovers), 600, 561);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnShowEpisodes), 757, 766);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OpenFirstSiteSearch_OnCanExecute), 600, 561);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenFirstSiteSearch_OnExecuted), 757, 766);
                     return;
                 case 61:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteShowEpisodes), 751, 646);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnRefreshEpisodeList), 569, 562);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OpenSecondSiteSearch_OnCanExecute), 751, 646);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSecondSiteSearch_OnExecuted), 569, 562);
                     return;
                 case 62:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRefreshEpisodeList), 849, 824);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnRefreshTorrents), 981, 990);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OpenThirdSiteSearch_OnCanExecute), 849, 824);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenThirdSiteSearch_OnExecuted), 981, 990);
                     return;
                 case 63:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteSearchCommand), 659, 762);

@@ -55,6 +55,42 @@ namespace Views
             Application.Current.Dispatcher.Invoke(new Action(ResetPanelState), DispatcherPriority.Background);
         }
 
+        /// <summary>
+        /// A letter or digit typed in a rover list opens the find box, which then takes the key's
+        /// text; the box closes when no key follows within a second.
+        /// </summary>
+        private void HandleKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((Keyboard.Modifiers & ~ModifierKeys.Shift) != ModifierKeys.None)
+                return;
+            if (!((e.Key >= Key.A && e.Key <= Key.Z) || (e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)))
+                return;
+            OverlayBorder.Visibility = Visibility.Visible;
+            SearchTextBox3.Focus();
+            RestartFindTimer();
+        }
+
+        /// <summary>
+        /// Each change of the find box's text restarts its timer and moves to the next matching
+        /// rover.
+        /// </summary>
+        private void OnSearchTextChanged2(object sender, TextChangedEventArgs e)
+        {
+            if (OverlayBorder.Visibility != Visibility.Visible || string.IsNullOrEmpty(SearchTextBox3.Text))
+                return;
+            RestartFindTimer();
+            NavigateToRover(SettingsMenuItem3.IsChecked ? (Selector)RoverListBox2 : RoversDataGrid, true);
+        }
+
+        private void RestartFindTimer()
+        {
+            retryTimer.Stop();
+            retryTimer.Elapsed -= OnPollTimerElapsed;
+            retryTimer.Elapsed += OnPollTimerElapsed;
+            retryTimer.Interval = 1000;
+            retryTimer.Start();
+        }
+
         private void NavigateToRover(Selector listView, bool useDispatcher)
         {
             if (listView == null)

@@ -388,6 +388,17 @@ namespace Views
             Services.Connect(false, false, handler.Silent, new ConnectCallback(handler.HandleFailure));
         }
 
+        /// <summary>
+        /// A forced check runs now; otherwise the check waits for its schedule.
+        /// </summary>
+        public void CheckStartupUpdates(bool silent, bool force, Window dialog)
+        {
+            if (force)
+                StartUpdateCheck(silent, dialog);
+            else
+                CheckForScheduledUpdates();
+        }
+
         #endregion Methods
     }
 }

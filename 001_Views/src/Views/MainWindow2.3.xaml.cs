@@ -88,6 +88,33 @@ namespace Views
 
         #region Load Settings
 
+        private bool loadingDefinitions;
+
+        /// <summary>
+        /// While no site or format definitions are loaded, fetches them from the server (one
+        /// request at a time); onComplete gets the outcome. With definitions loaded it is told of
+        /// success at once.
+        /// </summary>
+        public void LoadDefinitions(QuickDelegate onComplete)
+        {
+            TelraRixApp app = (TelraRixApp)Application.Current;
+            if (app.SearchSites != null && app.SearchSites.Count > 0 && app.FormatEndings != null && app.FormatEndings.Count > 0)
+            {
+                if (onComplete != null)
+                    onComplete(null);
+                return;
+            }
+            if (loadingDefinitions)
+                return;
+            loadingDefinitions = true;
+            CheckForUpdates(true, this, null, true, error =>
+            {
+                loadingDefinitions = false;
+                if (onComplete != null)
+                    onComplete(error);
+            });
+        }
+
         public void LoadDefinitions()
         {
             TelraRixApp app = (TelraRixApp) Application.Current;
@@ -106,7 +133,7 @@ namespace Views
 
             try
             {
-                definitionsstr = CryptoHelper.Decrypt(definitionsstr, app.ReleaseNotes,
+                definitionsstr = CryptoHelper.DecryptAes(definitionsstr, app.ReleaseNotes,
                                                       TrackerData.DecryptString2(1140769783),
                                                       TrackerData.DecodeString4(1906302382), 2,
                                                       TrackerData.DecryptString4(481311793), 256);
@@ -180,7 +207,7 @@ namespace Views
 
                 try
                 {
-                    definitions = CryptoHelper.Encrypt(definitions, app.ReleaseNotes,
+                    definitions = CryptoHelper.EncryptAes(definitions, app.ReleaseNotes,
                                                        TrackerData.DecodeString6(2142989990),
                                                        TrackerData.DecodeString(1703544172), 2,
                                                        TrackerData.DecodeString5(30271610), 256);

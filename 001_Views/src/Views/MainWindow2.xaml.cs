@@ -227,7 +227,7 @@ namespace Views
             e.Column.SortDirection = direction;
 
             // Column We Should Sort
-            string column = ႰႰႥ((string)e.Column.Header);
+            string column = TranslateRoverColumn((string)e.Column.Header);
 
             string[] sorts = null;
 

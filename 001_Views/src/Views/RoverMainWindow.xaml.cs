@@ -220,5 +220,13 @@ namespace Views
             // filter reset and selection above and laid out its rows.
             Application.Current.Dispatcher.BeginInvoke(new Action(() => ScrollToRover(rover)), DispatcherPriority.Loaded);
         }
+
+        private void ScrollToRover(RoverData rover)
+        {
+            if (RoversDataGrid.Items.Contains(rover))
+                RoversDataGrid.ScrollIntoView(rover);
+            if (RoverListBox2.Items.Contains(rover))
+                RoverListBox2.ScrollIntoView(rover);
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace Views
             if (roverSearch.Parent == null) return;
             if (roverSearch.Parent.RoverSearches == null) return;
             bool added = false;
+            SearchContext context = new SearchContext { Owner = this, Target = roverSearch };
             if (roverSearch.Parent.HowOften == TelraRix.HowOftens.Weekly)
             {
                 if (roverSearch.Parent.LastRoverSearch == roverSearch)
@@ -31,7 +32,7 @@ namespace Views
                         // Selection is queued at Loaded priority so it runs after the list has
                         // taken in the new item. It is skipped when there is no WPF application,
                         // such as outside the UI.
-                        Application.Current.Dispatcher.BeginInvoke(new Action(() => SelectCurrentSearch(next)), DispatcherPriority.Loaded);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(new SearchSelectionContext { Context = context, Item = next }.SelectCurrentSearch), DispatcherPriority.Loaded);
                     }
                     added = true;
                 }
@@ -44,7 +45,7 @@ namespace Views
                     roverSearch.Parent.RoverSearches.Insert(roverSearch.Parent.RoverSearches.IndexOf(roverSearch) + 1, next);
                     if (Application.Current != null)
                     {
-                        Application.Current.Dispatcher.BeginInvoke(new Action(() => SelectPreviousSearch(next)), DispatcherPriority.Loaded);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(new SearchSelectionPrevious { Context = context, Item = next }.SelectPreviousSearch), DispatcherPriority.Loaded);
                     }
                     added = true;
                 }
@@ -53,7 +54,7 @@ namespace Views
                     TelraRix.RoverSearch following = roverSearch.Parent.RoverSearches[roverSearch.Parent.RoverSearches.IndexOf(roverSearch) + 1];
                     if (Application.Current != null)
                     {
-                        Application.Current.Dispatcher.BeginInvoke(new Action(() => SelectSearchResult(following)), DispatcherPriority.Loaded);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(new SearchSelectionResult { Context = context, Item = following }.SelectSearchResult), DispatcherPriority.Loaded);
                     }
                 }
             }
@@ -85,7 +86,7 @@ namespace Views
                     roverSearch.Parent.RoverSearches.Add(next);
                     if (Application.Current != null)
                     {
-                        Application.Current.Dispatcher.BeginInvoke(new Action(() => SelectFilteredSearch(next)), DispatcherPriority.Loaded);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(new SearchSelectionFiltered { Context = context, Item = next }.SelectFilteredSearch), DispatcherPriority.Loaded);
                     }
                     added = true;
                 }
@@ -115,7 +116,7 @@ namespace Views
                     }
                     if (Application.Current != null)
                     {
-                        Application.Current.Dispatcher.BeginInvoke(new Action(() => SelectSearchAfterFilter(next)), DispatcherPriority.Loaded);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(new SearchSelectionAfterFilter { Context = context, Item = next }.SelectSearchAfterFilter), DispatcherPriority.Loaded);
                     }
                     added = true;
                 }
@@ -123,14 +124,14 @@ namespace Views
                 {
                     // A search whose date range covers the computed date is preferred. Otherwise
                     // the entry right after this one is used.
-                    TelraRix.RoverSearch match = roverSearch.Parent.RoverSearches.FirstOrDefault(s => MatchesDateRange(s, episodeDate));
+                    TelraRix.RoverSearch match = roverSearch.Parent.RoverSearches.FirstOrDefault(new DateFilter { Context = context, Date = episodeDate }.MatchesDateRange);
                     if (match == null)
                     {
                         match = roverSearch.Parent.RoverSearches[roverSearch.Parent.RoverSearches.IndexOf(roverSearch) + 1];
                     }
                     if (Application.Current != null)
                     {
-                        Application.Current.Dispatcher.BeginInvoke(new Action(() => SelectSearchByDate(match)), DispatcherPriority.Loaded);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(new SearchSelectionByDate { Context = context, Item = match }.SelectSearchByDate), DispatcherPriority.Loaded);
                     }
                 }
             }

@@ -21,7 +21,7 @@ namespace Views
             {
                 ObservableCollection<string> checkedSites = new ObservableCollection<string>();
 
-                foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel))
+                foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel, 0, 0))
                 {
                     if (siteBox.IsChecked == true)
                     {
@@ -31,53 +31,53 @@ namespace Views
 
                 // Old boxes are cleared before rebuilding so repeated calls do not add duplicate
                 // rows.
-                ClearChildren(RoverSearch.GetChildren(FilterPanel));
+                ClearChildren(RoverSearch.GetChildren(FilterPanel, 0, 0), 0, 0);
 
                 int siteIndex = 0;
-                foreach (SearchSite site in ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication()).SearchSites)
+                foreach (SearchSite site in ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(0, 0)).SearchSites)
                 {                                        
                     // Deprecated definitions get no checkbox, so they can never be selected here.
-                    if (!Services.IsDeprecatedDefinition(site))
+                    if (!Services.IsDeprecatedDefinition(site, 0, 0))
                     {                             
                         CheckBox siteCheckBox = new CheckBox();
 
                         // The site is stored on the tag because the preselection pass reads its
                         // SeriesId back from each box.
-                        SubscriptionDialog.SetTag(siteCheckBox, site);
-                        ScalingHost.SetHorizontalAlignment(siteCheckBox, HorizontalAlignment.Left);
+                        SubscriptionDialog.SetTag(siteCheckBox, site, 0, 0);
+                        ScalingHost.SetHorizontalAlignment(siteCheckBox, HorizontalAlignment.Left, 0, 0);
 
                         if (siteIndex > 0)
                         {
-                            FilterItem.SetMargin(siteCheckBox, new Thickness(0, 3, 0, 0));
+                            FilterItem.SetMargin(siteCheckBox, new Thickness(0, 3, 0, 0), 0, 0);
                         }
 
                         Grid siteGrid = new Grid();
                         // Row height is capped at the icon size, and the first column is fixed at
                         // 16 to match, so icons of any source size line up.
-                        MainWindow2.SetMaxSize(siteGrid, 16);
+                        MainWindow2.SetMaxSize(siteGrid, 16, 0, 0);
                         ColumnDefinition iconColumn = new ColumnDefinition();
-                        HowOftenToVisibilityConverter.SetColumnWidth(iconColumn, new GridLength(16));
-                        EventLevelToIconConverter.AddColumnDefinition(IntToStringConverter2.GetColumnDefinitions(siteGrid), iconColumn);
-                        EventLevelToIconConverter.AddColumnDefinition(IntToStringConverter2.GetColumnDefinitions(siteGrid), new ColumnDefinition());
+                        HowOftenToVisibilityConverter.SetColumnWidth(iconColumn, new GridLength(16), 0, 0);
+                        EventLevelToIconConverter.AddColumnDefinition(IntToStringConverter2.GetColumnDefinitions(siteGrid, 0, 0), iconColumn, 0, 0);
+                        EventLevelToIconConverter.AddColumnDefinition(IntToStringConverter2.GetColumnDefinitions(siteGrid, 0, 0), new ColumnDefinition(), 0, 0);
 
                         Image siteImage = new Image();
-                        ImageSource siteIcon = ChangePassword.GetSiteIcon(site);
-                        IntToStringConverter2.SetImageSource(siteImage, siteIcon);
+                        ImageSource siteIcon = ChangePassword.GetSiteIcon(site, 0, 0);
+                        IntToStringConverter2.SetImageSource(siteImage, siteIcon, 0, 0);
                         // Uniform stretch keeps the icon's aspect ratio inside the 16-wide cell.
-                        Services.SetImageStretch(siteImage, Stretch.Uniform);
-                        CommentData.SetPropertyValue(siteImage, Grid.ColumnProperty, 0);
+                        Services.SetImageStretch(siteImage, Stretch.Uniform, 0, 0);
+                        CommentData.SetPropertyValue(siteImage, Grid.ColumnProperty, 0, 0, 0);
 
                         TextBlock siteName = new TextBlock();
-                        FilterItem.SetMargin(siteName, new Thickness(5, 0, 0, 0));
-                        NullableBoolToVisibilityConverter.SetVerticalAlignment(siteName, VerticalAlignment.Center);
-                        RegisterLogIn.SetTextBlockText(siteName, HowOftenToVisibilityConverter.GetDefinitionName(site));
-                        CommentData.SetPropertyValue(siteName, Grid.ColumnProperty, 1);
+                        FilterItem.SetMargin(siteName, new Thickness(5, 0, 0, 0), 0, 0);
+                        NullableBoolToVisibilityConverter.SetVerticalAlignment(siteName, VerticalAlignment.Center, 0, 0);
+                        RegisterLogIn.SetTextBlockText(siteName, HowOftenToVisibilityConverter.GetDefinitionName(site, 0, 0), 0, 0);
+                        CommentData.SetPropertyValue(siteName, Grid.ColumnProperty, 1, 0, 0);
 
-                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(siteGrid), siteImage);
-                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(siteGrid), siteName);
+                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(siteGrid, 0, 0), siteImage, 0, 0);
+                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(siteGrid, 0, 0), siteName, 0, 0);
                        
-                        CommentView.SetContent(siteCheckBox, siteGrid);
-                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(FilterPanel), siteCheckBox);
+                        CommentView.SetContent(siteCheckBox, siteGrid, 0, 0);
+                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(FilterPanel, 0, 0), siteCheckBox, 0, 0);
                     }
 
                     siteIndex++;
@@ -87,14 +87,14 @@ namespace Views
                 // starts undecided instead of reflecting any one search.
                 if (this.roverList != null)
                 {
-                    foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel))
+                    foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel, 0, 0))
                     {
                         siteBox.IsChecked = null;
                     }
                 }
                 else
                 {
-                    foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel))
+                    foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel, 0, 0))
                     {
                         if (this.selectedRover != null)
                         {

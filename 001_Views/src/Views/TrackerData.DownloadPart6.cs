@@ -21,7 +21,7 @@ namespace Views
             string url = TelraRix.Properties.Settings.Default.DonateUrl;
             if (useAlternateUrl)
                 url = TelraRix.TrackerData.DecodeString3(361327551);
-            url += TelraRix.TrackerData.DecryptString4(481312236) + CryptoHelper.Encrypt(SubscriptionWindow.ConcatValues(new object[]{((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(60, 34)).ContentLength, TelraRix.Extension.Statics.Separators[1], CreateVersionInfo(true), TelraRix.Extension.Statics.Separators[1], DetailsWindow.ToText(site, 284, 356), TelraRix.Extension.Statics.Separators[1], flag.ToString()}, 35, 74)); RegisterBrowser(url);
+            url += TelraRix.TrackerData.DecryptString4(481312236) + CryptoHelper.Encrypt(SubscriptionWindow.ConcatValues(new object[]{((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(60, 34)).ContentLength, TelraRix.Statics.Separators[1], CreateVersionInfo(true), TelraRix.Statics.Separators[1], DetailsWindow.ToText(site, 284, 356), TelraRix.Statics.Separators[1], flag.ToString()}, 35, 74)); RegisterBrowser(url);
         }
 
         /// <summary>
