@@ -69,7 +69,7 @@ namespace TelraRix
 
                             // The neighbours come from the filtered list, so an excluded term is
                             // never passed as a neighbour.
-                            if (ResourcesManager.IsMatched(FileName, search[j], j > 0 ? search[j - 1] : null, j < search.Count - 1 ? search[j + 1] : null))
+                            if (TelraRix.Extension.StringExtension.IsWithin(FileName, search[j], j > 0 ? search[j - 1] : null, j < search.Count - 1 ? search[j + 1] : null))
                             {
                                 if (!Properties.Settings.Default.HighlightFilesWeighted)
                                     return 1;

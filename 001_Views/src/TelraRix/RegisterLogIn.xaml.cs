@@ -153,7 +153,7 @@ namespace TelraRix {
 			}
 			else {
 				var registerResponse = StringExtension.DeserializeFromString<RegisterResponse>(response);
-				var result = registerResponse.RegisterResponse;
+				var result = registerResponse.Response;
 
 				if (result == RegisterResponses.UserAlreadyRegistered) {
 					ShowMessage("This username is already registered.", "Create account", MessageBoxImage.Information);
@@ -242,7 +242,7 @@ namespace TelraRix {
 			}
 			else {
 				var logInResponse = StringExtension.DeserializeFromString<LogInResponse>(response);
-				var result = logInResponse.LogInResponse;
+				var result = logInResponse.Response;
 
 				if (result == LogInResponses.InvalidCredentials) {
 					ShowMessage("The username or password is incorrect.", "Log in", MessageBoxImage.Information);
@@ -315,7 +315,7 @@ namespace TelraRix {
 			}
 			else {
 				var resetPasswordResponse = StringExtension.DeserializeFromString<ResetPasswordResponse>(response);
-				var result = resetPasswordResponse.ResetPasswordResponse;
+				var result = resetPasswordResponse.Response;
 
 				if (result == ResetPasswordResponses.NotValidUsernameOrEmail) {
 					ShowMessage("The username or e-mail address is not valid.", "Reset password", MessageBoxImage.Information);

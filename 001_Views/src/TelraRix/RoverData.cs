@@ -16,33 +16,9 @@ namespace TelraRix
     /// One rover: a saved search with its schedule, filters, searches and results. Rovers are held
     /// in Model.Rovers and written to and read from the rover files as a List of RoverData.
     /// </summary>
-    /// <remarks>
-    /// The class has a constant named Application, so the WPF application is always written
-    /// System.Windows.Application here.
-    /// </remarks>
     public partial class RoverData : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
-
-        #region Category labels
-
-        // The category labels a rover's Category holds; SearchSite.GetCategoryCode maps each to
-        // the site's code. The texts are the labels 002's SearchSite.GetCategoryCode compares with.
-        public const string All = "Any/All";
-        public const string Music = "Music";
-        public const string Movie = "Movies";
-        public const string TV = "TV";
-        public const string Game = "Games";
-        public const string Application = "Applications";
-        public const string Picture = "Pictures";
-        public const string Audio = "Audio";
-        public const string MusicVideo = "Music Videos";
-        public const string Anime = "Anime";
-        public const string Comic = "Comics";
-        public const string Books = "Books";
-        public const string Porn = "Porn";
-
-        #endregion
 
         #region private attributes
         private string _guid = Guid.NewGuid().ToString();
@@ -66,11 +42,6 @@ namespace TelraRix
         #endregion
 
         public RoverData() { }
-
-        public override string ToString()
-        {
-            return Search;
-        }
 
         #region Saved values
 

@@ -311,6 +311,38 @@ namespace TelraRix
             }
         }
         #endregion
+
+        /// <summary>
+        /// The state UpdateTorrents hands to scoring, and what runs once the scores are in.
+        /// </summary>
+        private sealed class UpdateTorrentsState
+        {
+            public RoverSearch Owner;
+            public bool Automate;
+            public bool DirectUserAction;
+            public bool RemoveRedundantResults;
+            public bool IsBack;
+            public bool ThreadScoring;
+            public List<TorrentData> Torrents;
+
+            /// <summary>
+            /// Puts each score on its result, ranks the results and marks the best, then runs the
+            /// automation when asked and tells the rover that this search is scored.
+            /// </summary>
+            public void OnTorrentPointsReady(List<GetTorrentPointStruct> torrentAndPoints)
+            {
+                foreach (GetTorrentPointStruct result in torrentAndPoints)
+                    result.Torrent.Points = result.Points;
+                Owner.SetTorrentRanks();
+                Owner.UpdateBestTorrentFlags();
+                Owner.SetTorrentHighlight(Torrents);
+                Owner.StartupPointsFinished = true;
+                if (Automate)
+                    Owner.FinishAutomation(Automate, DirectUserAction, IsBack);
+                if (Owner.Parent != null)
+                    Owner.Parent.UpdateFromChild(TrackerData.FieldNames.JustPreviewResults);
+            }
+        }
     }
 
 }

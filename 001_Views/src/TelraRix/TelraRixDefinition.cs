@@ -44,7 +44,9 @@ namespace TelraRix
     {
         Once,
         Daily,
-        Weekly
+        Weekly,
+        Undefined,
+        New
     }
     public enum LocationTypes
     {
@@ -109,13 +111,19 @@ namespace TelraRix
     public enum Statuses
     {
         Stopped,
-        Started
+        Started,
+        Paused,
+        Active,
+        Queued,
+        Idle
     }
     public enum ThreadPoolTypes
     {
         SameThread,
         WorkerThread,
-        SearchThread
+        SearchThread,
+        None,
+        UserDownload
     }
     public enum TorrentStates
     {

@@ -97,37 +97,37 @@ namespace Views
 		/// </summary>
 		private static object ExecuteDownload(object state)
 		{
-			ExecuteDownloadState local = new ExecuteDownloadState();
+			TorrentCallback local = new TorrentCallback();
 			if (DoubleToStringConverter.GetCurrentApplication(161, 191) == null)
 			{
 				return null;
 			}
 			DownloadTorrentStruct downloadTorrentStruct = (DownloadTorrentStruct)state;
-			local.Torrent = downloadTorrentStruct.Torrent;
-			local.DirectUserAction = downloadTorrentStruct.DirectUserAction;
-			if (local.Torrent == null)
+			local.torrent = downloadTorrentStruct.Torrent;
+			local.keepOpen = downloadTorrentStruct.DirectUserAction;
+			if (local.torrent == null)
 			{
 				return null;
 			}
-			LogTorrentEvent(local.Torrent, LogTypes.download, null);
-			local.Url = null;
+			LogTorrentEvent(local.torrent, LogTypes.download, null);
+			local.category = null;
 			// When every prerequisite value is already on the torrent, no page fetch is needed and
 			// the download starts at attempt 1.
-			if (HasPrerequisites(local.Torrent))
+			if (HasPrerequisites(local.torrent))
 			{
-				StartDownload(local.Torrent, 1, local.DirectUserAction);
+				StartDownload(local.torrent, 1, local.keepOpen);
 				return null;
 			}
 			// Without a download-page pattern for the site, the details page is fetched instead.
-			if (TelraRix.Properties.Resources.IsStringEmpty(TelraRix.PortableSettingsProvider.GetDownloadPagePattern(local.Torrent.Site, 550, 607), 36, 24))
+			if (TelraRix.Properties.Resources.IsStringEmpty(TelraRix.PortableSettingsProvider.GetDownloadPagePattern(local.torrent.Site, 550, 607), 36, 24))
 			{
-				local.Url = TelraRix.SearchSiteExtensions.GetDetailsURL(local.Torrent.Site, local.Torrent, 1);
+				local.category = TelraRix.SearchSiteExtensions.GetDetailsURL(local.torrent.Site, local.torrent, 1);
 			}
 			else
 			{
-				local.Url = TelraRix.SearchSiteExtensions.GetDownloadPageURL(local.Torrent.Site, local.Torrent, 1);
+				local.category = TelraRix.SearchSiteExtensions.GetDownloadPageURL(local.torrent.Site, local.torrent, 1);
 			}
-			QueueSourceRequest(local.Url, CanUseSearchSite(local.Torrent.Site, 1) ? GetActiveProxy() : null, local.Torrent.Site, false, 1, ThreadPoolTypes.UserDownload, new PostGetSource(local.OnSourceReceived));
+			QueueSourceRequest(local.category, CanUseSearchSite(local.torrent.Site, 1) ? GetActiveProxy() : null, local.torrent.Site, false, 1, ThreadPoolTypes.UserDownload, new PostGetSource(local.OnTorrentResult));
 			return null;
 		}
 
@@ -187,21 +187,21 @@ namespace Views
 
 		private static void StartDownload(TorrentData torrent, int attempt, bool directUserAction)
 		{
-			StartDownloadState r = new StartDownloadState();
-			r.Torrent = torrent;
-			r.Attempt = attempt;
-			r.DirectUserAction = directUserAction;
+			FailureHandler2 r = new FailureHandler2();
+			r.torrent = torrent;
+			r.retryCount = attempt;
+			r.restartOnFail = directUserAction;
 			if (DoubleToStringConverter.GetCurrentApplication(952, 934) == null)
 			{
 				return;
 			}
-			string fileName = MainPanel.JoinThree(TelraRix.TrackerData.DecodeString2(306486629), r.Torrent.Title, TelraRix.TrackerData.DecodeString3(361327518), 394, 467);
+			string fileName = MainPanel.JoinThree(TelraRix.TrackerData.DecodeString2(306486629), r.torrent.Title, TelraRix.TrackerData.DecodeString3(361327518), 394, 467);
 			fileName = TelraRix.Properties.Resources.SanitizeFileName(fileName, 646, 748);
 			ApplyDownloadDirectory();
 			// The second argument is passed to BuildUniqueFileName, which picks the final path so
 			// an existing file in the download folder is not reused.
-			r.FilePath = BuildUniqueFileName(MainPanel.JoinThree(TelraRix.Properties.Settings.Default.DownloadDirectory, TelraRix.TrackerData.DecodeString2(306486630), fileName, 846, 791), 2);
-			Services.Download(r.Torrent, new ConnectCallback(r.OnConnected));
+			r.details = BuildUniqueFileName(MainPanel.JoinThree(TelraRix.Properties.Settings.Default.DownloadDirectory, TelraRix.TrackerData.DecodeString2(306486630), fileName, 846, 791), 2);
+			Services.Download(r.torrent, new ConnectCallback(r.HandleFailure));
 		}
 
 		private static void DownloadFile(TorrentData torrent, int attempt, bool directUserAction, string url, string filePath)
@@ -263,6 +263,24 @@ namespace Views
 				// Any failure in the request, the transfer or the file write goes to
 				// HandleLogInFailure with the same attempt number.
 				HandleLogInFailure(torrent, ex, filePath, attempt, directUserAction, url);
+			}
+		}
+
+		/// <summary>
+		/// The state of StopDownload: its view update runs on the UI thread.
+		/// </summary>
+		private sealed class StopDownloadState
+		{
+			public TorrentData Torrent;
+
+			/// <summary>
+			/// Shows the stopped state in the torrent grid.
+			/// </summary>
+			public void UpdateView()
+			{
+				if (Application.Current == null || !(Application.Current.MainWindow is MainWindow2))
+					return;
+				((MainWindow2)Application.Current.MainWindow).TorrentGrid.Items.Refresh();
 			}
 		}
 	}

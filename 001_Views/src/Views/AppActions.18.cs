@@ -11,13 +11,13 @@ namespace Views
     {
 		public static void ParseSiteDetailsPrimary(TelraRix.TorrentData torrent, string html)
 		{
-			if (string.IsNullOrEmpty(torrent.Site.HashOpening))
+			if (string.IsNullOrEmpty(torrent.Site.RgxDownload))
 			{
 				return;
 			}
 			// The site pattern is compiled per call with IgnorePatternWhitespace, so literal
 			// spaces in the configured pattern are ignored unless escaped.
-			var regex = new Regex(torrent.Site.HashOpening, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
+			var regex = new Regex(torrent.Site.RgxDownload, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
 			var match = regex.Match(html);
 			if (!match.Success)
 			{
@@ -57,11 +57,11 @@ namespace Views
 		/// </summary>
 		public static void ParseSiteDetailsSecondary(TelraRix.TorrentData torrent, string html)
 		{
-			if (string.IsNullOrEmpty(torrent.Site.HashOpening))
+			if (string.IsNullOrEmpty(torrent.Site.RgxDownload))
 			{
 				return;
 			}
-			var regex = new Regex(torrent.Site.HashOpening, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
+			var regex = new Regex(torrent.Site.RgxDownload, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
 			var match = regex.Match(html);
 			if (!match.Success)
 			{
@@ -91,11 +91,11 @@ namespace Views
 
 		public static void ParseUploaderComment(TelraRix.TorrentData torrent, DetailsWindow details, string html)
 		{
-			if (string.IsNullOrEmpty(torrent.Site.DescriptionOpening))
+			if (string.IsNullOrEmpty(torrent.Site.RgxUploaderComment))
 			{
 				return;
 			}
-			var regex = new Regex(torrent.Site.DescriptionOpening, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
+			var regex = new Regex(torrent.Site.RgxUploaderComment, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
 			var match = regex.Match(html);
 			if (!match.Success)
 			{
@@ -126,12 +126,12 @@ namespace Views
 		/// </summary>
 		public static void ParseFileList(TelraRix.TorrentData torrent, DetailsWindow details, string html, TelraRix.GetTorrentFilesCallBack callBack, string address)
 		{
-			if (string.IsNullOrEmpty(torrent.Site.FilesOpening))
+			if (string.IsNullOrEmpty(torrent.Site.RgxFile))
 			{
 				return;
 			}
 			var _files = new ObservableCollection<TelraRix.FileData>();
-			var regex = new Regex(torrent.Site.FilesOpening, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
+			var regex = new Regex(torrent.Site.RgxFile, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
 			// Only the first match is used elsewhere, but here every match is one file row.
 			var matchs = regex.Matches(html);
 			if (matchs != null && matchs.Count > 0)

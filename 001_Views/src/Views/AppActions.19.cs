@@ -175,7 +175,7 @@ namespace Views
 
             // Pass 0 never refetches. From pass 1 on, a pass that added rows restarts from page 1
             // with the pass number raised.
-            if (torrentData.Site.CommentsUrl.IndexOf("<unreadable>", StringComparison.OrdinalIgnoreCase) >= 0 && pass > 0 && previousCount != detailsWindow.CommentsList.Items.Count)
+            if (torrentData.Site.CommentsURLPattern.IndexOf("<unreadable>", StringComparison.OrdinalIgnoreCase) >= 0 && pass > 0 && previousCount != detailsWindow.CommentsList.Items.Count)
             {
                 FetchCommentsPage(torrentData, detailsWindow, 1, pass + 1);
                 return;

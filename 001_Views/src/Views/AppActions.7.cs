@@ -259,21 +259,21 @@ namespace Views
         public static bool DispatchEvent(TelraRix.Event Event, bool AddToPoolLoop, bool AlertOnly, bool ExtraOnly)
         {
             EventHolder _Data = new EventHolder();
-            _Data.Event2 = Event;
+            _Data.eventItem = Event;
 
             TelraRixApp app = (TelraRixApp)Application.Current;
             if (app == null)
             {
                 return false;
             }
-            if (_Data.Event2 == null)
+            if (_Data.eventItem == null)
             {
                 return false;
             }
 
             // Events with no error text get a stack trace added to Extra; if capturing the trace
             // throws, a fixed text is used in its place.
-            if (TelraRix.Properties.Resources.IsStringEmpty(_Data.Event2.Error, 90, 102))
+            if (TelraRix.Properties.Resources.IsStringEmpty(_Data.eventItem.Error, 90, 102))
             {
                 string WF = null;
                 try
@@ -285,20 +285,20 @@ namespace Views
                     WF = TrackerData.DecodeString6(2142989861);
                 }
 
-                _Data.Event2.Extra = TelraRix.Properties.Resources.IsStringEmpty(_Data.Event2.Extra, 115, 79)
+                _Data.eventItem.Extra = TelraRix.Properties.Resources.IsStringEmpty(_Data.eventItem.Extra, 115, 79)
                     ? ChangePassword.ConcatStrings(TrackerData.DecodeString2(306486639), WF, 738, 656)
-                    : MainPanel.JoinThree(_Data.Event2.Extra, TrackerData.DecodeString4(1906302405), WF, 650, 723);
+                    : MainPanel.JoinThree(_Data.eventItem.Extra, TrackerData.DecodeString4(1906302405), WF, 650, 723);
             }
 
             // Events are added directly on the dispatcher thread and marshalled there at Send
             // priority from any other thread, so the list is only changed by the dispatcher.
             if (UpdateProgress.IsOnDispatcherThread(IntToStringConverter2.GetDispatcher(app, 520, 543), 646, 671))
             {
-                app.events.Add(_Data.Event2);
+                app.events.Add(_Data.eventItem);
             }
             else
             {
-                DefinitionManager.InvokeOnDispatcher(IntToStringConverter2.GetDispatcher(app, 572, 555), new Action(_Data.AddToEvents), DispatcherPriority.Send, new object[0], 96, 65);
+                DefinitionManager.InvokeOnDispatcher(IntToStringConverter2.GetDispatcher(app, 572, 555), new Action(_Data.AddEvent), DispatcherPriority.Send, new object[0], 96, 65);
             }
 
             // Without the pool flag the event is only recorded and the call reports success
@@ -310,7 +310,7 @@ namespace Views
 
             // add in order
             bool isAdded = true;
-            int id = _Data.Event2.Id;
+            int id = _Data.eventItem.Id;
             // Ids 1000 to 1099 and 10000 to 10999 are always reported; any other id is skipped
             // when another event with the same id has already been sent.
             if (!((id >= 1000 && id < 1100) || (id >= 10000 && id < 11000)))
@@ -320,8 +320,8 @@ namespace Views
                 {
                     // Compares references so that the event just added is not counted as its own
                     // earlier copy.
-                    if ((object)app.events[x] != (object)_Data.Event2
-                        && app.events[x].Id == _Data.Event2.Id
+                    if ((object)app.events[x] != (object)_Data.eventItem
+                        && app.events[x].Id == _Data.eventItem.Id
                         && app.events[x].IsSent)
                     {
                         isAdded = false;
@@ -336,8 +336,8 @@ namespace Views
 
             // Marked as sent before queueing, so later events with the same id are skipped even if
             // queueing fails.
-            _Data.Event2.IsSent = true;
-            return QueueErrorReport(_Data.Event2, AlertOnly, ExtraOnly, false, false);
+            _Data.eventItem.IsSent = true;
+            return QueueErrorReport(_Data.eventItem, AlertOnly, ExtraOnly, false, false);
         }
         #endregion
 

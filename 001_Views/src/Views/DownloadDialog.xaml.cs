@@ -319,7 +319,7 @@ namespace Views
 			// empty.
 			TitleText.Text = response.NextFreeDownload == default(TimeSpan)
 				? string.Empty
-				: TelraRix.Properties.Resources.FormatDuration(response.NextFreeDownload);
+				: TelraRix.Properties.Resources.FormatDuration(response.NextFreeDownload, 0, 0);
 			ResultsPanel.Visibility = Visibility.Visible;
 
 			SubscriptionList.ItemsSource = rewards;
@@ -342,7 +342,7 @@ namespace Views
 			var PreOrderSubscriptionReq = new PostPreOrderSubscriptionRequest();
 			PreOrderSubscriptionReq.MachineId = ((TelraRixApp)Application.Current).ContentLength;
 
-			PreOrderSubscriptionReq.PreOrderString = sp.PreOrder;
+			PreOrderSubscriptionReq.PreOrderString = sp.PreOrderString;
 
 			var req = PreOrderSubscriptionReq.SerializeToString<PostPreOrderSubscriptionRequest>();
 

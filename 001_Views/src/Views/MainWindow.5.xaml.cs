@@ -156,7 +156,7 @@ namespace Views
             }
         }
 
-        private void ActivateMainWindow()
+        internal void ActivateMainWindow()
         {
             if (Application.Current == null || Application.Current.MainWindow == null)
                 return;

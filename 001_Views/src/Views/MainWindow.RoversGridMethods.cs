@@ -250,6 +250,27 @@ namespace Views
             RefreshRoversInternal(true, false, null, false);
         }
 
+        /// <summary>
+        /// Saves the rovers to the active rover file as a direct user action.
+        /// </summary>
+        public void SaveRovers()
+        {
+            RefreshRoversInternal(true, true, null, true);
+        }
+
+        /// <summary>
+        /// Drops from newRovers each one whose search the model already holds (case ignored), and
+        /// repeats within newRovers itself.
+        /// </summary>
+        public void FilterNewRovers(List<RoverData> newRovers)
+        {
+            HashSet<string> searches = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (RoverData rover in ((TelraRixApp)Application.Current).model.Rovers)
+                if (rover.Search != null)
+                    searches.Add(rover.Search);
+            newRovers.RemoveAll(rover => rover.Search == null || !searches.Add(rover.Search));
+        }
+
         public void RefreshRoversInternal(bool refresh, bool quiet, Action onCompleted, bool forced = false)
         {
             List<RoverData> rovers = new List<RoverData>();

@@ -515,6 +515,20 @@ namespace Views
         {
             public MainWindow2 Owner;
             public string Path;
+
+            public void ShowDiskFullError()
+            {
+                if (Application.Current == null || Application.Current.MainWindow == null)
+                    return;
+                MessageWindow.Show(Owner, "The disk is full, so the rover file could not be written. " + Path, "Disk full", MessageBoxImage.Error, null, null, null, null, null, false);
+            }
+
+            public void ShowLoadError()
+            {
+                if (Application.Current == null || Application.Current.MainWindow == null)
+                    return;
+                MessageWindow.Show(Owner, "The rover file could not be opened. " + Path, "Open failed", MessageBoxImage.Error, null, null, null, null, null, false);
+            }
         }
 
         #endregion Search Selection

@@ -386,6 +386,71 @@ namespace Views
                 callback();
         }
 
+
+        #region Callback state
+
+        private sealed class DispatchErrorContext
+        {
+            public MainWindow2 Owner;
+            public string Detail;
+
+            public void ShowDiskFullError()
+            {
+                if (Application.Current == null || Application.Current.MainWindow == null)
+                    return;
+                MessageWindow.Show(Owner, "The disk is full, so the rovers could not be saved. " + Detail, "Disk full", MessageBoxImage.Error, null, null, null, null, null, false);
+            }
+
+            public void ShowError()
+            {
+                if (Application.Current == null || Application.Current.MainWindow == null)
+                    return;
+                MessageWindow.Show(Owner, "The rovers could not be saved. " + Detail, "Save failed", MessageBoxImage.Error, null, null, null, null, null, false);
+            }
+        }
+
+        /// <summary>
+        /// The state of OpenFile: once the file is parsed (on a pool thread), its rovers become
+        /// the model and the file the active one, on the UI thread.
+        /// </summary>
+        private sealed class OpenFileContext
+        {
+            public MainWindow2 Owner;
+            public string Path;
+            public bool Flag;
+            public Action Callback;
+
+            public void OnTrfFileOpened(List<RoverData> rovers, Exception ex)
+            {
+                if (Application.Current != null)
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() => Apply(rovers, ex)));
+            }
+
+            private void Apply(List<RoverData> rovers, Exception ex)
+            {
+                if (Application.Current == null || Application.Current.MainWindow == null)
+                    return;
+                TelraRixApp app = (TelraRixApp)Application.Current;
+                app.IsMinimized = false;
+                Owner.LogGrid.Visibility = Visibility.Collapsed;
+                if (ex != null)
+                {
+                    Owner.HandleLoadError(Flag, ex, Path);
+                }
+                else if (rovers != null && rovers.Count > 0)
+                {
+                    app.model.Rovers = new System.Collections.ObjectModel.ObservableCollection<RoverData>(rovers);
+                    app.ActivateTrf(Path);
+                    AppActions.AddOpenItem(Path);
+                    Owner.LoadRovers();
+                }
+                if (Callback != null)
+                    Callback();
+            }
+        }
+
+        #endregion
+
         #endregion
     }
 }

@@ -265,5 +265,47 @@ namespace Views
 				e.CanExecute = false;
 			e.Handled = true;
 		}
+
+		private sealed class DialogContext
+		{
+			public MainWindow2 Owner;
+			public VistaOpenFileDialog Dialog;
+		}
+
+		/// <summary>
+		/// The state of an import: once the chosen files are parsed (on a pool thread), their
+		/// rovers are added to the model and saved to the active file, on the UI thread.
+		/// </summary>
+		private sealed class TrfOpenContext
+		{
+			public DialogContext Parent;
+			public int RoverCount;
+
+			public void OnTrfFileOpened(System.Collections.Generic.List<RoverData> rovers, Exception ex)
+			{
+				if (Application.Current != null)
+					Application.Current.Dispatcher.BeginInvoke(new Action(() => Apply(rovers, ex)));
+			}
+
+			private void Apply(System.Collections.Generic.List<RoverData> rovers, Exception ex)
+			{
+				if (Application.Current == null || Application.Current.MainWindow == null)
+					return;
+				TelraRixApp app = (TelraRixApp)Application.Current;
+				app.IsMinimized = false;
+				Parent.Owner.LogGrid.Visibility = Visibility.Collapsed;
+				if (ex != null)
+				{
+					Parent.Owner.HandleLoadError(true, ex, null);
+					return;
+				}
+				if (rovers == null || rovers.Count < 1)
+					return;
+				foreach (RoverData rover in rovers)
+					app.model.Rovers.Add(rover);
+				Parent.Owner.RefreshRovers();
+				Parent.Owner.ProcessRoverAction(rovers[0]);
+			}
+		}
 	}
 }

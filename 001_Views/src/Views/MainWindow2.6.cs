@@ -273,5 +273,42 @@ namespace Views
             }
             e.Handled = true;
         }
+
+        /// <summary>
+        /// The state of ScheduleUiUpdate: the window, whether the refresh is full, and the
+        /// queued update itself.
+        /// </summary>
+        private sealed class UiUpdateClosure
+        {
+            public MainWindow2 ps;
+            public bool pt;
+            public Action pr;
+
+            /// <summary>
+            /// Redraws the rover views; a full refresh also reapplies the filters and their counts.
+            /// </summary>
+            public void Update()
+            {
+                if (Application.Current == null || Application.Current.MainWindow == null)
+                    return;
+                ps.LoadRovers();
+                if (pt)
+                {
+                    ps.ApplyFilters();
+                    ps.UpdateFilterCounts();
+                }
+                ps.UpdateStatusBar();
+            }
+
+            /// <summary>
+            /// Runs the update, then hides the log panel shown while it was queued.
+            /// </summary>
+            public void Dispatch()
+            {
+                Update();
+                if (ps.LogGrid != null)
+                    ps.LogGrid.Visibility = Visibility.Collapsed;
+            }
+        }
     }
 }

@@ -38,7 +38,7 @@ namespace Views
             }
 
             // This runs only after one of the three paths has finished.
-            filterState.ActivateWindow();
+            filterState.ActivateMainWindow();
             Close();
         }
 
@@ -223,8 +223,8 @@ namespace Views
             // The grid is refreshed before the rover is selected again, so the selection points at
             // the refreshed row.
             filterState.RefreshRovers();
-            filterState.RoversGrid.SelectedItem = rover;
-            filterState.SelectRover(rover);
+            filterState.RoversDataGrid.SelectedItem = rover;
+            filterState.ProcessRoverAction(rover);
 
             AppActions.LogRoverEvent(rover, LogTypes.edit, null);
 
@@ -349,8 +349,8 @@ namespace Views
 
             filterState.RefreshRovers();
             // The last job created becomes the selected row.
-            filterState.RoversGrid.SelectedItem = newRovers[newRovers.Count - 1];
-            filterState.SelectRover(newRovers[newRovers.Count - 1]);
+            filterState.RoversDataGrid.SelectedItem = newRovers[newRovers.Count - 1];
+            filterState.ProcessRoverAction(newRovers[newRovers.Count - 1]);
 
             // Saving here follows the same rule ShouldSave applies after a search, because every
             // new job has just been searched.

@@ -76,6 +76,102 @@ namespace TelraRix.Properties {
                 resourceCulture = value;
             }
         }
+
+        internal static string BugWasFound {
+            get {
+                return ResourceManager.GetString("BugWasFound", resourceCulture);
+            }
+        }
+
+        internal static string ChangePassword_ChangeFailed {
+            get {
+                return ResourceManager.GetString("ChangePassword_ChangeFailed", resourceCulture);
+            }
+        }
+
+        internal static string ChangePassword_Failed {
+            get {
+                return ResourceManager.GetString("ChangePassword_Failed", resourceCulture);
+            }
+        }
+
+        internal static string ChangePassword_PasswordsNotComplexEnough {
+            get {
+                return ResourceManager.GetString("ChangePassword_PasswordsNotComplexEnough", resourceCulture);
+            }
+        }
+
+        internal static string ChangePassword_PasswordsTooShort {
+            get {
+                return ResourceManager.GetString("ChangePassword_PasswordsTooShort", resourceCulture);
+            }
+        }
+
+        internal static string ChangePassword_Success {
+            get {
+                return ResourceManager.GetString("ChangePassword_Success", resourceCulture);
+            }
+        }
+
+        internal static string CreateAccount {
+            get {
+                return ResourceManager.GetString("CreateAccount", resourceCulture);
+            }
+        }
+
+        internal static string ErrorCreatingTheAccount {
+            get {
+                return ResourceManager.GetString("ErrorCreatingTheAccount", resourceCulture);
+            }
+        }
+
+        internal static string ErrorLogInTheUser {
+            get {
+                return ResourceManager.GetString("ErrorLogInTheUser", resourceCulture);
+            }
+        }
+
+        internal static string ErrorResetPassUser {
+            get {
+                return ResourceManager.GetString("ErrorResetPassUser", resourceCulture);
+            }
+        }
+
+        internal static string Error_Site_Grab_Parse {
+            get {
+                return ResourceManager.GetString("Error_Site_Grab_Parse", resourceCulture);
+            }
+        }
+
+        internal static string Event_Site_Parsed_Date_after_current_Date {
+            get {
+                return ResourceManager.GetString("Event_Site_Parsed_Date_after_current_Date", resourceCulture);
+            }
+        }
+
+        internal static string Event_Site_Parsed_Date_after_current_Date_Desc {
+            get {
+                return ResourceManager.GetString("Event_Site_Parsed_Date_after_current_Date_Desc", resourceCulture);
+            }
+        }
+
+        internal static string LogIn {
+            get {
+                return ResourceManager.GetString("LogIn", resourceCulture);
+            }
+        }
+
+        internal static string LogInIncorrect {
+            get {
+                return ResourceManager.GetString("LogInIncorrect", resourceCulture);
+            }
+        }
+
+        internal static string PasswordsDoNotMatch {
+            get {
+                return ResourceManager.GetString("PasswordsDoNotMatch", resourceCulture);
+            }
+        }
     }
 }
 #pragma warning restore 1591
