@@ -25,5 +25,20 @@ namespace TelraRix
             // Keeps the originating object as given, with no null check.
             ObjectThatCausedAlert = objectThatCausedAlert;
         }
+
+        internal static global::System.Threading.Thread GetCurrentThread(int key1, int key2)
+        {
+            return global::System.Threading.Thread.CurrentThread;
+        }
+
+        internal static object GetRegistryValue(global::Microsoft.Win32.RegistryKey key, string name, object defaultValue, int key1, int key2)
+        {
+            return key.GetValue(name, defaultValue);
+        }
+
+        internal static global::System.Version GetVersion(global::TelraRix.Definition.Version2 version, int key1, int key2)
+        {
+            return version.Version;
+        }
     }
 }

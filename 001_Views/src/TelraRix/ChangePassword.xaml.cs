@@ -124,5 +124,35 @@ namespace TelraRix
             MessageWindow.ShowDialog(this, Properties.Resources.ChangePassword_Failed, "ERROR", MessageBoxImage.Warning, null, null, null, null, null, false);
             this.Close();
         }
+
+        internal static string ConcatStrings(string first, string second, int key1, int key2)
+        {
+            return string.Concat(first, second);
+        }
+
+        internal static int GetCollectionCount(global::System.Windows.Controls.ItemCollection items, int key1, int key2)
+        {
+            return items.Count;
+        }
+
+        internal static global::System.Windows.Media.ImageSource GetSiteIcon(global::TelraRix.Definition.SearchSite site, int key1, int key2)
+        {
+            return site.Icon;
+        }
+
+        internal static void SetFileDialogFilter(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, string filter, int key1, int key2)
+        {
+            dialog.Filter = filter;
+        }
+
+        internal static void SetMotherboard(global::TelraRix.Definition.CheckForDefinitionUpdatesRequest request, string motherboard, int key1, int key2)
+        {
+            request.Mobo = motherboard;
+        }
+
+        internal static void SetRequestTimeout(global::System.Net.WebRequest request, int timeout, int key1, int key2)
+        {
+            request.Timeout = timeout;
+        }
     }
 }

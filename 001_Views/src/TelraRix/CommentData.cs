@@ -162,5 +162,20 @@ namespace TelraRix
             if (handler != null)
                 handler(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        internal static int FindSubstringIndex(string text, string value, int key1, int key2)
+        {
+            return text.IndexOf(value);
+        }
+
+        internal static int ReadSearchPageLimit(global::TelraRix.Definition.SearchSite site, int key1, int key2)
+        {
+            return site.SearchPageLimit;
+        }
+
+        internal static void SetPropertyValue(global::System.Windows.DependencyObject element, global::System.Windows.DependencyProperty property, object value, int key1, int key2)
+        {
+            element.SetValue(property, value);
+        }
     }
 }

@@ -188,5 +188,40 @@ namespace TelraRix
             hidden.SaveSettings(true);
             hidden.Close();
         }
+
+        internal static void EnsureDirectory(string path, int key1, int key2)
+        {
+            global::System.IO.Directory.CreateDirectory(path);
+        }
+
+        internal static global::System.Windows.Controls.Primitives.GeneratorStatus GetGeneratorStatus(global::System.Windows.Controls.ItemContainerGenerator generator, int key1, int key2)
+        {
+            return generator.Status;
+        }
+
+        internal static int GetInUseThreads(global::Amib.Threading.SmartThreadPool pool, int key1, int key2)
+        {
+            return pool.InUseThreads;
+        }
+
+        internal static bool GetUseIP(global::TelraRix.Definition.SearchSite site, int key1, int key2)
+        {
+            return site.UseIP;
+        }
+
+        internal static void SetJumpTaskTitle(global::Microsoft.Windows.Shell.JumpTask task, string title, int key1, int key2)
+        {
+            task.Title = title;
+        }
+
+        internal static void SetPostMessage(global::TelraRix.Definition.FacebookPost post, string message, int key1, int key2)
+        {
+            post.message = message;
+        }
+
+        internal static void StopTimer(global::System.Timers.Timer timer, int key1, int key2)
+        {
+            timer.Stop();
+        }
     }
 }

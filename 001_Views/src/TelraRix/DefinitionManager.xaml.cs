@@ -1247,5 +1247,40 @@ namespace TelraRix
             public List<DefinitionColumn> Columns { get; set; }
             public SubmitTypes SubmitType { get; set; }
         }
+
+        internal static void AddExecutedHandler(global::System.Windows.Input.CommandBinding binding, global::System.Windows.Input.ExecutedRoutedEventHandler handler, int key1, int key2)
+        {
+            binding.Executed += handler;
+        }
+
+        internal static string GetMachineGuid(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+        {
+            return response.MachineGuid;
+        }
+
+        internal static bool HasError(global::TelraRix.Definition.ProxySite site, string input, int key1, int key2)
+        {
+            return site.ContainsError(input);
+        }
+
+        internal static object InvokeOnDispatcher(global::System.Windows.Threading.Dispatcher dispatcher, global::System.Delegate method, global::System.Windows.Threading.DispatcherPriority priority, object[] args, int key1, int key2)
+        {
+            return dispatcher.Invoke(method, priority, args);
+        }
+
+        internal static bool IsNotANumber(double value, int key1, int key2)
+        {
+            return double.IsNaN(value);
+        }
+
+        internal static void SetDialogTitle(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, string title, int key1, int key2)
+        {
+            dialog.Title = title;
+        }
+
+        internal static string TrimText(string text, int key1, int key2)
+        {
+            return text.Trim();
+        }
     }
 }

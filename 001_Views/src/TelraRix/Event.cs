@@ -153,5 +153,40 @@ namespace TelraRix
             }
         }
         #endregion
+
+        internal static bool CompareVersions(global::TelraRix.Definition.Version2 first, global::TelraRix.Definition.Version2 second, int key1, int key2)
+        {
+            return first > second;
+        }
+
+        internal static bool FocusElement(global::System.Windows.UIElement element, int key1, int key2)
+        {
+            return element.Focus();
+        }
+
+        internal static global::System.Windows.Input.InputGestureCollection GetInputGestures(global::System.Windows.Input.RoutedCommand command, int key1, int key2)
+        {
+            return command.InputGestures;
+        }
+
+        internal static string GetPattern(global::TelraRix.Definition.SearchSite site, int key1, int key2)
+        {
+            return site.RgxCensored;
+        }
+
+        internal static void ReleaseLock(object lockObject, int key1, int key2)
+        {
+            global::System.Threading.Monitor.Exit(lockObject);
+        }
+
+        internal static void SetCreatePrompt(global::Ookii.Dialogs.Wpf.VistaSaveFileDialog dialog, bool value, int key1, int key2)
+        {
+            dialog.CreatePrompt = value;
+        }
+
+        internal static void SetWantToUseFeature(global::TelraRix.Definition.ConnectRequest request, bool value, int key1, int key2)
+        {
+            request.WantToUseFeature = value;
+        }
     }
 }

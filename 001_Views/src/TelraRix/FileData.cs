@@ -141,5 +141,25 @@ namespace TelraRix
                 propertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+
+        internal static global::TelraRix.Definition.DefinitionColumn GetDefinitionColumn(global::TelraRix.Definition.DefinitionRow row, int key1, int key2)
+        {
+            return row.Id;
+        }
+
+        internal static global::System.Drawing.Icon GetErrorIcon(int key1, int key2)
+        {
+            return global::System.Drawing.SystemIcons.Error;
+        }
+
+        internal static void SaveSettings(global::System.Configuration.ApplicationSettingsBase settings, int key1, int key2)
+        {
+            settings.Save();
+        }
+
+        internal static void SubscribeSelectionChanged(global::System.Windows.Controls.Primitives.Selector selector, global::System.Windows.Controls.SelectionChangedEventHandler handler, int key1, int key2)
+        {
+            selector.SelectionChanged += handler;
+        }
     }
 }

@@ -160,5 +160,70 @@ namespace TelraRix
 			(sender as StackPanel).Background = new SolidColorBrush(Colors.Transparent);
 		}
 		#endregion
+
+		internal static bool AreStringsEqual(string first, string second, int key1, int key2)
+		{
+			return first == second;
+		}
+
+		internal static global::System.Windows.Input.CommandBindingCollection GetCommandBindings(global::System.Windows.UIElement element, int key1, int key2)
+		{
+			return element.CommandBindings;
+		}
+
+		internal static string GetPropertyName(global::System.ComponentModel.PropertyChangedEventArgs e, int key1, int key2)
+		{
+			return e.PropertyName;
+		}
+
+		internal static string GetStackTrace(int key1, int key2)
+		{
+			return global::System.Environment.StackTrace;
+		}
+
+		internal static string GetSubstring(string text, int start, int length, int key1, int key2)
+		{
+			return text.Substring(start, length);
+		}
+
+		internal static bool IsRegexValid(string pattern, int key1, int key2)
+		{
+			return global::TelraRix.Extension.StringExtension.RegexPatternError(pattern) == null;
+		}
+
+		internal static bool IsTextDifferent(string first, string second, int key1, int key2)
+		{
+			return first != second;
+		}
+
+		internal static void RefreshLayout(global::System.Windows.UIElement element, int key1, int key2)
+		{
+			element.UpdateLayout();
+		}
+
+		internal static void SetCultureCode(global::TelraRix.Definition.ConnectRequest request, string cultureCode, int key1, int key2)
+		{
+			request.CultureCode = cultureCode;
+		}
+
+		internal static void SetIsForced(global::TelraRix.Definition.EmailRequest request, bool forced, int key1, int key2)
+		{
+			request.IsForced = forced;
+		}
+
+		internal static void SetMargin(global::System.Windows.FrameworkElement element, global::System.Windows.Thickness margin, int key1, int key2)
+		{
+			element.Margin = margin;
+		}
+
+		internal static void SetTrayIcon(global::DalmeBex.WPF.TaskbarNotification.TaskbarIcon taskbarIcon, global::System.Drawing.Icon icon, int key1, int key2)
+		{
+			taskbarIcon.Icon = icon;
+		}
+
+		internal static void SetVisibility(global::System.Windows.UIElement element, global::System.Windows.Visibility visibility, int key1, int key2)
+		{
+			element.Visibility = visibility;
+		}
 	}
 }

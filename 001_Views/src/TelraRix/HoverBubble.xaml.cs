@@ -197,5 +197,50 @@ namespace TelraRix
                 handler(this, new PropertyChangedEventArgs(propertyName));
         }
         #endregion
+
+        internal static void AppendText(global::System.Text.StringBuilder builder, string text, int key1, int key2)
+        {
+            builder.Append(text);
+        }
+
+        internal static global::System.Net.WebRequest CreateWebRequest(string url, int key1, int key2)
+        {
+            return global::System.Net.WebRequest.Create(url);
+        }
+
+        internal static bool GetAutomation(global::TelraRix.Definition.Subscription subscription, int key1, int key2)
+        {
+            return subscription.Automation;
+        }
+
+        internal static global::System.Configuration.SettingsProviderCollection GetProviders(global::System.Configuration.SettingsBase settings, int key1, int key2)
+        {
+            return settings.Providers;
+        }
+
+        internal static bool IsNegativeInfinity(double value, int key1, int key2)
+        {
+            return double.IsNegativeInfinity(value);
+        }
+
+        internal static global::System.Windows.Input.Key ReadKey(global::System.Windows.Input.KeyEventArgs e, int key1, int key2)
+        {
+            return e.Key;
+        }
+
+        internal static global::System.IO.Stream ReadResponseStream(global::System.Net.WebResponse response, int key1, int key2)
+        {
+            return response.GetResponseStream();
+        }
+
+        internal static void SetAutomaticDecompression(global::System.Net.HttpWebRequest request, global::System.Net.DecompressionMethods methods, int key1, int key2)
+        {
+            request.AutomaticDecompression = methods;
+        }
+
+        internal static void SetOsSerial(global::TelraRix.Definition.ConnectRequest request, string osSerial, int key1, int key2)
+        {
+            request.OsSerial = osSerial;
+        }
     }
 }

@@ -78,5 +78,20 @@ namespace TelraRix
                 PropertyChanged(this, new PropertyChangedEventArgs(caller));
         }
         #endregion
+
+        internal static void AddLostFocusHandler(global::System.Windows.UIElement element, global::System.Windows.RoutedEventHandler handler, int key1, int key2)
+        {
+            element.LostFocus += handler;
+        }
+
+        internal static global::System.TimeSpan GetTrialLength(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+        {
+            return response.TrialLength;
+        }
+
+        internal static void SetAllowAutoRedirect(global::System.Net.HttpWebRequest request, bool value, int key1, int key2)
+        {
+            request.AllowAutoRedirect = value;
+        }
     }
 }

@@ -218,5 +218,59 @@ namespace TelraRix
                 return TrackerData.DecodeString3(361327385);
             }
         }
+
+        internal static string GetDownloadPagePattern(global::TelraRix.Definition.SearchSite site, int key1, int key2)
+        {
+            return site.DownloadPageURLPattern;
+        }
+
+        internal static bool GetIsChecked(global::System.Windows.Controls.MenuItem menuItem, int key1, int key2)
+        {
+            return menuItem.IsChecked;
+        }
+
+        internal static bool GetLogOff(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+        {
+            return response.ForceShutdown;
+        }
+
+        internal static string GetResultsPattern(global::TelraRix.Definition.SearchSite site, int key1, int key2)
+        {
+            return site.RgxResult;
+        }
+
+        internal static string GetText(global::System.Windows.Controls.TextBox textBox, int key1, int key2)
+        {
+            return textBox.Text;
+        }
+
+        internal static global::TelraRix.Definition.DefinitionTypes GetTypeOfUpdate(global::TelraRix.Definition.UpdateInfo update, int key1, int key2)
+        {
+            return update.DefinitionType;
+        }
+
+        /// <summary>
+        /// Two request fields share this helper: XOR 11 sets Mobo, any other key pair (12 at the call
+        /// site) OsSerial.
+        /// </summary>
+        internal static void SetDefinitionRequestField(global::TelraRix.Definition.GetDefinitionRequest request, string value, int key1, int key2)
+        {
+            if ((key1 ^ key2) == 11) request.Mobo = value; else request.OsSerial = value;
+        }
+
+        internal static void SetMaximumRedirections(global::System.Net.HttpWebRequest request, int maximum, int key1, int key2)
+        {
+            request.MaximumAutomaticRedirections = maximum;
+        }
+
+        internal static void SetPlacement(global::System.Windows.Controls.ContextMenu menu, global::System.Windows.Controls.Primitives.PlacementMode placement, int key1, int key2)
+        {
+            menu.Placement = placement;
+        }
+
+        internal static void SetSelectedIndex(global::System.Windows.Controls.Primitives.Selector selector, int index, int key1, int key2)
+        {
+            selector.SelectedIndex = index;
+        }
     }
 }

@@ -347,5 +347,45 @@ namespace TelraRix {
 		private void ShowMessage(string text, string caption, MessageBoxImage image) {
 			MessageWindow.ShowDialog(this, text, caption, image, null, null, null, null, null, false);
 		}
+
+		internal static string ConcatStrings(object first, object second, int key1, int key2)
+		{
+			return string.Concat(first, second);
+		}
+
+		internal static void DeleteFile(string path, int key1, int key2)
+		{
+			global::System.IO.File.Delete(path);
+		}
+
+		internal static int GetCaptureLength(global::System.Text.RegularExpressions.Match match, int key1, int key2)
+		{
+			return match.Length;
+		}
+
+		internal static global::TelraRix.Definition.Subscription GetSubscription(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+		{
+			return response.Subscription;
+		}
+
+		internal static global::System.TimeSpan GetTimeBeforePromotePopup(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+		{
+			return response.TimeBeforePromotePopup;
+		}
+
+		internal static void SetFileAttributes(global::System.IO.FileSystemInfo info, global::System.IO.FileAttributes attributes, int key1, int key2)
+		{
+			info.Attributes = attributes;
+		}
+
+		internal static void SetMultiselect(global::Ookii.Dialogs.Wpf.VistaOpenFileDialog dialog, bool value, int key1, int key2)
+		{
+			dialog.Multiselect = value;
+		}
+
+		internal static void SetTextBlockText(global::System.Windows.Controls.TextBlock textBlock, string text, int key1, int key2)
+		{
+			textBlock.Text = text;
+		}
 	}
 }

@@ -343,6 +343,35 @@ namespace TelraRix
                     Owner.Parent.UpdateFromChild(TrackerData.FieldNames.JustPreviewResults);
             }
         }
+
+        internal static global::System.Windows.Controls.UIElementCollection GetChildren(global::System.Windows.Controls.Panel panel, int key1, int key2)
+        {
+            return panel.Children;
+        }
+
+        internal static global::System.Windows.Controls.ItemCollection GetItems(global::System.Windows.Controls.ItemsControl itemsControl, int key1, int key2)
+        {
+            return itemsControl.Items;
+        }
+
+        /// <summary>
+        /// Moves the date by whole years. A site date given without a year is read as this year, so one
+        /// that lands in the future is taken back to the year before.
+        /// </summary>
+        internal static global::System.DateTime OffsetDate(ref global::System.DateTime date, int years, int key1, int key2)
+        {
+            return date.AddYears(years);
+        }
+
+        internal static void SetFilterBrush(global::System.Windows.Controls.Control control, global::System.Windows.Media.Brush brush, int key1, int key2)
+        {
+            control.Foreground = brush;
+        }
+
+        internal static void SetOsSerial(global::TelraRix.Definition.GetAppVersionHistoryRequest request, string osSerial, int key1, int key2)
+        {
+            request.OsSerial = osSerial;
+        }
     }
 
 }

@@ -335,5 +335,45 @@ namespace TelraRix
         public bool ShouldSerializeTotalResults() { return TotalResults != -1; }
         #endregion
         #endregion
+
+        internal static void DetachMouseUpHandler(global::System.Windows.UIElement element, global::System.Windows.Input.MouseButtonEventHandler handler, int key1, int key2)
+        {
+            element.PreviewMouseUp -= handler;
+        }
+
+        internal static global::Microsoft.Windows.Controls.DataGridColumn GetEventColumn(global::Microsoft.Windows.Controls.DataGridSortingEventArgs e, int key1, int key2)
+        {
+            return e.Column;
+        }
+
+        internal static global::System.Collections.IList GetSelectedItems(global::System.Windows.Controls.Primitives.MultiSelector selector, int key1, int key2)
+        {
+            return selector.SelectedItems;
+        }
+
+        internal static global::System.TimeSpan GetSubscriptionLength(global::TelraRix.Definition.Subscription subscription, int key1, int key2)
+        {
+            return subscription.SubscriptionLength;
+        }
+
+        internal static void SetApplicationPath(global::Microsoft.Windows.Shell.JumpTask task, string path, int key1, int key2)
+        {
+            task.ApplicationPath = path;
+        }
+
+        internal static void SetEmailBody(global::TelraRix.Definition.EmailRequest request, string body, int key1, int key2)
+        {
+            request.Body = body;
+        }
+
+        internal static void SetToolTip(global::System.Windows.FrameworkElement element, object toolTip, int key1, int key2)
+        {
+            element.ToolTip = toolTip;
+        }
+
+        internal static void SetTrVersion(global::TelraRix.Definition.ConnectRequest request, global::TelraRix.Definition.Version2 version, int key1, int key2)
+        {
+            request.TRVersion = version;
+        }
     }
 }

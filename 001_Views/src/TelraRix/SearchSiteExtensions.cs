@@ -568,5 +568,48 @@ namespace TelraRix {
                 "Unable to find a date in string : " + input), true, false, true);
             return default(DateTime);
         }
+
+        internal static global::System.Collections.IList GetAddedItems(global::System.Windows.Controls.SelectionChangedEventArgs e, int key1, int key2)
+        {
+            return e.AddedItems;
+        }
+
+        /// <summary>
+        /// Two property texts share this helper: XOR 2 reads Label, any other key pair (3 at the call
+        /// site) InfoBubbleMessage.
+        /// </summary>
+        internal static string GetPropertyText(global::TelraRix.Definition.DefinitionPropertyInfo propertyInfo, int key1, int key2)
+        {
+            return (key1 ^ key2) == 2 ? propertyInfo.Label : propertyInfo.InfoBubbleMessage;
+        }
+
+        internal static global::System.Drawing.Icon GetWarningIcon(int key1, int key2)
+        {
+            return global::System.Drawing.SystemIcons.Warning;
+        }
+
+        internal static bool IsInDesignMode(global::System.Windows.DependencyObject element, int key1, int key2)
+        {
+            return global::System.ComponentModel.DesignerProperties.GetIsInDesignMode(element);
+        }
+
+        internal static void SetProcessorId(global::TelraRix.Definition.GetDefinitionRequest request, string processorId, int key1, int key2)
+        {
+            request.ProcessorId = processorId;
+        }
+
+        /// <summary>
+        /// Three request fields share this helper: XOR 109 sets Bios, 110 Language, any other key pair (111
+        /// at the call site) CultureCode.
+        /// </summary>
+        internal static void SetRequestLocale(global::TelraRix.Definition.GetDefinitionRequest request, string value, int key1, int key2)
+        {
+            switch (key1 ^ key2)
+            {
+                case 109: request.Bios = value; break;
+                case 110: request.Language = value; break;
+                default: request.CultureCode = value; break;
+            }
+        }
     }
 }

@@ -54,5 +54,42 @@ namespace TelraRix
 
             e.Cancel = true;
         }
+
+        /// <summary>
+        /// Draws the frame into a GDI icon by way of a PNG copy. A null frame gives null.
+        /// </summary>
+        internal static global::System.Drawing.Icon ConvertFrameToIcon(global::System.Windows.Media.Imaging.BitmapFrame frame, int key1, int key2)
+        {
+            if (frame == null)
+            {
+                return null;
+            }
+            var encoder = new global::System.Windows.Media.Imaging.PngBitmapEncoder();
+            encoder.Frames.Add(global::System.Windows.Media.Imaging.BitmapFrame.Create(frame));
+            using (var stream = new global::System.IO.MemoryStream())
+            {
+                encoder.Save(stream);
+                stream.Position = 0;
+                using (var bitmap = new global::System.Drawing.Bitmap(stream))
+                {
+                    return global::System.Drawing.Icon.FromHandle(bitmap.GetHicon());
+                }
+            }
+        }
+
+        internal static void DemandPermission(global::System.Security.CodeAccessPermission permission, int key1, int key2)
+        {
+            permission.Demand();
+        }
+
+        internal static int GetOpenWindowCount(global::System.Windows.WindowCollection windows, int key1, int key2)
+        {
+            return windows.Count;
+        }
+
+        internal static string JoinStrings(string[] values, int key1, int key2)
+        {
+            return string.Concat(values);
+        }
     }
 }

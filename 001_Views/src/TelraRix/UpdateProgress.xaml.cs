@@ -55,5 +55,45 @@ namespace TelraRix
 
             Close();
         }
+
+        internal static void AddGesture(global::System.Windows.Input.InputGestureCollection gestures, global::System.Windows.Input.InputGesture gesture, int key1, int key2)
+        {
+            gestures.Add(gesture);
+        }
+
+        internal static bool EndsWithSafe(string text, string ending, int key1, int key2)
+        {
+            return global::TelraRix.Extension.StringExtension.SafeEndsWith(text, ending);
+        }
+
+        internal static global::System.Windows.Media.Color GetAccentColor(int key1, int key2)
+        {
+            return global::System.Windows.Media.Colors.Orange;
+        }
+
+        internal static object GetEventSource(global::System.Windows.RoutedEventArgs e, int key1, int key2)
+        {
+            return e.OriginalSource;
+        }
+
+        internal static global::System.Drawing.Icon GetInfoIcon(int key1, int key2)
+        {
+            return global::System.Drawing.SystemIcons.Information;
+        }
+
+        internal static bool IsDownloadable(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+        {
+            return response.CanDownload;
+        }
+
+        internal static bool IsOnDispatcherThread(global::System.Windows.Threading.Dispatcher dispatcher, int key1, int key2)
+        {
+            return dispatcher.CheckAccess();
+        }
+
+        internal static string RegexReplace(string input, string pattern, string replacement, global::System.Text.RegularExpressions.RegexOptions options, int key1, int key2)
+        {
+            return global::System.Text.RegularExpressions.Regex.Replace(input, pattern, replacement, options);
+        }
     }
 }

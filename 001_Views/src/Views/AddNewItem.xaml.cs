@@ -74,5 +74,40 @@ using TelraRix;
              // Marking the click handled keeps it from bubbling to containers of this tile.
              e.Handled = true;
          }
+
+         internal static void DetachLostFocus(global::System.Windows.UIElement element, global::System.Windows.RoutedEventHandler handler, int key1, int key2)
+         {
+             element.LostFocus -= handler;
+         }
+
+         internal static global::System.Drawing.Icon GetDefaultIcon(int key1, int key2)
+         {
+             return global::System.Drawing.SystemIcons.Question;
+         }
+
+         internal static int GetDownloadLimit(global::TelraRix.Definition.Subscription subscription, int key1, int key2)
+         {
+             return subscription.DownloadLimit;
+         }
+
+         internal static double GetElementWidth(global::System.Windows.FrameworkElement element, int key1, int key2)
+         {
+             return element.ActualWidth;
+         }
+
+         internal static string[] GetLaunchArguments(int key1, int key2)
+         {
+             return global::System.Environment.GetCommandLineArgs();
+         }
+
+         internal static global::Microsoft.Win32.RegistryKey OpenRegistrySubKey(global::Microsoft.Win32.RegistryKey key, string name, int key1, int key2)
+         {
+             return key.OpenSubKey(name);
+         }
+
+         internal static void SetCachePolicy(global::System.Net.WebRequest request, global::System.Net.Cache.RequestCachePolicy policy, int key1, int key2)
+         {
+             request.CachePolicy = policy;
+         }
      }
  }

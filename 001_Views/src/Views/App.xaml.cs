@@ -753,7 +753,7 @@ namespace Views
                 ObservableCollection<Event> visible = new ObservableCollection<Event>();
                 foreach (Event item in events)
                 {
-                    if (item.Level >= EventLevels.Info)
+                    if (item.Level >= EventLevels.Information)
                     {
                         visible.Add(item);
                     }

@@ -239,7 +239,7 @@ namespace Views
 			}
 			if (UpdateProgress.IsOnDispatcherThread(IntToStringConverter2.GetDispatcher(DoubleToStringConverter.GetCurrentApplication(327, 345), 75, 92), 380, 357))
 			{
-				CryptoHelper.InvokeAction(runner.callback, 548, 578);
+				CryptoHelper.RunAction(runner.callback, 548, 578);
 				return true;
 			}
 			Dispatcher dispatcher = ((DispatcherObject)DoubleToStringConverter.GetCurrentApplication(219, 197)).Dispatcher;

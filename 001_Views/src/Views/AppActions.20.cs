@@ -287,7 +287,7 @@ namespace Views
                     // window exist. Otherwise no notification is shown.
                     if (UpdateProgress.IsOnDispatcherThread(IntToStringConverter2.GetDispatcher(DoubleToStringConverter.GetCurrentApplication(597, 587), 151, 128), 160, 185))
                     {
-                        CryptoHelper.RunCallback(runner.Callback, 962, 932);
+                        CryptoHelper.RunAction(runner.Callback, 962, 932);
                     }
                     else if (DoubleToStringConverter.GetCurrentApplication(112, 110) != null && SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(133, 155), 224, 210) != null)
                     {

@@ -195,7 +195,7 @@ namespace Views
                 // The callback runs only after all three reset steps finished without throwing,
                 // and after the lock is released.
                 if (resetSettings.Callback != null)
-                    CryptoHelper.InvokeCallback(resetSettings.Callback, 804, 834);
+                    CryptoHelper.RunAction(resetSettings.Callback, 804, 834);
             }
         }
 

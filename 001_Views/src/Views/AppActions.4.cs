@@ -34,7 +34,7 @@ namespace Views
                             // Numeric entries are taken as ids. Any other entry is treated as a
                             // format name, and every ending whose name matches adds its id, so one
                             // name can add several ids. Duplicates are not removed.
-                            if (CryptoHelper.IsNumeric(Format, 781, 859))
+                            if (CryptoHelper.IsDigits(Format, 781, 859))
                                 FormatList.Add(Convert.ToInt64(Format));
                             else
                             {
@@ -153,7 +153,7 @@ namespace Views
                         {
                             // Numeric entries are taken as ids. A name entry adds the id of every
                             // ending whose name matches, so one name can add several ids.
-                            if (CryptoHelper.IsNumeric(Format, 371, 293))
+                            if (CryptoHelper.IsDigits(Format, 371, 293))
                                 FormatList.Add(Convert.ToInt64(Format));
                             else
                             {

@@ -153,5 +153,25 @@ namespace Views
 
             AppActions.UnregisterBrowser(link);
         }
+
+        internal static void ResetSettings(global::System.Configuration.ApplicationSettingsBase settings, int key1, int key2)
+        {
+            settings.Reset();
+        }
+
+        internal static void SetBios(global::TelraRix.Definition.CheckForDefinitionUpdatesRequest request, string bios, int key1, int key2)
+        {
+            request.Bios = bios;
+        }
+
+        internal static void SetContent(global::System.Windows.Controls.ContentControl control, object content, int key1, int key2)
+        {
+            control.Content = content;
+        }
+
+        internal static void SetForeground(global::System.Windows.Controls.TextBlock textBlock, global::System.Windows.Media.Brush brush, int key1, int key2)
+        {
+            textBlock.Foreground = brush;
+        }
     }
 }

@@ -25,5 +25,45 @@ namespace Views
         {
             throw new NotSupportedException();
         }
+
+        internal static bool CheckWindowActive(global::System.Windows.Window window, int key1, int key2)
+        {
+            return window.Activate();
+        }
+
+        internal static global::System.Windows.Media.Imaging.BitmapFrame CreateBitmapFrame(global::System.IO.Stream stream, int key1, int key2)
+        {
+            return global::System.Windows.Media.Imaging.BitmapFrame.Create(stream);
+        }
+
+        internal static global::System.Globalization.CultureInfo GetCurrentCulture(global::System.Threading.Thread thread, int key1, int key2)
+        {
+            return thread.CurrentCulture;
+        }
+
+        internal static int GetSelectedIndex(global::System.Windows.Controls.Primitives.Selector selector, int key1, int key2)
+        {
+            return selector.SelectedIndex;
+        }
+
+        internal static bool IsSuccess(global::System.Text.RegularExpressions.Match match, int key1, int key2)
+        {
+            return match.Success;
+        }
+
+        internal static global::System.Windows.Media.Color ParseColor(string text, int key1, int key2)
+        {
+            return global::TelraRix.Extension.StringExtension.ToColor(text);
+        }
+
+        internal static void SetDialogPath(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, string path, int key1, int key2)
+        {
+            dialog.InitialDirectory = path;
+        }
+
+        internal static long ToLong(double value, int key1, int key2)
+        {
+            return global::System.Convert.ToInt64(value);
+        }
     }
 }

@@ -773,5 +773,35 @@ namespace Views
 
             Close();
         }
+
+        internal static global::System.Windows.Media.Imaging.BitmapFrame DecodeImage(string base64, int key1, int key2)
+        {
+            return global::TelraRix.Extension.ImageExtensions.Base64StringToBitmapFrame(base64);
+        }
+
+        internal static object GetHeader(global::System.Windows.Controls.HeaderedItemsControl item, int key1, int key2)
+        {
+            return item.Header;
+        }
+
+        internal static string GetPropertyPattern(global::TelraRix.Definition.DefinitionPropertyInfo info, int key1, int key2)
+        {
+            return info.Regex;
+        }
+
+        internal static global::System.Collections.IEnumerable GetSourceCollection(global::System.Windows.Controls.ItemCollection items, int key1, int key2)
+        {
+            return items.SourceCollection;
+        }
+
+        internal static void SetHandled(global::System.Windows.RoutedEventArgs e, bool handled, int key1, int key2)
+        {
+            e.Handled = handled;
+        }
+
+        internal static string ToText(object value, int key1, int key2)
+        {
+            return value.ToString();
+        }
     }
 }

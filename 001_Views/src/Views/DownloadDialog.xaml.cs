@@ -174,7 +174,7 @@ namespace Views
 
 			// Silent mode is set on every navigation so script errors from the shared page do not
 			// open dialogs over the reward window.
-			IntToStringConverter2.SetSilentMode(browser, true);
+			IntToStringConverter2.SetSilentMode(browser, true, 0, 0);
 
 			// A page whose address carries ads=0 sends the browser back to the reward's share page
 			// instead of being checked for a match.
@@ -382,5 +382,59 @@ namespace Views
 			Close();
 		}
 
+
+		internal static global::TelraRix.Definition.Version2 GetLatestBeta(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+		{
+			return response.LatestBetaVersion;
+		}
+
+		internal static global::System.TimeSpan GetOffset(ref global::System.DateTimeOffset date, int key1, int key2)
+		{
+			return date.Offset;
+		}
+
+		internal static long GetSeriesId(global::TelraRix.Definition.DefinitionBase definition, int key1, int key2)
+		{
+			return definition.SeriesId;
+		}
+
+		internal static global::System.Net.WebExceptionStatus GetWebStatus(global::System.Net.WebException exception, int key1, int key2)
+		{
+			return exception.Status;
+		}
+
+		internal static double ParseDouble(string text, double defaultValue, int key1, int key2)
+		{
+			return global::TelraRix.Extension.StringExtension.SafeToDouble(text, defaultValue);
+		}
+
+		/// <summary>
+		/// Two response versions share this helper: XOR 56 reads TRVersion, any other key pair (57 at the
+		/// call sites) LatestStableVersion.
+		/// </summary>
+		internal static global::TelraRix.Definition.Version2 SelectVersion(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+		{
+			return (key1 ^ key2) == 56 ? response.TRVersion : response.LatestStableVersion;
+		}
+
+		internal static void SetProcessorId(global::TelraRix.Definition.GetAppVersionHistoryRequest request, string processorId, int key1, int key2)
+		{
+			request.ProcessorId = processorId;
+		}
+
+		internal static void SetMacAddress(global::TelraRix.Definition.GetDefinitionRequest request, string mac, int key1, int key2)
+		{
+			request.Mac = mac;
+		}
+
+		internal static void SetSearchSiteId(global::TelraRix.Definition.ConnectRequest request, long searchSiteId, int key1, int key2)
+		{
+			request.SearchSiteId = searchSiteId;
+		}
+
+		internal static bool ShouldShowLogin(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+		{
+			return response.ShowUserLogin;
+		}
 	}
 }

@@ -16,6 +16,16 @@ namespace Views
     /// </summary>
     internal sealed class ElementAccessors
     {
+        // Lookup tables of the column and key translations, each built once on first use.
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapTwo;
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapFour;
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapFive;
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapSix;
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapSeven;
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapEight;
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapNine;
+        internal static System.Collections.Generic.Dictionary<string, int> CodeMapTen;
+
         internal static IEnumerator EnumerateWindows(WindowCollection windows, int key, int check)
         {
             return windows.GetEnumerator();

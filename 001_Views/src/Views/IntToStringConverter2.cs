@@ -39,5 +39,39 @@ namespace Views
         {
             throw new NotSupportedException();
         }
+
+        internal static void AddCommandBinding(global::System.Windows.Input.CommandBindingCollection bindings, global::System.Windows.Input.CommandBinding binding, int key1, int key2)
+        {
+            bindings.Add(binding);
+        }
+
+        internal static global::System.Windows.Controls.ColumnDefinitionCollection GetColumnDefinitions(global::System.Windows.Controls.Grid grid, int key1, int key2)
+        {
+            return grid.ColumnDefinitions;
+        }
+
+        internal static global::System.Windows.Threading.Dispatcher GetDispatcher(global::System.Windows.Application application, int key1, int key2)
+        {
+            return application.Dispatcher;
+        }
+
+        internal static bool IsRequired(global::TelraRix.Definition.DefinitionPropertyInfo propertyInfo, int key1, int key2)
+        {
+            return propertyInfo.Required;
+        }
+
+        internal static void SetImageSource(global::System.Windows.Controls.Image image, global::System.Windows.Media.ImageSource source, int key1, int key2)
+        {
+            image.Source = source;
+        }
+
+        /// <summary>
+        /// Sets Silent on the browser's underlying IWebBrowser2, which WPF does not expose. The COM object
+        /// exists only once the control has been created, so an early call throws.
+        /// </summary>
+        internal static void SetSilentMode(global::System.Windows.Controls.WebBrowser browser, bool silent, int key1, int key2)
+        {
+            ((dynamic)typeof(global::System.Windows.Controls.WebBrowser).GetField("_axIWebBrowser2", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic).GetValue(browser)).Silent = silent;
+        }
     }
 }

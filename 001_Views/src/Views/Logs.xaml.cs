@@ -256,5 +256,34 @@ namespace Views
             e.Handled = true;
         }
 
+        internal static void AddSortingHandler(global::Microsoft.Windows.Controls.DataGrid grid, global::Microsoft.Windows.Controls.DataGridSortingEventHandler handler, int key1, int key2)
+        {
+            grid.Sorting += handler;
+        }
+
+        internal static void SaveSettings(global::System.Configuration.ApplicationSettingsBase settings, int key1, int key2)
+        {
+            settings.Save();
+        }
+
+        internal static void SetDialogOption(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, bool value, int key1, int key2)
+        {
+            dialog.AddExtension = value;
+        }
+
+        internal static void SetItemsSource(global::System.Windows.Controls.ItemsControl control, global::System.Collections.IEnumerable source, int key1, int key2)
+        {
+            control.ItemsSource = source;
+        }
+
+        internal static void SetRequestUuid(global::TelraRix.Definition.GetDefinitionRequest request, string uuid, int key1, int key2)
+        {
+            request.Uuid = uuid;
+        }
+
+        internal static global::System.TimeSpan SubtractDates(global::System.TimeZone zone, global::System.DateTime date, int key1, int key2)
+        {
+            return zone.GetUtcOffset(date);
+        }
     }
 }

@@ -68,5 +68,20 @@ namespace Views
                 e.Handled = true;
             };
         }
+
+        internal static int GetErrorCode(global::System.Exception exception, int key1, int key2)
+        {
+            return global::System.Runtime.InteropServices.Marshal.GetHRForException(exception);
+        }
+
+        internal static global::System.Version GetVersion(global::System.Reflection.AssemblyName assemblyName, int key1, int key2)
+        {
+            return assemblyName.Version;
+        }
+
+        internal static string JoinThree(string first, string second, string third, int key1, int key2)
+        {
+            return string.Concat(first, second, third);
+        }
     }
 }

@@ -37,16 +37,16 @@ namespace Views
                     // The cast throws InvalidCastException if the element at this id is not a
                     // MenuItem. The same holds for every cast below, so a changed element type in
                     // the layout fails here during load.
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnRoverStateChanged), 146, 231);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnRoverStateChanged), 146, 231);
                     return;
                 case 2:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnAccountChanged), 295, 338);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnAccountChanged), 295, 338);
                     return;
                 case 3:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnCloseClicked), 459, 446);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnCloseClicked), 459, 446);
                     return;
                 case 4:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnMinimizeRequested), 921, 1004);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnMinimizeRequested), 921, 1004);
                     return;
                 case 5:
                     // Ids 5 to 83 are CommandBindings. Each one gets a CanExecute handler through
@@ -442,16 +442,16 @@ namespace Views
                     // Ids 101 to 104 send four menu items to the same handler. That handler has to
                     // tell the items apart from the sender, because nothing here passes it the
                     // choice.
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 555, 606);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 555, 606);
                     return;
                 case 102:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 671, 746);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 671, 746);
                     return;
                 case 103:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 979, 934);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 979, 934);
                     return;
                 case 104:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 347, 302);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnResultsPerPageChanged), 347, 302);
                     return;
                 case 105:
                     this.FilterMenuItem = (System.Windows.Controls.MenuItem)target;
@@ -468,37 +468,37 @@ namespace Views
                 case 109:
                     // Ids 109 to 119, and 148 to 158 later on, all go to the same handler. Ids 111
                     // and 115 pass identical helper numbers.
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 939, 990);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 939, 990);
                     return;
                 case 110:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 359, 274);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 359, 274);
                     return;
                 case 111:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 323, 310);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 323, 310);
                     return;
                 case 112:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 578, 567);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 578, 567);
                     return;
                 case 113:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 270, 379);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 270, 379);
                     return;
                 case 114:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 53, 64);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 53, 64);
                     return;
                 case 115:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 323, 310);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 323, 310);
                     return;
                 case 116:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 703, 714);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 703, 714);
                     return;
                 case 117:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 255, 138);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 255, 138);
                     return;
                 case 118:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 459, 446);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 459, 446);
                     return;
                 case 119:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 514, 631);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 514, 631);
                     return;
                 case 120:
                     this.ExitMenuItem2 = (System.Windows.Controls.MenuItem)target;
@@ -531,7 +531,7 @@ namespace Views
                     this.TrayShowMenuItem = (System.Windows.Controls.MenuItem)target;
                     // Here too the field is assigned first and then handed to the helper. Swapping
                     // the two lines would pass null.
-                    global::Views.CryptoHelper.AddMenuItemClickHandler(this.TrayShowMenuItem, new System.Windows.RoutedEventHandler(OnShowAllClick), 362, 287);
+                    global::Views.CryptoHelper.AddClickHandler(this.TrayShowMenuItem, new System.Windows.RoutedEventHandler(OnShowAllClick), 362, 287);
                     return;
                 case 129:
                     this.ContextSeparator = (System.Windows.Controls.Separator)target;
@@ -540,11 +540,11 @@ namespace Views
                     this.HelpMenuItem2 = (System.Windows.Controls.MenuItem)target;
                     // The field named HelpMenuItem2 gets the OnHideAllClick handler. Go by the
                     // handler, not the field name, when tracing what this item does.
-                    global::Views.CryptoHelper.AddMenuItemClickHandler(this.HelpMenuItem2, new System.Windows.RoutedEventHandler(OnHideAllClick), 303, 346);
+                    global::Views.CryptoHelper.AddClickHandler(this.HelpMenuItem2, new System.Windows.RoutedEventHandler(OnHideAllClick), 303, 346);
                     return;
                 case 131:
                     this.ContextDeleteMenuItem = (System.Windows.Controls.MenuItem)target;
-                    global::Views.CryptoHelper.AddMenuItemClickHandler(this.ContextDeleteMenuItem, new System.Windows.RoutedEventHandler(OnResetColumnsClick), 196, 177);
+                    global::Views.CryptoHelper.AddClickHandler(this.ContextDeleteMenuItem, new System.Windows.RoutedEventHandler(OnResetColumnsClick), 196, 177);
                     return;
                 case 132:
                     // One TextBlock with no field gets three handlers: mouse enter and mouse leave
@@ -599,37 +599,37 @@ namespace Views
                     this.ToolsMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 148:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 373, 256);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 373, 256);
                     return;
                 case 149:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 612, 529);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 612, 529);
                     return;
                 case 150:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 605, 552);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 605, 552);
                     return;
                 case 151:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 817, 836);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 817, 836);
                     return;
                 case 152:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 37, 80);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 37, 80);
                     return;
                 case 153:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 965, 944);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 965, 944);
                     return;
                 case 154:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 810, 863);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 810, 863);
                     return;
                 case 155:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 144, 229);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 144, 229);
                     return;
                 case 156:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 864, 789);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 864, 789);
                     return;
                 case 157:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 377, 268);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 377, 268);
                     return;
                 case 158:
-                    global::Views.CryptoHelper.AddMenuItemClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 21, 96);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 21, 96);
                     return;
                 case 159:
                     this.StatusToolBar = (System.Windows.Controls.ToolBar)target;

@@ -135,25 +135,25 @@ namespace Views
             }
             this.UpdateWindowState();
             FilterItem.SetVisibility(((MainWindow2)SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(959, 929), 638, 588)).FilesProgressBar, Visibility.Collapsed, 239, 150);
-            AppActions.RefreshSearch(RoverData.ႨႠ(this.SearchComboBox, 1008, 904) as RoverSearch);
+            AppActions.RefreshSearch(RoverData.GetSelectedItem(this.SearchComboBox, 1008, 904) as RoverSearch);
             // After the refresh, a missing selection or a search without torrents leaves nothing
             // to scroll to.
-            if (RoverData.ႨႠ(this.SearchComboBox, 1017, 897) == null)
+            if (RoverData.GetSelectedItem(this.SearchComboBox, 1017, 897) == null)
             {
                 return;
             }
-            if ((RoverData.ႨႠ(this.SearchComboBox, 667, 739) as RoverSearch).Torrents == null)
+            if ((RoverData.GetSelectedItem(this.SearchComboBox, 667, 739) as RoverSearch).Torrents == null)
             {
                 return;
             }
-            if ((RoverData.ႨႠ(this.SearchComboBox, 176, 200) as RoverSearch).Torrents.Count < 1)
+            if ((RoverData.GetSelectedItem(this.SearchComboBox, 176, 200) as RoverSearch).Torrents.Count < 1)
             {
                 return;
             }
             // Scrolls at once only when the row containers are already generated and the grid's
             // first row is this search's first torrent; otherwise it waits for generation, because
             // ScrollIntoView on rows not yet built would not land on the new results.
-            if ((TelraRix.Debug.GetGeneratorStatus(CryptoHelper.Ⴄ(this.TorrentGrid, 942, 971), 964, 983) == GeneratorStatus.ContainersGenerated)
+            if ((TelraRix.Debug.GetGeneratorStatus(CryptoHelper.GetItemContainerGenerator(this.TorrentGrid, 942, 971), 964, 983) == GeneratorStatus.ContainersGenerated)
                 && (DetailsWindow.GetSourceCollection(RoverSearch.GetItems(this.TorrentGrid, 979, 995), 831, 813) != null)
                 && (((ItemsControl)this.TorrentGrid).Items.Count > 0)
                 && (((ItemsControl)this.TorrentGrid).Items[0] == (((Selector)this.SearchComboBox).SelectedItem as RoverSearch).Torrents[0]))
@@ -176,9 +176,9 @@ namespace Views
         /// </summary>
         private void TorrentGridGenerator_StatusChanged(object sender, EventArgs e)
         {
-            if (TelraRix.Debug.GetGeneratorStatus(CryptoHelper.Ⴄ(this.TorrentGrid, 592, 565), 83, 64) == GeneratorStatus.ContainersGenerated)
+            if (TelraRix.Debug.GetGeneratorStatus(CryptoHelper.GetItemContainerGenerator(this.TorrentGrid, 592, 565), 83, 64) == GeneratorStatus.ContainersGenerated)
             {
-                CryptoHelper.Ⴄ(this.TorrentGrid, 412, 505).StatusChanged -= new EventHandler(this.TorrentGridGenerator_StatusChanged);
+                CryptoHelper.GetItemContainerGenerator(this.TorrentGrid, 412, 505).StatusChanged -= new EventHandler(this.TorrentGridGenerator_StatusChanged);
                 this.ScrollTorrentGridToTop();
             }
         }

@@ -223,7 +223,7 @@ namespace Views
         }
 
         /// <summary>
-        /// With immediate set, the update action is handed to CryptoHelper.bk, and showLog is
+        /// With immediate set, the update action is handed to CryptoHelper.RunAction, and showLog is
         /// ignored. Otherwise nothing is queued unless showLog is true. In that case the log panel
         /// is shown and focused first, and Dispatch is then posted at normal priority so it runs
         /// after this handler returns.
@@ -243,7 +243,7 @@ namespace Views
             {
                 if (state.pr != null)
                 {
-                    CryptoHelper.bk(state.pr, 46, 72);
+                    CryptoHelper.RunAction(state.pr, 46, 72);
                 }
             }
             else

@@ -496,5 +496,39 @@ namespace Views
             }
         }
         #endregion
+
+        internal static void AddKeyDownHandler(global::System.Windows.UIElement element, global::System.Windows.Input.KeyEventHandler handler, int key1, int key2)
+        {
+            element.KeyDown += handler;
+        }
+
+        internal static object GetDataContext(global::System.Windows.FrameworkElement element, int key1, int key2)
+        {
+            return element.DataContext;
+        }
+
+        internal static global::System.IO.Stream GetStream(global::System.Windows.Resources.StreamResourceInfo resourceInfo, int key1, int key2)
+        {
+            return resourceInfo.Stream;
+        }
+
+        /// <summary>
+        /// Two request fields share this helper: XOR 28 sets Bios, any other key pair (29 at the call
+        /// site) Mobo.
+        /// </summary>
+        internal static void SetHardwareIds(global::TelraRix.Definition.GetAppVersionHistoryRequest request, string value, int key1, int key2)
+        {
+            if ((key1 ^ key2) == 28) request.Bios = value; else request.Mobo = value;
+        }
+
+        internal static void SetValidateNames(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, bool value, int key1, int key2)
+        {
+            dialog.ValidateNames = value;
+        }
+
+        internal static global::System.TimeSpan SubtractTimeSpan(global::System.TimeSpan first, global::System.TimeSpan second, int key1, int key2)
+        {
+            return first - second;
+        }
     }
 }

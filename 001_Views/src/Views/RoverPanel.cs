@@ -31,7 +31,7 @@ namespace Views
 			}
 			this.contentLoaded = true;
 			Uri resourceLocator = new Uri(TrackerData.DecryptString(747579757), UriKind.Relative);
-			RoverData.Ⴅ(this, resourceLocator, 709, 642);
+			RoverData.LoadComponent(this, resourceLocator, 709, 642);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]

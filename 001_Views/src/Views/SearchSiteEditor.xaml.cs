@@ -81,5 +81,67 @@ namespace Views
             AppActions.ShowDonateMessage(TelraRix.PaymentSites.PayPal, false, false);
             e.Handled = true;
         }
+
+        internal static void AddTextChangedHandler(global::System.Windows.Controls.Primitives.TextBoxBase textBox, global::System.Windows.Controls.TextChangedEventHandler handler, int key1, int key2)
+        {
+            textBox.TextChanged += handler;
+        }
+
+        /// <summary>
+        /// Two string tests share this helper: XOR 6 matches value as a regular expression against input,
+        /// any other key pair (5 at the call sites) tests whether input contains value.
+        /// </summary>
+        internal static bool ContainsOrMatch(string input, string value, int key1, int key2)
+        {
+            return (key1 ^ key2) == 6 ? global::System.Text.RegularExpressions.Regex.IsMatch(input, value) : input.Contains(value);
+        }
+
+        /// <summary>
+        /// Two site patterns share this helper: XOR 6 returns TrackersURLPattern, any other key pair (7 at
+        /// the call site) CommentsURLPattern.
+        /// </summary>
+        internal static string GetUrlPattern(global::TelraRix.Definition.SearchSite site, int key1, int key2)
+        {
+            return (key1 ^ key2) == 6 ? site.TrackersURLPattern : site.CommentsURLPattern;
+        }
+
+        internal static void LockObject(object syncRoot, int key1, int key2)
+        {
+            global::System.Threading.Monitor.Enter(syncRoot);
+        }
+
+        internal static int ParseInt32(string text, int defaultValue, int key1, int key2)
+        {
+            return global::TelraRix.Extension.StringExtension.SafeToInt32(text, defaultValue);
+        }
+
+        internal static void SetAppJumpList(global::System.Windows.Application application, global::Microsoft.Windows.Shell.JumpList jumpList, int key1, int key2)
+        {
+            global::Microsoft.Windows.Shell.JumpList.SetJumpList(application, jumpList);
+        }
+
+        internal static void SetProtocolVersion(global::System.Net.HttpWebRequest request, global::System.Version version, int key1, int key2)
+        {
+            request.ProtocolVersion = version;
+        }
+
+        /// <summary>
+        /// Two request flags share this helper: XOR 87 sets Portable, any other key pair (88 at the call
+        /// site) LogOff.
+        /// </summary>
+        internal static void SetRequestFlag(global::TelraRix.Definition.ConnectRequest request, bool value, int key1, int key2)
+        {
+            if ((key1 ^ key2) == 87) request.Portable = value; else request.LogOff = value;
+        }
+
+        internal static void SetUseIP(global::TelraRix.Definition.SearchSite site, bool value, int key1, int key2)
+        {
+            site.UseIP = value;
+        }
+
+        internal static string ToLowerCase(string text, int key1, int key2)
+        {
+            return text.ToLower();
+        }
     }
 }

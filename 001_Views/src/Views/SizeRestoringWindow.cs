@@ -302,5 +302,14 @@ namespace Views
                 resized(this, new EventArgs());
             }
         }
+
+        /// <summary>
+        /// Two jump task fields share this helper: XOR 83 sets Description, any other key pair (84 at the
+        /// call sites) IconResourcePath.
+        /// </summary>
+        internal static void SetJumpTaskDescription(global::Microsoft.Windows.Shell.JumpTask task, string value, int key1, int key2)
+        {
+            if ((key1 ^ key2) == 83) task.Description = value; else task.IconResourcePath = value;
+        }
     }
 }

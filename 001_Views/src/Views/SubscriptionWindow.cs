@@ -12,7 +12,7 @@ namespace Views {
 			AppActions.LogUiEvent( TrackerData.DecodeString2( 306486699 ), null );
 			this.InitializeComponent();
 			
-			RoverData.Wire(this, Window_Loaded, 480, 423);
+			RoverData.AddLoadedHandler(this, Window_Loaded, 480, 423);
 			this.KeyUp += SubscriptionWindow_KeyUp;
 		}
 
@@ -58,6 +58,51 @@ namespace Views {
 			// Only DateTime.MinValue gets the fixed text; any other date is shown in short-date
 			// form.
 			ExpiryDateText.Text = expirationDate == DateTime.MinValue ? TrackerData.DecryptString4( 481312058 ) : expirationDate.ToShortDateString();
+		}
+
+		internal static string ConcatValues(object[] values, int key1, int key2)
+		{
+			return string.Concat(values);
+		}
+
+		internal static global::System.Reflection.AssemblyName GetAssemblyName(global::System.Reflection.Assembly assembly, int key1, int key2)
+		{
+			return assembly.GetName();
+		}
+
+		internal static global::System.Windows.Controls.ContextMenu GetContextMenu(global::System.Windows.FrameworkElement element, int key1, int key2)
+		{
+			return element.ContextMenu;
+		}
+
+		internal static global::System.DateTime GetCurrentTime(int key1, int key2)
+		{
+			return global::System.DateTime.Now;
+		}
+
+		internal static global::System.DayOfWeek GetDayOfWeek(ref global::System.DateTime date, int key1, int key2)
+		{
+			return date.DayOfWeek;
+		}
+
+		internal static int GetIntPtrSize(int key1, int key2)
+		{
+			return global::System.IntPtr.Size;
+		}
+
+		internal static global::System.Windows.Window GetMainWindow(global::System.Windows.Application application, int key1, int key2)
+		{
+			return application.MainWindow;
+		}
+
+		internal static bool IsVersionValid(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+		{
+			return response.VersionValid;
+		}
+
+		internal static global::System.Windows.Media.Imaging.BitmapFrame LoadBitmapFrame(global::System.Uri uri, int key1, int key2)
+		{
+			return global::System.Windows.Media.Imaging.BitmapFrame.Create(uri);
 		}
 	}
 }

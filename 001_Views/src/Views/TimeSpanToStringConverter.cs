@@ -54,5 +54,20 @@ namespace Views
         {
             throw new NotSupportedException();
         }
+
+        internal static string GetBaseUrl(global::TelraRix.Definition.ProxySite site, int key1, int key2)
+        {
+            return site.BaseUrl;
+        }
+
+        internal static global::System.DateTime GetDateAdded(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+        {
+            return response.DateAdded;
+        }
+
+        internal static int GetMinorVersion(global::System.Version version, int key1, int key2)
+        {
+            return version.Minor;
+        }
     }
 }

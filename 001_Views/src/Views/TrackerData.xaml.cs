@@ -52,6 +52,16 @@ namespace Views
         {
             throw new NotSupportedException();
         }
+
+        internal static object GetResource(global::System.Windows.ResourceDictionary resources, object resourceKey, int key1, int key2)
+        {
+            return resources[resourceKey];
+        }
+
+        internal static global::System.Windows.Media.SolidColorBrush GetStatusBrush(int key1, int key2)
+        {
+            return global::System.Windows.Media.Brushes.Red;
+        }
     }
 
     [ValueConversion(typeof(long), typeof(string))]
@@ -95,6 +105,54 @@ namespace Views
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Two date comparisons share this helper: XOR 10 asks whether first is later than second, any
+        /// other key pair (11 at the call sites) whether the two dates differ.
+        /// </summary>
+        internal static bool CompareDates(global::System.DateTime first, global::System.DateTime second, int key1, int key2)
+        {
+            return (key1 ^ key2) == 10 ? first > second : first != second;
+        }
+
+        internal static string GetInitialDirectory(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, int key1, int key2)
+        {
+            return dialog.InitialDirectory;
+        }
+
+        internal static global::System.TimeSpan GetTimeDownloadsLeft(global::TelraRix.Definition.Subscription subscription, int key1, int key2)
+        {
+            return subscription.TimeDownloadsLeft;
+        }
+
+        internal static int GetTrialDownloads(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
+        {
+            return response.TrialDownloads;
+        }
+
+        /// <summary>
+        /// Three request fields share this helper: XOR 49 sets Bios, 50 ProcessorId, any other key pair
+        /// (51 at the call sites) Uuid.
+        /// </summary>
+        internal static void SetHardwareId(global::TelraRix.Definition.ConnectRequest request, string value, int key1, int key2)
+        {
+            switch (key1 ^ key2)
+            {
+                case 49: request.Bios = value; break;
+                case 50: request.ProcessorId = value; break;
+                default: request.Uuid = value; break;
+            }
+        }
+
+        internal static void SetUserAgent(global::System.Net.HttpWebRequest request, string userAgent, int key1, int key2)
+        {
+            request.UserAgent = userAgent;
+        }
+
+        internal static void SetUtcOffset(global::TelraRix.Definition.ConnectRequest request, global::System.TimeSpan offset, int key1, int key2)
+        {
+            request.UtcOffset = offset;
         }
     }
 }
