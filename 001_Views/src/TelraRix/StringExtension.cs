@@ -211,33 +211,43 @@ namespace TelraRix.Extension
 
         /// <summary>
         /// Fills each {Name} of a URL pattern with the value of the property Name of the first
-        /// parameter that has one. Values get the site's replacement strings and, where asked,
-        /// URL encoding. With removeUnresolved, a placeholder no parameter fills is dropped; else
-        /// it stays for a later step (such as {IP}).
+        /// parameter that has one; a parameter that is itself text (such as the address a proxy
+        /// pattern wraps) fills a placeholder that no property fills. Values get the site's
+        /// replacement strings and, where asked, URL encoding. With removeUnresolved, a placeholder
+        /// nothing fills is dropped; else it stays for a later step (such as {IP}).
         /// </summary>
         public static string ParsePattern(this string pattern, List<object> parameters, List<KVP<string, string>> replacements, bool urlEncode, bool removeUnresolved)
         {
             if (string.IsNullOrEmpty(pattern)) { return null; }
+            parameters = parameters ?? new List<object>();
             return Regex.Replace(pattern, @"\{(\w+)\}", match =>
             {
                 string name = match.Groups[1].Value;
-                foreach (object parameter in parameters ?? new List<object>())
+                foreach (object parameter in parameters)
                 {
-                    PropertyInfo property = parameter == null ? null : parameter.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                    if (property == null || property.GetIndexParameters().Length > 0) { continue; }
-                    object value = property.GetValue(parameter, null);
-                    string text = value == null ? string.Empty : Convert.ToString(value, CultureInfo.InvariantCulture);
-                    if (replacements != null)
+                    PropertyInfo property = parameter == null || parameter is string ? null : parameter.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                    if (property != null && property.GetIndexParameters().Length == 0)
                     {
-                        foreach (var kvp in replacements.Where(r => !string.IsNullOrEmpty(r.Key)))
-                        {
-                            text = text.Replace(kvp.Key, kvp.Value ?? string.Empty);
-                        }
+                        return FillValue(property.GetValue(parameter, null), replacements, urlEncode);
                     }
-                    return urlEncode ? text.UrlEncode() : text;
                 }
+                string text = parameters.OfType<string>().FirstOrDefault();
+                if (text != null) { return FillValue(text, replacements, urlEncode); }
                 return removeUnresolved ? string.Empty : match.Value;
             });
+        }
+
+        private static string FillValue(object value, List<KVP<string, string>> replacements, bool urlEncode)
+        {
+            string text = value == null ? string.Empty : Convert.ToString(value, CultureInfo.InvariantCulture);
+            if (replacements != null)
+            {
+                foreach (var kvp in replacements.Where(r => !string.IsNullOrEmpty(r.Key)))
+                {
+                    text = text.Replace(kvp.Key, kvp.Value ?? string.Empty);
+                }
+            }
+            return urlEncode ? text.UrlEncode() : text;
         }
 
         /// <summary>
