@@ -42,8 +42,8 @@ namespace TelraRix
         /// Keys run 0 to 10. Keys 5 to 9 repeat the values of keys 0 to 4, and key 10 repeats key
         /// 6. Interning lets equal values share one instance.
         /// </summary>
-        public static readonly Dictionary<int, string> Separators = new Dictionary<int, string> { {0, "­"}, {1, String.Intern(0x2002.ToString())}, {2, String.Intern(0x2003.ToString())}, {3, String.Intern(0x2004.ToString())}, {4, String.Intern(0x2005.ToString())},{5, "­"}, {6, String.Intern(0x2002.ToString())}, {7, String.Intern(0x2003.ToString())}, {8, String.Intern(0x2004.ToString())} , {9, String.Intern(0x2005.ToString())}, {10, (String.Intern(0x2002.ToString()))} }; 
-        public static readonly string regexSeparator = String.Intern(0x200b.ToString());
+        public static readonly Dictionary<int, string> Separators = new Dictionary<int, string> { {0, "­"}, {1, String.Intern(((char)0x2002).ToString())}, {2, String.Intern(((char)0x2003).ToString())}, {3, String.Intern(((char)0x2004).ToString())}, {4, String.Intern(((char)0x2005).ToString())},{5, "­"}, {6, String.Intern(((char)0x2002).ToString())}, {7, String.Intern(((char)0x2003).ToString())}, {8, String.Intern(((char)0x2004).ToString())} , {9, String.Intern(((char)0x2005).ToString())}, {10, (String.Intern(((char)0x2002).ToString()))} }; 
+        public static readonly string regexSeparator = String.Intern(((char)0x200b).ToString());
 
 
         /// <summary>

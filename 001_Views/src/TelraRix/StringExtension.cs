@@ -156,19 +156,25 @@ namespace TelraRix.Extension
         }
 
         /// <summary>
-        /// Keeps printable ASCII, tabs and line breaks; drops every other character.
+        /// Drops the ASCII control characters that don't show (all below a space but tab and the
+        /// line breaks, and DEL); every other character stays.
         /// </summary>
         public static string CleanNonVisibleAsciiCharacters(this string input)
         {
             if (input == null) { return null; }
-            return new string(input.Where(c => (c >= ' ' && c <= '~') || c == '\t' || c == '\r' || c == '\n').ToArray());
+            return new string(input.Where(c => !((c < ' ' && c != '\t' && c != '\r' && c != '\n') || c == '\u007f')).ToArray());
         }
 
+        /// <summary>
+        /// A version from text such as "1.2" or "1.2.3.4"; a missing build number is 0, so that
+        /// every version has the three parts Version2 compares. Null for text that is no version.
+        /// </summary>
         public static Version ToVersion(this string input)
         {
             if (string.IsNullOrEmpty(input)) { return null; }
             Version version;
-            return Version.TryParse(input.Trim(), out version) ? version : null;
+            if (!Version.TryParse(input.Trim(), out version)) { return null; }
+            return version.Build >= 0 ? version : new Version(version.Major, version.Minor, 0);
         }
 
         public static string UrlEncode(this string input)

@@ -28,7 +28,9 @@ namespace TelraRix
         private string _leechers;
         private string _downloads;
         private string _tracker;
-        private Color _foregroundColor = Colors.Black;
+        // Held as text ("#AARRGGBB"), not as a Color, so that the class, which also holds the
+        // program's hidden-string calls, loads where WPF is absent.
+        private string _foregroundColor = "#FF000000";
         #endregion
 
         #region public attributes
@@ -105,10 +107,10 @@ namespace TelraRix
         [XmlIgnore]
         public Color ForegroundColor
         {
-            get { return _foregroundColor; }
+            get { return TelraRix.Extension.StringExtension.ToColor(_foregroundColor); }
             set
             {
-                _foregroundColor = value;
+                _foregroundColor = value.ToString();
                 NotifyPropertyChanged("ForegroundColor");
             }
         }

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TelraRix.Extension;
+using Xunit;
+
+namespace TelraRix.Tests
+{
+    // The rover file job: SaveRoversWorker writes rovers.SerializeToString() (MainWindow2.5.cs:300),
+    // AppActions.ReadSanitizedFile cleans the text it reads (AppActions.6.cs:357) and ParseTrfFiles
+    // turns it into content.DeserializeFromString<List<RoverData>>() (AppActions.8.cs:135).
+    // Those AppActions methods cannot run under Mono (see the README), so the test joins their
+    // steps in the same order.
+    public class RoverFileTests
+    {
+        private static List<RoverData> SaveAndOpen(List<RoverData> rovers)
+        {
+            string content = rovers.SerializeToString();
+            content = StringExtension.CleanNonVisibleAsciiCharacters(content);
+            return content.DeserializeFromString<List<RoverData>>();
+        }
+
+        [Fact]
+        public void TwoRoversSurviveSaveAndOpen()
+        {
+            var daily = new RoverData
+            {
+                Search = "The  Wire", Category = "TV", HowOften = HowOftens.Daily, DailyDays = "nyyyyyn",
+                Action = Actions.Alert, Rank = 2, Status = Statuses.Active,
+                DateNextExpectedSuccess = new DateTime(2024, 3, 5, 20, 0, 0),
+            };
+            daily.SiteSeriesIds.AddRange(new long[] { 4, 9 });
+            daily.FormatSeriesIds.Add(7);
+            var once = new RoverData { Search = "Amélie", HowOften = HowOftens.Once, Rank = 1 };
+
+            List<RoverData> opened = SaveAndOpen(new List<RoverData> { daily, once });
+
+            Assert.Equal(2, opened.Count);
+            RoverData first = opened[0];
+            Assert.Equal(daily.GUID, first.GUID);
+            Assert.Equal("The Wire", first.SearchFixed);
+            Assert.Equal(HowOftens.Daily, first.HowOften);
+            Assert.Equal("nyyyyyn", first.DailyDays);
+            Assert.Equal(new long[] { 4, 9 }, first.SiteSeriesIds);
+            Assert.Equal(new long[] { 7 }, first.FormatSeriesIds);
+            Assert.Equal(Actions.Alert, first.Action);
+            Assert.Equal(Statuses.Active, first.Status);
+            Assert.Equal(daily.DateNextExpectedSuccess, first.DateNextExpectedSuccess);
+            Assert.Equal(new[] { 2, 1 }, opened.Select(r => r.Rank));
+            Assert.Equal(once.GUID, opened[1].GUID);
+            Assert.Equal("Amélie", opened[1].Search);
+            Assert.Empty(opened[1].SiteSeriesIds);
+        }
+
+        // ParseTrfFiles sends a parse error to its callback and treats an empty list as
+        // "nothing loaded": both start here.
+        [Fact]
+        public void MalformedFileThrowsAndEmptyFileGivesNoRovers()
+        {
+            string valid = new List<RoverData> { new RoverData { Search = "x" } }.SerializeToString();
+            string cut = valid.Substring(0, valid.Length / 2);
+
+            Assert.Throws<InvalidOperationException>(() => cut.DeserializeFromString<List<RoverData>>());
+            Assert.Empty(new List<RoverData>().SerializeToString().DeserializeFromString<List<RoverData>>());
+        }
+    }
+}
