@@ -298,7 +298,8 @@ namespace Views
         }
 
         /// <summary>
-        /// The callback, if any, is invoked on the UI dispatcher. The application is checked again
+        /// The reset of the settings file (ForceResetHandler), and then the callback, if any, run
+        /// on the UI dispatcher. The application is checked again
         /// after the path lookup because shutdown may happen in between.
         /// </summary>
         private static object ReportErrorWorker(object state)
@@ -313,13 +314,8 @@ namespace Views
             {
                 return null;
             }
-            IntToStringConverter2.GetDispatcher(DoubleToStringConverter.GetCurrentApplication(674, 700), 205, 218).BeginInvoke(new Action(() =>
-            {
-                if (resetInfo.Callback != null)
-                {
-                    resetInfo.Callback();
-                }
-            }), new object[0]);
+            ForceResetHandler handler = new ForceResetHandler { resetSettings = resetInfo, userName = settingsPath };
+            IntToStringConverter2.GetDispatcher(DoubleToStringConverter.GetCurrentApplication(674, 700), 205, 218).BeginInvoke(new Action(handler.ExecuteReset), new object[0]);
             return null;
         }
 
