@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
 using TelraRix.Extension;
 using Xunit;
 
@@ -34,6 +37,35 @@ namespace TelraRix.Tests
             string wrapped = "http://proxy.test/browse.php?u={url}&b=4"
                 .ParsePattern(new List<object> { "http://site.test/find?q=a%20b" }, null, false, false);
             Assert.Equal("http://proxy.test/browse.php?u=http://site.test/find?q=a%20b&b=4", wrapped);
+        }
+
+        // The search text a rover's episode adds (RoverSearch.GetSearch/GetFormat). The setters
+        // of RoverSearch notify code that reaches WPF, so the episode is set on its fields.
+        private static RoverSearch Episode(RoverData rover, int season, int episode, DateTime date)
+        {
+            var search = (RoverSearch)FormatterServices.GetUninitializedObject(typeof(RoverSearch));
+            foreach (var field in new Dictionary<string, object> { { "m_Season", season }, { "m_Episode", episode }, { "m_EpisodeDate", date }, { "m_Parent", rover } })
+                typeof(RoverSearch).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(search, field.Value);
+            return search;
+        }
+
+        [Fact]
+        public void EpisodeSearchTextFollowsTheRoverSchedule()
+        {
+            var weekly = new RoverData { Search = "the  wire", HowOften = HowOftens.Weekly };
+            Assert.Equal("the wire S03E07", Episode(weekly, 3, 7, default(DateTime)).GetSearch(null));
+            Assert.Equal("the wire 3x12", Episode(weekly, 3, 12, default(DateTime)).GetSearch("{s}x{ep}"));
+            Assert.Equal("the wire 7", Episode(weekly, -1, 7, default(DateTime)).GetSearch("S{season}E{ep}"));
+            Assert.Throws<Exception>(() => Episode(weekly, 12, 1, default(DateTime)).GetSearch("{s}x{ep}"));
+
+            var daily = new RoverData { Search = "news", HowOften = HowOftens.Daily };
+            Assert.Equal("news 2024.03.05", Episode(daily, 0, 0, new DateTime(2024, 3, 5)).GetSearch(null));
+            Assert.Equal("news 5/3/2024", Episode(daily, 0, 0, new DateTime(2024, 3, 5)).GetSearch("{d}/{M}/{y}"));
+            Assert.Throws<Exception>(() => Episode(daily, 0, 0, new DateTime(2024, 11, 5)).GetSearch("{M}.{dd}"));
+
+            var once = new RoverData { Search = "film", HowOften = HowOftens.Once };
+            Assert.Equal("film 1080p", Episode(once, 0, 0, default(DateTime)).GetSearch("1080p"));
+            Assert.Equal("film", Episode(once, 0, 0, default(DateTime)).GetSearch("{none}"));
         }
     }
 }
