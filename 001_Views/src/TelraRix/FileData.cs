@@ -41,52 +41,59 @@ namespace TelraRix
                 if (Parent != null && Parent.Parent != null)
                 {
                     if (Properties.Settings.Default.HighlightFiles)
-                    {
-                        var d = 0.0;
-                        var search = Parent.Parent.GetSearch(Parent.Format.Format).Split(' ').ToList();
-
-                        for (var i = 0; i < search.Count; i++)
-                        {
-                            if (search[i].StartsWith("-"))
-                            {
-                                search.Remove(search[i]);
-                                // Step back because Remove shifts the later items down one place,
-                                // so the next term would otherwise be skipped.
-                                i--;
-                            }
-                        }
-
-                        // The count taken after dropping excluded terms, so only they are left
-                        // out. Blank entries from repeated spaces still count and lower each
-                        // weight. If every term was excluded, the count is zero, but the loop
-                        // below never runs and 0 is returned.
-                        var weight = 0.8 / search.Count;
-
-                        for (var j = 0; j < search.Count; j++)
-                        {
-                            if (string.IsNullOrEmpty(search[j].Trim()))
-                                continue;
-
-                            // The neighbours come from the filtered list, so an excluded term is
-                            // never passed as a neighbour.
-                            if (TelraRix.Extension.StringExtension.IsWithin(FileName, search[j], j > 0 ? search[j - 1] : null, j < search.Count - 1 ? search[j + 1] : null))
-                            {
-                                if (!Properties.Settings.Default.HighlightFilesWeighted)
-                                    return 1;
-
-                                // The first match adds a base of 0.2 on top of its weight, so any
-                                // match is visible. With four terms each weight is 0.2: one match
-                                // gives 0.4, and all four give 0.2 + 0.8 = 1.0.
-                                d += d == 0 ? (0.2 + weight) : weight;
-                            }
-                        }
-
-                        return d;
-                    }
+                        return HighlightStrength(FileName, Parent.Parent.GetSearch(Parent.Format.Format), Properties.Settings.Default.HighlightFilesWeighted);
                 }
                 
                 return 0;
             }
+        }
+
+        /// <summary>
+        /// How well a name matches the terms of a search text, from 0 to 1; terms starting with
+        /// "-" are left out. Unweighted, any match gives 1.
+        /// </summary>
+        internal static double HighlightStrength(string name, string searchText, bool weighted)
+        {
+            var d = 0.0;
+            var search = searchText.Split(' ').ToList();
+
+            for (var i = 0; i < search.Count; i++)
+            {
+                if (search[i].StartsWith("-"))
+                {
+                    search.Remove(search[i]);
+                    // Step back because Remove shifts the later items down one place,
+                    // so the next term would otherwise be skipped.
+                    i--;
+                }
+            }
+
+            // The count taken after dropping excluded terms, so only they are left
+            // out. Blank entries from repeated spaces still count and lower each
+            // weight. If every term was excluded, the count is zero, but the loop
+            // below never runs and 0 is returned.
+            var weight = 0.8 / search.Count;
+
+            for (var j = 0; j < search.Count; j++)
+            {
+                if (string.IsNullOrEmpty(search[j].Trim()))
+                    continue;
+
+                // The neighbours come from the filtered list, so an excluded term is
+                // never passed as a neighbour.
+                if (TelraRix.Extension.StringExtension.IsWithin(name, search[j], j > 0 ? search[j - 1] : null, j < search.Count - 1 ? search[j + 1] : null))
+                {
+                    if (!weighted)
+                        return 1;
+
+                    // The first match adds a base of 0.2 on top of its weight, so any
+                    // match is visible. With four terms each weight is 0.2: one match
+                    // gives 0.4, and all four give 0.2 + 0.8 = 1.0.
+                    d += d == 0 ? (0.2 + weight) : weight;
+                }
+            }
+
+            return d;
         }
 
         private string _file;

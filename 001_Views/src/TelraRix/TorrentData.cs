@@ -636,31 +636,7 @@ namespace TelraRix
                     return 0;
                 if (!Properties.Settings.Default.HighlightTorrents)
                     return 0;
-
-                List<string> search = Parent.GetSearch(Format.Format).Split(' ').ToList();
-                for (int i = 0; i < search.Count; i++)
-                {
-                    if (search[i].StartsWith("-"))
-                    {
-                        search.RemoveAt(i);
-                        i--;
-                    }
-                }
-
-                double d = 0.0;
-                double weight = 0.8 / search.Count;
-                for (int j = 0; j < search.Count; j++)
-                {
-                    if (string.IsNullOrEmpty(search[j].Trim()))
-                        continue;
-                    if (Title.IsWithin(search[j], j > 0 ? search[j - 1] : null, j < search.Count - 1 ? search[j + 1] : null))
-                    {
-                        if (!Properties.Settings.Default.HighlightTorrentsWeighted)
-                            return 1;
-                        d += d == 0 ? (0.2 + weight) : weight;
-                    }
-                }
-                return d;
+                return FileData.HighlightStrength(Title, Parent.GetSearch(Format.Format), Properties.Settings.Default.HighlightTorrentsWeighted);
             }
         }
 
