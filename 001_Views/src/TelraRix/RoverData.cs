@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Windows.Threading;
 using System.Xml.Serialization;
 using TelraRix.Definition;
 using Views;
@@ -664,8 +663,7 @@ namespace TelraRix
             QueueLabelCounts();
         }
 
-        private static readonly object labelLock = new object();
-        private static bool labelCountsQueued;
+        private static readonly CoalescedDispatch labelCounts = new CoalescedDispatch(SetLabelCounts);
 
         /// <summary>
         /// Queues one recount of the main window's filter labels on the UI thread; changes that
@@ -673,28 +671,12 @@ namespace TelraRix
         /// </summary>
         private void QueueLabelCounts()
         {
-            if (SkipSetLabelCounts)
-                return;
-            System.Windows.Application app = System.Windows.Application.Current;
-            if (app == null)
-                return;
-            lock (labelLock)
-            {
-                if (labelCountsQueued)
-                    return;
-                labelCountsQueued = true;
-            }
-            app.Dispatcher.BeginInvoke(new System.Action(SetLabelCounts), DispatcherPriority.Background);
+            if (!SkipSetLabelCounts)
+                labelCounts.Queue();
         }
 
         private static void SetLabelCounts()
         {
-            lock (labelLock)
-            {
-                labelCountsQueued = false;
-            }
-            if (System.Windows.Application.Current == null)
-                return;
             MainWindow2 mainWindow = System.Windows.Application.Current.MainWindow as MainWindow2;
             if (mainWindow != null)
                 mainWindow.UpdateFilterCounts();

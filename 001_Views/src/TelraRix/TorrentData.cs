@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using System.Windows.Threading;
 using System.Xml.Serialization;
 using TelraRix.Definition;
 using TelraRix.Extension;
@@ -693,8 +692,7 @@ namespace TelraRix
 
         #region Saving
 
-        private static readonly object saveLock = new object();
-        private static bool saveQueued;
+        private static readonly CoalescedDispatch saveRovers = new CoalescedDispatch(SaveRovers);
 
         /// <summary>
         /// Queues one save of the rovers on the UI thread when SaveOnTorrent is on; finish
@@ -702,28 +700,12 @@ namespace TelraRix
         /// </summary>
         private static void QueueSave()
         {
-            Application app = Application.Current;
-            if (app == null)
-                return;
-            if (!Properties.Settings.Default.SaveOnTorrent)
-                return;
-            lock (saveLock)
-            {
-                if (saveQueued)
-                    return;
-                saveQueued = true;
-            }
-            app.Dispatcher.BeginInvoke(new Action(SaveRovers), DispatcherPriority.Background);
+            if (Properties.Settings.Default.SaveOnTorrent)
+                saveRovers.Queue();
         }
 
         private static void SaveRovers()
         {
-            lock (saveLock)
-            {
-                saveQueued = false;
-            }
-            if (Application.Current == null)
-                return;
             MainWindow2 mainWindow = Application.Current.MainWindow as MainWindow2;
             if (mainWindow != null)
                 mainWindow.RefreshRovers();
