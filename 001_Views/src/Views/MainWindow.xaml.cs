@@ -198,6 +198,8 @@ namespace Views
 			ScalingHost.AddGotFocusHandler(RoversDataGrid, new RoutedEventHandler(SetTrayMenuTexts), 434, 496);
 			ScalingHost.AddGotFocusHandler(SearchComboBox, new RoutedEventHandler(ApplyDefaultMenuTexts), 444, 510);
 			ScalingHost.AddGotFocusHandler(TorrentGrid, new RoutedEventHandler(UpdateDoubleClickActionText), 936, 1002);
+			retryTimer.Interval = 1000;
+			retryTimer.Elapsed += OnPollTimerElapsed;
 			SearchSiteIconConverter.AddPreviewKeyDownHandler(RoverListBox2, new KeyEventHandler(HandleKeyDown), 713, 766);
 			SearchSiteIconConverter.AddPreviewKeyDownHandler(RoversDataGrid, new KeyEventHandler(HandleKeyDown), 422, 401);
 			SearchSiteIconConverter.AddPreviewKeyDownHandler(TorrentGrid, new KeyEventHandler(OnEnterKeyDown), 743, 720);

@@ -85,9 +85,6 @@ namespace Views
         private void RestartFindTimer()
         {
             retryTimer.Stop();
-            retryTimer.Elapsed -= OnPollTimerElapsed;
-            retryTimer.Elapsed += OnPollTimerElapsed;
-            retryTimer.Interval = 1000;
             retryTimer.Start();
         }
 
