@@ -128,20 +128,27 @@ namespace Views
         /// <summary>
         /// Reads the machine's identifiers into the application's fields that the server requests
         /// carry (BIOS, board, OS serial, processor, UUID, network address) and returns them
-        /// joined by separator. An identifier that can't be read stays null.
+        /// joined by separator. An identifier that can't be read stays null. The identifiers don't
+        /// change while the program runs, so they are read once.
         /// </summary>
         private static string BuildSystemFingerprint(string separator)
         {
             TelraRixApp app = (TelraRixApp)Application.Current;
-            app.SearchQuery = ReadWmiValue("Win32_BIOS", "SerialNumber");
-            app.FilterText = ReadWmiValue("Win32_BaseBoard", "SerialNumber");
-            app.SavePath = ReadWmiValue("Win32_OperatingSystem", "SerialNumber");
-            app.ProxyHost = ReadWmiValue("Win32_Processor", "ProcessorId");
-            app.UserName = ReadWmiValue("Win32_ComputerSystemProduct", "UUID");
-            app.UserEmail = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
-                .Where(IsUsableInterface).Where(HasInterfaceName).Select(GetInterfaceKey).FirstOrDefault();
+            if (!systemIdsRead)
+            {
+                systemIdsRead = true;
+                app.SearchQuery = ReadWmiValue("Win32_BIOS", "SerialNumber");
+                app.FilterText = ReadWmiValue("Win32_BaseBoard", "SerialNumber");
+                app.SavePath = ReadWmiValue("Win32_OperatingSystem", "SerialNumber");
+                app.ProxyHost = ReadWmiValue("Win32_Processor", "ProcessorId");
+                app.UserName = ReadWmiValue("Win32_ComputerSystemProduct", "UUID");
+                app.UserEmail = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                    .Where(IsUsableInterface).Where(HasInterfaceName).Select(GetInterfaceKey).FirstOrDefault();
+            }
             return string.Join(separator, app.SearchQuery, app.FilterText, app.SavePath, app.ProxyHost, app.UserName, app.UserEmail);
         }
+
+        private static bool systemIdsRead;
 
         private static string ReadWmiValue(string wmiClass, string property)
         {
