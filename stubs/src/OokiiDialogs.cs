@@ -16,6 +16,7 @@ namespace Ookii.Dialogs.Wpf
 
         public string Title { get => Dialog.Title; set => Dialog.Title = value; }
         public string Filter { get => Dialog.Filter; set => Dialog.Filter = value; }
+        public string DefaultExt { get => Dialog.DefaultExt; set => Dialog.DefaultExt = value; }
         public string FileName { get => Dialog.FileName; set => Dialog.FileName = value; }
         public string[] FileNames => Dialog.FileNames;
         public string InitialDirectory { get => Dialog.InitialDirectory; set => Dialog.InitialDirectory = value; }

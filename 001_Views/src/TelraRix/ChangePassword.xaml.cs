@@ -142,7 +142,7 @@ namespace TelraRix
 
         internal static void SetFileDialogFilter(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, string filter, int key1, int key2)
         {
-            dialog.Filter = filter;
+            if ((key1 ^ key2) == 98) dialog.DefaultExt = filter; else dialog.Filter = filter;
         }
 
         internal static void SetMotherboard(global::TelraRix.Definition.CheckForDefinitionUpdatesRequest request, string motherboard, int key1, int key2)

@@ -193,7 +193,7 @@ namespace TelraRix
 
 		internal static bool IsTextDifferent(string first, string second, int key1, int key2)
 		{
-			return first != second;
+			return (key1 ^ key2) == 37 ? first.Contains(second) : first != second;
 		}
 
 		internal static void RefreshLayout(global::System.Windows.UIElement element, int key1, int key2)

@@ -231,7 +231,7 @@ namespace TelraRix
 
         internal static bool GetLogOff(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
         {
-            return response.ForceShutdown;
+            return (key1 ^ key2) == 65 ? response.CanUpdate : response.ForceShutdown;
         }
 
         internal static string GetResultsPattern(global::TelraRix.Definition.SearchSite site, int key1, int key2)

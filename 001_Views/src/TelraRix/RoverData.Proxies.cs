@@ -69,7 +69,7 @@ namespace TelraRix
 
         internal static double ႨႷ(ref global::System.Windows.Rect rect, int key1, int key2)
         {
-            return rect.Width;
+            return (key1 ^ key2) == 45 ? rect.Height : rect.Width;
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Views
 
         internal static bool CheckWindowActive(global::System.Windows.Window window, int key1, int key2)
         {
-            return window.Activate();
+            return (key1 ^ key2) == 3 ? window.IsActive : window.Activate();
         }
 
         internal static global::System.Windows.Media.Imaging.BitmapFrame CreateBitmapFrame(global::System.IO.Stream stream, int key1, int key2)
@@ -58,7 +58,7 @@ namespace Views
 
         internal static void SetDialogPath(global::Ookii.Dialogs.Wpf.VistaFileDialog dialog, string path, int key1, int key2)
         {
-            dialog.InitialDirectory = path;
+            if ((key1 ^ key2) == 114) dialog.FileName = path; else dialog.InitialDirectory = path;
         }
 
         internal static long ToLong(double value, int key1, int key2)

@@ -434,7 +434,7 @@ namespace Views
 
 		internal static bool ShouldShowLogin(global::TelraRix.Definition.ConnectResponse response, int key1, int key2)
 		{
-			return response.ShowUserLogin;
+			return (key1 ^ key2) == 70 ? response.ForceShutdown : response.ShowUserLogin;
 		}
 	}
 }

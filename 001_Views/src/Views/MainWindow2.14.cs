@@ -516,18 +516,20 @@ namespace Views
             public MainWindow2 Owner;
             public string Path;
 
+            // Each message shows the status message and source of the event HandleLoadError has
+            // just dispatched for the same case.
             public void ShowDiskFullError()
             {
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
-                MessageWindow.Show(Owner, "The disk is full, so the rover file could not be written. " + Path, "Disk full", MessageBoxImage.Error, null, null, null, null, null, false);
+                MessageWindow.Show(Owner, TrackerData.DecryptString2(1140769769) + Path, TrackerData.DecodeString4(1906302331), MessageBoxImage.Error, null, null, null, null, null, false);
             }
 
             public void ShowLoadError()
             {
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
-                MessageWindow.Show(Owner, "The rover file could not be opened. " + Path, "Open failed", MessageBoxImage.Error, null, null, null, null, null, false);
+                MessageWindow.Show(Owner, TrackerData.DecryptString4(481311792) + Path, TrackerData.DecryptString(747579751), MessageBoxImage.Error, null, null, null, null, null, false);
             }
         }
 
