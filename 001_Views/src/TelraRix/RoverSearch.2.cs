@@ -278,9 +278,9 @@ namespace TelraRix
                     #region FileCounts
                     if (this.Parent.Category == TrackerData.DecodeString6(2142990019))
                     {
-                        if (Path.GetDirectoryName(sii.Title).EndsWith(TrackerData.DecryptString3(1354512458))
-                            || Path.GetDirectoryName(sii.Title).EndsWith(TrackerData.DecodeString5(30271803))
-                            || Path.GetDirectoryName(sii.Title).EndsWith(TrackerData.DecodeString(1703544075)))
+                        if (sii.Title.SafeToLower().EndsWith(TrackerData.DecryptString3(1354512458))
+                            || sii.Title.SafeToLower().EndsWith(TrackerData.DecodeString5(30271803))
+                            || sii.Title.SafeToLower().EndsWith(TrackerData.DecodeString(1703544075)))
                             points -= 30;
                         else if (sii.NumOfFiles == 1)
                             points += 8;
@@ -299,9 +299,9 @@ namespace TelraRix
                     }
                     else if (this.Parent.Category == TrackerData.DecodeString6(2142990029))
                     {
-                        if (Path.GetDirectoryName(sii.Title).EndsWith(TrackerData.DecryptString3(1354512458))
-                            || Path.GetDirectoryName(sii.Title).EndsWith(TrackerData.DecodeString5(30271803))
-                            || Path.GetDirectoryName(sii.Title).EndsWith(TrackerData.DecodeString(1703544075)))
+                        if (sii.Title.SafeToLower().EndsWith(TrackerData.DecryptString3(1354512458))
+                            || sii.Title.SafeToLower().EndsWith(TrackerData.DecodeString5(30271803))
+                            || sii.Title.SafeToLower().EndsWith(TrackerData.DecodeString(1703544075)))
                             points -= 20;
                         else if (sii.NumOfFiles == 1)
                             points += 8;

@@ -126,9 +126,9 @@ namespace TelraRix
 
 			for ( int i = 0; i < retVal.Count; i++ )
 			{
-				// Drops any word whose directory part is found in the application's
+				// Drops any word whose lower-cased text is found in the application's
 				// KnownFileNames.
-				if ( ((TelraRixApp)Application.Current).KnownFileNames.SafeContains( Path.GetDirectoryName( retVal[i] ), true ) )
+				if ( ((TelraRixApp)Application.Current).KnownFileNames.SafeContains( retVal[i].SafeToLower(), true ) )
 				{
 					retVal.Remove( retVal[i] );
 					i--;

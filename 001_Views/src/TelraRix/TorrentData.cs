@@ -561,9 +561,9 @@ namespace TelraRix
         #region Scoring and runtime state
 
         /// <summary>
-        /// The score given by RoverSearch; recomputed after loading, so not saved.
+        /// The score given by RoverSearch; recomputed after loading. It is serialized so that a
+        /// copy made by an XML round trip (DeepCopy, the filtered export) keeps it.
         /// </summary>
-        [XmlIgnore]
         public int Points
         {
             get { return _points; }

@@ -28,7 +28,7 @@ namespace Views
                         _lst.Add(_str);
 				for (int i = 0; i < _lst.Count; ++i)
 					for (int j = i + 1; j < _lst.Count; ++j)
-						if (Path.GetDirectoryName(_lst[i]) == Path.GetDirectoryName(_lst[j]))
+						if (_lst[i].SafeToLower() == _lst[j].SafeToLower())
 						{
 							_lst.RemoveAt(j);
 							// Stepping j back makes the next pass look at the entry that moved
@@ -90,11 +90,11 @@ namespace Views
                     if (File.Exists(_str))
                         if (!LoadOpenList().SafeContains((_str), false))
                             _lst.Add(_str);
-				// Same rule as the open list: a later entry is dropped when it shares a directory
-				// with an earlier one.
+				// Same rule as the open list: a later entry is dropped when it names the same file
+				// as an earlier one, compared without case.
 				for (int i = 0; i < _lst.Count; ++i)
 					for (int j = i + 1; j < _lst.Count; ++j)
-						if (Path.GetDirectoryName(_lst[i]) == Path.GetDirectoryName(_lst[j]))
+						if (_lst[i].SafeToLower() == _lst[j].SafeToLower())
 						{
 							_lst.RemoveAt(j);
 							--j;

@@ -248,6 +248,7 @@ namespace Views
 			// initial window state is handled without waiting for a StateChanged event.
 			StateChanged += new EventHandler(OnWindowLoaded);
 			((TelraRixApp)Application.Current).model.Rovers.CollectionChanged += new NotifyCollectionChangedEventHandler(OnRoversChanged);
+			((TelraRixApp)Application.Current).model.PropertyChanged += new PropertyChangedEventHandler(OnModelRoversReplaced);
 			((TelraRixApp)Application.Current).events.CollectionChanged += new NotifyCollectionChangedEventHandler(OnRoversChangedAsync);
 			(Application.Current as TelraRixApp).Activated += new EventHandler(SaveLastTrfActivated);
 			this.SizeChanged += new SizeChangedEventHandler(UpdateLayout);

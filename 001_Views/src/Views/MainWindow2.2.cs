@@ -254,6 +254,17 @@ namespace Views
             }
         }
 
+        /// <summary>
+        /// Opening a file and adding rovers replace the model's collection (Model raises Rovers):
+        /// OnRoversChanged follows the new collection and recounts it at once.
+        /// </summary>
+        private void OnModelRoversReplaced(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            System.Collections.ObjectModel.ObservableCollection<RoverData> rovers = ((Model)sender).Rovers;
+            rovers.CollectionChanged += new NotifyCollectionChangedEventHandler(OnRoversChanged);
+            OnRoversChanged(rovers, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
         private void OnRoversChangedAsync(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (Application.Current == null)

@@ -281,7 +281,7 @@ namespace Views
                 return;
             }
 
-            string directory = Path.GetDirectoryName(path);
+            string directory = path.SafeToLower();
 
             if (directory != null && directory.EndsWith(TrackerData.DecodeString2(306486497)))
             {
@@ -394,18 +394,20 @@ namespace Views
             public MainWindow2 Owner;
             public string Detail;
 
+            // Each message shows the status message and source of the event HandleDispatchError
+            // has just dispatched for the same case.
             public void ShowDiskFullError()
             {
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
-                MessageWindow.Show(Owner, "The disk is full, so the rovers could not be saved. " + Detail, "Disk full", MessageBoxImage.Error, null, null, null, null, null, false);
+                MessageWindow.Show(Owner, TrackerData.DecodeString4(1906302384) + Detail, TrackerData.DecryptString2(1140769479), MessageBoxImage.Error, null, null, null, null, null, false);
             }
 
             public void ShowError()
             {
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
-                MessageWindow.Show(Owner, "The rovers could not be saved. " + Detail, "Save failed", MessageBoxImage.Error, null, null, null, null, null, false);
+                MessageWindow.Show(Owner, TrackerData.DecryptString(747579511) + Detail, TrackerData.DecryptString4(481312048), MessageBoxImage.Error, null, null, null, null, null, false);
             }
         }
 
@@ -431,7 +433,6 @@ namespace Views
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
                 TelraRixApp app = (TelraRixApp)Application.Current;
-                app.IsMinimized = false;
                 Owner.LogGrid.Visibility = Visibility.Collapsed;
                 if (ex != null)
                 {
@@ -440,10 +441,18 @@ namespace Views
                 else if (rovers != null && rovers.Count > 0)
                 {
                     app.model.Rovers = new System.Collections.ObjectModel.ObservableCollection<RoverData>(rovers);
+                    // Results get their Parent while IsMinimized is still set; the startup
+                    // scoring pass runs once it is cleared.
+                    AppActions.InitializeRovers();
+                    app.IsMinimized = false;
+                    AppActions.QueueBackgroundUpdate();
+                    // The previously active file leaves the open list, as in ProcessFile.
+                    AppActions.RemoveOpenItem(app.GetActiveTrfName());
                     app.ActivateTrf(Path);
                     AppActions.AddOpenItem(Path);
                     Owner.LoadRovers();
                 }
+                app.IsMinimized = false;
                 if (Callback != null)
                     Callback();
             }

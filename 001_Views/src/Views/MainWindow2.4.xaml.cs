@@ -130,10 +130,10 @@ namespace Views
 					for (int i = 0; i < fileNames.Length; i++)
 					{
 						string fileName = fileNames[i];
-						// A chosen file sitting in the same folder as the active saved-search file
-						// aborts the whole import before anything is opened, so no file is
-						// imported when one fails this check.
-						if (Path.GetDirectoryName(fileName) == Path.GetDirectoryName(((TelraRixApp)Application.Current).GetActiveTrfName()))
+						// Choosing the active saved-search file itself (compared without case) aborts
+						// the whole import before anything is opened, so no file is imported when
+						// one fails this check.
+						if (fileName.SafeToLower() == ((TelraRixApp)Application.Current).GetActiveTrfName().SafeToLower())
 						{
 							if (context.Dialog.FileNames.Length > 1)
 								MessageWindow.Show(this, TrackerData.DecodeString3(361327220), TrackerData.DecryptString3(1354512697), MessageBoxImage.Warning, null, null, null, null, null, false);
@@ -292,17 +292,21 @@ namespace Views
 				if (Application.Current == null || Application.Current.MainWindow == null)
 					return;
 				TelraRixApp app = (TelraRixApp)Application.Current;
-				app.IsMinimized = false;
 				Parent.Owner.LogGrid.Visibility = Visibility.Collapsed;
-				if (ex != null)
+				if (ex != null || rovers == null || rovers.Count < 1)
 				{
-					Parent.Owner.HandleLoadError(true, ex, null);
+					app.IsMinimized = false;
+					if (ex != null)
+						Parent.Owner.HandleLoadError(true, ex, null);
 					return;
 				}
-				if (rovers == null || rovers.Count < 1)
-					return;
 				foreach (RoverData rover in rovers)
 					app.model.Rovers.Add(rover);
+				// Results get their Parent while IsMinimized is still set; the startup scoring
+				// pass runs once it is cleared.
+				AppActions.InitializeRovers();
+				app.IsMinimized = false;
+				AppActions.QueueBackgroundUpdate();
 				Parent.Owner.RefreshRovers();
 				Parent.Owner.ProcessRoverAction(rovers[0]);
 			}
