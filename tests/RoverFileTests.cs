@@ -26,7 +26,7 @@ namespace TelraRix.Tests
             var daily = new RoverData
             {
                 Search = "The  Wire", Category = "TV", HowOften = HowOftens.Daily, DailyDays = "nyyyyyn",
-                Action = Actions.Alert, Rank = 2, Status = Statuses.Active,
+                Action = Actions.Alert, Rank = 2, Status = Statuses.Started,
                 DateNextExpectedSuccess = new DateTime(2024, 3, 5, 20, 0, 0),
             };
             daily.SiteSeriesIds.AddRange(new long[] { 4, 9 });
@@ -44,12 +44,21 @@ namespace TelraRix.Tests
             Assert.Equal(new long[] { 4, 9 }, first.SiteSeriesIds);
             Assert.Equal(new long[] { 7 }, first.FormatSeriesIds);
             Assert.Equal(Actions.Alert, first.Action);
-            Assert.Equal(Statuses.Active, first.Status);
+            Assert.Equal(Statuses.Started, first.Status);
             Assert.Equal(daily.DateNextExpectedSuccess, first.DateNextExpectedSuccess);
             Assert.Equal(new[] { 2, 1 }, opened.Select(r => r.Rank));
             Assert.Equal(once.GUID, opened[1].GUID);
             Assert.Equal("Amélie", opened[1].Search);
             Assert.Empty(opened[1].SiteSeriesIds);
+        }
+
+        // The rover editor's schedule combo lists Enum.GetValues(HowOftens) and handles each
+        // member (SearchFilterWindow.2.cs/.3.cs); Start and Stop know only Stopped and Started.
+        [Fact]
+        public void ScheduleAndStatusChoicesAreThoseTheEditorHandles()
+        {
+            Assert.Equal(new[] { HowOftens.Once, HowOftens.Daily, HowOftens.Weekly }, Enum.GetValues(typeof(HowOftens)).Cast<HowOftens>());
+            Assert.Equal(new[] { Statuses.Stopped, Statuses.Started }, Enum.GetValues(typeof(Statuses)).Cast<Statuses>());
         }
 
         // ParseTrfFiles sends a parse error to its callback and treats an empty list as

@@ -44,9 +44,7 @@ namespace TelraRix
     {
         Once,
         Daily,
-        Weekly,
-        Undefined,
-        New
+        Weekly
     }
     public enum LocationTypes
     {
@@ -111,19 +109,13 @@ namespace TelraRix
     public enum Statuses
     {
         Stopped,
-        Started,
-        Paused,
-        Active,
-        Queued,
-        Idle
+        Started
     }
     public enum ThreadPoolTypes
     {
         SameThread,
         WorkerThread,
-        SearchThread,
-        None,
-        UserDownload
+        SearchThread
     }
     public enum TorrentStates
     {

@@ -108,9 +108,8 @@ namespace Views
     {
         object IValueConverter.Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Only HowOftens.New hides the element; every other value, including any added later,
-            // shows it.
-            if ((HowOftens)value == HowOftens.New)
+            // Only HowOftens.Once hides the element; Daily and Weekly show it.
+            if ((HowOftens)value == HowOftens.Once)
             {
                 return Visibility.Collapsed;
             }

@@ -378,8 +378,8 @@ namespace Views
       request.Pass = pass;
       request.ThreadPoolType = threadPoolType;
       request.Callback = callback;
-      // None runs the fetch synchronously on the calling thread before returning.
-      if (threadPoolType == ThreadPoolTypes.None)
+      // SameThread runs the fetch synchronously on the calling thread before returning.
+      if (threadPoolType == ThreadPoolTypes.SameThread)
       {
         FetchSource(request);
         return;

@@ -227,7 +227,7 @@ namespace Views
             e.Column.SortDirection = direction;
 
             // Column We Should Sort
-            string column = TranslateRoverColumn((string)e.Column.Header);
+            string column = TranslateViewColumn((string)e.Column.Header);
 
             string[] sorts = null;
 

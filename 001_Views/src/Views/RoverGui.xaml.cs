@@ -281,7 +281,7 @@ namespace Views
                     rover.Rank = app.model.Rovers.Count + 1;
                 }
 
-                rover.Status = SeedOptionCheckBox.IsChecked == true ? Statuses.Paused : Statuses.Active;
+                rover.Status = SeedOptionCheckBox.IsChecked == true ? Statuses.Started : Statuses.Stopped;
                 rover.Category = (string)SiteComboBox.SelectedItem;
                 rover.Resolution = (string)SortComboBox.SelectedItem;
                 rover.Action = (Actions)LanguageComboBox.SelectedItem;

@@ -71,7 +71,7 @@ namespace Views
                 else
                 {
                     TelraRix.HowOftens howOften = (TelraRix.HowOftens)OrderComboBox.SelectedItem;
-                    if (howOften == TelraRix.HowOftens.Undefined)
+                    if (howOften == TelraRix.HowOftens.Once)
                     {
                         dateGroup.Visibility = Visibility.Hidden;
                         DateToGroup.Visibility = Visibility.Hidden;
@@ -153,7 +153,7 @@ namespace Views
                 }
                 else
                 {
-                    if ((TelraRix.HowOftens)OrderComboBox.SelectedItem == TelraRix.HowOftens.Undefined)
+                    if ((TelraRix.HowOftens)OrderComboBox.SelectedItem == TelraRix.HowOftens.Once)
                     {
                         DubbedCheckBox.IsEnabled = false;
                         DubbedCheckBox.IsChecked = false;
@@ -209,7 +209,7 @@ namespace Views
                 if (selectedRover != null && selectedRover.RoverSearches != null && selectedRover.RoverSearches.Count > 0)
                 {
                     TelraRix.HowOftens savedHowOften = (TelraRix.HowOftens)OrderComboBox.SelectedItem;
-                    if (savedHowOften == TelraRix.HowOftens.Undefined)
+                    if (savedHowOften == TelraRix.HowOftens.Once)
                     {
                         dateGroup.Visibility = Visibility.Hidden;
                         DateToGroup.Visibility = Visibility.Hidden;

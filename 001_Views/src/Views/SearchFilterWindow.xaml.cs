@@ -81,7 +81,7 @@ namespace Views
             }
             LanguageComboBox.ItemsSource = Reversed;
             StatusTextBlock.Text = "Sets max amount of seconds allowed to perform a manual action (" + TelraRix.Properties.Settings.Default.MinManualActionLimit + " is the default in WPF)";
-            UpdateFilterState();
+            BuildSiteCheckBoxes();
             RebuildFormatList(false);
             RebuildSeasonPanel();
             RebuildMoviePanel();

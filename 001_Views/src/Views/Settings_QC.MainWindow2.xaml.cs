@@ -90,7 +90,7 @@ namespace Views
 
             foreach (var result in rovers)
             {
-                result.Status = TelraRix.Properties.Settings.Default.QueueRoverQuick ? Statuses.Queued : Statuses.Idle; // Queue it
+                result.Status = TelraRix.Properties.Settings.Default.QueueRoverQuick ? Statuses.Started : Statuses.Stopped; // Queue it
                 result.Category = (string)CategoryComboBox.SelectedItem;
                 result.HowOften = HowOftens.Once;
                 // Enum.Parse throws if the ActionQuick setting does not name an Actions member.

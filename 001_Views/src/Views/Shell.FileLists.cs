@@ -100,9 +100,9 @@ namespace Views
                     while (matches.MoveNext())
                     {
                         DataGridColumn column = matches.Current;
-                        // This calls TranslateRoverColumn for each column, so an unknown saved key
+                        // This calls TranslateDetailColumn for each column, so an unknown saved key
                         // throws here, out of ApplyRoverSorts.
-                        if ((string)column.Header == TranslateRoverColumn(sorts[i]))
+                        if ((string)column.Header == TranslateDetailColumn(sorts[i]))
                         {
                             // Unlike the view step, a bad direction here is not caught.
                             column.SortDirection = (ListSortDirection)Enum.Parse(typeof(ListSortDirection), sorts[i + 1]);

@@ -100,8 +100,8 @@ namespace Views {
         /// Returns the next valid time, starting from tomorrow
         /// </summary>
         public static TimeSpan GetDelayToNextDay(DateTime date, string days) {
-            // Offsets 1 to 6 are tried. The same weekday one week later (offset 7) is never
-            // considered, so a mask with only the start day marked throws.
+            // Offsets 1 to 7 are tried, so the same weekday one week later serves a mask with only
+            // the start day marked; an empty mask throws.
             Int32 offset = 1;
 
             // Step forward
@@ -128,7 +128,7 @@ namespace Views {
                     }
                 }
                 offset += 1;
-                if (offset >= 7) {
+                if (offset > 7) {
                     throw new Exception(TelraRix.TrackerData.DecodeString6(2142989909));
                 }
             }
