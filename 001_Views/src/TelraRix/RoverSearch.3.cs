@@ -67,7 +67,7 @@ namespace TelraRix
 				 torrents.Count > 0 )
 			{
 				foreach ( TorrentData tn in torrents )
-					tn.PublicOnPropertyChanged("TorrentBackground");
+					tn.PublicOnPropertyChanged("BackgroundOpacity");
 			}
 			else
 			{
@@ -75,7 +75,7 @@ namespace TelraRix
 					 Torrents.Count > 0 )
 				{
 					foreach ( TorrentData tn in Torrents )
-						tn.PublicOnPropertyChanged("TorrentBackground");
+						tn.PublicOnPropertyChanged("BackgroundOpacity");
 				}
 			}
 		}

@@ -313,6 +313,34 @@ namespace TelraRix
         #endregion
 
         /// <summary>
+        /// Drops each result that repeats an earlier one (the same GUID on the same site, as
+        /// MergeSearchResults matches them), such as one found by two formats or on overlapping
+        /// pages, and counts it on the engine of its site and format.
+        /// </summary>
+        private void RemoveRedundantTorrents()
+        {
+            HashSet<string> seen = new HashSet<string>();
+            List<TorrentData> kept = new List<TorrentData>();
+            foreach (TorrentData torrent in Torrents)
+            {
+                if (seen.Add(torrent.SiteSeriesId + "|" + torrent.GUID))
+                {
+                    kept.Add(torrent);
+                    continue;
+                }
+                foreach (SearchEngineInfo engine in Searches)
+                    if (engine.SiteSeriesId == torrent.SiteSeriesId && engine.FormatSeriesId == torrent.FormatSeriesId)
+                    {
+                        engine.redundantCount += 1;
+                        break;
+                    }
+            }
+            // Replaced as a whole, as MergeSearchResults does, since this runs off the UI thread.
+            if (kept.Count != Torrents.Count)
+                Torrents = new ObservableCollection<TorrentData>(kept);
+        }
+
+        /// <summary>
         /// The state UpdateTorrents hands to scoring, and what runs once the scores are in.
         /// </summary>
         private sealed class UpdateTorrentsState
@@ -333,6 +361,8 @@ namespace TelraRix
             {
                 foreach (GetTorrentPointStruct result in torrentAndPoints)
                     result.Torrent.Points = result.Points;
+                if (RemoveRedundantResults)
+                    Owner.RemoveRedundantTorrents();
                 Owner.SetTorrentRanks();
                 Owner.UpdateBestTorrentFlags();
                 Owner.SetTorrentHighlight(Torrents);

@@ -281,7 +281,7 @@ namespace TelraRix {
         private static DateTime ParseAgeCaptures(this SearchSite site, Regex ageRegex, Match timeMatch, string input)
         {
             TimeSpan age = default(TimeSpan);
-            for (int index = 0; index < timeMatch.Captures.Count; index++)
+            for (int index = 0; index < timeMatch.Groups[ageRegex.GroupNumberFromName("age")].Captures.Count; index++)
             {
                 // Each "age" capture is read together with the "agevalue" and "ageunit" capture at
                 // the same index, so the site regex must capture those groups the same number of

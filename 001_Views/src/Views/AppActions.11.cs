@@ -166,22 +166,22 @@ namespace Views
 
 		private static void StopDownload(TorrentData torrent, bool logEvent = false)
 		{
-			StopDownloadState q = new StopDownloadState();
-			q.Torrent = torrent;
+			BalloonNotifier q = new BalloonNotifier();
+			q.torrent = torrent;
 			if (DoubleToStringConverter.GetCurrentApplication(593, 591) == null)
 			{
 				return;
 			}
-			// The flag is cleared before the view update is posted, so the view sees the stopped
+			// The flag is cleared before the balloon is posted, so the view sees the stopped
 			// state.
-			q.Torrent.IsDownloading = false;
+			q.torrent.IsDownloading = false;
 			if (logEvent)
 			{
-				DispatchEvent(new Event(9193, TelraRix.TrackerData.DecodeString5(30271950), EventLevels.Debug, HowOftenToVisibilityConverter.GetDefinitionName(q.Torrent.Site, 923, 981), MainPanel.JoinThree(TelraRix.TrackerData.DecodeString4(1906302461), q.Torrent.Title, TelraRix.TrackerData.DecryptString4(481312141), 77, 20), null, null, q.Torrent.Site, q.Torrent.Format, null, null), true, false, true);
+				DispatchEvent(new Event(9193, TelraRix.TrackerData.DecodeString5(30271950), EventLevels.Debug, HowOftenToVisibilityConverter.GetDefinitionName(q.torrent.Site, 923, 981), MainPanel.JoinThree(TelraRix.TrackerData.DecodeString4(1906302461), q.torrent.Title, TelraRix.TrackerData.DecryptString4(481312141), 77, 20), null, null, q.torrent.Site, q.torrent.Format, null, null), true, false, true);
 			}
 			if (DoubleToStringConverter.GetCurrentApplication(943, 945) != null)
 			{
-				((DispatcherObject)Application.Current).Dispatcher.BeginInvoke((Delegate)new Action(q.UpdateView), new object[0]);
+				((DispatcherObject)Application.Current).Dispatcher.BeginInvoke((Delegate)new Action(q.ShowBalloon), new object[0]);
 			}
 		}
 
@@ -263,24 +263,6 @@ namespace Views
 				// Any failure in the request, the transfer or the file write goes to
 				// HandleLogInFailure with the same attempt number.
 				HandleLogInFailure(torrent, ex, filePath, attempt, directUserAction, url);
-			}
-		}
-
-		/// <summary>
-		/// The state of StopDownload: its view update runs on the UI thread.
-		/// </summary>
-		private sealed class StopDownloadState
-		{
-			public TorrentData Torrent;
-
-			/// <summary>
-			/// Shows the stopped state in the torrent grid.
-			/// </summary>
-			public void UpdateView()
-			{
-				if (Application.Current == null || !(Application.Current.MainWindow is MainWindow2))
-					return;
-				((MainWindow2)Application.Current.MainWindow).TorrentGrid.Items.Refresh();
 			}
 		}
 	}

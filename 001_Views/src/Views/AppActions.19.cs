@@ -47,7 +47,7 @@ namespace Views
                     {
                         cd.Avatar = match.Groups[regex.GroupNumberFromName(Statics.Comments.SearchAvatar)].Value;
                         if (cd.Avatar.StartsWith("<unreadable>"))
-                            cd.Avatar = cd.Parent.Site.RgxComment + cd.Avatar.Substring(1);
+                            cd.Avatar = cd.Parent.Site.HomePageURL + cd.Avatar.Substring(1);
                     }
                     if (regex.GroupNumberFromName(Statics.Comments.SearchLocation) != -1 && !String.IsNullOrEmpty(match.Groups[regex.GroupNumberFromName(Statics.Comments.SearchLocation)].Value))
                         cd.Location = match.Groups[regex.GroupNumberFromName(Statics.Comments.SearchLocation)].Value.SafeClean().SafeFixEscapeCharacter();

@@ -272,7 +272,8 @@ namespace Views
         }
 
         /// <summary>
-        /// Shows a tray balloon with the torrent title for a finished download.
+        /// The state of StopDownload: shows a tray balloon with the torrent title when its download
+        /// stops.
         /// </summary>
         private sealed class BalloonNotifier
         {

@@ -306,8 +306,8 @@ namespace Views
       {
         return app.ProxySites[0];
       }
-      // This lookup throws KeyNotFoundException unless the id is present in the dictionary.
-      return app.ProxySitesById[Settings.Default.ProxySeriesId];
+      // No proxy sites at all: callers treat null as no proxy.
+      return null;
     }
 
     /// <summary>

@@ -92,12 +92,12 @@ namespace Views
                     if (Owner.Completion != null)
                         Owner.Completion();
 
-                    // Each section whose URL pattern matches the one compared here is parsed from
-                    // this same response, so its page is not fetched separately. Equal null
-                    // patterns also count as a match.
-                    if (string.Equals(site.FilesURLPattern, site.UploaderCommentURLPattern))
-                        ParseUploaderComment(torrent, window, Url);
+                    // Each section whose URL pattern equals DetailsURLPattern is parsed from this
+                    // same response, so its page is not fetched separately (ApplySiteUpdates
+                    // skips it). Equal null patterns also count as a match.
                     if (site.UploaderCommentURLPattern == site.DetailsURLPattern)
+                        ParseUploaderComment(torrent, window, Url);
+                    if (site.FilesURLPattern == site.DetailsURLPattern)
                         ParseFileList(torrent, window, Url, null, Owner.Label);
                     if (site.TrackersURLPattern == site.DetailsURLPattern)
                         ParseTrackers(torrent, window, Url);

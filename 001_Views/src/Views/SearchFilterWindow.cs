@@ -37,7 +37,7 @@ namespace Views
                 foreach (SearchSite site in ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(0, 0)).SearchSites)
                 {                                        
                     // Deprecated definitions get no checkbox, so they can never be selected here.
-                    if (!Services.IsDeprecatedDefinition(site, 0, 0))
+                    if (!Services.IsDeprecatedDefinition(site, 11, 5))
                     {                             
                         CheckBox siteCheckBox = new CheckBox();
 
@@ -54,7 +54,7 @@ namespace Views
                         Grid siteGrid = new Grid();
                         // Row height is capped at the icon size, and the first column is fixed at
                         // 16 to match, so icons of any source size line up.
-                        MainWindow2.SetMaxSize(siteGrid, 16, 0, 0);
+                        MainWindow2.SetMaxSize(siteGrid, 16, 173, 149);
                         ColumnDefinition iconColumn = new ColumnDefinition();
                         HowOftenToVisibilityConverter.SetColumnWidth(iconColumn, new GridLength(16), 0, 0);
                         EventLevelToIconConverter.AddColumnDefinition(IntToStringConverter2.GetColumnDefinitions(siteGrid, 0, 0), iconColumn, 0, 0);
@@ -64,7 +64,7 @@ namespace Views
                         ImageSource siteIcon = ChangePassword.GetSiteIcon(site, 0, 0);
                         IntToStringConverter2.SetImageSource(siteImage, siteIcon, 0, 0);
                         // Uniform stretch keeps the icon's aspect ratio inside the 16-wide cell.
-                        Services.SetImageStretch(siteImage, Stretch.Uniform, 0, 0);
+                        Services.SetImageStretch(siteImage, Stretch.Uniform, 96, 10);
                         CommentData.SetPropertyValue(siteImage, Grid.ColumnProperty, 0, 0, 0);
 
                         TextBlock siteName = new TextBlock();
