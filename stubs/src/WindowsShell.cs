@@ -43,6 +43,9 @@ namespace Microsoft.Windows.Shell
         private static readonly ConditionalWeakTable<Sys.JumpList, JumpList> Wrappers = new ConditionalWeakTable<Sys.JumpList, JumpList>();
         private readonly Sys.JumpList _list;
 
+        // A list declared in markup; GetJumpList returns this same wrapper once it is set.
+        public JumpList() : this(new Sys.JumpList()) { Wrappers.Add(_list, this); }
+
         private JumpList(Sys.JumpList list)
         {
             _list = list;

@@ -255,17 +255,22 @@ namespace Views
             return builder.ToString();
         }
 
+        // Set while the email about a failed encryption is being sent: that email is encrypted
+        // too, and a second failure is not reported again.
+        [ThreadStatic]
+        private static bool reportingEncryptFailure;
+
         /// <summary>
-        /// Decrypts encrypted into decrypted and returns true. An email is sent only when
-        /// decryption throws. In that case decrypted is null and the result is false, whether or
-        /// not the email goes out.
+        /// Encrypts plainText into encrypted, as every outgoing message is, and returns true. An
+        /// email is sent only when encryption throws. In that case encrypted is null and the
+        /// result is false, whether or not the email goes out.
         /// </summary>
-        public static bool TrySendErrorEmail(string encrypted, out string decrypted, bool isCrash)
+        public static bool TrySendErrorEmail(string plainText, out string encrypted, bool isCrash)
         {
             bool succeeded;
             try
             {
-                decrypted = CryptoHelper.Decrypt(encrypted);
+                encrypted = CryptoHelper.Encrypt(plainText);
                 succeeded = true;
             }
             catch (Exception error)
@@ -295,26 +300,34 @@ namespace Views
                     }
                 }
 
-                // Any failure while sending is swallowed. Decryption failure is still reported
+                // Any failure while sending is swallowed. Encryption failure is still reported
                 // through the return value.
-                try
+                if (!reportingEncryptFailure)
                 {
-                    EmailRequest request = new EmailRequest();
-                    ServicesClient.SetSubject(request, TrackerData.DecodeString5(30271914), 73, 73);
-                    SearchEngineInfo.SetEmailBody(request, DetailsWindow.ToText(error, 449, 441), 351, 313);
-                    TrayNotification.SetFrom(request, TrackerData.DecryptString(747579828), 152, 251);
-                    request.To = TrackerData.DecodeString(1703544217);
-                    request.IsCrash = isCrash;
-                    request.TRVersion = CreateVersionInfo(true);
-                    // LastId is always 0 here.
-                    request.LastId = 0;
-                    TelraRix.Services.SendErrorEmail(request.Subject, request.Body, request.From, request.To, request.IsHtml, request.IsForced, request.IsCrash, request.LastId);
-                }
-                catch
-                {
+                    reportingEncryptFailure = true;
+                    try
+                    {
+                        EmailRequest request = new EmailRequest();
+                        ServicesClient.SetSubject(request, TrackerData.DecodeString5(30271914), 73, 73);
+                        SearchEngineInfo.SetEmailBody(request, DetailsWindow.ToText(error, 449, 441), 351, 313);
+                        TrayNotification.SetFrom(request, TrackerData.DecryptString(747579828), 152, 251);
+                        request.To = TrackerData.DecodeString(1703544217);
+                        request.IsCrash = isCrash;
+                        request.TRVersion = CreateVersionInfo(true);
+                        // LastId is always 0 here.
+                        request.LastId = 0;
+                        TelraRix.Services.SendErrorEmail(request.Subject, request.Body, request.From, request.To, request.IsHtml, request.IsForced, request.IsCrash, request.LastId);
+                    }
+                    catch
+                    {
+                    }
+                    finally
+                    {
+                        reportingEncryptFailure = false;
+                    }
                 }
 
-                decrypted = null;
+                encrypted = null;
                 succeeded = false;
             }
 

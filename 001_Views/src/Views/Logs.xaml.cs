@@ -200,23 +200,23 @@ namespace Views
             else
             {
                 LevelColumn.Visibility = Visibility.Collapsed;
-                MessageColumn.Visibility = Visibility.Collapsed;
-                TimeColumn.Visibility = Visibility.Collapsed;
+                MessageColumn.Visibility = Visibility.Visible;
+                TimeColumn.Visibility = Visibility.Visible;
                 DetailColumn.Visibility = Visibility.Collapsed;
                 FilterPanel.Visibility = Visibility.Collapsed;
                 this.Title = "Logs";
             }
-            // The path depends on the level. Debug binds VisibleEvents, Log binds
-            // VisibleEventsLog, and any other level binds EventsVisible. Rebinding replaces
+            // The path depends on the level, as in Clear: Debug binds events, Log binds
+            // VisibleEventsLog, and any other level binds VisibleEvents. Rebinding replaces
             // ItemsSource, so the filter must be applied again afterwards.
             Binding b = new Binding();
             b.Source = (TelraRixApp)Application.Current;
             if (StatusEventLevel == EventLevels.Debug)
-                b.Path = new PropertyPath("VisibleEvents");
+                b.Path = new PropertyPath("events");
             else if (StatusEventLevel == EventLevels.Log)
                 b.Path = new PropertyPath("VisibleEventsLog");
             else
-                b.Path = new PropertyPath("EventsVisible");
+                b.Path = new PropertyPath("VisibleEvents");
 
             b.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             ResultsGrid.SetBinding(ItemsControl.ItemsSourceProperty, b);

@@ -90,11 +90,10 @@ namespace Views
 			if ( Settings.Default.Maximized ) {
 				WindowState = WindowState.Maximized;
 			} else {
-				// Width is capped by MaxWidth and height by the Height the window already has, so
-				// a saved size can only shrink the window. For example, a saved MainWidth of 3000
-				// with a MaxWidth of 1600 gives 1600.
+				// Width is capped by MaxWidth and height by MaxHeight. For example, a saved
+				// MainWidth of 3000 with a MaxWidth of 1600 gives 1600.
 				base.Width = ( Settings.Default.MainWidth < MaxWidth ) ? Settings.Default.MainWidth : MaxWidth;
-				base.Height = ( Settings.Default.MainHeight < Height ) ? Settings.Default.MainHeight : Height;
+				base.Height = ( Settings.Default.MainHeight < MaxHeight ) ? Settings.Default.MainHeight : MaxHeight;
 				// A negative saved Left or Top skips position restore and leaves the window where
 				// WPF placed it.
 				if ( Settings.Default.MainLeft >= 0 && Settings.Default.MainTop >= 0 ) {

@@ -174,6 +174,7 @@ namespace Views
 					// The closing handler blocks the user from closing the window mid-install.
 					handler.Progress.Closing += new CancelEventHandler(OnUpdateProgressClosing);
 					handler.Progress.Owner = handler.ParentWindow;
+					handler.Progress.Show();
 				}
 
 				handler.Progress.statusText.Text = TrackerData.DecryptString2(1140769771) + handler.Updates[0].Name + TrackerData.DecodeString2(306486506) + handler.Updates[0].NewVersion.ToString() + TrackerData.DecryptString4(481311797) + handler.Updates[0].DefinitionType.ToString() + TrackerData.DecryptString3(1354512478);

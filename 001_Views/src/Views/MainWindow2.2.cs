@@ -300,7 +300,7 @@ namespace Views
             app.GetTaskbarIcon().TrayRightMouseUp += new RoutedEventHandler(OnShowContextMenu);
             app.GetTaskbarIcon().TrayMouseDoubleClick += new RoutedEventHandler(OnShowWindowClick);
             UpdateWindowState();
-            app.GetTaskbarIcon().TrayMouseDoubleClick += new RoutedEventHandler(OnOpenWindowClick);
+            app.GetTaskbarIcon().TrayBalloonTipClicked += new RoutedEventHandler(OnOpenWindowClick);
 
             bool minimized = WindowState == WindowState.Minimized;
             // The window stays off the taskbar whenever notifications are on. Otherwise it hides

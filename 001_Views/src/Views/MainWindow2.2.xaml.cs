@@ -389,14 +389,29 @@ namespace Views
         }
 
         /// <summary>
-        /// A forced check runs now; otherwise the check waits for its schedule.
+        /// Runs on the server's answer to a connect: when its version is newer than the running
+        /// one, asks whether to open the download page (UpdateChannelHandler: No stores the
+        /// version as ignored, and an ignored version is asked again only when forced). Where
+        /// showResult asks, a check that finds nothing newer says so.
         /// </summary>
-        public void CheckStartupUpdates(bool silent, bool force, Window dialog)
+        public void CheckStartupUpdates(bool showResult, bool force, Window dialog)
         {
-            if (force)
-                StartUpdateCheck(silent, dialog);
-            else
-                CheckForScheduledUpdates();
+            TelraRixApp app = (TelraRixApp)Application.Current;
+            if (!AppActions.IsUpdateCheckEnabled())
+            {
+                if (showResult)
+                    MessageWindow.Show(dialog, "Version " + AppActions.CreateVersionInfo(false) + " is the latest version.", "Update check", MessageBoxImage.Information, null, null, null, null, null, false);
+                return;
+            }
+
+            UpdateChannelHandler handler = new UpdateChannelHandler();
+            // The beta channel is offered when it is chosen and its latest version is newer than
+            // the stable one.
+            handler.UseBeta = Settings.Default.CheckForBetaVersions && Event.CompareVersions(app.LatestVersion, app.CurrentVersion, 1004, 1006);
+            handler.Version = handler.UseBeta ? app.LatestVersion : app.CurrentVersion;
+            if (!force && DetailsWindow.ToText(handler.Version, 188, 196) == Settings.Default.IgnoreUpdateVersion)
+                return;
+            MessageWindow.Show(dialog, "Version " + handler.Version + " is available. Open its download page?", "Update check", MessageBoxImage.Question, MessageBoxButton.YesNo, MessageBoxResult.Yes, new MessageCallback(handler.SelectChannel), null, null, false);
         }
 
         #endregion Methods
