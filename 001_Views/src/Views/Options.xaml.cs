@@ -47,6 +47,9 @@ namespace Views
             FirstComboBox.SelectedItem = Settings.Default.TorrentDoubleClickAction;
             ShowLeechersCheck.IsChecked = Settings.Default.ShowQuickStart;
             ConfirmDeleteCheck.IsChecked = Settings.Default.ShowGettingPrepared;
+            // The values TelraRixApp compares when it opens a file at start (App.xaml.cs); the empty
+            // value, the default, leaves it to the last or recent file.
+            LanguageCombo.ItemsSource = new[] { string.Empty, TrackerData.DecodeString4(1906302327), TrackerData.DecodeString4(1906302326) };
             LanguageCombo.SelectedValue = Settings.Default.TelraRixOpen;
 
             // The cast assumes Application.Current is a TelraRixApp; any other application
@@ -98,6 +101,9 @@ namespace Views
 
             DurationCombo.ItemsSource = AppActions.SecondaryLookupKeys;
             DurationCombo.SelectedItem = Settings.Default.ResolutionQuick;
+            // A saved value that names no item (a fresh profile's "") selects the first, as the
+            // browser list does, since saving needs a selection.
+            if (DurationCombo.SelectedIndex == -1) DurationCombo.SelectedIndex = 0;
 
             LanguageComboBox.ItemsSource = selectableActions;
             // Enum.Parse throws if the saved string does not name an Actions member, and the same
@@ -118,9 +124,11 @@ namespace Views
 
             LogLevelCombo.ItemsSource = AppActions.ExcludedWords;
             LogLevelCombo.SelectedItem = Settings.Default.Label;
+            if (LogLevelCombo.SelectedIndex == -1) LogLevelCombo.SelectedIndex = 0;
 
             LogTargetCombo.ItemsSource = AppActions.SecondaryLookupKeys;
             LogTargetCombo.SelectedItem = Settings.Default.Resolution;
+            if (LogTargetCombo.SelectedIndex == -1) LogTargetCombo.SelectedIndex = 0;
 
             SelectorComboBox.ItemsSource = Enum.GetValues(typeof(HowOftens));
             SelectorComboBox.SelectedItem = Enum.Parse(typeof(HowOftens), Settings.Default.HowOften);
@@ -206,6 +214,8 @@ namespace Views
             // enabled.
             CheckForDefinitionUpdatesEveryXDaysBox.Text = CheckForDefinitionUpdatesEveryXDaysBox.IsEnabled ? Settings.Default.CheckForDefinitionUpdatesEveryXDays.ToString() : TrackerData.DecodeString(1703544081);
 
+            // The proxy modes AppActions.CanUseSearchSite compares, in its order.
+            KeywordScopeCombo.ItemsSource = new[] { TrackerData.DecodeString3(361327499), TrackerData.DecodeString(1703544319), TrackerData.DecryptString2(1140769318), TrackerData.DecodeString5(30271937), TrackerData.DecryptString(747579820) };
             KeywordScopeCombo.SelectedValue = Settings.Default.Proxy;
 
             KeywordListTextBox.Text = Settings.Default.MinManualActionLimit.ToString();

@@ -75,6 +75,8 @@ namespace Views
             ShowHiddenCheck.IsChecked = Settings.Default.QueueRoverQuick;
             ShowSystemCheck.IsChecked = Settings.Default.AddToTopQuick;
             DurationCombo.SelectedItem = Settings.Default.ResolutionQuick;
+            // As in LoadSettings: a value that names no item selects the first.
+            if (DurationCombo.SelectedIndex == -1) DurationCombo.SelectedIndex = 0;
             LanguageComboBox.SelectedItem = Enum.Parse(typeof(TelraRix.Actions), Settings.Default.ActionQuick);
             AutoActionManualPointLimitQuickBox.Text = Settings.Default.AutoActionManualPointLimitQuick.ToString();
             ExcludeCheck.IsChecked = Settings.Default.DownloadAllQuick;
@@ -86,7 +88,9 @@ namespace Views
             NotifyCheck.IsChecked = Settings.Default.QueueRover;
             LogCheck.IsChecked = Settings.Default.AddToTop;
             LogLevelCombo.SelectedItem = Settings.Default.Label;
+            if (LogLevelCombo.SelectedIndex == -1) LogLevelCombo.SelectedIndex = 0;
             LogTargetCombo.SelectedItem = Settings.Default.Resolution;
+            if (LogTargetCombo.SelectedIndex == -1) LogTargetCombo.SelectedIndex = 0;
             SelectorComboBox.SelectedItem = Enum.Parse(typeof(TelraRix.HowOftens), Settings.Default.HowOften);
             FontCombo.SelectedItem = Enum.Parse(typeof(TelraRix.Actions), Settings.Default.Action);
             WordWrapCheck.IsChecked = Settings.Default.AutoGenerateAutoActionPointLimit;

@@ -62,7 +62,7 @@ namespace Views
                 // The saved selection is reloaded for every site; an empty saved list means every
                 // listed site starts ticked.
                 var defaultSites = AppActions.LoadSelectedSiteIds();                
-                if (defaultSites.Contains(site.DefinitionId))
+                if (defaultSites.Contains(site.SeriesId))
                     chkSite.IsChecked = true;
                 // Evaluated after the Contains test, so with nothing saved all boxes are ticked
                 // regardless of IDs.
@@ -136,7 +136,7 @@ namespace Views
                 chkSite.IsChecked = false;
                 // An empty result ticks every box, as in the sources panel.
                 var defaultSites = AppActions.ParseSelectedSiteIds();
-                if (defaultSites.Contains(site.DefinitionId))
+                if (defaultSites.Contains(site.SeriesId))
                     chkSite.IsChecked = true;
                 if (defaultSites.Count <= 0)
                     chkSite.IsChecked = true;
@@ -170,7 +170,7 @@ namespace Views
             foreach(CheckBox chkSite in SourcesPanel.Children)
             {
                 if (chkSite.IsChecked != true) continue;
-                lstSelected.Add((chkSite.Tag as SearchSite).DefinitionId);
+                lstSelected.Add((chkSite.Tag as SearchSite).SeriesId);
             }
 
             return AppActions.SaveSelectedSiteIds(lstSelected);
@@ -185,7 +185,7 @@ namespace Views
             foreach (CheckBox chkSite in OptionsPanel.Children)
             {
                 if (chkSite.IsChecked != true) continue;
-                lstSelected.Add((chkSite.Tag as SearchSite).DefinitionId);
+                lstSelected.Add((chkSite.Tag as SearchSite).SeriesId);
             }
 
             return AppActions.SaveSelectedSites(lstSelected);
