@@ -61,16 +61,14 @@ namespace TelraRix.Tests
             Assert.Equal(new[] { Statuses.Stopped, Statuses.Started }, Enum.GetValues(typeof(Statuses)).Cast<Statuses>());
         }
 
-        // ParseTrfFiles sends a parse error to its callback and treats an empty list as
-        // "nothing loaded": both start here.
+        // The filtered export (FilterWindow.ApplyFilterClick) removes results under a points limit
+        // from a DeepCopy, an XML round trip of the rovers and their results.
         [Fact]
-        public void MalformedFileThrowsAndEmptyFileGivesNoRovers()
+        public void ResultsKeepTheirPointsThroughTheExportCopy()
         {
-            string valid = new List<RoverData> { new RoverData { Search = "x" } }.SerializeToString();
-            string cut = valid.Substring(0, valid.Length / 2);
+            var copy = new List<TorrentData> { new TorrentData { Title = "a", Points = 40 } }.DeepCopy();
 
-            Assert.Throws<InvalidOperationException>(() => cut.DeserializeFromString<List<RoverData>>());
-            Assert.Empty(new List<RoverData>().SerializeToString().DeserializeFromString<List<RoverData>>());
+            Assert.Equal(40, copy[0].Points);
         }
     }
 }

@@ -1,7 +1,5 @@
 // Stand-in for the Ookii.Dialogs library (Ookii.Dialogs.Wpf): the Vista-style file and folder dialogs
-// on top of Microsoft.Win32's file dialogs and WinForms' FolderBrowserDialog, and TaskDialog on MessageBox.
-using System.Collections.ObjectModel;
-using System.Linq;
+// on top of Microsoft.Win32's file dialogs and WinForms' FolderBrowserDialog.
 using System.Windows;
 using Win32 = Microsoft.Win32;
 using WinForms = System.Windows.Forms;
@@ -62,32 +60,6 @@ namespace Ookii.Dialogs.Wpf
         }
     }
 
-    public enum ButtonType { Custom, Ok, Yes, No, Cancel, Retry, Close }
-
-    public class TaskDialogButton
-    {
-        public TaskDialogButton(ButtonType type) { ButtonType = type; }
-        public ButtonType ButtonType { get; }
-    }
-
-    public class TaskDialog
-    {
-        public string WindowTitle { get; set; }
-        public string MainInstruction { get; set; }
-        public string Content { get; set; }
-        public Collection<TaskDialogButton> Buttons { get; } = new Collection<TaskDialogButton>();
-
-        public TaskDialogButton ShowDialog()
-        {
-            bool has(ButtonType t) => Buttons.Any(b => b.ButtonType == t);
-            var buttons = has(ButtonType.Yes) || has(ButtonType.No)
-                ? (has(ButtonType.Cancel) ? MessageBoxButton.YesNoCancel : MessageBoxButton.YesNo)
-                : (has(ButtonType.Cancel) ? MessageBoxButton.OKCancel : MessageBoxButton.OK);
-            string text = string.IsNullOrEmpty(MainInstruction) ? Content : string.IsNullOrEmpty(Content) ? MainInstruction : MainInstruction + "\n\n" + Content;
-            var result = MessageBox.Show(text ?? "", WindowTitle ?? "", buttons);
-            var type = result == MessageBoxResult.Yes ? ButtonType.Yes : result == MessageBoxResult.No ? ButtonType.No
-                : result == MessageBoxResult.Cancel ? ButtonType.Cancel : has(ButtonType.Close) && !has(ButtonType.Ok) ? ButtonType.Close : ButtonType.Ok;
-            return Buttons.FirstOrDefault(b => b.ButtonType == type);
-        }
-    }
+    // Named by a using alias in About.xaml.cs; nothing creates or calls it.
+    public class TaskDialog { }
 }

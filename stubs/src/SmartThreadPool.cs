@@ -10,12 +10,8 @@ namespace Amib.Threading
 
     public enum WorkItemPriority { Lowest, BelowNormal, Normal, AboveNormal, Highest }
 
-    public interface IWorkItemResult
-    {
-        bool IsCompleted { get; }
-        object Result { get; }
-        Exception Exception { get; }
-    }
+    // What QueueWorkItem returns; the program reads nothing from it.
+    public interface IWorkItemResult { }
 
     public class SmartThreadPool : Internal.WorkItemsGroupBase
     {
@@ -103,19 +99,14 @@ namespace Amib.Threading.Internal
     {
         private readonly WorkItemCallback _callback;
         private readonly object _state;
-        private volatile bool _completed;
 
         public WorkItem(WorkItemCallback callback, object state) { _callback = callback; _state = state; }
 
-        public bool IsCompleted => _completed;
-        public object Result { get; private set; }
-        public Exception Exception { get; private set; }
-
+        // A work item's exception is caught, so it does not end the worker thread.
         public void Run()
         {
-            try { Result = _callback(_state); }
-            catch (Exception ex) { Exception = ex; }
-            finally { _completed = true; }
+            try { _callback(_state); }
+            catch (Exception) { }
         }
     }
 }

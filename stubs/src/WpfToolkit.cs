@@ -76,10 +76,6 @@ namespace Microsoft.Windows.Controls
             else _columns.Add(item);
         }
 
-        protected override void SetItem(int index, DataGridColumn item) => _columns[_columns.IndexOf(this[index])] = item;
-
-        protected override void RemoveItem(int index) => _columns.Remove(this[index]);
-
         protected override void ClearItems() => _columns.Clear();
     }
 
