@@ -315,7 +315,8 @@ namespace TelraRix
         /// <summary>
         /// Drops each result that repeats an earlier one (the same GUID on the same site, as
         /// MergeSearchResults matches them), such as one found by two formats or on overlapping
-        /// pages, and counts it on the engine of its site and format.
+        /// pages, and counts it on the engine of its site and format. A result with no GUID is
+        /// kept, since nothing identifies it.
         /// </summary>
         private void RemoveRedundantTorrents()
         {
@@ -323,7 +324,7 @@ namespace TelraRix
             List<TorrentData> kept = new List<TorrentData>();
             foreach (TorrentData torrent in Torrents)
             {
-                if (seen.Add(torrent.SiteSeriesId + "|" + torrent.GUID))
+                if (string.IsNullOrEmpty(torrent.GUID) || seen.Add(torrent.SiteSeriesId + "|" + torrent.GUID))
                 {
                     kept.Add(torrent);
                     continue;
