@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Xunit;
@@ -75,6 +76,30 @@ namespace TelraRix.Tests
             Assert.Null(search.BestTorrent);
             Assert.True(flagged.IsBestTorrent);
             Assert.False(other.IsBestTorrent);
+        }
+
+        // UpdateTorrents hands the scores to UpdateTorrentsState.OnTorrentPointsReady
+        // (RoverSearch.cs); the first scoring of a search ends startup scoring and flags its best.
+        [Fact]
+        public void FirstScoringOfASearchFlagsItsBestResult()
+        {
+            TorrentData low = Result(0, 1), high = Result(0, 1);
+            RoverSearch search = ScoredSearch(low, high);
+            search.StartupPointsFinished = false;
+            Type stateType = typeof(RoverSearch).GetNestedType("UpdateTorrentsState", BindingFlags.NonPublic);
+            object state = Activator.CreateInstance(stateType, true);
+            stateType.GetField("Owner").SetValue(state, search);
+            var scores = new List<GetTorrentPointStruct>
+            {
+                new GetTorrentPointStruct { Torrent = low, Points = 10 },
+                new GetTorrentPointStruct { Torrent = high, Points = 30 },
+            };
+
+            stateType.GetMethod("OnTorrentPointsReady").Invoke(state, new object[] { scores });
+
+            Assert.True(search.StartupPointsFinished);
+            Assert.True(high.IsBestTorrent);
+            Assert.False(low.IsBestTorrent);
         }
     }
 }

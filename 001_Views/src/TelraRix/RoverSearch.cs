@@ -365,9 +365,10 @@ namespace TelraRix
                 if (RemoveRedundantResults)
                     Owner.RemoveRedundantTorrents();
                 Owner.SetTorrentRanks();
+                // BestTorrent is null until this flag is set.
+                Owner.StartupPointsFinished = true;
                 Owner.UpdateBestTorrentFlags();
                 Owner.SetTorrentHighlight(Torrents);
-                Owner.StartupPointsFinished = true;
                 if (Automate)
                     Owner.FinishAutomation(Automate, DirectUserAction, IsBack);
                 if (Owner.Parent != null)

@@ -442,14 +442,15 @@ namespace Views
                 {
                     app.model.Rovers = new System.Collections.ObjectModel.ObservableCollection<RoverData>(rovers);
                     // Results get their Parent while IsMinimized is still set; the startup
-                    // scoring pass runs once it is cleared.
+                    // scoring pass runs once it is cleared and the file is active, since the pass
+                    // stops when the active file's name changes.
                     AppActions.InitializeRovers();
                     app.IsMinimized = false;
-                    AppActions.QueueBackgroundUpdate();
                     // The previously active file leaves the open list, as in ProcessFile.
                     AppActions.RemoveOpenItem(app.GetActiveTrfName());
                     app.ActivateTrf(Path);
                     AppActions.AddOpenItem(Path);
+                    AppActions.QueueBackgroundUpdate();
                     Owner.LoadRovers();
                 }
                 app.IsMinimized = false;

@@ -172,8 +172,9 @@ namespace Views {
                     }
                 }
                 offset += 1;
-                // Reaching offset 7 means no other weekday in the mask is marked.
-                if (offset >= 7) {
+                // Offsets 1 to 7 are tried, so the same weekday one week before serves a mask with
+                // only that day marked; an empty mask throws.
+                if (offset > 7) {
                     throw new Exception(TelraRix.TrackerData.DecodeString3(361327521));
                 }
             }
