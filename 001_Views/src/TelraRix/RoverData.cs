@@ -340,11 +340,7 @@ namespace TelraRix
                 if (_roverSearches != null)
                 {
                     _roverSearches.CollectionChanged += OnRoverSearchesChanged;
-                    foreach (RoverSearch search in _roverSearches.ToList())
-                    {
-                        if (search != null)
-                            search.Parent = this;
-                    }
+                    WireUpRoverSearches();
                 }
                 NotifyPropertyChanged("RoverSearches");
                 OnSearchesChanged();
@@ -626,11 +622,7 @@ namespace TelraRix
         {
             NotifyPropertyChanged("LastRoverSearch");
             NotifyPropertyChanged("SecondToLastRoverSearch");
-            NotifyPropertyChanged("Torrents");
-            NotifyPropertyChanged("Timing");
-            NotifyPropertyChanged("DateNextRun");
-            NotifyPropertyChanged("ActionLimit");
-            QueueLabelCounts();
+            UpdateAlert();
         }
 
         /// <summary>

@@ -536,15 +536,7 @@ namespace TelraRix
                         continue;
                     if (torrent.SiteSeriesId != SiteSeriesId || torrent.GUID != GUID)
                         continue;
-                    torrent.IgnoreFinish = true;
-                    try
-                    {
-                        torrent.DateFinished = DateFinished;
-                    }
-                    finally
-                    {
-                        torrent.IgnoreFinish = false;
-                    }
+                    torrent.SetDateFinishedWithoutSave(DateFinished);
                 }
             }
         }
@@ -692,7 +684,9 @@ namespace TelraRix
 
         #region Saving
 
-        private static readonly CoalescedDispatch saveRovers = new CoalescedDispatch(SaveRovers);
+        // AppActions.SaveTorrentSettings refreshes (saves) the rovers; it is reached through a
+        // lambda so that this class loads without AppActions.
+        private static readonly CoalescedDispatch saveRovers = new CoalescedDispatch(() => AppActions.SaveTorrentSettings());
 
         /// <summary>
         /// Queues one save of the rovers on the UI thread when SaveOnTorrent is on; finish
@@ -702,13 +696,6 @@ namespace TelraRix
         {
             if (Properties.Settings.Default.SaveOnTorrent)
                 saveRovers.Queue();
-        }
-
-        private static void SaveRovers()
-        {
-            MainWindow2 mainWindow = Application.Current.MainWindow as MainWindow2;
-            if (mainWindow != null)
-                mainWindow.RefreshRovers();
         }
 
         #endregion

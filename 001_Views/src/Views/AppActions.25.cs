@@ -60,7 +60,7 @@ namespace Views
         /// Refreshes rovers only when SaveOnTorrent is on. The main window must be a MainWindow2 or
         /// the cast throws.
         /// </summary>
-        static void SaveTorrentSettings()
+        internal static void SaveTorrentSettings()
         {
             if (DoubleToStringConverter.GetCurrentApplication(435, 429) == null)
                 return;
