@@ -158,10 +158,5 @@ namespace Views
         {
             return text.Replace(oldValue, newValue);
         }
-
-        internal static void SetColumnWidth(global::System.Windows.Controls.ColumnDefinition column, global::System.Windows.GridLength width, int key1, int key2)
-        {
-            column.Width = width;
-        }
     }
 }

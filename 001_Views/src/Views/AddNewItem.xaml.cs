@@ -90,11 +90,6 @@ using TelraRix;
              return subscription.DownloadLimit;
          }
 
-         internal static double GetElementWidth(global::System.Windows.FrameworkElement element, int key1, int key2)
-         {
-             return element.ActualWidth;
-         }
-
          internal static string[] GetLaunchArguments(int key1, int key2)
          {
              return global::System.Environment.GetCommandLineArgs();

@@ -373,7 +373,7 @@ namespace Views
             MainWindow3.LockObject(syncRoot = SettingsLock, 27, 92);
             try
             {
-                NullableBoolToIntConverter.WriteTextFile(tempFileName, content, 898, 914);
+                tempFileName.WriteAllTextTo(content);
                 if (!File.Exists(tempFileName))
                 {
                     throw new Exception(TelraRix.TrackerData.DecodeString4(1906302408));

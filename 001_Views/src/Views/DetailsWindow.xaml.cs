@@ -515,7 +515,7 @@ namespace Views
 
             double mainHeight = Application.Current.MainWindow.ActualHeight;
             bool tooHigh = TrayNotification.GetHeight(this, 381, 302) > mainHeight;
-            bool tooWide = RoverPanel2.GetElementWidth(this, 703, 709) > targetWidth;
+            bool tooWide = EventLevelToIconConverter.GetActualWidth(this, 703, 709) > targetWidth;
 
             if (tooHigh && tooWide)
             {

@@ -70,10 +70,5 @@ namespace Views
         {
             return site.ContainsError(input);
         }
-
-        internal static void WriteTextFile(string path, string contents, int key1, int key2)
-        {
-            global::System.IO.File.WriteAllText(path, contents);
-        }
     }
 }

@@ -56,7 +56,7 @@ namespace Views
                         // 16 to match, so icons of any source size line up.
                         MainWindow2.SetMaxSize(siteGrid, 16, 173, 149);
                         ColumnDefinition iconColumn = new ColumnDefinition();
-                        HowOftenToVisibilityConverter.SetColumnWidth(iconColumn, new GridLength(16), 0, 0);
+                        iconColumn.SetWidth(new GridLength(16));
                         EventLevelToIconConverter.AddColumnDefinition(IntToStringConverter2.GetColumnDefinitions(siteGrid, 0, 0), iconColumn, 0, 0);
                         EventLevelToIconConverter.AddColumnDefinition(IntToStringConverter2.GetColumnDefinitions(siteGrid, 0, 0), new ColumnDefinition(), 0, 0);
 
