@@ -20,7 +20,6 @@ namespace DalmeBex.WPF.TaskbarNotification
         private Popup _balloon;
         private DispatcherTimer _balloonTimer;
         private System.Drawing.Point _lastMouse;
-        private UIElement _trayToolTip;
 
         public TaskbarIcon()
         {
@@ -52,8 +51,8 @@ namespace DalmeBex.WPF.TaskbarNotification
 
         public UIElement TrayToolTip
         {
-            get => _trayToolTip;
-            set { _trayToolTip = value; _toolTipPopup.Child = value; if (value == null) _toolTipPopup.IsOpen = false; }
+            get => _toolTipPopup.Child;
+            set { _toolTipPopup.Child = value; if (value == null) _toolTipPopup.IsOpen = false; }
         }
 
         public void ShowCustomBalloon(UIElement balloon, PopupAnimation animation, int? timeout)
@@ -98,7 +97,7 @@ namespace DalmeBex.WPF.TaskbarNotification
         private void ShowToolTip()
         {
             _lastMouse = WinForms.Control.MousePosition;
-            if (_trayToolTip == null || _toolTipPopup.IsOpen) return;
+            if (_toolTipPopup.Child == null || _toolTipPopup.IsOpen) return;
             _toolTipPopup.IsOpen = true;
             _toolTipTimer.Start();
         }

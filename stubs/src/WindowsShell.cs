@@ -30,12 +30,6 @@ namespace Microsoft.Windows.Shell
             Title = Title, Description = Description, ApplicationPath = ApplicationPath,
             IconResourcePath = IconResourcePath, IconResourceIndex = IconResourceIndex, CustomCategory = CustomCategory,
         };
-
-        internal static JumpTask FromSystem(Sys.JumpTask task) => new JumpTask
-        {
-            Title = task.Title, Description = task.Description, ApplicationPath = task.ApplicationPath,
-            IconResourcePath = task.IconResourcePath, IconResourceIndex = task.IconResourceIndex, CustomCategory = task.CustomCategory,
-        };
     }
 
     public sealed class JumpList
@@ -44,15 +38,13 @@ namespace Microsoft.Windows.Shell
         private readonly Sys.JumpList _list;
 
         // A list declared in markup; GetJumpList returns this same wrapper once it is set.
-        public JumpList() : this(new Sys.JumpList()) { Wrappers.Add(_list, this); }
-
-        private JumpList(Sys.JumpList list)
+        public JumpList()
         {
-            _list = list;
-            JumpItems = list.JumpItems.OfType<Sys.JumpTask>().Select(JumpTask.FromSystem).Cast<JumpItem>().ToList();
+            _list = new Sys.JumpList();
+            Wrappers.Add(_list, this);
         }
 
-        public List<JumpItem> JumpItems { get; }
+        public List<JumpItem> JumpItems { get; } = new List<JumpItem>();
 
         public bool ShowRecentCategory { get => _list.ShowRecentCategory; set => _list.ShowRecentCategory = value; }
 
@@ -62,7 +54,7 @@ namespace Microsoft.Windows.Shell
         public static JumpList GetJumpList(Application application)
         {
             var list = Sys.JumpList.GetJumpList(application);
-            return list == null ? null : Wrappers.GetValue(list, l => new JumpList(l));
+            return list != null && Wrappers.TryGetValue(list, out var wrapper) ? wrapper : null;
         }
 
         public static void SetJumpList(Application application, JumpList value) => Sys.JumpList.SetJumpList(application, value?._list);
