@@ -179,6 +179,12 @@ namespace TelraRix
         /// </summary>
         private void CommandBinding_AddDefinition(object sender, ExecutedRoutedEventArgs e)
         {
+            if (_DefinitionEdit == null)
+            {
+                e.Handled = true;
+                return;
+            }
+
             var isAlreadyOpened = false;
 
             foreach (Window w in OwnedWindows)
