@@ -60,6 +60,8 @@ namespace TelraRix.Tests
 
             var daily = new RoverData { Search = "news", HowOften = HowOftens.Daily };
             Assert.Equal("news 2024.03.05", Episode(daily, 0, 0, new DateTime(2024, 3, 5)).GetSearch(null));
+            Assert.Equal("news 2024.03.15", Episode(daily, 0, 0, new DateTime(2024, 3, 15)).GetSearch(null));
+            Assert.Throws<Exception>(() => Episode(daily, 0, 0, new DateTime(2024, 3, 15)).GetSearch("{d}/{M}/{y}"));
             Assert.Equal("news 5/3/2024", Episode(daily, 0, 0, new DateTime(2024, 3, 5)).GetSearch("{d}/{M}/{y}"));
             Assert.Throws<Exception>(() => Episode(daily, 0, 0, new DateTime(2024, 11, 5)).GetSearch("{M}.{dd}"));
 

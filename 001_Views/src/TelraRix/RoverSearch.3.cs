@@ -211,14 +211,14 @@ namespace TelraRix
 
 					retVal = "";
 
-					// The checks on month and day differ. A month above 9 throws when only {M} is
-					// present, but a day above 9 throws when {dd} is present without {d}.
+					// The checks on month and day match. A month above 9 throws when only {M} is
+					// present, and a day above 9 throws when only {d} is present.
 					if ( EpisodeDate.Month > 9 )
 						if ( Format.IndexOf( "{MM}", StringComparison.OrdinalIgnoreCase ) < 0 && Format.IndexOf( "{M}", StringComparison.OrdinalIgnoreCase ) >= 0 )
 							throw new Exception( "Invalid Date Format" );
 
 					if ( EpisodeDate.Day > 9 )
-						if ( Format.IndexOf( "{d}", StringComparison.OrdinalIgnoreCase ) < 0 && Format.IndexOf( "{dd}", StringComparison.OrdinalIgnoreCase ) >= 0 )
+						if ( Format.IndexOf( "{dd}", StringComparison.OrdinalIgnoreCase ) < 0 && Format.IndexOf( "{d}", StringComparison.OrdinalIgnoreCase ) >= 0 )
 							throw new Exception( "Invalid Date Format" );
 
 					// 5 March 2024 with the default format gives "2024.03.05".
