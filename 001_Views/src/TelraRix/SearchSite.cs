@@ -1454,7 +1454,7 @@ namespace TelraRix
 				// With a "Value" group the regex must also define "Unit". Each amount/unit pair is
 				// matched against the unit word lists, case-insensitively.
 				parsedAge = default(TimeSpan);
-				for(int i = 0; i < regexInstance.Captures.Count; i++)
+				for(int i = 0; i < regexInstance.Groups[regex.GroupNumberFromName("Value")].Captures.Count; i++)
 				{
 					double amount = Statics.ParseDouble(regexInstance.Groups[regex.GroupNumberFromName("Value")].Captures[i].Value.Trim());
 					string unit = regexInstance.Groups[regex.GroupNumberFromName("Unit")].Captures[i].Value.Trim();
@@ -1466,32 +1466,37 @@ namespace TelraRix
 					{
 						if(number.IndexOf('.') != -1)
 							parsedAge += new TimeSpan(0, 0, 0, WholePart(number), FractionPart(number, 1000d));
-						parsedAge += new TimeSpan(0, 0, 0, Statics.ParseInt(number), 0);
+						else
+							parsedAge += new TimeSpan(0, 0, 0, Statics.ParseInt(number), 0);
 					}
 					else if(MinuteUnits.Contains(lowerUnit))
 					{
-						if(amount.ToString().IndexOf('.') != -1)
+						if(number.IndexOf('.') != -1)
 							parsedAge += new TimeSpan(0, 0, WholePart(number), FractionPart(number, 60d));
-						parsedAge += new TimeSpan(0, 0, Statics.ParseInt(number), 0, 0);
+						else
+							parsedAge += new TimeSpan(0, 0, Statics.ParseInt(number), 0, 0);
 					}
 					else if(HourUnits.Contains(lowerUnit))
 					{
 						// Worked number: "1.5 h" adds 1 hour plus round(0.5 * 60) = 30 minutes.
 						if(number.IndexOf('.') != -1)
 							parsedAge += new TimeSpan(0, WholePart(number), FractionPart(number, 60d), 0);
-						parsedAge += new TimeSpan(0, Statics.ParseInt(number), 0, 0, 0);
+						else
+							parsedAge += new TimeSpan(0, Statics.ParseInt(number), 0, 0, 0);
 					}
 					else if(DayUnits.Contains(lowerUnit))
 					{
 						if(number.IndexOf('.') != -1)
 							parsedAge += new TimeSpan(WholePart(number), 0, FractionPart(number, 60d * 24d), 0);
-						parsedAge += new TimeSpan(Statics.ParseInt(number), 0, 0, 0, 0);
+						else
+							parsedAge += new TimeSpan(Statics.ParseInt(number), 0, 0, 0, 0);
 					}
 					else if(WeekUnits.Contains(lowerUnit))
 					{
 						if(number.IndexOf('.') != -1)
 							parsedAge += new TimeSpan(WholePart(number) * 7, 0, FractionPart(number, 60d * 24d * 7d), 0);
-						parsedAge += new TimeSpan(Statics.ParseInt(number) * 7, 0, 0, 0, 0);
+						else
+							parsedAge += new TimeSpan(Statics.ParseInt(number) * 7, 0, 0, 0, 0);
 					}
 					else if(MonthUnits.Contains(lowerUnit))
 					{
@@ -1503,7 +1508,8 @@ namespace TelraRix
 							int monthMinutes = FractionPart(number, 60d * 24d * 30.436666666666667);
 							parsedAge += new TimeSpan(Statics.ParseInt(Math.Round(Convert.ToDouble(WholePart(number)) * 30.436666666666667).ToString()), 0, monthMinutes, 0);
 						}
-						parsedAge += new TimeSpan(Statics.ParseInt(Math.Round(Statics.ParseDouble(number) * 30.436666666666667).ToString()), 0, 0, 0, 0);
+						else
+							parsedAge += new TimeSpan(Statics.ParseInt(Math.Round(Statics.ParseDouble(number) * 30.436666666666667).ToString()), 0, 0, 0, 0);
 					}
 					else if(YearUnits.Contains(lowerUnit))
 					{
@@ -1512,7 +1518,8 @@ namespace TelraRix
 							int yearMinutes = FractionPart(number, 60d * 24d * 365.24);
 							parsedAge += new TimeSpan(Statics.ParseInt(Math.Round(Convert.ToDouble(WholePart(number)) * 365.24).ToString()), 0, yearMinutes, 0);
 						}
-						parsedAge += new TimeSpan(Statics.ParseInt(Math.Round(Statics.ParseDouble(number) * 365.24).ToString()), 0, 0, 0, 0);
+						else
+							parsedAge += new TimeSpan(Statics.ParseInt(Math.Round(Statics.ParseDouble(number) * 365.24).ToString()), 0, 0, 0, 0);
 					}
 					else
 					{
