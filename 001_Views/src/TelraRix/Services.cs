@@ -1291,7 +1291,17 @@ namespace TelraRix
 					Application.Current.Dispatcher.BeginInvoke(
 						new Action(() =>
 						{
-							ApplyDefinition(v, cr);
+							try
+							{
+								ApplyDefinition(v, cr);
+							}
+							catch (Exception applyex)
+							{
+								if (v.Callback != null)
+								{
+									v.Callback.Invoke(applyex);
+								}
+							}
 						}));
 				}
 			}
@@ -1693,6 +1703,11 @@ namespace TelraRix
 					// gives chunks of 800.
 					double pageLength = Math.Round((double)bodyLast.Length / pages);
 					int chunkSize = MainWindow3.ParseInt32(pageLength.ToString(), int.MinValue, 522, 558);
+
+					if (chunkSize < 1)
+					{
+						return false;
+					}
 					List<string> l = new List<string>();
 
 					//split big strings into small strings
@@ -1769,8 +1784,17 @@ namespace TelraRix
 			{
 				try
 				{
-					SendEmail(email, null);
-					sent = true;
+					bool pageSent = false;
+					SendEmail(email, (success, error) => { pageSent = success; });
+
+					if (pageSent)
+					{
+						sent = true;
+					}
+					else
+					{
+						problem = true;
+					}
 				}
 				catch
 				{
