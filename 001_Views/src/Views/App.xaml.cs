@@ -977,6 +977,10 @@ namespace Views
             lastDispatcherException = SubscriptionWindow.GetCurrentTime(757, 673);
             if (repeated)
             {
+                if (e != null)
+                {
+                    e.Handled = true;
+                }
                 return;
             }
 
