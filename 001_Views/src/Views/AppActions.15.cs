@@ -276,6 +276,8 @@ public static partial class AppActions
 			if (checkWrite)
 				try { TelraRix.ShuttingDown.DemandPermission(writePermission, 1001, 917); }
 				catch (System.Security.SecurityException) { return false; }
+			if (checkWrite && Directory.Exists(path))
+				using (File.Create(Path.Combine(path, Path.GetRandomFileName()), 1, FileOptions.DeleteOnClose)) { }
 			if (checkAllAccess)
 				try { TelraRix.ShuttingDown.DemandPermission(allPermission, 434, 462); }
 				catch (System.Security.SecurityException) { return false; }
