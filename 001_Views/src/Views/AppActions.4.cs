@@ -12,7 +12,7 @@ namespace Views
         /// <summary>
         /// Loads the daily format ids from the settings, without the deprecated ones
         /// </summary>
-        public static List<long> LoadDailyFormats()
+        public static List<long> LoadDailyFormats(bool reloaded = false)
         {
             // An empty setting is filled from the known daily formats before parsing, so a first
             // run gets the defaults instead of an empty list.
@@ -72,11 +72,11 @@ namespace Views
 
             // Nothing usable left - rebuild the setting and read it again
             RebuildDailyFormats();
-            // The reload runs only when the rebuild produced a value. When there are no known
-            // daily endings, the setting stays empty and the method returns null rather than
-            // loading again.
-            if (!String.IsNullOrEmpty(Settings.Default.DailyFormats))
-                return LoadDailyFormats();
+            // The reload runs at most once, and only when the rebuild produced a value. When there
+            // are no known daily endings, the setting stays empty and the method returns null
+            // rather than loading again.
+            if (!String.IsNullOrEmpty(Settings.Default.DailyFormats) && !reloaded)
+                return LoadDailyFormats(true);
             return null;
         }
         /// <summary>
@@ -132,7 +132,7 @@ namespace Views
         /// <summary>
         /// Loads the once format ids from the settings, without the deprecated ones
         /// </summary>
-        public static List<long> LoadOnceFormats()
+        public static List<long> LoadOnceFormats(bool reloaded = false)
         {
             // An empty setting is filled from the known once formats before parsing, so a first
             // run gets the defaults instead of an empty list.
@@ -187,10 +187,10 @@ namespace Views
 
             // Nothing usable left - rebuild the setting and read it again
             RebuildOnceFormats();
-            // The reload runs only when the rebuild produced a value. When there are no known once
-            // endings, the method returns null.
-            if (!String.IsNullOrEmpty(Settings.Default.OnceFormats))
-                return LoadOnceFormats();
+            // The reload runs at most once, and only when the rebuild produced a value. When there
+            // are no known once endings, the method returns null.
+            if (!String.IsNullOrEmpty(Settings.Default.OnceFormats) && !reloaded)
+                return LoadOnceFormats(true);
             return null;
         }
         /// <summary>
