@@ -30,6 +30,7 @@ namespace Views
 
         void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            Loaded -= UserControl_Loaded;
             if (!string.IsNullOrEmpty((DataContext as CommentData).Avatar))
             {
                 string href = (DataContext as CommentData).Avatar;
