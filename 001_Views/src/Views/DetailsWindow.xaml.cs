@@ -258,6 +258,8 @@ namespace Views
                 return;
             }
 
+            CommentView.Navigating -= CommentView_Navigating;
+            CommentView.Navigated -= CommentView_Navigated;
             CommentView.Navigated += CommentView_Navigated;
             CommentView.NavigateToString(Torrent.UploaderComment);
             ApplyLayout();
@@ -270,6 +272,7 @@ namespace Views
         /// <param name="e"></param>
         private void CommentView_Navigated(object sender, NavigationEventArgs e)
         {
+            CommentView.Navigating -= CommentView_Navigating;
             CommentView.Navigating += CommentView_Navigating;
         }
 
