@@ -40,12 +40,12 @@ namespace Views
                 // Only a second or later click in a sequence is forwarded, so a single click does
                 // not trigger the main window's double-click action.
                 if (e.ClickCount > 1)
-                    if (Application.Current.MainWindow != null)
+                    if ((Application.Current.MainWindow as MainWindow2) != null)
                         (Application.Current.MainWindow as MainWindow2).OnResultsMouseDown(s, e);
             };
             this.MouseRightButtonUp += (s, e) =>
             {
-                if (Application.Current.MainWindow != null)
+                if ((Application.Current.MainWindow as MainWindow2) != null)
                     (Application.Current.MainWindow as MainWindow2).OnRoverGridContextMenu(s, e);
             };
             this.ContentGrid.MouseLeftButtonUp += (s, e) =>
