@@ -83,8 +83,8 @@ namespace Views
 
 			bool confirmed = false;
 
-			// Shift held skips the confirmation prompt. Because confirmed then stays false, the
-			// marking below still runs only when the ConfirmOnUnfinishTorrent setting is off.
+			// Shift held skips the confirmation prompt, and the marking below then runs
+			// without asking.
 			if (Settings.Default.ConfirmOnUnfinishTorrent && !shiftPressed)
 			{
 				string titles = TrackerData.DecodeString(1703544081);
@@ -111,7 +111,7 @@ namespace Views
 					confirmed = true;
 			}
 
-			if (confirmed || !Settings.Default.ConfirmOnUnfinishTorrent)
+			if (confirmed || shiftPressed || !Settings.Default.ConfirmOnUnfinishTorrent)
 			{
 				for (int i = 0; i < TorrentGrid.SelectedItems.Count; i++)
 				{
