@@ -116,7 +116,7 @@ namespace Views
 					return;
 				}
 			}
-			else if (Application.Current != null)
+			if (Application.Current != null)
 			{
 				// Startup checks are queued on the dispatcher instead of run inline, so they start
 				// after the current call finishes.
