@@ -216,6 +216,7 @@ namespace Views
                 return count;
 
             int roverCount = ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(86, 72)).model.Rovers.Count;
+            count = 0;
             for (int index = 0; index < roverCount; index++)
             {
                 if (DoubleToStringConverter.GetCurrentApplication(38, 56) == null)
