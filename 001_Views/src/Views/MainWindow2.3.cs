@@ -84,7 +84,13 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
     // With the multi-select setting on, a RoverListBox choice first resets the search text and all
     // secondary lists.
     if (Settings.Default.MultiSelectFiltersWOModifiers)
+    {
+      int roverIndex = this.RoverListBox.SelectedIndex;
       this.ResetFilterLists();
+      this.isDirty = true;
+      this.RoverListBox.SelectedIndex = roverIndex;
+      this.isDirty = false;
+    }
     this.UpdateListSelections(sender);
     this.ApplyFilters();
   }
