@@ -103,7 +103,14 @@ namespace Views
                         if (!directUserAction)
                         {
                             AppActions.StartClient();
-                            RunRoverOperation(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
+                            var activePath = app.GetActiveTrfName();
+                            if (string.Equals(activePath, filePath, StringComparison.OrdinalIgnoreCase))
+                            {
+                                if (callback != null) callback();
+                                return;
+                            }
+
+                            RunRoverOperation(useWorkerPool, directUserAction, rovers, activePath,
                                 savingCurrentTrf, callback);
                             return;
                         }
