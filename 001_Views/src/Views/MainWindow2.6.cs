@@ -123,14 +123,13 @@ namespace Views
                         {
                             return true;
                         }
-                        // Removal compares the raw search strings, while the matching above
-                        // compared parent directories. Only rovers whose search text equals a
-                        // matched one are dropped.
+                        // Removal compares the lowercased searches, as the matching above did, so
+                        // a new rover that differs from a saved one only in case is dropped too.
                         foreach (RoverData rover in matches)
                         {
                             for (int i = 0; i < rovers.Count; i++)
                             {
-                                if (FilterItem.AreStringsEqual(rovers[i].Search, rover.Search, 600, 533))
+                                if (FilterItem.AreStringsEqual(SubscriptionDialog.GetParentDirectory(rovers[i].Search, 302, 313), SubscriptionDialog.GetParentDirectory(rover.Search, 894, 873), 600, 533))
                                 {
                                     rovers.Remove(rovers[i]);
                                     // Stepping back after a removal keeps the entry that shifted
