@@ -11,10 +11,13 @@ namespace Views
     {
         public void DecreaseButtonSizeExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
-            // Each call shrinks the stored size by 2, e.g. 32 becomes 30, then 28. The value is
-            // saved before ApplyButtonSize runs, so the persisted setting and the on-screen size
-            // match after every step.
-            TelraRix.Properties.Settings.Default.ButtonSize -= 2d;
+            // Each call shrinks the stored size by 2 while it stays above zero, e.g. 32 becomes 30,
+            // then 28. The value is saved before ApplyButtonSize runs, so the persisted setting and
+            // the on-screen size match after every step.
+            if (TelraRix.Properties.Settings.Default.ButtonSize > 2d)
+            {
+                TelraRix.Properties.Settings.Default.ButtonSize -= 2d;
+            }
             AppActions.SaveSettings();
             ApplyButtonSize();
 
