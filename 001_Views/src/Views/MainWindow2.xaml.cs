@@ -307,6 +307,8 @@ namespace Views
                 // direction changes under Shift are not saved in this method.
                 AppActions.SaveSettings();
             }
+            else if (t && !string.IsNullOrEmpty(TelraRix.Properties.Settings.Default.lvRSorts))
+                TelraRix.Properties.Settings.Default.lvRSorts = TelraRix.Properties.Settings.Default.lvRSorts.Substring(0, TelraRix.Properties.Settings.Default.lvRSorts.Length - 1);
 
             // Marking the event handled stops the grid's own sorting, so the stored sort list
             // decides the order.
