@@ -68,7 +68,7 @@ namespace Views {
                 }
                 // The handlers are attached only after IsChecked is set, so the initial state does
                 // not fire them. Because of that, an initially ticked exclusive box must call
-                // OnFormatChecked by hand to disable the others.
+                // OnFormatChecked by hand, after the loop, to disable all the others.
                 if (formatEnding.Format == TelraRix.TrackerData.DecryptString2(1140769461))
                 {
                     activeOnlyBox = checkBox;
@@ -78,11 +78,11 @@ namespace Views {
                     // be toggled.
                     if (selectedRover != null)
                         checkBox.IsEnabled = false;
-                    if (checkBox.IsChecked == true)
-                        OnFormatChecked(checkBox, null);
                 }
                 EpisodePanel.Children.Add(checkBox);
             }
+            if (activeOnlyBox != null && activeOnlyBox.IsChecked == true && EpisodePanel.Children.Contains(activeOnlyBox))
+                OnFormatChecked(activeOnlyBox, null);
         }
         /// <summary>
         /// Unticking the exclusive box rebuilds the whole list with refresh set. That is the only
