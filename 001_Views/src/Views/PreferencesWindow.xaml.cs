@@ -300,53 +300,53 @@ namespace Views
                 || Settings.Default.FinishedSearchEveryXHours.ToString() != FinishedSearchEveryXHoursBox.Text)
                 searchHoursChanged = true;
 
-            // Unlike the integer boxes, these fields go through double.Parse with the current
-            // culture. Empty or non-numeric text throws instead of being clamped. Only a lower
+            // These fields are parsed as doubles with the current culture. Empty or non-numeric
+            // text counts as below the lower bound and is clamped. Only a lower
             // bound is enforced; there is no upper limit.
-            if (double.Parse(FontSizeTextBox.Text) < 0.25)
+            if (ParseSearchHours(FontSizeTextBox.Text) < 0.25)
             {
                 reset = true;
                 Settings.Default.NewSearchEveryXHours = 0.25;
                 FontSizeTextBox.Text = Settings.Default.NewSearchEveryXHours.ToString();
             }
             else
-                Settings.Default.NewSearchEveryXHours = double.Parse(FontSizeTextBox.Text);
+                Settings.Default.NewSearchEveryXHours = ParseSearchHours(FontSizeTextBox.Text);
 
-            if (double.Parse(CurrentSearchEveryXHoursBox.Text) < 1d)
+            if (ParseSearchHours(CurrentSearchEveryXHoursBox.Text) < 1d)
             {
                 reset = true;
                 Settings.Default.CurrentSearchEveryXHours = 1d;
                 CurrentSearchEveryXHoursBox.Text = Settings.Default.CurrentSearchEveryXHours.ToString();
             }
             else
-                Settings.Default.CurrentSearchEveryXHours = double.Parse(CurrentSearchEveryXHoursBox.Text);
+                Settings.Default.CurrentSearchEveryXHours = ParseSearchHours(CurrentSearchEveryXHoursBox.Text);
 
-            if (double.Parse(LateSearchEveryXHoursBox.Text) < 4d)
+            if (ParseSearchHours(LateSearchEveryXHoursBox.Text) < 4d)
             {
                 reset = true;
                 Settings.Default.LateSearchEveryXHours = 6d;
                 LateSearchEveryXHoursBox.Text = Settings.Default.LateSearchEveryXHours.ToString();
             }
             else
-                Settings.Default.LateSearchEveryXHours = double.Parse(LateSearchEveryXHoursBox.Text);
+                Settings.Default.LateSearchEveryXHours = ParseSearchHours(LateSearchEveryXHoursBox.Text);
 
-            if (double.Parse(PaddingTextBox.Text) < 12d)
+            if (ParseSearchHours(PaddingTextBox.Text) < 12d)
             {
                 reset = true;
                 Settings.Default.VeryLateSearchEveryXHours = 12d;
                 PaddingTextBox.Text = Settings.Default.VeryLateSearchEveryXHours.ToString();
             }
             else
-                Settings.Default.VeryLateSearchEveryXHours = double.Parse(PaddingTextBox.Text);
+                Settings.Default.VeryLateSearchEveryXHours = ParseSearchHours(PaddingTextBox.Text);
 
-            if (double.Parse(FinishedSearchEveryXHoursBox.Text) < 1d)
+            if (ParseSearchHours(FinishedSearchEveryXHoursBox.Text) < 1d)
             {
                 reset = true;
                 Settings.Default.FinishedSearchEveryXHours = 1d;
                 FinishedSearchEveryXHoursBox.Text = Settings.Default.FinishedSearchEveryXHours.ToString();
             }
             else
-                Settings.Default.FinishedSearchEveryXHours = double.Parse(FinishedSearchEveryXHoursBox.Text);
+                Settings.Default.FinishedSearchEveryXHours = ParseSearchHours(FinishedSearchEveryXHoursBox.Text);
 
             // Rovers are notified only when a search interval changed and both the grid and the
             // rover list exist, so their bound values are re-read with the new hours.
@@ -573,6 +573,11 @@ namespace Views
             // Reloading the controls from the saved settings makes the dialog show the clamped and
             // reset values, not what was typed.
             LoadSettingsControls();
+        }
+
+        private static double ParseSearchHours(string text)
+        {
+            return double.TryParse(text, out var value) ? value : double.MinValue;
         }
     }
 }
