@@ -195,7 +195,7 @@ namespace Views
                         }
                     }
 
-                    if ((TelraRix.Actions)LanguageComboBox.SelectedItem == TelraRix.Actions.None)
+                    if ((TelraRix.Actions)LanguageComboBox.SelectedItem != TelraRix.Actions.None)
                     {
                         VerifiedOnlyCheckBox.IsEnabled = true;
                     }
