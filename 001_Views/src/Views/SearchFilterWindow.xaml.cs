@@ -110,24 +110,20 @@ namespace Views
 
                 int selectionStart = QueryTextBox.SelectionStart;
                 int selectionLength = QueryTextBox.SelectionLength;
-                int caretIndex = QueryTextBox.CaretIndex;
 
                 // The current selection is removed before inserting, so a paste over selected text
                 // replaces it, as a normal paste would.
                 string remaining = QueryTextBox.Text.Substring(0, selectionStart);
                 remaining += QueryTextBox.Text.Substring(selectionStart + selectionLength);
 
-                // The insert point is the caret index measured before the selection was cut. When
-                // the caret sits at the end of the selection, it can lie past the end of the
-                // shortened text and Substring throws. Example: in "abcdef" with "cd" selected and
-                // the caret at 4, the remaining text "abef" accepts index 4 only because it is
-                // exactly its length.
-                string temp = remaining.Substring(0, QueryTextBox.CaretIndex) + text;
-                temp += remaining.Substring(caretIndex);
+                // The insert point is the start of the selection, which is where the removed text
+                // began, so it always lies within the shortened text.
+                string temp = remaining.Substring(0, selectionStart) + text;
+                temp += remaining.Substring(selectionStart);
                 QueryTextBox.Text = temp;
                 // This moves the caret to just after the inserted escaped text. Escaping can make
                 // that text longer than what was copied, for example "<" becomes four characters.
-                QueryTextBox.CaretIndex = caretIndex + text.Length;
+                QueryTextBox.CaretIndex = selectionStart + text.Length;
                 e.CancelCommand();
             }
         }
