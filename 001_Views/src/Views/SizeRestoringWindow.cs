@@ -146,7 +146,6 @@ namespace Views
             }
 
             var maxWidth = MaxWidth;
-            var height = Height;
 
             if (sizeToContent == SizeToContent.Height)
             {
@@ -211,16 +210,15 @@ namespace Views
             {
                 Width = Double.NaN;
 
-                // Compared against the height from before this call, not against MaxHeight. For
-                // example, with originalHeight 400, zoom 1.5 and a current height of 500, 600 is
-                // not below 500, so the height becomes 450.
-                if (originalHeight * Settings.Default.AppSize < height)
+                // Compared against MaxHeight, as the width is against MaxWidth. For example, with
+                // originalHeight 400 and zoom 1.5, 600 is used provided that is below MaxHeight.
+                if (originalHeight * Settings.Default.AppSize < MaxHeight)
                 {
                     Height = originalHeight * Settings.Default.AppSize;
                 }
                 else
                 {
-                    Height = height * 0.9;
+                    Height = MaxHeight * 0.9;
                 }
 
                 if (limitHeight && Height > mainWindow.ActualHeight)
@@ -272,13 +270,13 @@ namespace Views
                 Width = maxWidth * 0.9;
             }
 
-            if (originalHeight * Settings.Default.AppSize < height)
+            if (originalHeight * Settings.Default.AppSize < MaxHeight)
             {
                 Height = originalHeight * Settings.Default.AppSize;
             }
             else
             {
-                Height = height * 0.9;
+                Height = MaxHeight * 0.9;
             }
 
             if (limitWidth && Width > mainWindow.ActualWidth)
