@@ -25,10 +25,10 @@ namespace TelraRix.Definition
             string ret = null;
             foreach (var kvp in input)
             {
-                // Uses KeyValuePair's own ToString, which gives "[key, value]". That does not
-                // split on Separators[1], so StringExtensions.ToDictionary cannot read this output
-                // back.
-                ret += ret == null ? kvp.ToString() : Statics.Separators[2] + kvp.ToString();
+                // Each entry is the key and value joined with Separators[1], so
+                // StringExtensions.ToDictionary can read this output back.
+                string entry = kvp.Key + Statics.Separators[1] + kvp.Value;
+                ret += ret == null ? entry : Statics.Separators[2] + entry;
             }
             return ret;
         }
