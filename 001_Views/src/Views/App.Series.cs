@@ -54,7 +54,7 @@ namespace Views
             }
         }
 
-        public static List<long> ParseSelectedSiteIds()
+        public static List<long> ParseSelectedSiteIds(bool reloaded = false)
         {
             List<long> SeriesIds = null;
             // An empty setting is seeded with the default sites before parsing, so the split below
@@ -123,16 +123,16 @@ namespace Views
             }
 
             // When nothing valid is left, the setting is rebuilt from the defaults and parsed
-            // again. Recursion stops once the rebuilt setting is empty, and the method then
-            // returns null, so callers must handle null as well as a list.
+            // again, at most once. When the rebuilt setting is empty or holds only retired sites,
+            // the method returns null, so callers must handle null as well as a list.
             if (SeriesIds.Count < 1)
             {
                 // *未设置过站点，尝试重置
                 RebuildSelectedSitesSetting();
-                if (!string.IsNullOrEmpty(Settings.Default.SelectedSites))
+                if (!string.IsNullOrEmpty(Settings.Default.SelectedSites) && !reloaded)
                 {
                     // 递归重新检查
-                    return ParseSelectedSiteIds();
+                    return ParseSelectedSiteIds(true);
                 }
 
                 return null;
@@ -215,7 +215,7 @@ namespace Views
         /// Same flow as ParseSelectedSiteIds, applied to the quick formats. Here a non-numeric
         /// entry is matched only against the once-format endings, not against all formats.
         /// </summary>
-        public static List<long> ParseOnceFormatIds()
+        public static List<long> ParseOnceFormatIds(bool reloaded = false)
         {
             List<long> SeriesIds = null;
             if (string.IsNullOrEmpty(Settings.Default.OnceFormatsQuick))
@@ -282,15 +282,15 @@ namespace Views
                 }
             }
 
-            // An empty result triggers a reset through SaveOnceFormats and a fresh parse. If the
-            // reset leaves the setting empty, the method returns null.
+            // An empty result triggers a reset through SaveOnceFormats and one fresh parse. If the
+            // reset leaves the setting empty or holds only retired formats, the method returns null.
             if (SeriesIds.Count < 1)
             {
                 // 与 ParseSelectedSiteIds 相同刷新逻辑
                 SaveOnceFormats();
-                if (!string.IsNullOrEmpty(Settings.Default.OnceFormatsQuick))
+                if (!string.IsNullOrEmpty(Settings.Default.OnceFormatsQuick) && !reloaded)
                 {
-                    return ParseOnceFormatIds();
+                    return ParseOnceFormatIds(true);
                 }
 
                 return null;

@@ -40,7 +40,7 @@ namespace Views
 		/// <summary>
 		/// Returns ids in stored order with retired entries removed. Duplicates are kept.
 		/// </summary>
-		public static List<long> LoadSelectedSiteIds()
+		public static List<long> LoadSelectedSiteIds(bool reloaded = false)
 		{
 			if (string.IsNullOrEmpty(Settings.Default.SelectedSitesAdvanced))
 			{
@@ -98,12 +98,12 @@ namespace Views
 				return list;
 			}
 			// Nothing usable was left, so rewrite the setting from the defaults and parse that
-			// instead. If the app has no sites at all, the setting stays empty and the caller gets
-			// null, not an empty list.
+			// instead, at most once. If the app has no sites at all, the setting stays empty and
+			// the caller gets null, not an empty list.
 			SaveSelectedSites();
-			if (!string.IsNullOrEmpty(Settings.Default.SelectedSitesAdvanced))
+			if (!string.IsNullOrEmpty(Settings.Default.SelectedSitesAdvanced) && !reloaded)
 			{
-				return LoadSelectedSiteIds();
+				return LoadSelectedSiteIds(true);
 			}
 			return null;
 		}
@@ -157,7 +157,7 @@ namespace Views
 			SaveSettings();
 		}
 
-		public static List<long> LoadWeeklyFormatIds()
+		public static List<long> LoadWeeklyFormatIds(bool reloaded = false)
 		{
 			if (string.IsNullOrEmpty(Settings.Default.WeeklyFormats))
 			{
@@ -210,12 +210,12 @@ namespace Views
 			{
 				return result;
 			}
-			// Empty after filtering: save the defaults and reload them. Returns null only when
-			// there are no weekly format endings at all.
+			// Empty after filtering: save the defaults and reload them, at most once. Returns null
+			// when there are no weekly format endings at all, or when all of them are retired.
 			SaveWeeklyFormats();
-			if (!string.IsNullOrEmpty(Settings.Default.WeeklyFormats))
+			if (!string.IsNullOrEmpty(Settings.Default.WeeklyFormats) && !reloaded)
 			{
-				return LoadWeeklyFormatIds();
+				return LoadWeeklyFormatIds(true);
 			}
 			return null;
 		}
