@@ -214,12 +214,11 @@ public partial class MainWindow2
 	}
 	else if((SearchComboBox.SelectedItem as TelraRix.RoverSearch).Parent.HowOften==TelraRix.HowOftens.Weekly){
 
-	// For weekly watchers, the first search is locked when its Season is 1.
-	if(SearchComboBox.SelectedIndex==0){
-	
-	if((SearchComboBox.SelectedItem as TelraRix.RoverSearch).Season==1){
+	// For weekly watchers, a search of season 1 or lower is locked, so no season below 1 is
+	// added, as AddSearchExecuted adds none from a later search of season 1.
+	if((SearchComboBox.SelectedItem as TelraRix.RoverSearch).Season<=1){
 	e.CanExecute=false;
-	}}}
+	}}
 	e.Handled=true;
 	}
 	#endregion
