@@ -372,7 +372,8 @@ namespace TelraRix {
                         int minutesFromNow = string.IsNullOrEmpty(fraction) ? 0 : ToRoundedInt(fraction.SafeToDouble() * 60d * 24d * 30.436666666666667);
                         age += new TimeSpan(ToRoundedInt(Convert.ToDouble(monthsFromNow) * 30.436666666666667), 0, minutesFromNow, 0);
                     }
-                    age += new TimeSpan(ToRoundedInt(value.SafeToDouble() * 30.436666666666667), 0, 0, 0, 0);
+                    else
+                        age += new TimeSpan(ToRoundedInt(value.SafeToDouble() * 30.436666666666667), 0, 0, 0, 0);
                 }
                 else if (IsAnyOf(unit, "y", "yr", "yrs", "year", "years", "jahre"))
                 {
@@ -386,7 +387,8 @@ namespace TelraRix {
                         int minutesFromNow = string.IsNullOrEmpty(fraction) ? 0 : ToRoundedInt(fraction.SafeToDouble() * 60d * 24d * 365.24);
                         age += new TimeSpan(ToRoundedInt(Convert.ToDouble(yearsFromNow) * 365.24), 0, minutesFromNow, 0);
                     }
-                    age += new TimeSpan(ToRoundedInt(value.SafeToDouble() * 365.24), 0, 0, 0, 0);
+                    else
+                        age += new TimeSpan(ToRoundedInt(value.SafeToDouble() * 365.24), 0, 0, 0, 0);
                 }
                 else
                 {
