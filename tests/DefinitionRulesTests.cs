@@ -6,7 +6,7 @@ using Xunit;
 
 namespace TelraRix.Tests
 {
-    // Version and definition rules of 002_TelraRixDefinition: Version2, DefinitionBase.IsValid,
+    // Version and definition rules of TelraRix.Definition: Version2, DefinitionBase.IsValid,
     // Discount.IsValid, Extensions and StringExtensions.
     public class DefinitionRulesTests
     {
