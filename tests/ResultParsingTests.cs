@@ -9,7 +9,7 @@ namespace TelraRix.Tests
     // Of the results job only the choice of the best result runs under Mono: FilterTorrents,
     // MergeSearchResults and SelectScoredTorrents read Application.Current, and the age/date
     // parsers need a SearchSite (see the README). RoverSearch.UpdateBestTorrentFlags and
-    // BestTorrent (RoverSearch.3.cs, RoverSearch.4.cs) rank the scored results.
+    // BestTorrent (RoverSearch.SearchText.cs, RoverSearch.BestTorrents.cs) rank the scored results.
     public class ResultParsingTests
     {
         // RoverSearch's constructor sets DateAdded, whose change notice reaches WPF code; the
