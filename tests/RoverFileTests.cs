@@ -6,9 +6,9 @@ using Xunit;
 
 namespace TelraRix.Tests
 {
-    // The rover file job: SaveRoversWorker writes rovers.SerializeToString() (MainWindow2.5.cs:300),
-    // AppActions.ReadSanitizedFile cleans the text it reads (AppActions.6.cs:357) and ParseTrfFiles
-    // turns it into content.DeserializeFromString<List<RoverData>>() (AppActions.8.cs:135).
+    // The rover file job: SaveRoversWorker writes rovers.SerializeToString() (MainWindow2.RoverFileSave.cs:300),
+    // AppActions.ReadSanitizedFile cleans the text it reads (AppActions.SettingsStorage.cs:357) and ParseTrfFiles
+    // turns it into content.DeserializeFromString<List<RoverData>>() (AppActions.Networking.cs:135).
     // Those AppActions methods cannot run under Mono (see the README), so the test joins their
     // steps in the same order.
     public class RoverFileTests
@@ -53,7 +53,7 @@ namespace TelraRix.Tests
         }
 
         // The rover editor's schedule combo lists Enum.GetValues(HowOftens) and handles each
-        // member (SearchFilterWindow.2.cs/.3.cs); Start and Stop know only Stopped and Started.
+        // member (SearchFilterWindow.Validate.cs, .ControlState.cs); Start and Stop know only Stopped and Started.
         [Fact]
         public void ScheduleAndStatusChoicesAreThoseTheEditorHandles()
         {
