@@ -60,6 +60,6 @@ namespace Ookii.Dialogs.Wpf
         }
     }
 
-    // Named by a using alias in About.xaml.cs; nothing creates or calls it.
+    // Named by a using alias in OptionsWindow.Connect.cs; nothing creates or calls it.
     public class TaskDialog { }
 }
