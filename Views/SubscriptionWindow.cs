@@ -5,7 +5,7 @@ using TelraRix;
 
 namespace Views {
 	/// <summary>
-	/// Interaction logic for RegisterLogIn.xaml
+	/// Interaction logic for SubscriptionWindow.xaml
 	/// </summary>
 	public partial class SubscriptionWindow : SizeRestoringWindow {
 		public SubscriptionWindow() : base(SizeToContent.Height, false, false) {

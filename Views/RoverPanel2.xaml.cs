@@ -12,7 +12,7 @@ using TelraRix;
  namespace Views
  {
      /// <summary>
-     /// Interaction logic for AddNewItem.xaml
+     /// Interaction logic for RoverPanel2.xaml
      /// </summary>
      public partial class RoverPanel2 : ContentControl
      {

@@ -7,7 +7,7 @@ using TelraRix.Extension;
 namespace Views
 {
     /// <summary>
-    /// Interaction logic for SearchSiteEditor.xaml
+    /// Interaction logic for MainWindow3.xaml
     /// </summary>
     public partial class MainWindow3 : SizeRestoringWindow
     {
