@@ -11,7 +11,7 @@ namespace Views
 {
     public partial class OptionsWindow : SizeRestoringWindow
     {
-        private bool BuildFormatList()
+        private bool ValidateFourthSelection()
         {
             List<Int64> formatIds = new List<Int64>();
             // The foreach casts every child to CheckBox, so any other control placed in this panel

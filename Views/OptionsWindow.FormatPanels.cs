@@ -249,10 +249,10 @@ namespace Views
             }
         }
         /// <summary>
-        /// Reads the checked boxes from LayoutPanel, not FourthFormatPanel, and saves them through
-        /// SaveOnceFormats.
+        /// Reads the checked boxes of the third panel, LayoutPanel, and saves them through
+        /// SaveOnceFormats. The fourth panel is saved by ValidateFourthSelection.
         /// </summary>
-        private bool ValidateFourthSelection()
+        private bool ValidateThirdSelection()
         {
             List<long> ids = new List<long>();
             foreach (CheckBox check in LayoutPanel.Children)

@@ -172,9 +172,9 @@ namespace Views
             if (!HasSelectedSites())
                 missingSites = true;
 
-            var formatsFailed = false;
-            if (!BuildFormatList())
-                formatsFailed = true;
+            var fourthInvalid = false;
+            if (!ValidateFourthSelection())
+                fourthInvalid = true;
 
             // rover defaults
             Settings.Default.QueueRover = NotifyCheck.IsChecked == true;
@@ -211,9 +211,9 @@ namespace Views
             if (!ValidateSecondSelection())
                 secondInvalid = true;
 
-            var fourthInvalid = false;
-            if (!ValidateFourthSelection())
-                fourthInvalid = true;
+            var thirdInvalid = false;
+            if (!ValidateThirdSelection())
+                thirdInvalid = true;
 
             // age limits
             var filterHoursChanged = false;
@@ -531,10 +531,10 @@ namespace Views
             if (secondInvalid)
                 errors += string.IsNullOrEmpty(errors) ? TrackerData.DecodeString5(30271782) : TrackerData.DecryptString(747579677);
 
-            if (fourthInvalid)
+            if (thirdInvalid)
                 errors += string.IsNullOrEmpty(errors) ? TrackerData.DecodeString(1703544100) : TrackerData.DecryptString2(1140769411);
 
-            if (formatsFailed)
+            if (fourthInvalid)
                 errors += string.IsNullOrEmpty(errors) ? TrackerData.DecryptString4(481312078) : TrackerData.DecodeString3(361327405);
 
             // This assigns rather than appends, so when any value was clamped, the text built
