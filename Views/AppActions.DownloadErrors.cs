@@ -10,7 +10,7 @@ namespace Views {
         /// Handles a failed torrent download or site log-in: deletes any partial file, retries
         /// while attempts remain, otherwise logs one classified event and stops the download.
         /// </summary>
-        static private void HandleLogInFailure(TorrentData torrent, Exception exception, String filePath, Int32 attempt, Boolean isManual, String url) {
+        static private void HandleDownloadFailure(TorrentData torrent, Exception exception, String filePath, Int32 attempt, Boolean isManual, String url) {
             // With no running application nothing is done, so neither a retry nor StopDownload
             // happens during shutdown.
             if (Application.Current == null) return;

@@ -261,8 +261,8 @@ namespace Views
 			catch (Exception ex)
 			{
 				// Any failure in the request, the transfer or the file write goes to
-				// HandleLogInFailure with the same attempt number.
-				HandleLogInFailure(torrent, ex, filePath, attempt, directUserAction, url);
+				// HandleDownloadFailure with the same attempt number.
+				HandleDownloadFailure(torrent, ex, filePath, attempt, directUserAction, url);
 			}
 		}
 	}

@@ -346,9 +346,9 @@ namespace Views
             if (DoubleToStringConverter.GetCurrentApplication(244, 234) == null)
                 return;
 
-            // Invoke at Send priority blocks the timer thread until RunStartupSequence has
+            // Invoke at Send priority blocks the timer thread until RunRefreshTick has
             // finished on the UI thread, ahead of other queued work.
-            IntToStringConverter2.GetDispatcher(DoubleToStringConverter.GetCurrentApplication(924, 898), 41, 62).Invoke(new Action(RunStartupSequence), DispatcherPriority.Send, new object[0]);
+            IntToStringConverter2.GetDispatcher(DoubleToStringConverter.GetCurrentApplication(924, 898), 41, 62).Invoke(new Action(RunRefreshTick), DispatcherPriority.Send, new object[0]);
         }
 
         private void CheckForScheduledUpdates()

@@ -16,7 +16,7 @@ namespace Views
         /// Runs on each tick; every guard below returns early, so later steps (settings save,
         /// focus, scans, memory checks) are skipped for that tick, not queued.
         /// </summary>
-        private void RunStartupSequence()
+        private void RunRefreshTick()
         {
             TelraRixApp app = (TelraRixApp)DoubleToStringConverter.GetCurrentApplication(885, 875);
             if (app == null)
