@@ -11,7 +11,7 @@ namespace Views
 {
     public partial class OptionsWindow : SizeRestoringWindow
     {
-        private bool ValidateFourthSelection()
+        private bool SaveQuickOnceFormatSelection()
         {
             List<Int64> formatIds = new List<Int64>();
             // The foreach casts every child to CheckBox, so any other control placed in this panel
@@ -45,75 +45,75 @@ namespace Views
 
             if (AppActions.TryGetBrowserPath(Browsers.Chrome, out path, browserPath, false))
             {
-                StatusIcon.Opacity = 1;
-                StatusText.Text = TrackerData.DecryptString2(1140769466);
+                ChromeIcon.Opacity = 1;
+                ChromeLabel.Text = TrackerData.DecryptString2(1140769466);
 
-                StatusInput.Text = path;
+                ChromePathBox.Text = path;
                 browsers.Add(AppActions.GetBrowserExecutable(Browsers.Chrome));
             }
             else
             {
-                StatusIcon.Opacity = 0.2;
-                StatusText.Text = TrackerData.DecodeString6(2142990044);
-                StatusInput.Text = TrackerData.DecodeString2(306486722);
+                ChromeIcon.Opacity = 0.2;
+                ChromeLabel.Text = TrackerData.DecodeString6(2142990044);
+                ChromePathBox.Text = TrackerData.DecodeString2(306486722);
             }
 
             if (AppActions.TryGetBrowserPath(Browsers.Firefox, out path, browserPath, false))
             {
-                HelpIcon.Opacity = 1;
-                FirstHelpLabel.Text = TrackerData.DecryptString(747579655);
+                FirefoxIcon.Opacity = 1;
+                FirefoxLabel.Text = TrackerData.DecryptString(747579655);
 
-                FirstHelpTextBox.Text = path;
+                FirefoxPathBox.Text = path;
                 browsers.Add(AppActions.GetBrowserExecutable(Browsers.Firefox));
             }
             else
             {
-                HelpIcon.Opacity = 0.2;
-                FirstHelpLabel.Text = TrackerData.DecodeString2(306486723);
-                FirstHelpTextBox.Text = TrackerData.DecodeString3(361327468);
+                FirefoxIcon.Opacity = 0.2;
+                FirefoxLabel.Text = TrackerData.DecodeString2(306486723);
+                FirefoxPathBox.Text = TrackerData.DecodeString3(361327468);
             }
 
             if (AppActions.TryGetBrowserPath(Browsers.Opera, out path, browserPath, false))
             {
-                FirstHelpIcon.Opacity = 1;
-                SecondHelpLabel.Text = TrackerData.DecodeString6(2142990047);
+                OperaIcon.Opacity = 1;
+                OperaLabel.Text = TrackerData.DecodeString6(2142990047);
 
-                SecondHelpTextBox.Text = path;
+                OperaPathBox.Text = path;
                 browsers.Add(AppActions.GetBrowserExecutable(Browsers.Opera));
             }
             else
             {
-                FirstHelpIcon.Opacity = 0.2;
-                SecondHelpLabel.Text = TrackerData.DecodeString3(361327401);
-                SecondHelpTextBox.Text = TrackerData.DecryptString2(1140769476);
+                OperaIcon.Opacity = 0.2;
+                OperaLabel.Text = TrackerData.DecodeString3(361327401);
+                OperaPathBox.Text = TrackerData.DecryptString2(1140769476);
             }
 
             if (AppActions.TryGetBrowserPath(Browsers.IE, out path, browserPath, false))
             {
-                SecondHelpIcon.Opacity = 1;
-                ThirdHelpLabel.Text = TrackerData.DecodeString2(306486724);
-                ThirdHelpTextBox.Text = path;
+                IeIcon.Opacity = 1;
+                IeLabel.Text = TrackerData.DecodeString2(306486724);
+                IePathBox.Text = path;
                 browsers.Add(AppActions.GetBrowserExecutable(Browsers.IE));
             }
             else
             {
-                SecondHelpIcon.Opacity = 0.2;
-                ThirdHelpLabel.Text = TrackerData.DecryptString2(1140769467);
-                ThirdHelpTextBox.Text = TrackerData.DecryptString(747579745);
+                IeIcon.Opacity = 0.2;
+                IeLabel.Text = TrackerData.DecryptString2(1140769467);
+                IePathBox.Text = TrackerData.DecryptString(747579745);
             }
 
             if (AppActions.TryGetBrowserPath(Browsers.Safari, out path, browserPath, false))
             {
-                ThirdHelpIcon.Opacity = 1;
-                FourthHelpLabel.Text = TrackerData.DecodeString3(361327400);
-                FourthHelpTextBox.Text = path;
+                SafariIcon.Opacity = 1;
+                SafariLabel.Text = TrackerData.DecodeString3(361327400);
+                SafariPathBox.Text = path;
                 browsers.Add(AppActions.GetBrowserExecutable(Browsers.Safari));
             }
             else
             {
-                ThirdHelpIcon.Opacity = 0.2;
-                FourthHelpLabel.Text = TrackerData.DecryptString(747579648);
-                FourthHelpTextBox.Text = TrackerData.DecodeString6(2142989985);
+                SafariIcon.Opacity = 0.2;
+                SafariLabel.Text = TrackerData.DecryptString(747579648);
+                SafariPathBox.Text = TrackerData.DecodeString6(2142989985);
             }
 
             // This entry is added after the five probes whatever they found, so the combo box
@@ -129,12 +129,12 @@ namespace Views
             string path = PickFile(Browsers.Chrome);
             if (!string.IsNullOrEmpty(path))
             {
-                StatusInput.Text = path;
+                ChromePathBox.Text = path;
             }
 
             // The refresh runs even when the picker is cancelled, so the text box is rechecked
             // with whatever it already held.
-            RefreshBrowserList(StatusInput.Text);
+            RefreshBrowserList(ChromePathBox.Text);
         }
 
         private void OnFirefoxBrowseClick(object sender, RoutedEventArgs e)
@@ -142,10 +142,10 @@ namespace Views
             string path = PickFile(Browsers.Firefox);
             if (!string.IsNullOrEmpty(path))
             {
-                FirstHelpTextBox.Text = path;
+                FirefoxPathBox.Text = path;
             }
 
-            RefreshBrowserList(FirstHelpTextBox.Text);
+            RefreshBrowserList(FirefoxPathBox.Text);
         }
 
         private void OnOperaBrowseClick(object sender, RoutedEventArgs e)
@@ -153,10 +153,10 @@ namespace Views
             string path = PickFile(Browsers.Opera);
             if (!string.IsNullOrEmpty(path))
             {
-                SecondHelpTextBox.Text = path;
+                OperaPathBox.Text = path;
             }
 
-            RefreshBrowserList(SecondHelpTextBox.Text);
+            RefreshBrowserList(OperaPathBox.Text);
         }
 
         private void OnIeBrowseClick(object sender, RoutedEventArgs e)
@@ -164,10 +164,10 @@ namespace Views
             string path = PickFile(Browsers.IE);
             if (!string.IsNullOrEmpty(path))
             {
-                ThirdHelpTextBox.Text = path;
+                IePathBox.Text = path;
             }
 
-            RefreshBrowserList(ThirdHelpTextBox.Text);
+            RefreshBrowserList(IePathBox.Text);
         }
 
         private void OnSafariBrowseClick(object sender, RoutedEventArgs e)
@@ -175,10 +175,10 @@ namespace Views
             string path = PickFile(Browsers.Safari);
             if (!string.IsNullOrEmpty(path))
             {
-                FourthHelpTextBox.Text = path;
+                SafariPathBox.Text = path;
             }
 
-            RefreshBrowserList(FourthHelpTextBox.Text);
+            RefreshBrowserList(SafariPathBox.Text);
         }
 
         #endregion Browser Path
@@ -193,11 +193,11 @@ namespace Views
         /// </summary>
         private void OnChromeValidateClick(object sender, RoutedEventArgs e)
         {
-            string path = StatusInput.Text;
+            string path = ChromePathBox.Text;
             // Passing null drops any path the user typed, so the result reflects only what the
             // search finds by itself.
             RefreshBrowserList(null);
-            if (StatusInput.Text == path)
+            if (ChromePathBox.Text == path)
             {
                 MessageWindow.ShowDialog(this, TrackerData.DecryptString3(1354512482), TrackerData.DecodeString3(361327403),
                     MessageBoxImage.Warning, null, null, null, null, null, false);
@@ -209,10 +209,10 @@ namespace Views
         /// </summary>
         private void OnFirefoxValidateClick(object sender, RoutedEventArgs e)
         {
-            string path = FirstHelpTextBox.Text;
+            string path = FirefoxPathBox.Text;
             RefreshBrowserList(null);
 
-            if (FirstHelpTextBox.Text == path)
+            if (FirefoxPathBox.Text == path)
             {
                 MessageWindow.ShowDialog(this, TrackerData.DecryptString2(1140769464), TrackerData.DecodeString4(1906302210),
                     MessageBoxImage.Warning, null, null, null, null, null, false);
@@ -224,9 +224,9 @@ namespace Views
         /// </summary>
         private void OnOperaValidateClick(object sender, RoutedEventArgs e)
         {
-            string path = SecondHelpTextBox.Text;
+            string path = OperaPathBox.Text;
             RefreshBrowserList(null);
-            if (SecondHelpTextBox.Text == path)
+            if (OperaPathBox.Text == path)
             {
                 MessageWindow.ShowDialog(this, TrackerData.DecryptString4(481312089), TrackerData.DecryptString(747579649),
                     MessageBoxImage.Warning, null, null, null, null, null, false);
@@ -238,9 +238,9 @@ namespace Views
         /// </summary>
         private void OnIeValidateClick(object sender, RoutedEventArgs e)
         {
-            string path = ThirdHelpTextBox.Text;
+            string path = IePathBox.Text;
             RefreshBrowserList(null);
-            if (ThirdHelpTextBox.Text == path)
+            if (IePathBox.Text == path)
             {
                 MessageWindow.ShowDialog(this, TrackerData.DecodeString6(2142990046), TrackerData.DecodeString(1703544099),
                     MessageBoxImage.Warning, null, null, null, null, null, false);
@@ -252,10 +252,10 @@ namespace Views
         /// </summary>
         private void OnSafariValidateClick(object sender, RoutedEventArgs e)
         {
-            string path = FourthHelpTextBox.Text;
+            string path = SafariPathBox.Text;
             RefreshBrowserList(null);
 
-            if (FourthHelpTextBox.Text == path)
+            if (SafariPathBox.Text == path)
             {
                 MessageWindow.ShowDialog(this, TrackerData.DecodeString5(30271780), TrackerData.DecodeString2(306486725),
                     MessageBoxImage.Warning, null, null, null, null, null, false);

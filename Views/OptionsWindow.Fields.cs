@@ -10,135 +10,135 @@ namespace Views
 {
 	public partial class OptionsWindow : SizeRestoringWindow, System.Windows.Markup.IComponentConnector
 	{
-		private bool isLoaded;
-		internal System.Windows.Controls.CheckBox AllFormatsCheck;
+		private bool weeklySelectAll;
+		internal System.Windows.Controls.CheckBox SaveOnCloseCheck;
+		internal System.Windows.Controls.CheckBox SaveOnRoverCheck;
+		internal System.Windows.Controls.CheckBox SaveOnSearchCheck;
+		internal System.Windows.Controls.CheckBox SaveOnTorrentCheck;
 		internal System.Windows.Controls.CheckBox MinimizeToTrayCheck;
-		internal System.Windows.Controls.CheckBox BooksCheckBox;
-		internal System.Windows.Controls.CheckBox MovieCheck;
 		internal System.Windows.Controls.CheckBox CloseToTrayCheck;
-		internal System.Windows.Controls.CheckBox EnableLoggingCheck;
-		internal System.Windows.Controls.CheckBox CheckUpdatesCheck;
-		internal System.Windows.Controls.CheckBox AdultCheckBox;
-		internal System.Windows.Controls.CheckBox DarkThemeCheck;
+		internal System.Windows.Controls.CheckBox AlwaysShowTrayCheck;
+		internal System.Windows.Controls.CheckBox SingleClickTrayToOpenCheck;
+		internal System.Windows.Controls.CheckBox ShowRoversFileInTooltipCheck;
 		internal System.Windows.Controls.CheckBox OptionCheckBox09;
-		internal System.Windows.Controls.CheckBox DubCheck;
+		internal System.Windows.Controls.CheckBox ShowBalloonNotificationsCheck;
 		internal System.Windows.Controls.ComboBox FirstComboBox;
 		internal System.Windows.Controls.ComboBox SecondComboBox;
 		internal System.Windows.Controls.CheckBox OptionCheckBox11;
-		internal System.Windows.Controls.CheckBox ShowLeechersCheck;
-		internal System.Windows.Controls.Button ApplyButton;
-		internal System.Windows.Controls.CheckBox ConfirmDeleteCheck;
-		internal System.Windows.Controls.Button ApplyButton2;
-		internal System.Windows.Controls.ComboBox LanguageCombo;
-		internal System.Windows.Controls.CheckBox EnableFiltersCheck;
-		internal System.Windows.Controls.CheckBox FilterByKeywordCheck;
-		internal System.Windows.Controls.CheckBox ExactMatchCheckBox;
+		internal System.Windows.Controls.CheckBox ShowQuickStartCheck;
+		internal System.Windows.Controls.Button ShowQuickStartButton;
+		internal System.Windows.Controls.CheckBox ShowGettingPreparedCheck;
+		internal System.Windows.Controls.Button ShowGettingPreparedButton;
+		internal System.Windows.Controls.ComboBox TelraRixOpenCombo;
+		internal System.Windows.Controls.CheckBox StartWithWindowsCheck;
+		internal System.Windows.Controls.CheckBox ConfirmOnExitCheck;
+		internal System.Windows.Controls.CheckBox ConfirmOnDeleteRoverCheck;
 		internal System.Windows.Controls.CheckBox OptionCheckBox15;
-		internal System.Windows.Controls.CheckBox CaseSensitiveCheckBox;
-		internal System.Windows.Controls.CheckBox DownloadNewCheck;
-		internal System.Windows.Controls.CheckBox HiddenCheck;
-		internal System.Windows.Controls.CheckBox LockedCheck;
-		internal System.Windows.Controls.CheckBox LimitByAgeCheck;
-		internal System.Windows.Controls.CheckBox AgeLimitCheck;
+		internal System.Windows.Controls.CheckBox ConfirmOnUnfinishTorrentCheck;
+		internal System.Windows.Controls.CheckBox ShowRoversFileInTitleCheck;
+		internal System.Windows.Controls.CheckBox ShowSearchInTitleCheck;
+		internal System.Windows.Controls.CheckBox MultiSelectFiltersWOModifiersCheck;
+		internal System.Windows.Controls.CheckBox HighlightTorrentsCheck;
+		internal System.Windows.Controls.CheckBox HighlightTorrentsWeightedCheck;
 		internal System.Windows.Controls.CheckBox OptionCheckBox18;
-		internal System.Windows.Controls.CheckBox AdvancedOptionsCheck;
+		internal System.Windows.Controls.CheckBox HighlightFilesWeightedCheck;
 		internal System.Windows.Controls.CheckBox OptionCheckBox19;
 		internal System.Windows.Controls.CheckBox OptionCheckBox20;
-		internal System.Windows.Controls.CheckBox ArchiveCheck;
+		internal System.Windows.Controls.CheckBox ShowQuickLinkInJumpListCheck;
 		internal System.Windows.Controls.StackPanel FileOptionsPanel;
-		internal System.Windows.Controls.CheckBox ShowHiddenCheck;
-		internal System.Windows.Controls.CheckBox ShowSystemCheck;
+		internal System.Windows.Controls.CheckBox QueueRoverQuickCheck;
+		internal System.Windows.Controls.CheckBox AddToTopQuickCheck;
 		internal System.Windows.Controls.TextBlock DurationLabel;
-		internal System.Windows.Controls.ComboBox DurationCombo;
-		internal System.Windows.Controls.ComboBox LanguageComboBox;
+		internal System.Windows.Controls.ComboBox ResolutionQuickCombo;
+		internal System.Windows.Controls.ComboBox ActionQuickCombo;
 		internal System.Windows.Controls.TextBlock MinSizeLabel;
 		internal System.Windows.Controls.TextBox AutoActionManualPointLimitQuickBox;
 		internal System.Windows.Controls.TextBlock HintTextBlock;
-		internal System.Windows.Controls.CheckBox ExcludeCheck;
-		internal System.Windows.Controls.CheckBox IncludeCheck;
+		internal System.Windows.Controls.CheckBox DownloadAllQuickCheck;
+		internal System.Windows.Controls.CheckBox DontStopQuickCheck;
 		internal System.Windows.Controls.StackPanel OptionsPanel;
 		internal System.Windows.Controls.StackPanel FourthFormatPanel;
 		internal System.Windows.Controls.StackPanel CategoriesPanel;
-		internal System.Windows.Controls.CheckBox NotifyCheck;
-		internal System.Windows.Controls.CheckBox LogCheck;
-		internal System.Windows.Controls.ComboBox LogLevelCombo;
+		internal System.Windows.Controls.CheckBox QueueRoverCheck;
+		internal System.Windows.Controls.CheckBox AddToTopCheck;
+		internal System.Windows.Controls.ComboBox LabelCombo;
 		internal System.Windows.Controls.TextBlock LogLevelLabel;
-		internal System.Windows.Controls.ComboBox LogTargetCombo;
+		internal System.Windows.Controls.ComboBox ResolutionCombo;
 		internal System.Windows.Controls.ComboBox SelectorComboBox;
-		internal System.Windows.Controls.ComboBox FontCombo;
-		internal System.Windows.Controls.CheckBox WordWrapCheck;
+		internal System.Windows.Controls.ComboBox ActionCombo;
+		internal System.Windows.Controls.CheckBox AutoGenerateAutoActionPointLimitCheck;
 		internal System.Windows.Controls.TextBox AutoActionManualPointLimitBox;
-		internal System.Windows.Controls.TextBlock MaxSizeLabel;
-		internal System.Windows.Controls.CheckBox CompactCheck;
-		internal System.Windows.Controls.CheckBox TrayIconCheck;
+		internal System.Windows.Controls.TextBlock PointLimitHintText;
+		internal System.Windows.Controls.CheckBox DownloadAllCheck;
+		internal System.Windows.Controls.CheckBox DontStopCheck;
 		internal System.Windows.Controls.StackPanel SourcesPanel;
 		internal System.Windows.Controls.StackPanel FirstFormatPanel;
-		internal System.Windows.Controls.StackPanel ColorPanel;
-		internal System.Windows.Controls.StackPanel LayoutPanel;
+		internal System.Windows.Controls.StackPanel DailyFormatPanel;
+		internal System.Windows.Controls.StackPanel OnceFormatPanel;
 		internal System.Windows.Controls.TextBox NewLessThanXHoursBox;
 		internal System.Windows.Controls.TextBox CurrentLessThanXHoursBox;
 		internal System.Windows.Controls.TextBox LateLessThanXHoursBox;
-		internal Xceed.Wpf.Toolkit.ColorPicker BackgroundColorPicker;
-		internal Xceed.Wpf.Toolkit.ColorPicker ForegroundColorPicker;
-		internal Xceed.Wpf.Toolkit.ColorPicker AccentColorPicker;
-		internal Xceed.Wpf.Toolkit.ColorPicker HeaderColorPicker;
-		internal Xceed.Wpf.Toolkit.ColorPicker BorderColorPicker;
-		internal Xceed.Wpf.Toolkit.ColorPicker SelectionColorPicker;
-		internal System.Windows.Controls.TextBox FontSizeTextBox;
+		internal Xceed.Wpf.Toolkit.ColorPicker WaitingColorPicker;
+		internal Xceed.Wpf.Toolkit.ColorPicker NewColorPicker;
+		internal Xceed.Wpf.Toolkit.ColorPicker CurrentColorPicker;
+		internal Xceed.Wpf.Toolkit.ColorPicker LateColorPicker;
+		internal Xceed.Wpf.Toolkit.ColorPicker VeryLateColorPicker;
+		internal Xceed.Wpf.Toolkit.ColorPicker FinishedColorPicker;
+		internal System.Windows.Controls.TextBox NewSearchEveryXHoursBox;
 		internal System.Windows.Controls.TextBox CurrentSearchEveryXHoursBox;
 		internal System.Windows.Controls.TextBox LateSearchEveryXHoursBox;
-		internal System.Windows.Controls.TextBox PaddingTextBox;
+		internal System.Windows.Controls.TextBox VeryLateSearchEveryXHoursBox;
 		internal System.Windows.Controls.TextBox FinishedSearchEveryXHoursBox;
 		internal System.Windows.Controls.TextBox PassLimitBox;
-		internal System.Windows.Controls.TextBox PortTextBox;
-		internal System.Windows.Controls.TextBox HostTextBox;
-		internal System.Windows.Controls.TextBox ApiKeyTextBox;
+		internal System.Windows.Controls.TextBox SearchTimeoutBox;
+		internal System.Windows.Controls.TextBox SearchTimeoutAddSecondsBox;
+		internal System.Windows.Controls.TextBox DownloadTimeoutBox;
 		internal System.Windows.Controls.TextBox DownloadTimeoutAddSecondsBox;
-		internal System.Windows.Controls.CheckBox LimitByRatioCheck;
-		internal System.Windows.Controls.CheckBox RatioLimitCheck;
+		internal System.Windows.Controls.CheckBox HidePeerlessTorrentsCheck;
+		internal System.Windows.Controls.CheckBox HideSeedlessTorrentsCheck;
 		internal System.Windows.Controls.CheckBox RemoveTorrentsCheck;
 		internal System.Windows.Controls.TextBox RemoveThresholdTextBox;
 		internal System.Windows.Controls.CheckBox RemoveUnlessNoneLeftCheck;
-		internal System.Windows.Controls.CheckBox ShowTooltipsCheck;
-		internal System.Windows.Controls.CheckBox ShowAllCheckBox;
-		internal System.Windows.Controls.CheckBox KeywordMatchCheck;
+		internal System.Windows.Controls.CheckBox FilterPornCheck;
+		internal System.Windows.Controls.CheckBox FilterTitlesCheck;
+		internal System.Windows.Controls.CheckBox FilterFileNamesCheck;
 		internal System.Windows.Controls.TextBox FilterKeywordsTextBox;
 		internal System.Windows.Controls.ComboBox BrowserComboBox;
 		internal System.Windows.Controls.CheckBox PrivateModeCheckBox;
-		internal System.Windows.Controls.Image StatusIcon;
-		internal System.Windows.Controls.TextBlock StatusText;
+		internal System.Windows.Controls.Image ChromeIcon;
+		internal System.Windows.Controls.TextBlock ChromeLabel;
 		internal System.Windows.Controls.Grid StatusGrid;
-		internal System.Windows.Controls.TextBox StatusInput;
-		internal System.Windows.Controls.Image HelpIcon;
-		internal System.Windows.Controls.TextBlock FirstHelpLabel;
+		internal System.Windows.Controls.TextBox ChromePathBox;
+		internal System.Windows.Controls.Image FirefoxIcon;
+		internal System.Windows.Controls.TextBlock FirefoxLabel;
 		internal System.Windows.Controls.Grid FirstHelpGrid;
-		internal System.Windows.Controls.TextBox FirstHelpTextBox;
-		internal System.Windows.Controls.Image FirstHelpIcon;
-		internal System.Windows.Controls.TextBlock SecondHelpLabel;
+		internal System.Windows.Controls.TextBox FirefoxPathBox;
+		internal System.Windows.Controls.Image OperaIcon;
+		internal System.Windows.Controls.TextBlock OperaLabel;
 		internal System.Windows.Controls.Grid SecondHelpGrid;
-		internal System.Windows.Controls.TextBox SecondHelpTextBox;
-		internal System.Windows.Controls.Image SecondHelpIcon;
-		internal System.Windows.Controls.TextBlock ThirdHelpLabel;
+		internal System.Windows.Controls.TextBox OperaPathBox;
+		internal System.Windows.Controls.Image IeIcon;
+		internal System.Windows.Controls.TextBlock IeLabel;
 		internal System.Windows.Controls.Grid ThirdHelpGrid;
-		internal System.Windows.Controls.TextBox ThirdHelpTextBox;
-		internal System.Windows.Controls.Image ThirdHelpIcon;
-		internal System.Windows.Controls.TextBlock FourthHelpLabel;
+		internal System.Windows.Controls.TextBox IePathBox;
+		internal System.Windows.Controls.Image SafariIcon;
+		internal System.Windows.Controls.TextBlock SafariLabel;
 		internal System.Windows.Controls.Grid FourthHelpGrid;
-		internal System.Windows.Controls.TextBox FourthHelpTextBox;
+		internal System.Windows.Controls.TextBox SafariPathBox;
 		internal System.Windows.Controls.StackPanel HelpPanel;
-		internal System.Windows.Controls.CheckBox AutoUpdateToggle;
-		internal System.Windows.Controls.CheckBox AutoUpdateCheckBox;
-		internal System.Windows.Controls.CheckBox CompactHelpCheck;
+		internal System.Windows.Controls.CheckBox CheckForStableVersionsCheck;
+		internal System.Windows.Controls.CheckBox CheckForBetaVersionsCheck;
+		internal System.Windows.Controls.CheckBox CheckForAppUpdatesOnScheduleCheck;
 		internal System.Windows.Controls.TextBox CheckForAppUpdatesEveryXDaysBox;
-		internal System.Windows.Controls.CheckBox EnableHelpCheck;
-		internal System.Windows.Controls.CheckBox KeywordFilterCheck;
+		internal System.Windows.Controls.CheckBox CheckForDefinitionUpdatesCheck;
+		internal System.Windows.Controls.CheckBox CheckForDefinitionUpdatesOnScheduleCheck;
 		internal System.Windows.Controls.TextBox CheckForDefinitionUpdatesEveryXDaysBox;
-		internal System.Windows.Controls.ComboBox KeywordScopeCombo;
-		internal System.Windows.Controls.TextBox KeywordListTextBox;
-		internal System.Windows.Controls.CheckBox CaseSensitiveCheck;
-		internal System.Windows.Controls.CheckBox WholeWordCheck;
-		internal System.Windows.Controls.TextBox ExcludeTextBox;
-		private bool keywordsLoaded;
+		internal System.Windows.Controls.ComboBox ProxyCombo;
+		internal System.Windows.Controls.TextBox MinManualActionLimitBox;
+		internal System.Windows.Controls.CheckBox AutoOpenDownloadedTorrentsCheck;
+		internal System.Windows.Controls.CheckBox BanTorrentBidirectionalCheck;
+		internal System.Windows.Controls.TextBox DownloadDirectoryBox;
+		private bool componentLoaded;
 		/// <summary>
 		/// Base arguments: manual sizing, plus two flags passed to SizeRestoringWindow as false.
 		/// </summary>
@@ -151,35 +151,35 @@ namespace Views
 			// Saved values are loaded on Loaded, once the visual tree exists, not in the
 			// constructor.
 			this.Loaded += new RoutedEventHandler(this.LoadSettings);
-			this.ApplyButton.Click += new RoutedEventHandler(this.OpenQuickStart);
-			this.ApplyButton2.Click += new RoutedEventHandler(this.OnCloseClick);
+			this.ShowQuickStartButton.Click += new RoutedEventHandler(this.OpenQuickStart);
+			this.ShowGettingPreparedButton.Click += new RoutedEventHandler(this.OnShowGettingPreparedClick);
 			// Most dependency handlers are wired to both Checked and Unchecked so that enabling
-			// and disabling stay in step. The OnDetailToggleChanged group is the exception.
-			this.LimitByRatioCheck.Checked += new RoutedEventHandler(this.OnLimitByRatioChanged);
-			this.LimitByRatioCheck.Unchecked += new RoutedEventHandler(this.OnLimitByRatioChanged);
-			this.ShowAllCheckBox.Checked += new RoutedEventHandler(this.OnKeywordFilterChanged);
-			this.ShowAllCheckBox.Unchecked += new RoutedEventHandler(this.OnKeywordFilterChanged);
-			this.LimitByAgeCheck.Checked += new RoutedEventHandler(this.OnLimitByAgeChanged);
-			this.LimitByAgeCheck.Unchecked += new RoutedEventHandler(this.OnLimitByAgeChanged);
-			this.OptionCheckBox18.Checked += new RoutedEventHandler(this.OnAdvancedToggleChanged);
-			this.OptionCheckBox18.Unchecked += new RoutedEventHandler(this.OnAdvancedToggleChanged);
-			this.OptionCheckBox19.Unchecked += new RoutedEventHandler(this.OnDetailToggleChanged);
-			this.OptionCheckBox20.Unchecked += new RoutedEventHandler(this.OnDetailToggleChanged);
-			this.ArchiveCheck.Unchecked += new RoutedEventHandler(this.OnDetailToggleChanged);
+			// and disabling stay in step. The OnJumpListCheckChanged group is the exception.
+			this.HidePeerlessTorrentsCheck.Checked += new RoutedEventHandler(this.OnHidePeerlessTorrentsChanged);
+			this.HidePeerlessTorrentsCheck.Unchecked += new RoutedEventHandler(this.OnHidePeerlessTorrentsChanged);
+			this.FilterTitlesCheck.Checked += new RoutedEventHandler(this.OnKeywordFilterChanged);
+			this.FilterTitlesCheck.Unchecked += new RoutedEventHandler(this.OnKeywordFilterChanged);
+			this.HighlightTorrentsCheck.Checked += new RoutedEventHandler(this.OnHighlightTorrentsChanged);
+			this.HighlightTorrentsCheck.Unchecked += new RoutedEventHandler(this.OnHighlightTorrentsChanged);
+			this.OptionCheckBox18.Checked += new RoutedEventHandler(this.OnHighlightFilesChanged);
+			this.OptionCheckBox18.Unchecked += new RoutedEventHandler(this.OnHighlightFilesChanged);
+			this.OptionCheckBox19.Unchecked += new RoutedEventHandler(this.OnJumpListCheckChanged);
+			this.OptionCheckBox20.Unchecked += new RoutedEventHandler(this.OnJumpListCheckChanged);
+			this.ShowQuickLinkInJumpListCheck.Unchecked += new RoutedEventHandler(this.OnJumpListCheckChanged);
 			this.RemoveTorrentsCheck.Checked += new RoutedEventHandler(this.OnRemoveTorrentsChanged);
 			this.RemoveTorrentsCheck.Unchecked += new RoutedEventHandler(this.OnRemoveTorrentsChanged);
-			this.AutoUpdateToggle.Checked += new RoutedEventHandler(this.OnAutoUpdateCheckChanged);
-			this.AutoUpdateToggle.Unchecked += new RoutedEventHandler(this.OnAutoUpdateCheckChanged);
-			// CompactHelpCheck drives the app-update interval handler, while AutoUpdateToggle uses
+			this.CheckForStableVersionsCheck.Checked += new RoutedEventHandler(this.OnAutoUpdateCheckChanged);
+			this.CheckForStableVersionsCheck.Unchecked += new RoutedEventHandler(this.OnAutoUpdateCheckChanged);
+			// CheckForAppUpdatesOnScheduleCheck drives the app-update interval handler, while CheckForStableVersionsCheck uses
 			// its own handler.
-			this.CompactHelpCheck.Checked += new RoutedEventHandler(this.OnUpdateIntervalChecked);
-			this.CompactHelpCheck.Unchecked += new RoutedEventHandler(this.OnUpdateIntervalChecked);
-			this.EnableHelpCheck.Checked += new RoutedEventHandler(this.OnEnableHelpChanged);
-			this.EnableHelpCheck.Unchecked += new RoutedEventHandler(this.OnEnableHelpChanged);
-			this.KeywordFilterCheck.Checked += new RoutedEventHandler(this.OnKeywordCheckChanged);
-			this.KeywordFilterCheck.Unchecked += new RoutedEventHandler(this.OnKeywordCheckChanged);
+			this.CheckForAppUpdatesOnScheduleCheck.Checked += new RoutedEventHandler(this.OnUpdateIntervalChecked);
+			this.CheckForAppUpdatesOnScheduleCheck.Unchecked += new RoutedEventHandler(this.OnUpdateIntervalChecked);
+			this.CheckForDefinitionUpdatesCheck.Checked += new RoutedEventHandler(this.OnCheckForDefinitionUpdatesChanged);
+			this.CheckForDefinitionUpdatesCheck.Unchecked += new RoutedEventHandler(this.OnCheckForDefinitionUpdatesChanged);
+			this.CheckForDefinitionUpdatesOnScheduleCheck.Checked += new RoutedEventHandler(this.OnDefinitionUpdateScheduleChanged);
+			this.CheckForDefinitionUpdatesOnScheduleCheck.Unchecked += new RoutedEventHandler(this.OnDefinitionUpdateScheduleChanged);
 		}
-		private void OnCloseClick(object sender, RoutedEventArgs e)
+		private void OnShowGettingPreparedClick(object sender, RoutedEventArgs e)
 		{
 			(Application.Current.MainWindow as MainWindow2).LogHostGrid.Visibility = Visibility.Visible;
 			base.Close();
@@ -217,49 +217,49 @@ namespace Views
 				MessageWindow.Show(this, TrackerData.DecodeString(1703544093), TrackerData.DecodeString6(2142990045), MessageBoxImage.Error, null, null, null, null, null, false);
 			}
 		}
-		private void OnDetailToggleChanged(object sender, RoutedEventArgs e)
+		private void OnJumpListCheckChanged(object sender, RoutedEventArgs e)
 		{
-			// Keeps at least one of OptionCheckBox19, OptionCheckBox20 and ArchiveCheck ticked.
+			// Keeps at least one of OptionCheckBox19, OptionCheckBox20 and ShowQuickLinkInJumpListCheck ticked.
 			// Only Unchecked is wired for these three, so the check runs when a box is cleared; if
 			// that leaves none ticked, OptionCheckBox19 is ticked again. Re-ticking raises
 			// Checked, which has no handler here, so there is no recursion.
-			if (this.OptionCheckBox19.IsChecked != true && this.OptionCheckBox20.IsChecked != true && this.ArchiveCheck.IsChecked != true)
+			if (this.OptionCheckBox19.IsChecked != true && this.OptionCheckBox20.IsChecked != true && this.ShowQuickLinkInJumpListCheck.IsChecked != true)
 			{
 				this.OptionCheckBox19.IsChecked = true;
 			}
 		}
-		private void OnLimitByAgeChanged(object sender, RoutedEventArgs e)
+		private void OnHighlightTorrentsChanged(object sender, RoutedEventArgs e)
 		{
-			if (this.LimitByAgeCheck.IsChecked == true)
+			if (this.HighlightTorrentsCheck.IsChecked == true)
 			{
-				this.AgeLimitCheck.IsEnabled = true;
+				this.HighlightTorrentsWeightedCheck.IsEnabled = true;
 				return;
 			}
-			this.AgeLimitCheck.IsEnabled = false;
+			this.HighlightTorrentsWeightedCheck.IsEnabled = false;
 			// Dependent box is both disabled and cleared, so a disabled option can never stay
 			// ticked. Re-enabling leaves it unticked; the saved value is not restored. The same
-			// rule applies in OnAdvancedToggleChanged and OnLimitByRatioChanged.
-			this.AgeLimitCheck.IsChecked = false;
+			// rule applies in OnHighlightFilesChanged and OnHidePeerlessTorrentsChanged.
+			this.HighlightTorrentsWeightedCheck.IsChecked = false;
 		}
-		private void OnAdvancedToggleChanged(object sender, RoutedEventArgs e)
+		private void OnHighlightFilesChanged(object sender, RoutedEventArgs e)
 		{
 			if (this.OptionCheckBox18.IsChecked == true)
 			{
-				this.AdvancedOptionsCheck.IsEnabled = true;
+				this.HighlightFilesWeightedCheck.IsEnabled = true;
 				return;
 			}
-			this.AdvancedOptionsCheck.IsEnabled = false;
-			this.AdvancedOptionsCheck.IsChecked = false;
+			this.HighlightFilesWeightedCheck.IsEnabled = false;
+			this.HighlightFilesWeightedCheck.IsChecked = false;
 		}
-		private void OnLimitByRatioChanged(object sender, RoutedEventArgs e)
+		private void OnHidePeerlessTorrentsChanged(object sender, RoutedEventArgs e)
 		{
-			if (this.LimitByRatioCheck.IsChecked == true)
+			if (this.HidePeerlessTorrentsCheck.IsChecked == true)
 			{
-				this.RatioLimitCheck.IsEnabled = true;
+				this.HideSeedlessTorrentsCheck.IsEnabled = true;
 				return;
 			}
-			this.RatioLimitCheck.IsEnabled = false;
-			this.RatioLimitCheck.IsChecked = false;
+			this.HideSeedlessTorrentsCheck.IsEnabled = false;
+			this.HideSeedlessTorrentsCheck.IsChecked = false;
 		}
 		private void OnRemoveTorrentsChanged(object sender, RoutedEventArgs e)
 		{
@@ -282,43 +282,43 @@ namespace Views
 		}
 		private void OnKeywordFilterChanged(object sender, RoutedEventArgs e)
 		{
-			if (this.ShowAllCheckBox.IsChecked == true)
+			if (this.FilterTitlesCheck.IsChecked == true)
 			{
 				this.FilterKeywordsTextBox.IsEnabled = true;
-				// Reloads the saved keyword list whenever ShowAllCheckBox is ticked, so the
+				// Reloads the saved keyword list whenever FilterTitlesCheck is ticked, so the
 				// placeholder set in the unchecked branch never stays in the box.
 				this.FilterKeywordsTextBox.Text = Settings.Default.FilterKeywords;
-				this.KeywordMatchCheck.IsEnabled = true;
+				this.FilterFileNamesCheck.IsEnabled = true;
 				return;
 			}
 			this.FilterKeywordsTextBox.IsEnabled = false;
 			this.FilterKeywordsTextBox.Text = TrackerData.DecodeString3(361327468);
-			this.KeywordMatchCheck.IsEnabled = false;
-			// KeywordMatchCheck is not restored on re-enable, unlike the keyword text, so it stays
+			this.FilterFileNamesCheck.IsEnabled = false;
+			// FilterFileNamesCheck is not restored on re-enable, unlike the keyword text, so it stays
 			// cleared until ticked again by hand.
-			this.KeywordMatchCheck.IsChecked = false;
+			this.FilterFileNamesCheck.IsChecked = false;
 		}
-		private void OnEnableHelpChanged(object sender, RoutedEventArgs e)
+		private void OnCheckForDefinitionUpdatesChanged(object sender, RoutedEventArgs e)
 		{
-			if (this.EnableHelpCheck.IsChecked == true)
+			if (this.CheckForDefinitionUpdatesCheck.IsChecked == true)
 			{
-				// Re-enabling only makes KeywordFilterCheck tickable again. The interval box stays
-				// disabled until KeywordFilterCheck itself is ticked, and OnKeywordCheckChanged
+				// Re-enabling only makes CheckForDefinitionUpdatesOnScheduleCheck tickable again. The interval box stays
+				// disabled until CheckForDefinitionUpdatesOnScheduleCheck itself is ticked, and OnDefinitionUpdateScheduleChanged
 				// then reloads the saved interval.
-				this.KeywordFilterCheck.IsEnabled = true;
+				this.CheckForDefinitionUpdatesOnScheduleCheck.IsEnabled = true;
 				return;
 			}
-			this.KeywordFilterCheck.IsEnabled = false;
-			this.KeywordFilterCheck.IsChecked = false;
+			this.CheckForDefinitionUpdatesOnScheduleCheck.IsEnabled = false;
+			this.CheckForDefinitionUpdatesOnScheduleCheck.IsChecked = false;
 			this.CheckForDefinitionUpdatesEveryXDaysBox.IsEnabled = false;
-			// Clearing KeywordFilterCheck above also fires OnKeywordCheckChanged, which disables
+			// Clearing CheckForDefinitionUpdatesOnScheduleCheck above also fires OnDefinitionUpdateScheduleChanged, which disables
 			// this box and sets its text; these two lines then set the text again with a different
 			// decoded string, so this value is the one that remains.
 			this.CheckForDefinitionUpdatesEveryXDaysBox.Text = TrackerData.DecryptString4(481312062);
 		}
-		private void OnKeywordCheckChanged(object sender, RoutedEventArgs e)
+		private void OnDefinitionUpdateScheduleChanged(object sender, RoutedEventArgs e)
 		{
-			if (this.KeywordFilterCheck.IsChecked == true)
+			if (this.CheckForDefinitionUpdatesOnScheduleCheck.IsChecked == true)
 			{
 				this.CheckForDefinitionUpdatesEveryXDaysBox.IsEnabled = true;
 				this.CheckForDefinitionUpdatesEveryXDaysBox.Text = Settings.Default.CheckForDefinitionUpdatesEveryXDays.ToString();

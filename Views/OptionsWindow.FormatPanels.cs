@@ -11,11 +11,11 @@ namespace Views
     {
         /// <summary>
         /// Rebuilds the weekly panel from scratch; selectAll selects the rule set for the saved
-        /// list, and it also becomes isLoaded.
+        /// list, and it also becomes weeklySelectAll.
         /// </summary>
         private void ApplyFormatSelection(bool selectAll)
         {
-            isLoaded = selectAll;
+            weeklySelectAll = selectAll;
             FirstFormatPanel.Children.Clear();
             List<long> formatIds = AppActions.LoadWeeklyFormatIds();
             List<FormatEnding> endings = ((TelraRixApp)Application.Current).GetWeeklyFormatEndings();
@@ -83,7 +83,7 @@ namespace Views
                 if (ending.Format == TrackerData.DecodeString6(2142990038))
                 {
                     check.Checked += OnFormatChecked;
-                    check.Unchecked += OnSelectAllChecked;
+                    check.Unchecked += OnWeeklyFormatUnchecked;
                     // Setting IsChecked earlier in this loop does not raise Checked, because the
                     // handler is attached afterwards, so the locking is applied by hand here. It
                     // only reaches boxes already added to the panel, so boxes added later in the
@@ -96,7 +96,7 @@ namespace Views
                 FirstFormatPanel.Children.Add(check);
             }
         }
-        private void OnSelectAllChecked(object sender, RoutedEventArgs e)
+        private void OnWeeklyFormatUnchecked(object sender, RoutedEventArgs e)
         {
             ApplyFormatSelection(true);
         }
@@ -119,7 +119,7 @@ namespace Views
         /// Saves the SeriesId of each checked weekly box. The return value is whatever the save
         /// reports.
         /// </summary>
-        private bool ValidateFirstSelection()
+        private bool SaveWeeklyFormatSelection()
         {
             List<long> ids = new List<long>();
             foreach (CheckBox check in FirstFormatPanel.Children)
@@ -137,7 +137,7 @@ namespace Views
         /// </summary>
         public void BuildSecondFormatChecks()
         {
-            ColorPanel.Children.Clear();
+            DailyFormatPanel.Children.Clear();
             List<long> formatIds = AppActions.LoadDailyFormats();
             List<FormatEnding> endings = ((TelraRixApp)Application.Current).GetDailyFormatEndings();
             foreach (FormatEnding ending in endings)
@@ -169,13 +169,13 @@ namespace Views
                 {
                     check.IsChecked = false;
                 }
-                ColorPanel.Children.Add(check);
+                DailyFormatPanel.Children.Add(check);
             }
         }
-        private bool ValidateSecondSelection()
+        private bool SaveDailyFormatSelection()
         {
             List<long> ids = new List<long>();
-            foreach (CheckBox check in ColorPanel.Children)
+            foreach (CheckBox check in DailyFormatPanel.Children)
             {
                 if (check.IsChecked == true)
                 {
@@ -190,7 +190,7 @@ namespace Views
         /// </summary>
         public void BuildThirdFormatChecks()
         {
-            LayoutPanel.Children.Clear();
+            OnceFormatPanel.Children.Clear();
             List<long> formatIds = AppActions.LoadOnceFormats();
             List<FormatEnding> endings = ((TelraRixApp)Application.Current).GetOnceFormatEndings();
             foreach (FormatEnding ending in endings)
@@ -213,7 +213,7 @@ namespace Views
                 {
                     check.IsChecked = false;
                 }
-                LayoutPanel.Children.Add(check);
+                OnceFormatPanel.Children.Add(check);
             }
         }
         /// <summary>
@@ -249,13 +249,13 @@ namespace Views
             }
         }
         /// <summary>
-        /// Reads the checked boxes of the third panel, LayoutPanel, and saves them through
-        /// SaveOnceFormats. The fourth panel is saved by ValidateFourthSelection.
+        /// Reads the checked boxes of the third panel, OnceFormatPanel, and saves them through
+        /// SaveOnceFormats. The fourth panel is saved by SaveQuickOnceFormatSelection.
         /// </summary>
-        private bool ValidateThirdSelection()
+        private bool SaveOnceFormatSelection()
         {
             List<long> ids = new List<long>();
-            foreach (CheckBox check in LayoutPanel.Children)
+            foreach (CheckBox check in OnceFormatPanel.Children)
             {
                 if (check.IsChecked == true)
                 {

@@ -25,43 +25,43 @@ namespace Views
             ((TelraRixApp)Application.Current).IsEnabled = true;
 
             // settings window
-            Settings.Default.SaveOnClose = AllFormatsCheck.IsChecked == true;
-            Settings.Default.SaveOnRover = MinimizeToTrayCheck.IsChecked == true;
-            Settings.Default.SaveOnSearch = BooksCheckBox.IsChecked == true;
-            Settings.Default.SaveOnTorrent = MovieCheck.IsChecked == true;
-            Settings.Default.MinimizeToTray = CloseToTrayCheck.IsChecked == true;
-            Settings.Default.CloseToTray = EnableLoggingCheck.IsChecked == true;
-            Settings.Default.AlwaysShowTray = CheckUpdatesCheck.IsChecked == true;
-            Settings.Default.SingleClickTrayToOpen = AdultCheckBox.IsChecked == true;
+            Settings.Default.SaveOnClose = SaveOnCloseCheck.IsChecked == true;
+            Settings.Default.SaveOnRover = SaveOnRoverCheck.IsChecked == true;
+            Settings.Default.SaveOnSearch = SaveOnSearchCheck.IsChecked == true;
+            Settings.Default.SaveOnTorrent = SaveOnTorrentCheck.IsChecked == true;
+            Settings.Default.MinimizeToTray = MinimizeToTrayCheck.IsChecked == true;
+            Settings.Default.CloseToTray = CloseToTrayCheck.IsChecked == true;
+            Settings.Default.AlwaysShowTray = AlwaysShowTrayCheck.IsChecked == true;
+            Settings.Default.SingleClickTrayToOpen = SingleClickTrayToOpenCheck.IsChecked == true;
             // Reload runs only after the tray and save options above are stored, so it reads the
             // new values.
             mainWindow.Reload();
 
-            Settings.Default.ShowRoversFileInTooltip = DarkThemeCheck.IsChecked == true;
+            Settings.Default.ShowRoversFileInTooltip = ShowRoversFileInTooltipCheck.IsChecked == true;
             Settings.Default.ShowSearchInTooltip = OptionCheckBox09.IsChecked == true;
-            Settings.Default.ShowBalloonNotifications = DubCheck.IsChecked == true;
+            Settings.Default.ShowBalloonNotifications = ShowBalloonNotificationsCheck.IsChecked == true;
             // Tooltip and balloon options must be stored before the window state is refreshed.
             mainWindow.UpdateWindowState();
 
             Settings.Default.TorrentDoubleClickAction = (string)FirstComboBox.SelectedItem;
-            Settings.Default.ShowQuickStart = ShowLeechersCheck.IsChecked == true;
-            Settings.Default.ShowGettingPrepared = ConfirmDeleteCheck.IsChecked == true;
-            Settings.Default.TelraRixOpen = (string)LanguageCombo.SelectedValue;
+            Settings.Default.ShowQuickStart = ShowQuickStartCheck.IsChecked == true;
+            Settings.Default.ShowGettingPrepared = ShowGettingPreparedCheck.IsChecked == true;
+            Settings.Default.TelraRixOpen = (string)TelraRixOpenCombo.SelectedValue;
 
             // A shortcut is created only when the box is checked and the app reports it is not
             // initialized. In every other case, auto-start is registered.
-            if (EnableFiltersCheck.IsChecked == true && !((TelraRixApp)Application.Current).IsInitialized)
+            if (StartWithWindowsCheck.IsChecked == true && !((TelraRixApp)Application.Current).IsInitialized)
                 AppActions.CreateShortcut();
             else
                 AppActions.RegisterAutoStart();
 
-            Settings.Default.ConfirmOnExit = FilterByKeywordCheck.IsChecked == true;
-            Settings.Default.ConfirmOnDeleteRover = ExactMatchCheckBox.IsChecked == true;
+            Settings.Default.ConfirmOnExit = ConfirmOnExitCheck.IsChecked == true;
+            Settings.Default.ConfirmOnDeleteRover = ConfirmOnDeleteRoverCheck.IsChecked == true;
             Settings.Default.ConfirmOnDeleteRoverSearch = OptionCheckBox15.IsChecked == true;
-            Settings.Default.ConfirmOnUnfinishTorrent = CaseSensitiveCheckBox.IsChecked == true;
-            Settings.Default.ShowRoversFileInTitle = DownloadNewCheck.IsChecked == true;
-            Settings.Default.ShowSearchInTitle = HiddenCheck.IsChecked == true;
-            Settings.Default.MultiSelectFiltersWOModifiers = LockedCheck.IsChecked == true;
+            Settings.Default.ConfirmOnUnfinishTorrent = ConfirmOnUnfinishTorrentCheck.IsChecked == true;
+            Settings.Default.ShowRoversFileInTitle = ShowRoversFileInTitleCheck.IsChecked == true;
+            Settings.Default.ShowSearchInTitle = ShowSearchInTitleCheck.IsChecked == true;
+            Settings.Default.MultiSelectFiltersWOModifiers = MultiSelectFiltersWOModifiersCheck.IsChecked == true;
             // Selection modes are rebuilt after the multi-select option is stored.
             mainWindow.UpdateSelectionModes();
 
@@ -70,8 +70,8 @@ namespace Views
             // The old highlight settings are compared here, before they are overwritten further
             // down, so the rows to repaint must be gathered first. Rows are collected only when a
             // torrent highlight option actually changes.
-            if (Settings.Default.HighlightTorrents != (LimitByAgeCheck.IsChecked == true)
-                || Settings.Default.HighlightTorrentsWeighted != (AgeLimitCheck.IsChecked == true))
+            if (Settings.Default.HighlightTorrents != (HighlightTorrentsCheck.IsChecked == true)
+                || Settings.Default.HighlightTorrentsWeighted != (HighlightTorrentsWeightedCheck.IsChecked == true))
             {
                 if (mainWindow.TorrentGrid.ItemsSource is ObservableCollection<TorrentData> collection && collection.Count > 0)
                 {
@@ -86,7 +86,7 @@ namespace Views
             // Same rule for file rows, but they come from every open DetailsWindow, not just one
             // grid.
             if (Settings.Default.HighlightFiles != (OptionCheckBox18.IsChecked == true)
-                || Settings.Default.HighlightFilesWeighted != (AdvancedOptionsCheck.IsChecked == true))
+                || Settings.Default.HighlightFilesWeighted != (HighlightFilesWeightedCheck.IsChecked == true))
             {
                 if (Application.Current != null && Application.Current.Windows != null && Application.Current.Windows.Count > 0)
                 {
@@ -104,10 +104,10 @@ namespace Views
                 }
             }
 
-            Settings.Default.HighlightTorrents = LimitByAgeCheck.IsChecked == true;
-            Settings.Default.HighlightTorrentsWeighted = AgeLimitCheck.IsChecked == true;
+            Settings.Default.HighlightTorrents = HighlightTorrentsCheck.IsChecked == true;
+            Settings.Default.HighlightTorrentsWeighted = HighlightTorrentsWeightedCheck.IsChecked == true;
             Settings.Default.HighlightFiles = OptionCheckBox18.IsChecked == true;
-            Settings.Default.HighlightFilesWeighted = AdvancedOptionsCheck.IsChecked == true;
+            Settings.Default.HighlightFilesWeighted = HighlightFilesWeightedCheck.IsChecked == true;
 
             // The highlight settings now hold the new values, so each gathered row recomputes its
             // background against them. If this ran before the assignments above, the rows would
@@ -130,22 +130,22 @@ namespace Views
 
             Settings.Default.ShowRecentTRFsInJumpList = OptionCheckBox19.IsChecked == true;
             Settings.Default.ShowFrequentTRFsInJumpList = OptionCheckBox20.IsChecked == true;
-            Settings.Default.ShowQuickLinkInJumpList = ArchiveCheck.IsChecked == true;
+            Settings.Default.ShowQuickLinkInJumpList = ShowQuickLinkInJumpListCheck.IsChecked == true;
             // The jump list is rebuilt after all three jump-list options are stored.
             AppActions.BuildJumpList();
 
             // This must be stored before the quick and default point limits below, because both
             // are raised to it. For example, a minimum of 10 with a limit box holding 4 saves 10
             // and rewrites the box to "10".
-            Settings.Default.MinManualActionLimit = KeywordListTextBox.Text.SafeToInt32(int.MinValue);
+            Settings.Default.MinManualActionLimit = MinManualActionLimitBox.Text.SafeToInt32(int.MinValue);
 
             // rover quick action
-            Settings.Default.QueueRoverQuick = ShowHiddenCheck.IsChecked == true;
-            Settings.Default.AddToTopQuick = ShowSystemCheck.IsChecked == true;
+            Settings.Default.QueueRoverQuick = QueueRoverQuickCheck.IsChecked == true;
+            Settings.Default.AddToTopQuick = AddToTopQuickCheck.IsChecked == true;
             // A selection is required in these combos. A null SelectedItem throws on ToString and
             // ends the save partway through.
-            Settings.Default.ResolutionQuick = DurationCombo.SelectedItem.ToString();
-            Settings.Default.ActionQuick = LanguageComboBox.SelectedItem.ToString();
+            Settings.Default.ResolutionQuick = ResolutionQuickCombo.SelectedItem.ToString();
+            Settings.Default.ActionQuick = ActionQuickCombo.SelectedItem.ToString();
 
             var reset = false;
             // A disabled quick-limit box is neither checked nor saved, so the previous
@@ -163,28 +163,28 @@ namespace Views
                     Settings.Default.AutoActionManualPointLimitQuick = AutoActionManualPointLimitQuickBox.Text.SafeToInt32(int.MinValue);
             }
 
-            Settings.Default.DownloadAllQuick = ExcludeCheck.IsChecked == true;
-            Settings.Default.DontStopQuick = IncludeCheck.IsChecked == true;
+            Settings.Default.DownloadAllQuick = DownloadAllQuickCheck.IsChecked == true;
+            Settings.Default.DontStopQuick = DontStopQuickCheck.IsChecked == true;
 
             // Failed checks do not stop the save. Everything else is still written, and each
             // failure only adds a line to the message shown at the end.
             var missingSites = false;
-            if (!HasSelectedSites())
+            if (!SaveQuickSiteSelection())
                 missingSites = true;
 
             var fourthInvalid = false;
-            if (!ValidateFourthSelection())
+            if (!SaveQuickOnceFormatSelection())
                 fourthInvalid = true;
 
             // rover defaults
-            Settings.Default.QueueRover = NotifyCheck.IsChecked == true;
-            Settings.Default.AddToTop = LogCheck.IsChecked == true;
-            Settings.Default.Label = LogLevelCombo.SelectedItem.ToString();
-            Settings.Default.Resolution = LogTargetCombo.SelectedItem.ToString();
+            Settings.Default.QueueRover = QueueRoverCheck.IsChecked == true;
+            Settings.Default.AddToTop = AddToTopCheck.IsChecked == true;
+            Settings.Default.Label = LabelCombo.SelectedItem.ToString();
+            Settings.Default.Resolution = ResolutionCombo.SelectedItem.ToString();
             Settings.Default.HowOften = SelectorComboBox.SelectedItem.ToString();
-            Settings.Default.Action = FontCombo.SelectedItem.ToString();
+            Settings.Default.Action = ActionCombo.SelectedItem.ToString();
 
-            Settings.Default.AutoGenerateAutoActionPointLimit = WordWrapCheck.IsChecked == true;
+            Settings.Default.AutoGenerateAutoActionPointLimit = AutoGenerateAutoActionPointLimitCheck.IsChecked == true;
             // Unlike the quick limit, the default limit is always checked against the minimum,
             // whether or not its box is enabled.
             if (AutoActionManualPointLimitBox.Text.SafeToInt32(int.MinValue) < Settings.Default.MinManualActionLimit)
@@ -196,23 +196,23 @@ namespace Views
             else
                 Settings.Default.AutoActionManualPointLimit = AutoActionManualPointLimitBox.Text.SafeToInt32(int.MinValue);
 
-            Settings.Default.DownloadAll = CompactCheck.IsChecked == true;
-            Settings.Default.DontStop = TrayIconCheck.IsChecked == true;
+            Settings.Default.DownloadAll = DownloadAllCheck.IsChecked == true;
+            Settings.Default.DontStop = DontStopCheck.IsChecked == true;
 
             var missingSources = false;
-            if (!HasSelectedSources())
+            if (!SaveSiteSelection())
                 missingSources = true;
 
             var firstInvalid = false;
-            if (!ValidateFirstSelection())
+            if (!SaveWeeklyFormatSelection())
                 firstInvalid = true;
 
             var secondInvalid = false;
-            if (!ValidateSecondSelection())
+            if (!SaveDailyFormatSelection())
                 secondInvalid = true;
 
             var thirdInvalid = false;
-            if (!ValidateThirdSelection())
+            if (!SaveOnceFormatSelection())
                 thirdInvalid = true;
 
             // age limits
@@ -279,12 +279,12 @@ namespace Views
                 mainWindow.UpdateFilterCounts();
 
             // colors of states
-            Settings.Default.ColorWaiting = BackgroundColorPicker.SelectedColor.ToString();
-            Settings.Default.ColorNew = ForegroundColorPicker.SelectedColor.ToString();
-            Settings.Default.ColorCurrent = AccentColorPicker.SelectedColor.ToString();
-            Settings.Default.ColorLate = HeaderColorPicker.SelectedColor.ToString();
-            Settings.Default.ColorVeryLate = BorderColorPicker.SelectedColor.ToString();
-            Settings.Default.ColorFinished = SelectionColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorWaiting = WaitingColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorNew = NewColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorCurrent = CurrentColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorLate = LateColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorVeryLate = VeryLateColorPicker.SelectedColor.ToString();
+            Settings.Default.ColorFinished = FinishedColorPicker.SelectedColor.ToString();
             // All six state colours are stored before the labels refresh, so they repaint in one
             // pass.
             mainWindow.RefreshAllLabels();
@@ -293,24 +293,24 @@ namespace Views
             var searchHoursChanged = false;
             // Same raw-text comparison as the age limits. Any textual difference marks the search
             // hours as changed, even if clamping later restores the old number.
-            if (Settings.Default.NewSearchEveryXHours.ToString() != FontSizeTextBox.Text
+            if (Settings.Default.NewSearchEveryXHours.ToString() != NewSearchEveryXHoursBox.Text
                 || Settings.Default.CurrentSearchEveryXHours.ToString() != CurrentSearchEveryXHoursBox.Text
                 || Settings.Default.LateSearchEveryXHours.ToString() != LateSearchEveryXHoursBox.Text
-                || Settings.Default.VeryLateSearchEveryXHours.ToString() != PaddingTextBox.Text
+                || Settings.Default.VeryLateSearchEveryXHours.ToString() != VeryLateSearchEveryXHoursBox.Text
                 || Settings.Default.FinishedSearchEveryXHours.ToString() != FinishedSearchEveryXHoursBox.Text)
                 searchHoursChanged = true;
 
             // These fields are parsed as doubles with the current culture. Empty or non-numeric
             // text counts as below the lower bound and is clamped. Only a lower
             // bound is enforced; there is no upper limit.
-            if (ParseSearchHours(FontSizeTextBox.Text) < 0.25)
+            if (ParseSearchHours(NewSearchEveryXHoursBox.Text) < 0.25)
             {
                 reset = true;
                 Settings.Default.NewSearchEveryXHours = 0.25;
-                FontSizeTextBox.Text = Settings.Default.NewSearchEveryXHours.ToString();
+                NewSearchEveryXHoursBox.Text = Settings.Default.NewSearchEveryXHours.ToString();
             }
             else
-                Settings.Default.NewSearchEveryXHours = ParseSearchHours(FontSizeTextBox.Text);
+                Settings.Default.NewSearchEveryXHours = ParseSearchHours(NewSearchEveryXHoursBox.Text);
 
             if (ParseSearchHours(CurrentSearchEveryXHoursBox.Text) < 1d)
             {
@@ -330,14 +330,14 @@ namespace Views
             else
                 Settings.Default.LateSearchEveryXHours = ParseSearchHours(LateSearchEveryXHoursBox.Text);
 
-            if (ParseSearchHours(PaddingTextBox.Text) < 12d)
+            if (ParseSearchHours(VeryLateSearchEveryXHoursBox.Text) < 12d)
             {
                 reset = true;
                 Settings.Default.VeryLateSearchEveryXHours = 12d;
-                PaddingTextBox.Text = Settings.Default.VeryLateSearchEveryXHours.ToString();
+                VeryLateSearchEveryXHoursBox.Text = Settings.Default.VeryLateSearchEveryXHours.ToString();
             }
             else
-                Settings.Default.VeryLateSearchEveryXHours = ParseSearchHours(PaddingTextBox.Text);
+                Settings.Default.VeryLateSearchEveryXHours = ParseSearchHours(VeryLateSearchEveryXHoursBox.Text);
 
             if (ParseSearchHours(FinishedSearchEveryXHoursBox.Text) < 1d)
             {
@@ -379,50 +379,50 @@ namespace Views
 
             // Search and download timeouts are kept within 10–30. The added-seconds values are
             // kept within 0–30. Each out-of-range entry is written back to its box and sets reset.
-            if (PortTextBox.Text.SafeToInt32(int.MinValue) < 10)
+            if (SearchTimeoutBox.Text.SafeToInt32(int.MinValue) < 10)
             {
                 reset = true;
                 Settings.Default.SearchTimeout = 10;
-                PortTextBox.Text = Settings.Default.SearchTimeout.ToString();
+                SearchTimeoutBox.Text = Settings.Default.SearchTimeout.ToString();
             }
-            else if (PortTextBox.Text.SafeToInt32(int.MinValue) > 30)
+            else if (SearchTimeoutBox.Text.SafeToInt32(int.MinValue) > 30)
             {
                 reset = true;
                 Settings.Default.SearchTimeout = 30;
-                PortTextBox.Text = Settings.Default.SearchTimeout.ToString();
+                SearchTimeoutBox.Text = Settings.Default.SearchTimeout.ToString();
             }
             else
-                Settings.Default.SearchTimeout = PortTextBox.Text.SafeToInt32(int.MinValue);
+                Settings.Default.SearchTimeout = SearchTimeoutBox.Text.SafeToInt32(int.MinValue);
 
-            if (HostTextBox.Text.SafeToInt32(int.MinValue) < 0)
+            if (SearchTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue) < 0)
             {
                 reset = true;
                 Settings.Default.SearchTimeoutAddSeconds = 0;
-                HostTextBox.Text = Settings.Default.SearchTimeoutAddSeconds.ToString();
+                SearchTimeoutAddSecondsBox.Text = Settings.Default.SearchTimeoutAddSeconds.ToString();
             }
-            else if (HostTextBox.Text.SafeToInt32(int.MinValue) > 30)
+            else if (SearchTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue) > 30)
             {
                 reset = true;
                 Settings.Default.SearchTimeoutAddSeconds = 30;
-                HostTextBox.Text = Settings.Default.SearchTimeoutAddSeconds.ToString();
+                SearchTimeoutAddSecondsBox.Text = Settings.Default.SearchTimeoutAddSeconds.ToString();
             }
             else
-                Settings.Default.SearchTimeoutAddSeconds = HostTextBox.Text.SafeToInt32(int.MinValue);
+                Settings.Default.SearchTimeoutAddSeconds = SearchTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue);
 
-            if (ApiKeyTextBox.Text.SafeToInt32(int.MinValue) < 10)
+            if (DownloadTimeoutBox.Text.SafeToInt32(int.MinValue) < 10)
             {
                 reset = true;
                 Settings.Default.DownloadTimeout = 10;
-                ApiKeyTextBox.Text = Settings.Default.DownloadTimeout.ToString();
+                DownloadTimeoutBox.Text = Settings.Default.DownloadTimeout.ToString();
             }
-            else if (ApiKeyTextBox.Text.SafeToInt32(int.MinValue) > 30)
+            else if (DownloadTimeoutBox.Text.SafeToInt32(int.MinValue) > 30)
             {
                 reset = true;
                 Settings.Default.DownloadTimeout = 30;
-                ApiKeyTextBox.Text = Settings.Default.DownloadTimeout.ToString();
+                DownloadTimeoutBox.Text = Settings.Default.DownloadTimeout.ToString();
             }
             else
-                Settings.Default.DownloadTimeout = ApiKeyTextBox.Text.SafeToInt32(int.MinValue);
+                Settings.Default.DownloadTimeout = DownloadTimeoutBox.Text.SafeToInt32(int.MinValue);
 
             if (DownloadTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue) < 0)
             {
@@ -440,8 +440,8 @@ namespace Views
                 Settings.Default.DownloadTimeoutAddSeconds = DownloadTimeoutAddSecondsBox.Text.SafeToInt32(int.MinValue);
 
             // torrents
-            Settings.Default.HidePeerlessTorrents = LimitByRatioCheck.IsChecked == true;
-            Settings.Default.HideSeedlessTorrents = RatioLimitCheck.IsChecked == true;
+            Settings.Default.HidePeerlessTorrents = HidePeerlessTorrentsCheck.IsChecked == true;
+            Settings.Default.HideSeedlessTorrents = HideSeedlessTorrentsCheck.IsChecked == true;
             Settings.Default.RemoveTorrentsLessThanXPoints = RemoveTorrentsCheck.IsChecked == true;
             // The threshold is validated and saved only while the option is checked. Otherwise the
             // previous RemoveTorrentsLessThanX is kept unchanged.
@@ -458,31 +458,31 @@ namespace Views
             }
 
             Settings.Default.RemoveTorrentsLessThanXPointsUnlessNoneLeft = RemoveUnlessNoneLeftCheck.IsChecked == true;
-            Settings.Default.FilterPorn = ShowTooltipsCheck.IsChecked == true;
-            Settings.Default.FilterTitles = ShowAllCheckBox.IsChecked == true;
-            Settings.Default.FilterFileNames = KeywordMatchCheck.IsChecked == true;
+            Settings.Default.FilterPorn = FilterPornCheck.IsChecked == true;
+            Settings.Default.FilterTitles = FilterTitlesCheck.IsChecked == true;
+            Settings.Default.FilterFileNames = FilterFileNamesCheck.IsChecked == true;
             // Keywords are taken from the box only when the same checkbox that sets FilterTitles
             // is checked. Otherwise the stored keywords are kept.
-            Settings.Default.FilterKeywords = ShowAllCheckBox.IsChecked == true ? FilterKeywordsTextBox.Text : Settings.Default.FilterKeywords;
+            Settings.Default.FilterKeywords = FilterTitlesCheck.IsChecked == true ? FilterKeywordsTextBox.Text : Settings.Default.FilterKeywords;
 
             // browser
             var strBrowser = BrowserComboBox.SelectedItem as string;
             // An empty or non-string selection stores null instead of a parsed browser value.
             Settings.Default.Browser = string.IsNullOrEmpty(strBrowser) ? null : AppActions.ParseBrowser(strBrowser).ToString();
             Settings.Default.PrivateMode = PrivateModeCheckBox.IsChecked == true;
-            Settings.Default.Chrome = StatusInput.Text;
-            Settings.Default.Firefox = FirstHelpTextBox.Text;
-            Settings.Default.Safari = FourthHelpTextBox.Text;
-            Settings.Default.Opera = SecondHelpTextBox.Text;
-            Settings.Default.IE = ThirdHelpTextBox.Text;
+            Settings.Default.Chrome = ChromePathBox.Text;
+            Settings.Default.Firefox = FirefoxPathBox.Text;
+            Settings.Default.Safari = SafariPathBox.Text;
+            Settings.Default.Opera = OperaPathBox.Text;
+            Settings.Default.IE = IePathBox.Text;
 
             // services
-            Settings.Default.CheckForStableVersions = AutoUpdateToggle.IsChecked == true;
-            Settings.Default.CheckForBetaVersions = AutoUpdateCheckBox.IsChecked == true;
-            Settings.Default.CheckForAppUpdatesOnSchedule = CompactHelpCheck.IsChecked == true;
+            Settings.Default.CheckForStableVersions = CheckForStableVersionsCheck.IsChecked == true;
+            Settings.Default.CheckForBetaVersions = CheckForBetaVersionsCheck.IsChecked == true;
+            Settings.Default.CheckForAppUpdatesOnSchedule = CheckForAppUpdatesOnScheduleCheck.IsChecked == true;
             // The day interval is checked, with a minimum of 1, only when scheduled app update
             // checks are on. Otherwise the old interval is left as it is.
-            if (CompactHelpCheck.IsChecked == true)
+            if (CheckForAppUpdatesOnScheduleCheck.IsChecked == true)
             {
                 if (CheckForAppUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue) < 1)
                 {
@@ -494,11 +494,11 @@ namespace Views
                     Settings.Default.CheckForAppUpdatesEveryXDays = CheckForAppUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue);
             }
 
-            Settings.Default.CheckForDefinitionUpdates = EnableHelpCheck.IsChecked == true;
-            Settings.Default.CheckForDefinitionUpdatesOnSchedule = KeywordFilterCheck.IsChecked == true;
+            Settings.Default.CheckForDefinitionUpdates = CheckForDefinitionUpdatesCheck.IsChecked == true;
+            Settings.Default.CheckForDefinitionUpdatesOnSchedule = CheckForDefinitionUpdatesOnScheduleCheck.IsChecked == true;
             // Same rule for definition updates: the interval is checked and saved only while the
             // schedule is enabled.
-            if (KeywordFilterCheck.IsChecked == true)
+            if (CheckForDefinitionUpdatesOnScheduleCheck.IsChecked == true)
             {
                 if (CheckForDefinitionUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue) < 1)
                 {
@@ -510,10 +510,10 @@ namespace Views
                     Settings.Default.CheckForDefinitionUpdatesEveryXDays = CheckForDefinitionUpdatesEveryXDaysBox.Text.SafeToInt32(int.MinValue);
             }
 
-            Settings.Default.Proxy = (string)KeywordScopeCombo.SelectedValue;
-            Settings.Default.AutoOpenDownloadedTorrents = CaseSensitiveCheck.IsChecked == true;
-            Settings.Default.BanTorrentBidirectional = WholeWordCheck.IsChecked == true;
-            Settings.Default.DownloadDirectory = ExcludeTextBox.Text;
+            Settings.Default.Proxy = (string)ProxyCombo.SelectedValue;
+            Settings.Default.AutoOpenDownloadedTorrents = AutoOpenDownloadedTorrentsCheck.IsChecked == true;
+            Settings.Default.BanTorrentBidirectional = BanTorrentBidirectionalCheck.IsChecked == true;
+            Settings.Default.DownloadDirectory = DownloadDirectoryBox.Text;
 
             // messages
             var errors = string.Empty;
@@ -562,8 +562,8 @@ namespace Views
                 {
                     Settings.Default.Action = TrackerData.DecodeString(1703544106);
                     Settings.Default.ActionQuick = TrackerData.DecodeString6(2142990053);
-                    FontCombo.SelectedItem = Actions.None;
-                    LanguageComboBox.SelectedItem = Actions.None;
+                    ActionCombo.SelectedItem = Actions.None;
+                    ActionQuickCombo.SelectedItem = Actions.None;
                 }
             }
 

@@ -164,7 +164,7 @@ namespace Views
         /// Collects the IDs of ticked boxes and returns the result of saving them; every child must
         /// be a CheckBox whose Tag is a SearchSite, or the loop or the cast fails.
         /// </summary>
-        private bool HasSelectedSources()
+        private bool SaveSiteSelection()
         {
             List<long> lstSelected = new List<long>();
             foreach(CheckBox chkSite in SourcesPanel.Children)
@@ -179,7 +179,7 @@ namespace Views
         /// <summary>
         /// Same collection over OptionsPanel, saved through SaveSelectedSites.
         /// </summary>
-        private bool HasSelectedSites()
+        private bool SaveQuickSiteSelection()
         {
             List<long> lstSelected = new List<long>();
             foreach (CheckBox chkSite in OptionsPanel.Children)
@@ -196,7 +196,7 @@ namespace Views
         /// </summary>
         public void ApplyFilters()
         {
-            ApplyFormatSelection(this.isLoaded);
+            ApplyFormatSelection(this.weeklySelectAll);
         }
     }
 }

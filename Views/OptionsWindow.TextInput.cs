@@ -16,19 +16,19 @@ namespace Views
         private void OnAutoUpdateCheckChanged(object sender, RoutedEventArgs e)
         {
             // IsChecked is a nullable bool; an indeterminate state counts as unchecked.
-            if (AutoUpdateToggle.IsChecked ?? false)
+            if (CheckForStableVersionsCheck.IsChecked ?? false)
             {
-                RoverWindow.SetElementEnabled(AutoUpdateCheckBox, true, 467, 439);
-                RoverWindow.SetElementEnabled(CompactHelpCheck, true, 4, 96);
+                RoverWindow.SetElementEnabled(CheckForBetaVersionsCheck, true, 467, 439);
+                RoverWindow.SetElementEnabled(CheckForAppUpdatesOnScheduleCheck, true, 4, 96);
             }
             else
             {
                 // Turning auto-update off also clears both dependent checks and empties the
                 // interval box, so no stale interval stays shown while it is disabled.
-                RoverWindow.SetElementEnabled(AutoUpdateCheckBox, false, 22, 114);
-                AutoUpdateCheckBox.IsChecked = false;
-                RoverWindow.SetElementEnabled(CompactHelpCheck, false, 888, 796);
-                CompactHelpCheck.IsChecked = false;
+                RoverWindow.SetElementEnabled(CheckForBetaVersionsCheck, false, 22, 114);
+                CheckForBetaVersionsCheck.IsChecked = false;
+                RoverWindow.SetElementEnabled(CheckForAppUpdatesOnScheduleCheck, false, 888, 796);
+                CheckForAppUpdatesOnScheduleCheck.IsChecked = false;
 
                 CheckForAppUpdatesEveryXDaysBox.IsEnabled = false;
                 CheckForAppUpdatesEveryXDaysBox.Text = "";
@@ -39,7 +39,7 @@ namespace Views
         {
             // The interval box is only usable while its check is on. Turning the check on refills
             // the box from the saved day count, and turning it off clears it.
-            if ((CompactHelpCheck.IsChecked ?? false))
+            if ((CheckForAppUpdatesOnScheduleCheck.IsChecked ?? false))
             {
                 RoverWindow.SetElementEnabled(CheckForAppUpdatesEveryXDaysBox, true, 395, 495);
                 HoverBubbleAdorner.SetText(CheckForAppUpdatesEveryXDaysBox, TelraRix.Properties.Settings.Default.CheckForAppUpdatesEveryXDays.ToString(), 855, 778);
@@ -54,7 +54,7 @@ namespace Views
         /// Finds the main window through the current application and starts an update check on it,
         /// passing this dialog along.
         /// </summary>
-        private void OnShowSearchDialogClicked(object sender, RoutedEventArgs e)
+        private void OnCheckAppUpdatesNowClick(object sender, RoutedEventArgs e)
         {
             (SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(406, 392), 275, 289) as MainWindow2).StartUpdateCheck(true, this);
         }
@@ -62,20 +62,20 @@ namespace Views
         /// <summary>
         /// Same lookup as above, but calls the main window's other update check.
         /// </summary>
-        private void OnShowSettingsDialogClicked(object sender, RoutedEventArgs e)
+        private void OnCheckDefinitionUpdatesNowClick(object sender, RoutedEventArgs e)
         {
             (SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(383, 353), 173, 159) as MainWindow2).CheckForUpdates(true, this, null, true, null);
         }
 
-        private void OnPathRefreshClicked(object sender, RoutedEventArgs e)
+        private void OnDownloadFolderBrowseClick(object sender, RoutedEventArgs e)
         {
             // The current box text is passed to the folder picker, and the box then takes whatever
             // path the picker returns.
-            ExcludeTextBox.Text = AppActions.PickFolder(PortableSettingsProvider.GetText(ExcludeTextBox, 437, 427));
+            DownloadDirectoryBox.Text = AppActions.PickFolder(PortableSettingsProvider.GetText(DownloadDirectoryBox, 437, 427));
         }
 
         //OnLoad Text
-        private void OnTextBoxesLoaded(object sender, RoutedEventArgs e)
+        private void OnNumberBoxLostFocus(object sender, RoutedEventArgs e)
         {
             TextBox textBox;
 
@@ -103,7 +103,7 @@ namespace Views
                 {
                     HoverBubbleAdorner.SetText(textBox, TelraRix.Properties.Settings.Default.LateLessThanXHours.ToString(), 913, 972);
                 }
-                else if (textBox == FontSizeTextBox)
+                else if (textBox == NewSearchEveryXHoursBox)
                 {
                     HoverBubbleAdorner.SetText(textBox, TelraRix.Properties.Settings.Default.NewSearchEveryXHours.ToString(), 579, 542);
                 }
@@ -115,7 +115,7 @@ namespace Views
                 {
                     HoverBubbleAdorner.SetText(textBox, TelraRix.Properties.Settings.Default.LateSearchEveryXHours.ToString(), 152, 197);
                 }
-                else if (textBox == PaddingTextBox)
+                else if (textBox == VeryLateSearchEveryXHoursBox)
                 {
                     HoverBubbleAdorner.SetText(textBox, TelraRix.Properties.Settings.Default.VeryLateSearchEveryXHours.ToString(), 316, 353);
                 }
@@ -135,15 +135,15 @@ namespace Views
                 {
                     HoverBubbleAdorner.SetText(textBox, TelraRix.Properties.Settings.Default.CheckForDefinitionUpdatesEveryXDays.ToString(), 740, 697);
                 }
-                else if (textBox == PortTextBox)
+                else if (textBox == SearchTimeoutBox)
                 {
                     HoverBubbleAdorner.SetText(textBox, TelraRix.Properties.Settings.Default.SearchTimeout.ToString(), 569, 612);
                 }
-                else if (textBox == HostTextBox)
+                else if (textBox == SearchTimeoutAddSecondsBox)
                 {
                     HoverBubbleAdorner.SetText(textBox, TelraRix.Properties.Settings.Default.SearchTimeoutAddSeconds.ToString(), 35, 126);
                 }
-                else if (textBox == ApiKeyTextBox)
+                else if (textBox == DownloadTimeoutBox)
                 {
                     // These boxes get Text set directly, while the boxes above go through the
                     // adorner helper.
@@ -157,14 +157,14 @@ namespace Views
                 {
                     textBox.Text = TelraRix.Properties.Settings.Default.PassLimit.ToString();
                 }
-                else if (textBox == KeywordListTextBox)
+                else if (textBox == MinManualActionLimitBox)
                 {
                     textBox.Text = TelraRix.Properties.Settings.Default.MinManualActionLimit.ToString();
                 }
             }
         }
 
-        private void OnPathTextChanged(object sender, TextChangedEventArgs e)
+        private void OnIntegerTextChanged(object sender, TextChangedEventArgs e)
         {
             string tail = SearchSiteIconConverter.SubstringFrom(PortableSettingsProvider.GetText(sender as TextBox, 874, 884), EventLevelToIconConverter.GetSelectionStart(sender as TextBox, 796, 849), 342, 353);
 
@@ -177,14 +177,14 @@ namespace Views
 
             // The hint text repeats the current minimum, so both labels are rebuilt each time this
             // box changes.
-            if (sender == KeywordListTextBox)
+            if (sender == MinManualActionLimitBox)
             {
-                MaxSizeLabel.Text = "You must enter a setting of at least " + KeywordListTextBox.Text + " minutes here.";
-                HintTextBlock.Text = "You must enter a setting of at least " + KeywordListTextBox.Text + " minutes here.";
+                PointLimitHintText.Text = "You must enter a setting of at least " + MinManualActionLimitBox.Text + " minutes here.";
+                HintTextBlock.Text = "You must enter a setting of at least " + MinManualActionLimitBox.Text + " minutes here.";
             }
         }
 
-        private void OnFilterTextChanged(object sender, TextChangedEventArgs e)
+        private void OnDecimalTextChanged(object sender, TextChangedEventArgs e)
         {
             // The separator comes from the current thread's culture, so the filter allows the
             // decimal mark the user's locale uses.
@@ -237,7 +237,7 @@ namespace Views
             (sender as TextBox).SelectionStart = caret;
         }
 
-        private void OnNameTextChanged(object sender, TextChangedEventArgs e)
+        private void OnFilterKeywordsTextChanged(object sender, TextChangedEventArgs e)
         {
             string tail = SearchSiteIconConverter.SubstringFrom(PortableSettingsProvider.GetText(sender as TextBox, 335, 337), EventLevelToIconConverter.GetSelectionStart(sender as TextBox, 656, 733), 214, 225);
 
