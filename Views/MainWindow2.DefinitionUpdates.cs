@@ -252,8 +252,8 @@ namespace Views
 
 					if (definitionTypes.Contains(DefinitionTypes.FormatEnding))
 					{
-						(window as SearchFilterWindow).RebuildMoviePanel();
-						(window as SearchFilterWindow).RebuildSeasonPanel();
+						(window as SearchFilterWindow).RebuildOnceFormatsPanel();
+						(window as SearchFilterWindow).RebuildDailyFormatsPanel();
 						(window as SearchFilterWindow).RefreshFormats();
 					}
 				}

@@ -11,41 +11,41 @@ namespace Views {
         internal System.Windows.Controls.StackPanel RootPanel;
         internal System.Windows.Controls.Grid MainGrid;
         internal System.Windows.Controls.TextBox QueryTextBox;
-        internal System.Windows.Controls.CheckBox SeedOptionCheckBox;
-        internal System.Windows.Controls.CheckBox AllCategoriesCheckBox;
-        internal System.Windows.Controls.ComboBox SiteComboBox;
-        internal System.Windows.Controls.TextBlock SiteLabel;
-        internal System.Windows.Controls.ComboBox SortComboBox;
-        internal System.Windows.Controls.ComboBox OrderComboBox;
+        internal System.Windows.Controls.CheckBox QueueRoverCheckBox;
+        internal System.Windows.Controls.CheckBox AddToTopCheckBox;
+        internal System.Windows.Controls.ComboBox RoverCategoryComboBox;
+        internal System.Windows.Controls.TextBlock ResolutionLabel;
+        internal System.Windows.Controls.ComboBox ResolutionComboBox;
+        internal System.Windows.Controls.ComboBox HowOftenComboBox;
         internal System.Windows.Controls.StackPanel DateFromPanel;
-        internal Microsoft.Windows.Controls.DatePicker startDatePicker;
-        internal System.Windows.Controls.GroupBox dateGroup;
-        internal System.Windows.Controls.TextBox MinSizeTextBox;
-        internal System.Windows.Controls.TextBox MaxSizeTextBox;
-        internal System.Windows.Controls.GroupBox DateToGroup;
-        internal Microsoft.Windows.Controls.DatePicker endDatePicker;
-        internal System.Windows.Controls.StackPanel DateToPanel;
-        internal System.Windows.Controls.CheckBox IncludeVideoCheckBox;
-        internal System.Windows.Controls.CheckBox IncludeAudioCheckBox;
-        internal System.Windows.Controls.CheckBox EpisodeCheckBox;
-        internal System.Windows.Controls.CheckBox IncludeGamesCheckBox;
-        internal System.Windows.Controls.CheckBox IncludeAppsCheckBox;
-        internal System.Windows.Controls.CheckBox IncludeOtherCheckBox;
-        internal System.Windows.Controls.CheckBox SafeOnlyCheckBox;
-        internal System.Windows.Controls.ComboBox LanguageComboBox;
-        internal System.Windows.Controls.CheckBox DubbedCheckBox;
-        internal System.Windows.Controls.TextBlock ResultCountLabel;
-        internal System.Windows.Controls.TextBox NameTextBox;
-        internal System.Windows.Controls.TextBlock StatusTextBlock;
-        internal System.Windows.Controls.CheckBox VerifiedOnlyCheckBox;
-        internal System.Windows.Controls.CheckBox TrustedOnlyCheckBox;
-        internal System.Windows.Controls.StackPanel FilterPanel;
-        internal System.Windows.Controls.Grid FilterGrid;
-        internal System.Windows.Controls.StackPanel MoviePanel;
-        internal System.Windows.Controls.Grid ResultsGrid;
-        internal System.Windows.Controls.StackPanel ButtonPanel;
-        internal System.Windows.Controls.Grid FooterGrid;
-        internal System.Windows.Controls.StackPanel EpisodePanel;
+        internal Microsoft.Windows.Controls.DatePicker NextExpectedDatePicker;
+        internal System.Windows.Controls.GroupBox SeasonEpisodeGroup;
+        internal System.Windows.Controls.TextBox SeasonTextBox;
+        internal System.Windows.Controls.TextBox EpisodeTextBox;
+        internal System.Windows.Controls.GroupBox DailyScheduleGroup;
+        internal Microsoft.Windows.Controls.DatePicker EpisodeDatePicker;
+        internal System.Windows.Controls.StackPanel DailyDaysPanel;
+        internal System.Windows.Controls.CheckBox SundayCheckBox;
+        internal System.Windows.Controls.CheckBox MondayCheckBox;
+        internal System.Windows.Controls.CheckBox TuesdayCheckBox;
+        internal System.Windows.Controls.CheckBox WednesdayCheckBox;
+        internal System.Windows.Controls.CheckBox ThursdayCheckBox;
+        internal System.Windows.Controls.CheckBox FridayCheckBox;
+        internal System.Windows.Controls.CheckBox SaturdayCheckBox;
+        internal System.Windows.Controls.ComboBox ActionComboBox;
+        internal System.Windows.Controls.CheckBox AutoActionLimitCheckBox;
+        internal System.Windows.Controls.TextBlock ManualActionLimitLabel;
+        internal System.Windows.Controls.TextBox ManualActionLimitTextBox;
+        internal System.Windows.Controls.TextBlock ManualActionLimitHintTextBlock;
+        internal System.Windows.Controls.CheckBox DownloadAllCheckBox;
+        internal System.Windows.Controls.CheckBox DontStopCheckBox;
+        internal System.Windows.Controls.StackPanel SitePanel;
+        internal System.Windows.Controls.Grid OnceFormatsGrid;
+        internal System.Windows.Controls.StackPanel OnceFormatsPanel;
+        internal System.Windows.Controls.Grid DailyFormatsGrid;
+        internal System.Windows.Controls.StackPanel DailyFormatsPanel;
+        internal System.Windows.Controls.Grid WeeklyFormatsGrid;
+        internal System.Windows.Controls.StackPanel WeeklyFormatsPanel;
         internal System.Windows.Controls.Button ApplyButton;
         internal System.Windows.Controls.Button CancelButton;
         private bool contentLoaded2;
@@ -65,113 +65,113 @@ namespace Views {
             this.QueryTextBox = ((System.Windows.Controls.TextBox)(target));
             return;
             case 4:
-            this.SeedOptionCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.QueueRoverCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 5:
-            this.AllCategoriesCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.AddToTopCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 6:
-            this.SiteComboBox = ((System.Windows.Controls.ComboBox)(target));
+            this.RoverCategoryComboBox = ((System.Windows.Controls.ComboBox)(target));
             return;
             case 7:
-            this.SiteLabel = ((System.Windows.Controls.TextBlock)(target));
+            this.ResolutionLabel = ((System.Windows.Controls.TextBlock)(target));
             return;
             case 8:
-            this.SortComboBox = ((System.Windows.Controls.ComboBox)(target));
+            this.ResolutionComboBox = ((System.Windows.Controls.ComboBox)(target));
             return;
             case 9:
-            this.OrderComboBox = ((System.Windows.Controls.ComboBox)(target));
+            this.HowOftenComboBox = ((System.Windows.Controls.ComboBox)(target));
             return;
             case 10:
             this.DateFromPanel = ((System.Windows.Controls.StackPanel)(target));
             return;
             case 11:
-            this.startDatePicker = ((Microsoft.Windows.Controls.DatePicker)(target));
+            this.NextExpectedDatePicker = ((Microsoft.Windows.Controls.DatePicker)(target));
             return;
             case 12:
-            this.dateGroup = ((System.Windows.Controls.GroupBox)(target));
+            this.SeasonEpisodeGroup = ((System.Windows.Controls.GroupBox)(target));
             return;
             case 13:
-            this.MinSizeTextBox = ((System.Windows.Controls.TextBox)(target));
-            this.MinSizeTextBox.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.OnSearchTextChanged);
+            this.SeasonTextBox = ((System.Windows.Controls.TextBox)(target));
+            this.SeasonTextBox.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.OnNumericTextChanged);
             return;
             case 14:
-            this.MaxSizeTextBox = ((System.Windows.Controls.TextBox)(target));
-            this.MaxSizeTextBox.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.OnSearchTextChanged);
+            this.EpisodeTextBox = ((System.Windows.Controls.TextBox)(target));
+            this.EpisodeTextBox.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.OnNumericTextChanged);
             return;
             case 15:
-            this.DateToGroup = ((System.Windows.Controls.GroupBox)(target));
+            this.DailyScheduleGroup = ((System.Windows.Controls.GroupBox)(target));
             return;
             case 16:
-            this.endDatePicker = ((Microsoft.Windows.Controls.DatePicker)(target));
+            this.EpisodeDatePicker = ((Microsoft.Windows.Controls.DatePicker)(target));
             return;
             case 17:
-            this.DateToPanel = ((System.Windows.Controls.StackPanel)(target));
+            this.DailyDaysPanel = ((System.Windows.Controls.StackPanel)(target));
             return;
             case 18:
-            this.IncludeVideoCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.SundayCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 19:
-            this.IncludeAudioCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.MondayCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 20:
-            this.EpisodeCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.TuesdayCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 21:
-            this.IncludeGamesCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.WednesdayCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 22:
-            this.IncludeAppsCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.ThursdayCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 23:
-            this.IncludeOtherCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.FridayCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 24:
-            this.SafeOnlyCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.SaturdayCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 25:
-            this.LanguageComboBox = ((System.Windows.Controls.ComboBox)(target));
+            this.ActionComboBox = ((System.Windows.Controls.ComboBox)(target));
             return;
             case 26:
-            this.DubbedCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.AutoActionLimitCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 27:
-            this.ResultCountLabel = ((System.Windows.Controls.TextBlock)(target));
+            this.ManualActionLimitLabel = ((System.Windows.Controls.TextBlock)(target));
             return;
             case 28:
-            this.NameTextBox = ((System.Windows.Controls.TextBox)(target));
-            this.NameTextBox.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.OnSearchTextChanged);
-            this.NameTextBox.LostFocus += new System.Windows.RoutedEventHandler(this.OnPointLimitLoaded);
+            this.ManualActionLimitTextBox = ((System.Windows.Controls.TextBox)(target));
+            this.ManualActionLimitTextBox.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.OnNumericTextChanged);
+            this.ManualActionLimitTextBox.LostFocus += new System.Windows.RoutedEventHandler(this.OnManualActionLimitLostFocus);
             return;
             case 29:
-            this.StatusTextBlock = ((System.Windows.Controls.TextBlock)(target));
+            this.ManualActionLimitHintTextBlock = ((System.Windows.Controls.TextBlock)(target));
             return;
             case 30:
-            this.VerifiedOnlyCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.DownloadAllCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 31:
-            this.TrustedOnlyCheckBox = ((System.Windows.Controls.CheckBox)(target));
+            this.DontStopCheckBox = ((System.Windows.Controls.CheckBox)(target));
             return;
             case 32:
-            this.FilterPanel = ((System.Windows.Controls.StackPanel)(target));
+            this.SitePanel = ((System.Windows.Controls.StackPanel)(target));
             return;
             case 33:
-            this.FilterGrid = ((System.Windows.Controls.Grid)(target));
+            this.OnceFormatsGrid = ((System.Windows.Controls.Grid)(target));
             return;
             case 34:
-            this.MoviePanel = ((System.Windows.Controls.StackPanel)(target));
+            this.OnceFormatsPanel = ((System.Windows.Controls.StackPanel)(target));
             return;
             case 35:
-            this.ResultsGrid = ((System.Windows.Controls.Grid)(target));
+            this.DailyFormatsGrid = ((System.Windows.Controls.Grid)(target));
             return;
             case 36:
-            this.ButtonPanel = ((System.Windows.Controls.StackPanel)(target));
+            this.DailyFormatsPanel = ((System.Windows.Controls.StackPanel)(target));
             return;
             case 37:
-            this.FooterGrid = ((System.Windows.Controls.Grid)(target));
+            this.WeeklyFormatsGrid = ((System.Windows.Controls.Grid)(target));
             return;
             case 38:
-            this.EpisodePanel = ((System.Windows.Controls.StackPanel)(target));
+            this.WeeklyFormatsPanel = ((System.Windows.Controls.StackPanel)(target));
             return;
             case 39:
             this.ApplyButton = ((System.Windows.Controls.Button)(target));
@@ -185,7 +185,7 @@ namespace Views {
             this.contentLoaded2 = true;
         }
         
-        private void CheckDefinitionLoaded() {
+        private void EnableControlStateUpdates() {
             if (Views.DoubleToStringConverter.GetCurrentApplication(802, 828) == null) {
                 return;
             }
@@ -193,7 +193,7 @@ namespace Views {
                 return;
             }
             this.contentLoaded = true;
-            UpdateFilterState();
+            UpdateControlState();
         }
         
         internal static string GetAssemblyLocation(System.Reflection.Assembly assembly, int key1, int key2) {

@@ -17,7 +17,7 @@ namespace Views
     {
         #region "Methods"
 
-        private void UpdateFilterState()
+        private void UpdateControlState()
         {
             if (!contentLoaded)
                 return;
@@ -25,207 +25,207 @@ namespace Views
 
             try
             {
-                if (SiteComboBox.SelectedItem != null)
+                if (RoverCategoryComboBox.SelectedItem != null)
                 {
-                    string site = SiteComboBox.SelectedItem.ToString();
+                    string site = RoverCategoryComboBox.SelectedItem.ToString();
                     if (site == TelraRix.TrackerData.DecodeString4(1906302247)
                         || site == TelraRix.TrackerData.DecodeString5(30271973)
                         || site == TelraRix.TrackerData.DecryptString4(481312165)
                         || site == TelraRix.TrackerData.DecryptString3(1354512525))
                     {
-                        SiteLabel.Visibility = Visibility.Visible;
-                        SortComboBox.Visibility = Visibility.Visible;
+                        ResolutionLabel.Visibility = Visibility.Visible;
+                        ResolutionComboBox.Visibility = Visibility.Visible;
 
-                        if (SortComboBox.SelectedIndex < 0 && roverList == null)
+                        if (ResolutionComboBox.SelectedIndex < 0 && roverList == null)
                         {
-                            SortComboBox.SelectedItem = TelraRix.Properties.Settings.Default.Resolution;
+                            ResolutionComboBox.SelectedItem = TelraRix.Properties.Settings.Default.Resolution;
                         }
                     }
                     else
                     {
-                        SiteLabel.Visibility = Visibility.Hidden;
-                        SortComboBox.Visibility = Visibility.Hidden;
-                        SortComboBox.SelectedItem = null;
+                        ResolutionLabel.Visibility = Visibility.Hidden;
+                        ResolutionComboBox.Visibility = Visibility.Hidden;
+                        ResolutionComboBox.SelectedItem = null;
                     }
 
-                    OrderComboBox.IsEnabled = selectedRover == null && roverList == null;
+                    HowOftenComboBox.IsEnabled = selectedRover == null && roverList == null;
                 }
                 else
                 {
-                    SiteLabel.Visibility = Visibility.Hidden;
-                    SortComboBox.Visibility = Visibility.Hidden;
-                    OrderComboBox.IsEnabled = false;
+                    ResolutionLabel.Visibility = Visibility.Hidden;
+                    ResolutionComboBox.Visibility = Visibility.Hidden;
+                    HowOftenComboBox.IsEnabled = false;
                 }
 
-                if (OrderComboBox.SelectedItem == null)
+                if (HowOftenComboBox.SelectedItem == null)
                 {
-                    dateGroup.Visibility = Visibility.Hidden;
-                    DateToGroup.Visibility = Visibility.Hidden;
-                    ResultsGrid.Visibility = Visibility.Hidden;
-                    FooterGrid.Visibility = Visibility.Hidden;
-                    FilterGrid.Visibility = Visibility.Hidden;
-                    TrustedOnlyCheckBox.IsEnabled = false;
-                    LanguageComboBox.IsEnabled = false;
+                    SeasonEpisodeGroup.Visibility = Visibility.Hidden;
+                    DailyScheduleGroup.Visibility = Visibility.Hidden;
+                    DailyFormatsGrid.Visibility = Visibility.Hidden;
+                    WeeklyFormatsGrid.Visibility = Visibility.Hidden;
+                    OnceFormatsGrid.Visibility = Visibility.Hidden;
+                    DontStopCheckBox.IsEnabled = false;
+                    ActionComboBox.IsEnabled = false;
                     DateFromPanel.Visibility = Visibility.Visible;
                 }
                 else
                 {
-                    TelraRix.HowOftens howOften = (TelraRix.HowOftens)OrderComboBox.SelectedItem;
+                    TelraRix.HowOftens howOften = (TelraRix.HowOftens)HowOftenComboBox.SelectedItem;
                     if (howOften == TelraRix.HowOftens.Once)
                     {
-                        dateGroup.Visibility = Visibility.Hidden;
-                        DateToGroup.Visibility = Visibility.Hidden;
-                        ResultsGrid.Visibility = Visibility.Hidden;
-                        FooterGrid.Visibility = Visibility.Hidden;
-                        FilterGrid.Visibility = Visibility.Visible;
-                        TrustedOnlyCheckBox.IsEnabled = true;
+                        SeasonEpisodeGroup.Visibility = Visibility.Hidden;
+                        DailyScheduleGroup.Visibility = Visibility.Hidden;
+                        DailyFormatsGrid.Visibility = Visibility.Hidden;
+                        WeeklyFormatsGrid.Visibility = Visibility.Hidden;
+                        OnceFormatsGrid.Visibility = Visibility.Visible;
+                        DontStopCheckBox.IsEnabled = true;
                         DateFromPanel.Visibility = Visibility.Visible;
                     }
                     else if (howOften == TelraRix.HowOftens.Weekly)
                     {
                         if (selectedRover == null && roverList == null)
                         {
-                            dateGroup.Visibility = Visibility.Visible;
-                            dateGroup.IsEnabled = true;
+                            SeasonEpisodeGroup.Visibility = Visibility.Visible;
+                            SeasonEpisodeGroup.IsEnabled = true;
                         }
                         else
                         {
-                            dateGroup.Visibility = Visibility.Hidden;
+                            SeasonEpisodeGroup.Visibility = Visibility.Hidden;
                         }
 
-                        DateToGroup.Visibility = Visibility.Hidden;
-                        ResultsGrid.Visibility = Visibility.Hidden;
-                        FooterGrid.Visibility = Visibility.Visible;
-                        FilterGrid.Visibility = Visibility.Hidden;
-                        TrustedOnlyCheckBox.IsEnabled = false;
-                        TrustedOnlyCheckBox.IsChecked = false;
+                        DailyScheduleGroup.Visibility = Visibility.Hidden;
+                        DailyFormatsGrid.Visibility = Visibility.Hidden;
+                        WeeklyFormatsGrid.Visibility = Visibility.Visible;
+                        OnceFormatsGrid.Visibility = Visibility.Hidden;
+                        DontStopCheckBox.IsEnabled = false;
+                        DontStopCheckBox.IsChecked = false;
                         DateFromPanel.Visibility = Visibility.Visible;
                     }
                     else if (howOften == TelraRix.HowOftens.Daily)
                     {
-                        dateGroup.Visibility = Visibility.Hidden;
+                        SeasonEpisodeGroup.Visibility = Visibility.Hidden;
 
                         if (selectedRover == null && roverList == null)
                         {
-                            DateToGroup.Visibility = Visibility.Visible;
-                            DateToGroup.IsEnabled = true;
+                            DailyScheduleGroup.Visibility = Visibility.Visible;
+                            DailyScheduleGroup.IsEnabled = true;
                         }
                         else
                         {
-                            DateToGroup.Visibility = Visibility.Hidden;
+                            DailyScheduleGroup.Visibility = Visibility.Hidden;
                         }
 
-                        ResultsGrid.Visibility = Visibility.Visible;
-                        FooterGrid.Visibility = Visibility.Hidden;
-                        FilterGrid.Visibility = Visibility.Hidden;
-                        TrustedOnlyCheckBox.IsEnabled = false;
-                        TrustedOnlyCheckBox.IsChecked = false;
+                        DailyFormatsGrid.Visibility = Visibility.Visible;
+                        WeeklyFormatsGrid.Visibility = Visibility.Hidden;
+                        OnceFormatsGrid.Visibility = Visibility.Hidden;
+                        DontStopCheckBox.IsEnabled = false;
+                        DontStopCheckBox.IsChecked = false;
                         DateFromPanel.Visibility = Visibility.Hidden;
                     }
                 }
 
-                if (LanguageComboBox.SelectedItem == null)
+                if (ActionComboBox.SelectedItem == null)
                 {
-                    DubbedCheckBox.IsEnabled = false;
-                    NameTextBox.IsEnabled = false;
-                    ResultCountLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString5(30271972)]);
-                    StatusTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecryptString2(1140769392)]);
-                    VerifiedOnlyCheckBox.IsEnabled = false;
+                    AutoActionLimitCheckBox.IsEnabled = false;
+                    ManualActionLimitTextBox.IsEnabled = false;
+                    ManualActionLimitLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString5(30271972)]);
+                    ManualActionLimitHintTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecryptString2(1140769392)]);
+                    DownloadAllCheckBox.IsEnabled = false;
                 }
-                else if ((TelraRix.Actions)LanguageComboBox.SelectedItem == TelraRix.Actions.None)
+                else if ((TelraRix.Actions)ActionComboBox.SelectedItem == TelraRix.Actions.None)
                 {
-                    DubbedCheckBox.IsEnabled = false;
-                    DubbedCheckBox.IsChecked = false;
-                    NameTextBox.IsEnabled = false;
-                    ResultCountLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString(1703544282)]);
-                    StatusTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString3(361327606)]);
-                    NameTextBox.Text = null;
-                    VerifiedOnlyCheckBox.IsEnabled = false;
-                    VerifiedOnlyCheckBox.IsChecked = false;
+                    AutoActionLimitCheckBox.IsEnabled = false;
+                    AutoActionLimitCheckBox.IsChecked = false;
+                    ManualActionLimitTextBox.IsEnabled = false;
+                    ManualActionLimitLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString(1703544282)]);
+                    ManualActionLimitHintTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString3(361327606)]);
+                    ManualActionLimitTextBox.Text = null;
+                    DownloadAllCheckBox.IsEnabled = false;
+                    DownloadAllCheckBox.IsChecked = false;
                 }
-                else if (OrderComboBox.SelectedItem == null)
+                else if (HowOftenComboBox.SelectedItem == null)
                 {
-                    DubbedCheckBox.IsEnabled = false;
-                    NameTextBox.IsEnabled = false;
-                    ResultCountLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString3(361327606)]);
-                    StatusTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecryptString4(481312162)]);
-                    VerifiedOnlyCheckBox.IsEnabled = false;
+                    AutoActionLimitCheckBox.IsEnabled = false;
+                    ManualActionLimitTextBox.IsEnabled = false;
+                    ManualActionLimitLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString3(361327606)]);
+                    ManualActionLimitHintTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecryptString4(481312162)]);
+                    DownloadAllCheckBox.IsEnabled = false;
                 }
                 else
                 {
-                    if ((TelraRix.HowOftens)OrderComboBox.SelectedItem == TelraRix.HowOftens.Once)
+                    if ((TelraRix.HowOftens)HowOftenComboBox.SelectedItem == TelraRix.HowOftens.Once)
                     {
-                        DubbedCheckBox.IsEnabled = false;
-                        DubbedCheckBox.IsChecked = false;
-                        NameTextBox.IsEnabled = true;
-                        ResultCountLabel.Foreground = Brushes.Black;
-                        StatusTextBlock.Foreground = Brushes.Black;
+                        AutoActionLimitCheckBox.IsEnabled = false;
+                        AutoActionLimitCheckBox.IsChecked = false;
+                        ManualActionLimitTextBox.IsEnabled = true;
+                        ManualActionLimitLabel.Foreground = Brushes.Black;
+                        ManualActionLimitHintTextBlock.Foreground = Brushes.Black;
 
-                        if (string.IsNullOrEmpty(NameTextBox.Text))
+                        if (string.IsNullOrEmpty(ManualActionLimitTextBox.Text))
                         {
-                            NameTextBox.Text = TelraRix.Properties.Settings.Default.AutoActionManualPointLimit.ToString();
+                            ManualActionLimitTextBox.Text = TelraRix.Properties.Settings.Default.AutoActionManualPointLimit.ToString();
                         }
                     }
                     else
                     {
-                        DubbedCheckBox.IsEnabled = true;
+                        AutoActionLimitCheckBox.IsEnabled = true;
 
-                        if (!DubbedCheckBox.IsChecked.HasValue)
+                        if (!AutoActionLimitCheckBox.IsChecked.HasValue)
                         {
-                            DubbedCheckBox.IsChecked = TelraRix.Properties.Settings.Default.AutoGenerateAutoActionPointLimit;
+                            AutoActionLimitCheckBox.IsChecked = TelraRix.Properties.Settings.Default.AutoGenerateAutoActionPointLimit;
                         }
 
-                        if (DubbedCheckBox.IsChecked == true)
+                        if (AutoActionLimitCheckBox.IsChecked == true)
                         {
-                            NameTextBox.IsEnabled = false;
-                            ResultCountLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString2(306486532)]);
-                            StatusTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString4(1906302422)]);
-                            NameTextBox.Text = null;
+                            ManualActionLimitTextBox.IsEnabled = false;
+                            ManualActionLimitLabel.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString2(306486532)]);
+                            ManualActionLimitHintTextBlock.Foreground = new SolidColorBrush((Color)Resources[TelraRix.TrackerData.DecodeString4(1906302422)]);
+                            ManualActionLimitTextBox.Text = null;
                         }
                         else
                         {
-                            NameTextBox.IsEnabled = true;
-                            ResultCountLabel.Foreground = Brushes.Black;
-                            StatusTextBlock.Foreground = Brushes.Black;
+                            ManualActionLimitTextBox.IsEnabled = true;
+                            ManualActionLimitLabel.Foreground = Brushes.Black;
+                            ManualActionLimitHintTextBlock.Foreground = Brushes.Black;
 
-                            if (string.IsNullOrEmpty(NameTextBox.Text))
+                            if (string.IsNullOrEmpty(ManualActionLimitTextBox.Text))
                             {
-                                NameTextBox.Text = TelraRix.Properties.Settings.Default.AutoActionManualPointLimit.ToString();
+                                ManualActionLimitTextBox.Text = TelraRix.Properties.Settings.Default.AutoActionManualPointLimit.ToString();
                             }
                         }
                     }
 
-                    if ((TelraRix.Actions)LanguageComboBox.SelectedItem != TelraRix.Actions.None)
+                    if ((TelraRix.Actions)ActionComboBox.SelectedItem != TelraRix.Actions.None)
                     {
-                        VerifiedOnlyCheckBox.IsEnabled = true;
+                        DownloadAllCheckBox.IsEnabled = true;
                     }
                     else
                     {
-                        VerifiedOnlyCheckBox.IsChecked = false;
-                        VerifiedOnlyCheckBox.IsEnabled = false;
+                        DownloadAllCheckBox.IsChecked = false;
+                        DownloadAllCheckBox.IsEnabled = false;
                     }
                 }
 
                 if (selectedRover != null && selectedRover.RoverSearches != null && selectedRover.RoverSearches.Count > 0)
                 {
-                    TelraRix.HowOftens savedHowOften = (TelraRix.HowOftens)OrderComboBox.SelectedItem;
+                    TelraRix.HowOftens savedHowOften = (TelraRix.HowOftens)HowOftenComboBox.SelectedItem;
                     if (savedHowOften == TelraRix.HowOftens.Once)
                     {
-                        dateGroup.Visibility = Visibility.Hidden;
-                        DateToGroup.Visibility = Visibility.Hidden;
+                        SeasonEpisodeGroup.Visibility = Visibility.Hidden;
+                        DailyScheduleGroup.Visibility = Visibility.Hidden;
                     }
                     else if (savedHowOften == TelraRix.HowOftens.Weekly)
                     {
-                        DateToGroup.Visibility = Visibility.Hidden;
-                        dateGroup.Visibility = Visibility.Visible;
-                        dateGroup.IsEnabled = false;
+                        DailyScheduleGroup.Visibility = Visibility.Hidden;
+                        SeasonEpisodeGroup.Visibility = Visibility.Visible;
+                        SeasonEpisodeGroup.IsEnabled = false;
                     }
                     else if (savedHowOften == TelraRix.HowOftens.Daily)
                     {
-                        dateGroup.Visibility = Visibility.Hidden;
-                        DateToGroup.Visibility = Visibility.Visible;
-                        DateToGroup.IsEnabled = true;
-                        endDatePicker.IsEnabled = false;
+                        SeasonEpisodeGroup.Visibility = Visibility.Hidden;
+                        DailyScheduleGroup.Visibility = Visibility.Visible;
+                        DailyScheduleGroup.IsEnabled = true;
+                        EpisodeDatePicker.IsEnabled = false;
                     }
                 }
             }

@@ -7,7 +7,7 @@ namespace Views {
         private void RebuildFormatList(bool refresh)
         {
             isDirty = refresh;
-            EpisodePanel.Children.Clear();
+            WeeklyFormatsPanel.Children.Clear();
             var formatEndings = ((global::Views.TelraRixApp)System.Windows.Application.Current).GetWeeklyFormatEndings();
             foreach (var formatEnding in formatEndings)
             {
@@ -21,7 +21,7 @@ namespace Views {
                 if (roverList != null)
                 {
                     checkBox.IsChecked = null;
-                    EpisodePanel.Children.Add(checkBox);
+                    WeeklyFormatsPanel.Children.Add(checkBox);
                     continue;
                 }
                 checkBox.IsChecked = false;
@@ -71,7 +71,7 @@ namespace Views {
                 // OnFormatChecked by hand, after the loop, to disable all the others.
                 if (formatEnding.Format == TelraRix.TrackerData.DecryptString2(1140769461))
                 {
-                    activeOnlyBox = checkBox;
+                    exclusiveFormatBox = checkBox;
                     checkBox.Checked += OnFormatChecked;
                     checkBox.Unchecked += OnFormatUnchecked;
                     // With a saved search selected, the exclusive box keeps its state but cannot
@@ -79,10 +79,10 @@ namespace Views {
                     if (selectedRover != null)
                         checkBox.IsEnabled = false;
                 }
-                EpisodePanel.Children.Add(checkBox);
+                WeeklyFormatsPanel.Children.Add(checkBox);
             }
-            if (activeOnlyBox != null && activeOnlyBox.IsChecked == true && EpisodePanel.Children.Contains(activeOnlyBox))
-                OnFormatChecked(activeOnlyBox, null);
+            if (exclusiveFormatBox != null && exclusiveFormatBox.IsChecked == true && WeeklyFormatsPanel.Children.Contains(exclusiveFormatBox))
+                OnFormatChecked(exclusiveFormatBox, null);
         }
         /// <summary>
         /// Unticking the exclusive box rebuilds the whole list with refresh set. That is the only
@@ -90,19 +90,19 @@ namespace Views {
         /// </summary>
         private void OnFormatUnchecked(object sender, System.Windows.RoutedEventArgs e)
         {
-            this.isBusy = false;
+            this.exclusiveFormatChecked = false;
             RebuildFormatList(true);
-            MinSizeTextBox.IsEnabled = true;
+            SeasonTextBox.IsEnabled = true;
 
         }
 
         private void OnFormatChecked(object sender, System.Windows.RoutedEventArgs e)
         {
-            this.isBusy = true;
+            this.exclusiveFormatChecked = true;
             var checkedBox = (System.Windows.Controls.CheckBox)sender;
-            // The cast assumes EpisodePanel holds only CheckBoxes; any other child would throw
+            // The cast assumes WeeklyFormatsPanel holds only CheckBoxes; any other child would throw
             // here.
-            foreach (System.Windows.Controls.CheckBox other in EpisodePanel.Children)
+            foreach (System.Windows.Controls.CheckBox other in WeeklyFormatsPanel.Children)
             {
                 if (other == checkedBox) continue;
                 // The other boxes are disabled as well as unticked, so the user cannot tick them
@@ -112,11 +112,11 @@ namespace Views {
             }
             // The exclusive format clears the minimum size; OnFormatUnchecked re-enables the box
             // afterwards.
-            MinSizeTextBox.Text = string.Empty;
+            SeasonTextBox.Text = string.Empty;
         }
-        public void RebuildSeasonPanel()
+        public void RebuildDailyFormatsPanel()
         {
-            ButtonPanel.Children.Clear();
+            DailyFormatsPanel.Children.Clear();
             var formatEndings = ((global::Views.TelraRixApp)System.Windows.Application.Current).GetDailyFormatEndings();
             foreach (var formatEnding in formatEndings)
             {
@@ -153,12 +153,12 @@ namespace Views {
                     checkBox.IsChecked = formatEnding.IsDefault;
                 }
 
-                ButtonPanel.Children.Add(checkBox);
+                DailyFormatsPanel.Children.Add(checkBox);
             }
         }
-        public void RebuildMoviePanel()
+        public void RebuildOnceFormatsPanel()
         {
-            MoviePanel.Children.Clear();
+            OnceFormatsPanel.Children.Clear();
             var formatEndings = ((global::Views.TelraRixApp)System.Windows.Application.Current).GetOnceFormatEndings();
             foreach (var formatEnding in formatEndings)
             {
@@ -204,7 +204,7 @@ namespace Views {
                         checkBox.IsChecked = formatEnding.IsDefault;
                     }
                 }
-                MoviePanel.Children.Add(checkBox);
+                OnceFormatsPanel.Children.Add(checkBox);
             }
         }
     }

@@ -11,8 +11,8 @@ namespace Views
         /// <summary>
         /// Loaded handler. Three sources, checked in order: several rovers in roverList, one
         /// selectedRover, otherwise Settings.Default. Change handlers are attached only after the
-        /// controls are filled, so filling them raises no OnActionSelectionChanged or
-        /// OnUpdateClicked calls.
+        /// controls are filled, so filling them raises no OnComboBoxSelectionChanged or
+        /// OnCheckBoxCheckedChanged calls.
         /// </summary>
         private void PopulateControls(object sender, RoutedEventArgs e)
         {
@@ -28,10 +28,10 @@ namespace Views
                 // These controls are hidden while several rovers are edited. The search text is
                 // not filled here either.
                 MainGrid.Visibility = Visibility.Hidden;
-                AllCategoriesCheckBox.Visibility = Visibility.Hidden;
-                SeedOptionCheckBox.Visibility = Visibility.Hidden;
-                dateGroup.Visibility = Visibility.Hidden;
-                DateToGroup.Visibility = Visibility.Hidden;
+                AddToTopCheckBox.Visibility = Visibility.Hidden;
+                QueueRoverCheckBox.Visibility = Visibility.Hidden;
+                SeasonEpisodeGroup.Visibility = Visibility.Hidden;
+                DailyScheduleGroup.Visibility = Visibility.Hidden;
 
                 // A control shows a value only when every selected rover shares it.
                 bool same = true;
@@ -49,9 +49,9 @@ namespace Views
                     }
                 }
                 if (same)
-                    SiteComboBox.SelectedItem = shared;
+                    RoverCategoryComboBox.SelectedItem = shared;
                 else
-                    SiteComboBox.SelectedIndex = -1;
+                    RoverCategoryComboBox.SelectedIndex = -1;
 
                 same = true;
                 shared = null;
@@ -66,9 +66,9 @@ namespace Views
                     }
                 }
                 if (same)
-                    SortComboBox.SelectedItem = shared;
+                    ResolutionComboBox.SelectedItem = shared;
                 else
-                    SortComboBox.SelectedIndex = -1;
+                    ResolutionComboBox.SelectedIndex = -1;
 
                 // Dates are compared as ToString() text under the current culture. DateTime.Parse
                 // reads that text back in the same culture.
@@ -89,10 +89,10 @@ namespace Views
                     // default(DateTime) marks "no date", so the picker is cleared instead of
                     // showing 01/01/0001.
                     DateTime date = DateTime.Parse(shared);
-                    startDatePicker.SelectedDate = date != default(DateTime) ? date : (DateTime?)null;
+                    NextExpectedDatePicker.SelectedDate = date != default(DateTime) ? date : (DateTime?)null;
                 }
                 else
-                    startDatePicker.SelectedDate = null;
+                    NextExpectedDatePicker.SelectedDate = null;
 
                 same = true;
                 shared = null;
@@ -110,9 +110,9 @@ namespace Views
                 // the enum value held by the combo box. Without it, the string would match no
                 // item.
                 if (same)
-                    OrderComboBox.SelectedItem = Enum.Parse(typeof(HowOftens), shared);
+                    HowOftenComboBox.SelectedItem = Enum.Parse(typeof(HowOftens), shared);
                 else
-                    OrderComboBox.SelectedIndex = -1;
+                    HowOftenComboBox.SelectedIndex = -1;
 
                 same = true;
                 shared = null;
@@ -127,9 +127,9 @@ namespace Views
                     }
                 }
                 if (same)
-                    LanguageComboBox.SelectedItem = Enum.Parse(typeof(Actions), shared);
+                    ActionComboBox.SelectedItem = Enum.Parse(typeof(Actions), shared);
                 else
-                    LanguageComboBox.SelectedIndex = -1;
+                    ActionComboBox.SelectedIndex = -1;
 
                 same = true;
                 shared = null;
@@ -144,9 +144,9 @@ namespace Views
                     }
                 }
                 if (same)
-                    DubbedCheckBox.IsChecked = bool.Parse(shared);
+                    AutoActionLimitCheckBox.IsChecked = bool.Parse(shared);
                 else
-                    DubbedCheckBox.IsChecked = null;
+                    AutoActionLimitCheckBox.IsChecked = null;
 
                 same = true;
                 shared = null;
@@ -163,9 +163,9 @@ namespace Views
                 // ManualActionLimit is compared as text and put into the box as text. With two
                 // rovers at 5 and 7 the box is emptied. With both at 5 it shows "5".
                 if (same)
-                    NameTextBox.Text = shared;
+                    ManualActionLimitTextBox.Text = shared;
                 else
-                    NameTextBox.Text = null;
+                    ManualActionLimitTextBox.Text = null;
 
                 same = true;
                 shared = null;
@@ -180,9 +180,9 @@ namespace Views
                     }
                 }
                 if (same)
-                    TrustedOnlyCheckBox.IsChecked = bool.Parse(shared);
+                    DontStopCheckBox.IsChecked = bool.Parse(shared);
                 else
-                    TrustedOnlyCheckBox.IsChecked = null;
+                    DontStopCheckBox.IsChecked = null;
 
                 same = true;
                 shared = null;
@@ -197,102 +197,102 @@ namespace Views
                     }
                 }
                 if (same)
-                    VerifiedOnlyCheckBox.IsChecked = bool.Parse(shared);
+                    DownloadAllCheckBox.IsChecked = bool.Parse(shared);
                 else
-                    VerifiedOnlyCheckBox.IsChecked = null;
+                    DownloadAllCheckBox.IsChecked = null;
             }
             else if (selectedRover != null)
             {
                 QueryTextBox.Text = selectedRover.Search;
-                SiteComboBox.SelectedItem = selectedRover.Category;
-                SortComboBox.SelectedItem = selectedRover.Resolution;
-                OrderComboBox.SelectedItem = selectedRover.HowOften;
+                RoverCategoryComboBox.SelectedItem = selectedRover.Category;
+                ResolutionComboBox.SelectedItem = selectedRover.Resolution;
+                HowOftenComboBox.SelectedItem = selectedRover.HowOften;
 
                 // For Daily, DailyDays holds one character per checkbox, positions 0 to 6. A 'y'
                 // checks the box and any other character clears it. A string shorter than 7
                 // characters throws here.
                 if (selectedRover.HowOften == HowOftens.Daily)
                 {
-                    IncludeVideoCheckBox.IsChecked = selectedRover.DailyDays[0] == 'y';
-                    IncludeAudioCheckBox.IsChecked = selectedRover.DailyDays[1] == 'y';
-                    EpisodeCheckBox.IsChecked = selectedRover.DailyDays[2] == 'y';
-                    IncludeGamesCheckBox.IsChecked = selectedRover.DailyDays[3] == 'y';
-                    IncludeAppsCheckBox.IsChecked = selectedRover.DailyDays[4] == 'y';
-                    IncludeOtherCheckBox.IsChecked = selectedRover.DailyDays[5] == 'y';
-                    SafeOnlyCheckBox.IsChecked = selectedRover.DailyDays[6] == 'y';
+                    SundayCheckBox.IsChecked = selectedRover.DailyDays[0] == 'y';
+                    MondayCheckBox.IsChecked = selectedRover.DailyDays[1] == 'y';
+                    TuesdayCheckBox.IsChecked = selectedRover.DailyDays[2] == 'y';
+                    WednesdayCheckBox.IsChecked = selectedRover.DailyDays[3] == 'y';
+                    ThursdayCheckBox.IsChecked = selectedRover.DailyDays[4] == 'y';
+                    FridayCheckBox.IsChecked = selectedRover.DailyDays[5] == 'y';
+                    SaturdayCheckBox.IsChecked = selectedRover.DailyDays[6] == 'y';
                 }
 
                 if (selectedRover.DateNextExpectedSuccess != default(DateTime))
-                    startDatePicker.SelectedDate = selectedRover.DateNextExpectedSuccess;
+                    NextExpectedDatePicker.SelectedDate = selectedRover.DateNextExpectedSuccess;
 
-                LanguageComboBox.SelectedItem = selectedRover.Action;
-                DubbedCheckBox.IsChecked = selectedRover.UseAutoActionLimit;
-                NameTextBox.Text = selectedRover.ManualActionLimit.ToString();
-                TrustedOnlyCheckBox.IsChecked = selectedRover.DontStop;
-                VerifiedOnlyCheckBox.IsChecked = selectedRover.DownloadAll;
+                ActionComboBox.SelectedItem = selectedRover.Action;
+                AutoActionLimitCheckBox.IsChecked = selectedRover.UseAutoActionLimit;
+                ManualActionLimitTextBox.Text = selectedRover.ManualActionLimit.ToString();
+                DontStopCheckBox.IsChecked = selectedRover.DontStop;
+                DownloadAllCheckBox.IsChecked = selectedRover.DownloadAll;
 
                 // The date groups are hidden when the rover already has RoverSearches.
                 if (selectedRover.RoverSearches != null && selectedRover.RoverSearches.Count > 0)
                 {
-                    dateGroup.Visibility = Visibility.Hidden;
-                    DateToGroup.Visibility = Visibility.Hidden;
+                    SeasonEpisodeGroup.Visibility = Visibility.Hidden;
+                    DailyScheduleGroup.Visibility = Visibility.Hidden;
                 }
 
                 // The start/queue option shows whether the rover is already Started. Together with
                 // the add-to-top option and the how-often choice, it is then locked, because these
                 // cannot change for an existing rover.
                 if (selectedRover.Status == Statuses.Started)
-                    SeedOptionCheckBox.IsChecked = true;
+                    QueueRoverCheckBox.IsChecked = true;
                 else
-                    SeedOptionCheckBox.IsChecked = false;
+                    QueueRoverCheckBox.IsChecked = false;
 
-                SeedOptionCheckBox.IsEnabled = false;
-                AllCategoriesCheckBox.IsEnabled = false;
-                OrderComboBox.IsEnabled = false;
+                QueueRoverCheckBox.IsEnabled = false;
+                AddToTopCheckBox.IsEnabled = false;
+                HowOftenComboBox.IsEnabled = false;
 
                 // The date is set again after the other controls have been filled.
                 if (selectedRover.DateNextExpectedSuccess != default(DateTime))
-                    startDatePicker.SelectedDate = selectedRover.DateNextExpectedSuccess;
+                    NextExpectedDatePicker.SelectedDate = selectedRover.DateNextExpectedSuccess;
             }
             else
             {
-                SeedOptionCheckBox.IsChecked = Settings.Default.QueueRover;
-                AllCategoriesCheckBox.IsChecked = Settings.Default.AddToTop;
-                SiteComboBox.SelectedItem = Settings.Default.Label;
-                SortComboBox.SelectedItem = Settings.Default.Resolution;
+                QueueRoverCheckBox.IsChecked = Settings.Default.QueueRover;
+                AddToTopCheckBox.IsChecked = Settings.Default.AddToTop;
+                RoverCategoryComboBox.SelectedItem = Settings.Default.Label;
+                ResolutionComboBox.SelectedItem = Settings.Default.Resolution;
                 // Settings store HowOften and Action as enum names. A name that does not parse
                 // throws.
-                OrderComboBox.SelectedItem = (HowOftens)Enum.Parse(typeof(HowOftens), Settings.Default.HowOften);
+                HowOftenComboBox.SelectedItem = (HowOftens)Enum.Parse(typeof(HowOftens), Settings.Default.HowOften);
 
                 TelraRixApp app = (TelraRixApp)Application.Current;
                 // A current subscription without Automation forces the action to None. When there
                 // is no subscription, the saved default is used.
                 if (app.CurrentSubscription != null && !app.CurrentSubscription.Automation)
-                    LanguageComboBox.SelectedItem = Actions.None;
+                    ActionComboBox.SelectedItem = Actions.None;
                 else
-                    LanguageComboBox.SelectedItem = (Actions)Enum.Parse(typeof(Actions), Settings.Default.Action);
+                    ActionComboBox.SelectedItem = (Actions)Enum.Parse(typeof(Actions), Settings.Default.Action);
 
                 // The auto limit defaults to on only when the how-often choice is not the enum's
                 // default value and the setting allows it.
-                DubbedCheckBox.IsChecked = (HowOftens)OrderComboBox.SelectedItem != default(HowOftens) && Settings.Default.AutoGenerateAutoActionPointLimit;
-                TrustedOnlyCheckBox.IsChecked = Settings.Default.DontStop;
-                VerifiedOnlyCheckBox.IsChecked = Settings.Default.DownloadAll;
-                NameTextBox.Text = Settings.Default.AutoActionManualPointLimit.ToString();
+                AutoActionLimitCheckBox.IsChecked = (HowOftens)HowOftenComboBox.SelectedItem != default(HowOftens) && Settings.Default.AutoGenerateAutoActionPointLimit;
+                DontStopCheckBox.IsChecked = Settings.Default.DontStop;
+                DownloadAllCheckBox.IsChecked = Settings.Default.DownloadAll;
+                ManualActionLimitTextBox.Text = Settings.Default.AutoActionManualPointLimit.ToString();
             }
 
-            OrderComboBox.SelectionChanged += new SelectionChangedEventHandler(OnActionSelectionChanged);
-            SiteComboBox.SelectionChanged += new SelectionChangedEventHandler(OnActionSelectionChanged);
-            LanguageComboBox.SelectionChanged += new SelectionChangedEventHandler(OnActionSelectionChanged);
-            DubbedCheckBox.Checked += new RoutedEventHandler(OnUpdateClicked);
-            DubbedCheckBox.Unchecked += new RoutedEventHandler(OnUpdateClicked);
-            TrustedOnlyCheckBox.Checked += new RoutedEventHandler(OnUpdateClicked);
-            TrustedOnlyCheckBox.Unchecked += new RoutedEventHandler(OnUpdateClicked);
+            HowOftenComboBox.SelectionChanged += new SelectionChangedEventHandler(OnComboBoxSelectionChanged);
+            RoverCategoryComboBox.SelectionChanged += new SelectionChangedEventHandler(OnComboBoxSelectionChanged);
+            ActionComboBox.SelectionChanged += new SelectionChangedEventHandler(OnComboBoxSelectionChanged);
+            AutoActionLimitCheckBox.Checked += new RoutedEventHandler(OnCheckBoxCheckedChanged);
+            AutoActionLimitCheckBox.Unchecked += new RoutedEventHandler(OnCheckBoxCheckedChanged);
+            DontStopCheckBox.Checked += new RoutedEventHandler(OnCheckBoxCheckedChanged);
+            DontStopCheckBox.Unchecked += new RoutedEventHandler(OnCheckBoxCheckedChanged);
 
-            // BeginInvoke queues CheckDefinitionLoaded to run after this handler has finished,
+            // BeginInvoke queues EnableControlStateUpdates to run after this handler has finished,
             // once the controls are filled and the handlers attached. Application.Current is null
             // when no WPF application is running, and then the check is skipped.
             if (Application.Current != null)
-                Application.Current.Dispatcher.BeginInvoke(new Action(CheckDefinitionLoaded));
+                Application.Current.Dispatcher.BeginInvoke(new Action(EnableControlStateUpdates));
         }
     }
 }

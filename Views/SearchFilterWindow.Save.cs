@@ -38,7 +38,7 @@ namespace Views
             }
 
             // This runs only after one of the three paths has finished.
-            filterState.ActivateMainWindow();
+            appMainWindow.ActivateMainWindow();
             Close();
         }
 
@@ -59,33 +59,33 @@ namespace Views
                 bool refresh = false;
                 bool research = false;
 
-                if (SiteComboBox.SelectedIndex > -1 && rover.Category != (string)SiteComboBox.SelectedItem)
+                if (RoverCategoryComboBox.SelectedIndex > -1 && rover.Category != (string)RoverCategoryComboBox.SelectedItem)
                 {
-                    rover.Category = (string)SiteComboBox.SelectedItem;
+                    rover.Category = (string)RoverCategoryComboBox.SelectedItem;
                     research = true;
                 }
 
-                if (SortComboBox.SelectedIndex > -1 && rover.Resolution != (string)SortComboBox.SelectedItem)
+                if (ResolutionComboBox.SelectedIndex > -1 && rover.Resolution != (string)ResolutionComboBox.SelectedItem)
                 {
-                    rover.Resolution = (string)SortComboBox.SelectedItem;
+                    rover.Resolution = (string)ResolutionComboBox.SelectedItem;
                     research = true;
                 }
 
-                if (OrderComboBox.SelectedIndex > -1)
-                    rover.HowOften = (HowOftens)OrderComboBox.SelectedItem;
+                if (HowOftenComboBox.SelectedIndex > -1)
+                    rover.HowOften = (HowOftens)HowOftenComboBox.SelectedItem;
 
-                if (startDatePicker.SelectedDate.HasValue && startDatePicker.SelectedDate != default(DateTime))
-                    ApplySelectedDate(rover, startDatePicker.SelectedDate.Value);
+                if (NextExpectedDatePicker.SelectedDate.HasValue && NextExpectedDatePicker.SelectedDate != default(DateTime))
+                    ApplySelectedDate(rover, NextExpectedDatePicker.SelectedDate.Value);
 
                 if (rover.HowOften == HowOftens.Daily)
                 {
                     string dailyDays = TrackerData.DecryptString2(1140769476);
                     // Each day checkbox maps by index to one character of DailyDays. An
                     // indeterminate box copies the job's existing marker at index i, so DailyDays
-                    // must be at least as long as DateToPanel's child count.
-                    for (int i = 0; i < DateToPanel.Children.Count; i++)
+                    // must be at least as long as DailyDaysPanel's child count.
+                    for (int i = 0; i < DailyDaysPanel.Children.Count; i++)
                     {
-                        bool? isChecked = ((CheckBox)DateToPanel.Children[i]).IsChecked;
+                        bool? isChecked = ((CheckBox)DailyDaysPanel.Children[i]).IsChecked;
                         if (isChecked.HasValue)
                             dailyDays += isChecked.Value ? TrackerData.DecodeString3(361327605) : TrackerData.DecodeString(1703544273);
                         else
@@ -97,7 +97,7 @@ namespace Views
                 // A snapshot is taken so that unchecking every site cannot leave a job with no
                 // sites. If the sync empties the list, the earlier ids are put back.
                 List<long> previousSiteIds = new List<long>(rover.SiteSeriesIds);
-                if (SyncSeriesIds(FilterPanel, rover.SiteSeriesIds, checkBox => ((SearchSite)checkBox.Tag).SeriesId))
+                if (SyncSeriesIds(SitePanel, rover.SiteSeriesIds, checkBox => ((SearchSite)checkBox.Tag).SeriesId))
                     research = true;
                 if (rover.SiteSeriesIds.Count < 1)
                 {
@@ -111,25 +111,25 @@ namespace Views
                 if (formatPanel != null && SyncSeriesIds(formatPanel, rover.FormatSeriesIds, checkBox => ((FormatEnding)checkBox.Tag).SeriesId))
                     research = true;
 
-                if (LanguageComboBox.SelectedIndex > -1 && rover.Action != (Actions)LanguageComboBox.SelectedItem)
+                if (ActionComboBox.SelectedIndex > -1 && rover.Action != (Actions)ActionComboBox.SelectedItem)
                 {
-                    rover.Action = (Actions)LanguageComboBox.SelectedItem;
+                    rover.Action = (Actions)ActionComboBox.SelectedItem;
                     // Switching the action to None does not trigger a refresh. Any other new
                     // action does.
                     if (rover.Action != Actions.None)
                         refresh = true;
                 }
 
-                if (DubbedCheckBox.IsChecked.HasValue && rover.UseAutoActionLimit != DubbedCheckBox.IsChecked.Value)
+                if (AutoActionLimitCheckBox.IsChecked.HasValue && rover.UseAutoActionLimit != AutoActionLimitCheckBox.IsChecked.Value)
                 {
-                    rover.UseAutoActionLimit = DubbedCheckBox.IsChecked.Value;
+                    rover.UseAutoActionLimit = AutoActionLimitCheckBox.IsChecked.Value;
                     refresh = true;
                 }
 
-                if (!string.IsNullOrEmpty(NameTextBox.Text))
+                if (!string.IsNullOrEmpty(ManualActionLimitTextBox.Text))
                 {
                     // Text that does not parse is stored as int.MinValue rather than rejected.
-                    int limit = StringExtension.SafeToInt32(NameTextBox.Text, int.MinValue);
+                    int limit = StringExtension.SafeToInt32(ManualActionLimitTextBox.Text, int.MinValue);
                     if (rover.ManualActionLimit != limit)
                     {
                         rover.ManualActionLimit = limit;
@@ -137,14 +137,14 @@ namespace Views
                     }
                 }
 
-                if (VerifiedOnlyCheckBox.IsChecked.HasValue && rover.DownloadAll != VerifiedOnlyCheckBox.IsChecked.Value)
+                if (DownloadAllCheckBox.IsChecked.HasValue && rover.DownloadAll != DownloadAllCheckBox.IsChecked.Value)
                 {
-                    rover.DownloadAll = VerifiedOnlyCheckBox.IsChecked.Value;
+                    rover.DownloadAll = DownloadAllCheckBox.IsChecked.Value;
                     refresh = true;
                 }
 
-                if (TrustedOnlyCheckBox.IsChecked.HasValue)
-                    rover.DontStop = TrustedOnlyCheckBox.IsChecked.Value;
+                if (DontStopCheckBox.IsChecked.HasValue)
+                    rover.DontStop = DontStopCheckBox.IsChecked.Value;
 
                 AppActions.LogRoverEvent(rover, LogTypes.edit, null);
 
@@ -161,9 +161,9 @@ namespace Views
                 }
             }
 
-            filterState.RefreshRovers();
+            appMainWindow.RefreshRovers();
             if (ShouldSave(searched))
-                filterState.SaveRovers();
+                appMainWindow.SaveRovers();
         }
 
         /// <summary>
@@ -178,53 +178,53 @@ namespace Views
 
             // As in bulk edit, changing the action only counts as a refresh when the new action is
             // not None.
-            if ((rover.Action != (Actions)LanguageComboBox.SelectedItem && (Actions)LanguageComboBox.SelectedItem != Actions.None)
-                || rover.UseAutoActionLimit != (DubbedCheckBox.IsChecked == true)
-                || rover.ManualActionLimit.ToString() != NameTextBox.Text
-                || rover.DownloadAll != (VerifiedOnlyCheckBox.IsChecked == true))
+            if ((rover.Action != (Actions)ActionComboBox.SelectedItem && (Actions)ActionComboBox.SelectedItem != Actions.None)
+                || rover.UseAutoActionLimit != (AutoActionLimitCheckBox.IsChecked == true)
+                || rover.ManualActionLimit.ToString() != ManualActionLimitTextBox.Text
+                || rover.DownloadAll != (DownloadAllCheckBox.IsChecked == true))
             {
                 refresh = true;
             }
 
-            if (rover.Category != (string)SiteComboBox.SelectedItem
-                || rover.Resolution != (string)SortComboBox.SelectedItem
+            if (rover.Category != (string)RoverCategoryComboBox.SelectedItem
+                || rover.Resolution != (string)ResolutionComboBox.SelectedItem
                 || rover.Search != QueryTextBox.Text)
             {
                 research = true;
             }
 
             rover.Search = QueryTextBox.Text;
-            rover.Category = (string)SiteComboBox.SelectedItem;
-            rover.Resolution = (string)SortComboBox.SelectedItem;
-            rover.Action = (Actions)LanguageComboBox.SelectedItem;
-            rover.UseAutoActionLimit = DubbedCheckBox.IsChecked == true;
+            rover.Category = (string)RoverCategoryComboBox.SelectedItem;
+            rover.Resolution = (string)ResolutionComboBox.SelectedItem;
+            rover.Action = (Actions)ActionComboBox.SelectedItem;
+            rover.UseAutoActionLimit = AutoActionLimitCheckBox.IsChecked == true;
             // An empty limit box falls back to the MinManualActionLimit setting. Unparsable text
             // becomes int.MinValue.
-            rover.ManualActionLimit = string.IsNullOrEmpty(NameTextBox.Text)
+            rover.ManualActionLimit = string.IsNullOrEmpty(ManualActionLimitTextBox.Text)
                 ? TelraRix.Properties.Settings.Default.MinManualActionLimit
-                : StringExtension.SafeToInt32(NameTextBox.Text, int.MinValue);
-            rover.DontStop = TrustedOnlyCheckBox.IsChecked == true;
-            rover.DownloadAll = VerifiedOnlyCheckBox.IsChecked == true;
-            rover.HowOften = (HowOftens)OrderComboBox.SelectedItem;
+                : StringExtension.SafeToInt32(ManualActionLimitTextBox.Text, int.MinValue);
+            rover.DontStop = DontStopCheckBox.IsChecked == true;
+            rover.DownloadAll = DownloadAllCheckBox.IsChecked == true;
+            rover.HowOften = (HowOftens)HowOftenComboBox.SelectedItem;
 
             if (rover.HowOften == HowOftens.Daily)
                 rover.DailyDays = BuildDailyDays(TrackerData.DecodeString(1703544278), TrackerData.DecryptString2(1140769385));
 
-            if (startDatePicker.SelectedDate.HasValue)
-                ApplySelectedDate(rover, startDatePicker.SelectedDate.Value);
+            if (NextExpectedDatePicker.SelectedDate.HasValue)
+                ApplySelectedDate(rover, NextExpectedDatePicker.SelectedDate.Value);
 
-            if (SyncSeriesIds(FilterPanel, rover.SiteSeriesIds, checkBox => ((SearchSite)checkBox.Tag).SeriesId))
+            if (SyncSeriesIds(SitePanel, rover.SiteSeriesIds, checkBox => ((SearchSite)checkBox.Tag).SeriesId))
                 research = true;
 
-            Panel formatPanel = GetFormatPanel((HowOftens)OrderComboBox.SelectedItem);
+            Panel formatPanel = GetFormatPanel((HowOftens)HowOftenComboBox.SelectedItem);
             if (formatPanel != null && SyncSeriesIds(formatPanel, rover.FormatSeriesIds, checkBox => ((FormatEnding)checkBox.Tag).SeriesId))
                 research = true;
 
             // The grid is refreshed before the rover is selected again, so the selection points at
             // the refreshed row.
-            filterState.RefreshRovers();
-            filterState.RoversDataGrid.SelectedItem = rover;
-            filterState.ProcessRoverAction(rover);
+            appMainWindow.RefreshRovers();
+            appMainWindow.RoversDataGrid.SelectedItem = rover;
+            appMainWindow.ProcessRoverAction(rover);
 
             AppActions.LogRoverEvent(rover, LogTypes.edit, null);
 
@@ -240,7 +240,7 @@ namespace Views
             }
 
             if (ShouldSave(searched))
-                filterState.SaveRovers();
+                appMainWindow.SaveRovers();
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace Views
                     newRovers.Add(new RoverData { Search = StringExtension.SafeTrim(searches[i]) });
             }
 
-            filterState.FilterNewRovers(newRovers);
+            appMainWindow.FilterNewRovers(newRovers);
             if (newRovers.Count < 1)
                 return false;
 
@@ -268,7 +268,7 @@ namespace Views
                 // Each new job is put at rank 1 and every existing job moves down by one. Only
                 // jobs already in app.model.Rovers are shifted, because the new ones are appended
                 // after this loop.
-                if (AllCategoriesCheckBox.IsChecked == true)
+                if (AddToTopCheckBox.IsChecked == true)
                 {
                     foreach (RoverData existing in app.model.Rovers)
                         existing.Rank += 1;
@@ -281,22 +281,22 @@ namespace Views
                     rover.Rank = app.model.Rovers.Count + 1;
                 }
 
-                rover.Status = SeedOptionCheckBox.IsChecked == true ? Statuses.Started : Statuses.Stopped;
-                rover.Category = (string)SiteComboBox.SelectedItem;
-                rover.Resolution = (string)SortComboBox.SelectedItem;
-                rover.Action = (Actions)LanguageComboBox.SelectedItem;
-                rover.UseAutoActionLimit = DubbedCheckBox.IsChecked == true;
-                rover.ManualActionLimit = string.IsNullOrEmpty(NameTextBox.Text)
+                rover.Status = QueueRoverCheckBox.IsChecked == true ? Statuses.Started : Statuses.Stopped;
+                rover.Category = (string)RoverCategoryComboBox.SelectedItem;
+                rover.Resolution = (string)ResolutionComboBox.SelectedItem;
+                rover.Action = (Actions)ActionComboBox.SelectedItem;
+                rover.UseAutoActionLimit = AutoActionLimitCheckBox.IsChecked == true;
+                rover.ManualActionLimit = string.IsNullOrEmpty(ManualActionLimitTextBox.Text)
                     ? TelraRix.Properties.Settings.Default.MinManualActionLimit
-                    : StringExtension.SafeToInt32(NameTextBox.Text, int.MinValue);
-                rover.DontStop = TrustedOnlyCheckBox.IsChecked == true;
-                rover.DownloadAll = VerifiedOnlyCheckBox.IsChecked == true;
-                rover.HowOften = (HowOftens)OrderComboBox.SelectedItem;
+                    : StringExtension.SafeToInt32(ManualActionLimitTextBox.Text, int.MinValue);
+                rover.DontStop = DontStopCheckBox.IsChecked == true;
+                rover.DownloadAll = DownloadAllCheckBox.IsChecked == true;
+                rover.HowOften = (HowOftens)HowOftenComboBox.SelectedItem;
 
                 if (rover.HowOften == HowOftens.Daily)
                     rover.DailyDays = BuildDailyDays(TrackerData.DecryptString3(1354512411), TrackerData.DecodeString6(2142989836));
 
-                AddCheckedSeriesIds(FilterPanel, rover.SiteSeriesIds, checkBox => ((SearchSite)checkBox.Tag).SeriesId);
+                AddCheckedSeriesIds(SitePanel, rover.SiteSeriesIds, checkBox => ((SearchSite)checkBox.Tag).SeriesId);
 
                 Panel formatPanel = GetFormatPanel(rover.HowOften);
                 if (formatPanel != null)
@@ -320,8 +320,8 @@ namespace Views
                     rover.RoverSearches.Add(new RoverSearch
                     {
                         ignoreTorrents_CollectionChanged = false,
-                        Season = string.IsNullOrEmpty(MinSizeTextBox.Text) ? 0 : StringExtension.SafeToInt32(MinSizeTextBox.Text, int.MinValue),
-                        Episode = StringExtension.SafeToInt32(MaxSizeTextBox.Text, int.MinValue),
+                        Season = string.IsNullOrEmpty(SeasonTextBox.Text) ? 0 : StringExtension.SafeToInt32(SeasonTextBox.Text, int.MinValue),
+                        Episode = StringExtension.SafeToInt32(EpisodeTextBox.Text, int.MinValue),
                         Parent = rover
                     });
                 }
@@ -330,7 +330,7 @@ namespace Views
                     rover.RoverSearches.Add(new RoverSearch
                     {
                         ignoreTorrents_CollectionChanged = false,
-                        EpisodeDate = endDatePicker.SelectedDate.Value,
+                        EpisodeDate = EpisodeDatePicker.SelectedDate.Value,
                         Parent = rover
                     });
                 }
@@ -347,17 +347,17 @@ namespace Views
                 rovers.Add(rover);
             app.model.Rovers = rovers;
 
-            filterState.RefreshRovers();
+            appMainWindow.RefreshRovers();
             // The last job created becomes the selected row.
-            filterState.RoversDataGrid.SelectedItem = newRovers[newRovers.Count - 1];
-            filterState.ProcessRoverAction(newRovers[newRovers.Count - 1]);
+            appMainWindow.RoversDataGrid.SelectedItem = newRovers[newRovers.Count - 1];
+            appMainWindow.ProcessRoverAction(newRovers[newRovers.Count - 1]);
 
             // Saving here follows the same rule ShouldSave applies after a search, because every
             // new job has just been searched.
             if ((TelraRix.Properties.Settings.Default.SaveOnRover || TelraRix.Properties.Settings.Default.SaveOnSearch)
                 && !TelraRix.Properties.Settings.Default.SaveOnTorrent)
             {
-                filterState.SaveRovers();
+                appMainWindow.SaveRovers();
             }
 
             return true;
@@ -394,13 +394,13 @@ namespace Views
         {
             ToggleButton[] days =
             {
-                IncludeVideoCheckBox,
-                IncludeAudioCheckBox,
-                EpisodeCheckBox,
-                IncludeGamesCheckBox,
-                IncludeAppsCheckBox,
-                IncludeOtherCheckBox,
-                SafeOnlyCheckBox
+                SundayCheckBox,
+                MondayCheckBox,
+                TuesdayCheckBox,
+                WednesdayCheckBox,
+                ThursdayCheckBox,
+                FridayCheckBox,
+                SaturdayCheckBox
             };
             return string.Concat(days.Select(day => day.IsChecked == true ? dayOn : dayOff));
         }
@@ -408,11 +408,11 @@ namespace Views
         private Panel GetFormatPanel(HowOftens howOften)
         {
             if (howOften == HowOftens.Weekly)
-                return EpisodePanel;
+                return WeeklyFormatsPanel;
             if (howOften == HowOftens.Daily)
-                return ButtonPanel;
+                return DailyFormatsPanel;
             if (howOften == HowOftens.Once)
-                return MoviePanel;
+                return OnceFormatsPanel;
             return null;
         }
 

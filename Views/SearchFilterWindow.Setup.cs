@@ -26,16 +26,16 @@ namespace Views
         bool contentLoaded = false;
         RoverData selectedRover;
         List<RoverData> roverList;
-        bool isBusy = false;
-        CheckBox activeOnlyBox;
+        bool exclusiveFormatChecked = false;
+        CheckBox exclusiveFormatBox;
         bool isDirty = false;
-        MainWindow2 filterState = Application.Current.MainWindow as MainWindow2;
+        MainWindow2 appMainWindow = Application.Current.MainWindow as MainWindow2;
         public SearchFilterWindow()
         {
             AppActions.LogUiEvent("Creating Details dialog", null);
             InitializeComponent();
             this.Icon = BitmapFrame.Create(Application.GetResourceStream(new Uri("/Resources/Rabbit-Eyes-icon.png", UriKind.Relative)).Stream);
-            LoadActions();
+            InitializeControls();
         }
 
         public SearchFilterWindow(RoverData Info)
@@ -46,7 +46,7 @@ namespace Views
             this.Title = "Details for: " + this.selectedRover.Search;
             this.Icon = BitmapFrame.Create(Application.GetResourceStream(new Uri("/Resources/Rabbit-Eyes-icon.png", UriKind.Relative)).Stream);
             this.Tag = this.selectedRover.GUID;
-            LoadActions();
+            InitializeControls();
         }
 
         public SearchFilterWindow(List<RoverData> Info, string ID)
@@ -57,18 +57,18 @@ namespace Views
             this.Title = "MULTIPLE";
             this.Icon = BitmapFrame.Create(Application.GetResourceStream(new Uri("/Resources/Rabbit-Eyes-icon.png", UriKind.Relative)).Stream);
             this.Tag = ID;
-            LoadActions();
+            InitializeControls();
         }
 
-        private void LoadActions()
+        private void InitializeControls()
         {
             DataObject.AddPastingHandler(QueryTextBox, new DataObjectPastingEventHandler(OnPasteText));
             this.Loaded += PopulateControls;
-            SiteComboBox.ItemsSource = AppActions.ExcludedWords;
-            SortComboBox.ItemsSource = AppActions.SecondaryLookupKeys;
-            OrderComboBox.ItemsSource = Enum.GetValues(typeof(TelraRix.HowOftens));
+            RoverCategoryComboBox.ItemsSource = AppActions.ExcludedWords;
+            ResolutionComboBox.ItemsSource = AppActions.SecondaryLookupKeys;
+            HowOftenComboBox.ItemsSource = Enum.GetValues(typeof(TelraRix.HowOftens));
             // The end date defaults to the current local date and time.
-            endDatePicker.SelectedDate = DateTime.Now;
+            EpisodeDatePicker.SelectedDate = DateTime.Now;
             ObservableCollection<Actions> Reversed = new ObservableCollection<Actions>();
             foreach (Actions Act in Enum.GetValues(typeof(Actions)))
             {
@@ -79,12 +79,12 @@ namespace Views
                     Reversed.Add(Act);
                 }
             }
-            LanguageComboBox.ItemsSource = Reversed;
-            StatusTextBlock.Text = "Sets max amount of seconds allowed to perform a manual action (" + TelraRix.Properties.Settings.Default.MinManualActionLimit + " is the default in WPF)";
+            ActionComboBox.ItemsSource = Reversed;
+            ManualActionLimitHintTextBlock.Text = "Sets max amount of seconds allowed to perform a manual action (" + TelraRix.Properties.Settings.Default.MinManualActionLimit + " is the default in WPF)";
             BuildSiteCheckBoxes();
             RebuildFormatList(false);
-            RebuildSeasonPanel();
-            RebuildMoviePanel();
+            RebuildDailyFormatsPanel();
+            RebuildOnceFormatsPanel();
         }
 
         void OnPasteText(object sender, DataObjectPastingEventArgs e)

@@ -21,7 +21,7 @@ namespace Views
             {
                 ObservableCollection<string> checkedSites = new ObservableCollection<string>();
 
-                foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel, 0, 0))
+                foreach (CheckBox siteBox in RoverSearch.GetChildren(SitePanel, 0, 0))
                 {
                     if (siteBox.IsChecked == true)
                     {
@@ -31,7 +31,7 @@ namespace Views
 
                 // Old boxes are cleared before rebuilding so repeated calls do not add duplicate
                 // rows.
-                ClearChildren(RoverSearch.GetChildren(FilterPanel, 0, 0), 0, 0);
+                ClearChildren(RoverSearch.GetChildren(SitePanel, 0, 0), 0, 0);
 
                 int siteIndex = 0;
                 foreach (SearchSite site in ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(0, 0)).SearchSites)
@@ -77,7 +77,7 @@ namespace Views
                         DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(siteGrid, 0, 0), siteName, 0, 0);
                        
                         CommentView.SetContent(siteCheckBox, siteGrid, 0, 0);
-                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(FilterPanel, 0, 0), siteCheckBox, 0, 0);
+                        DateTimeToStringConverter.AddElement(RoverSearch.GetChildren(SitePanel, 0, 0), siteCheckBox, 0, 0);
                     }
 
                     siteIndex++;
@@ -87,14 +87,14 @@ namespace Views
                 // starts undecided instead of reflecting any one search.
                 if (this.roverList != null)
                 {
-                    foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel, 0, 0))
+                    foreach (CheckBox siteBox in RoverSearch.GetChildren(SitePanel, 0, 0))
                     {
                         siteBox.IsChecked = null;
                     }
                 }
                 else
                 {
-                    foreach (CheckBox siteBox in RoverSearch.GetChildren(FilterPanel, 0, 0))
+                    foreach (CheckBox siteBox in RoverSearch.GetChildren(SitePanel, 0, 0))
                     {
                         if (this.selectedRover != null)
                         {
@@ -132,11 +132,11 @@ namespace Views
 
                     // With no active sites there is nothing to check, so the at-least-one rule
                     // only runs when the panel has boxes.
-                    if (FilterPanel.Children.Count > 0)
+                    if (SitePanel.Children.Count > 0)
                     {
                         bool anySiteChecked = false;
 
-                        foreach (CheckBox checkBox in FilterPanel.Children)
+                        foreach (CheckBox checkBox in SitePanel.Children)
                         {
                             if (checkBox.IsChecked == true)
                             {
@@ -148,9 +148,9 @@ namespace Views
                         // is checked so the filter never ends up with zero sites.
                         if (!anySiteChecked)
                         {
-                            if (FilterPanel.Children[0] is CheckBox)
+                            if (SitePanel.Children[0] is CheckBox)
                             {
-                                (FilterPanel.Children[0] as CheckBox).IsChecked = true;
+                                (SitePanel.Children[0] as CheckBox).IsChecked = true;
                             }
                         }
                     }

@@ -11,13 +11,13 @@ namespace Views
     public partial class SearchFilterWindow : MainWindow5
     {
 
-        private void OnSearchTextChanged(object sender, TextChangedEventArgs e)
+        private void OnNumericTextChanged(object sender, TextChangedEventArgs e)
         {
-            if (sender == MinSizeTextBox)
+            if (sender == SeasonTextBox)
             {
                 // Certain exact values in the minimum-size box are left as typed, skipping the
                 // cleanup and the checkbox reset.
-                if (TelraRix.FilterItem.AreStringsEqual(TelraRix.PortableSettingsProvider.GetText(MinSizeTextBox, 992, 1022), TelraRix.TrackerData.DecodeString(1703544277), 143, 194) || TelraRix.FilterItem.AreStringsEqual(TelraRix.PortableSettingsProvider.GetText(MinSizeTextBox, 47, 49), TelraRix.TrackerData.DecryptString2(1140769395), 522, 583))
+                if (TelraRix.FilterItem.AreStringsEqual(TelraRix.PortableSettingsProvider.GetText(SeasonTextBox, 992, 1022), TelraRix.TrackerData.DecodeString(1703544277), 143, 194) || TelraRix.FilterItem.AreStringsEqual(TelraRix.PortableSettingsProvider.GetText(SeasonTextBox, 47, 49), TelraRix.TrackerData.DecryptString2(1140769395), 522, 583))
                 {
                     return;
                 }
@@ -28,28 +28,28 @@ namespace Views
             HoverBubbleAdorner.SetText(sender as TextBox, TelraRix.TrayNotification.ReplaceWithPattern(TelraRix.PortableSettingsProvider.GetText(sender as TextBox, 431, 433), TelraRix.TrackerData.DecodeString2(306486531), string.Empty, 624, 582), 855, 778);
             (sender as TextBox).SelectionStart = TelraRix.Properties.Resources.IsStringEmpty(tail, 692, 648) ? (sender as TextBox).Text.Length : (sender as TextBox).Text.LastIndexOf(tail);
             // Any nonempty minimum size clears the active-only option.
-            if (sender == MinSizeTextBox)
+            if (sender == SeasonTextBox)
             {
-                if (!string.IsNullOrEmpty(MinSizeTextBox.Text))
+                if (!string.IsNullOrEmpty(SeasonTextBox.Text))
                 {
-                    if (activeOnlyBox is CheckBox)
+                    if (exclusiveFormatBox is CheckBox)
                     {
-                        activeOnlyBox.IsChecked = false;
+                        exclusiveFormatBox.IsChecked = false;
                     }
                 }
             }
         }
-        private void OnPointLimitLoaded(object sender, RoutedEventArgs e)
+        private void OnManualActionLimitLostFocus(object sender, RoutedEventArgs e)
         {
-            if ((sender as TextBox) == NameTextBox)
+            if ((sender as TextBox) == ManualActionLimitTextBox)
             {
                 // A disabled point-limit box is left empty; only an enabled, empty one gets the
                 // configured default.
-                if (RoverPanel.IsElementEnabled(NameTextBox, 191, 128))
+                if (RoverPanel.IsElementEnabled(ManualActionLimitTextBox, 191, 128))
                 {
-                    if (TelraRix.Properties.Resources.IsStringEmpty(TelraRix.PortableSettingsProvider.GetText(NameTextBox, 425, 439), 27, 39))
+                    if (TelraRix.Properties.Resources.IsStringEmpty(TelraRix.PortableSettingsProvider.GetText(ManualActionLimitTextBox, 425, 439), 27, 39))
                     {
-                        NameTextBox.Text = TelraRix.Properties.Settings.Default.AutoActionManualPointLimit.ToString();
+                        ManualActionLimitTextBox.Text = TelraRix.Properties.Settings.Default.AutoActionManualPointLimit.ToString();
                     }
                 }
             }

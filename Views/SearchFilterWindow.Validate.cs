@@ -56,29 +56,29 @@ namespace Views
         // between entries lives in the continuation strings.
         errorText += errorText == null ? TrackerData.DecryptString(747579903) : TrackerData.DecryptString3(1354512527);
       }
-      if (this.OrderComboBox.SelectedItem != null)
+      if (this.HowOftenComboBox.SelectedItem != null)
       {
-        HowOftens howOften = (HowOftens)this.OrderComboBox.SelectedItem;
+        HowOftens howOften = (HowOftens)this.HowOftenComboBox.SelectedItem;
         if (howOften == HowOftens.Weekly)
         {
           if (this.selectedRover == null && this.roverList == null)
           {
-            if (!this.isBusy)
+            if (!this.exclusiveFormatChecked)
             {
-              if (string.IsNullOrEmpty(this.MinSizeTextBox.Text))
+              if (string.IsNullOrEmpty(this.SeasonTextBox.Text))
               {
                 errorText += errorText == null ? TrackerData.DecodeString3(361327604) : TrackerData.DecodeString(1703544279);
               }
-              else if (this.MinSizeTextBox.Text.SafeToInt32(int.MinValue) < 1)
+              else if (this.SeasonTextBox.Text.SafeToInt32(int.MinValue) < 1)
               {
                 errorText += errorText == null ? TrackerData.DecodeString6(2142989839) : TrackerData.DecodeString4(1906302425);
               }
             }
-            if (string.IsNullOrEmpty(this.MaxSizeTextBox.Text))
+            if (string.IsNullOrEmpty(this.EpisodeTextBox.Text))
             {
               errorText += errorText == null ? TrackerData.DecodeString6(2142989838) : TrackerData.DecodeString4(1906302424);
             }
-            else if (this.MaxSizeTextBox.Text.SafeToInt32(int.MinValue) < 1)
+            else if (this.EpisodeTextBox.Text.SafeToInt32(int.MinValue) < 1)
             {
               errorText += errorText == null ? TrackerData.DecryptString(747579896) : TrackerData.DecryptString3(1354512526);
             }
@@ -87,17 +87,17 @@ namespace Views
         else if (howOften == HowOftens.Daily && this.selectedRover == null)
         {
           // An unset picker and a default DateTime are both treated as no end date.
-          if (!this.endDatePicker.SelectedDate.HasValue || this.endDatePicker.SelectedDate.Value == default(DateTime))
+          if (!this.EpisodeDatePicker.SelectedDate.HasValue || this.EpisodeDatePicker.SelectedDate.Value == default(DateTime))
           {
             errorText += errorText == null ? TrackerData.DecodeString(1703544276) : TrackerData.DecryptString2(1140769398);
           }
-          if (this.IncludeVideoCheckBox.IsChecked != true
-            && this.IncludeAudioCheckBox.IsChecked != true
-            && this.EpisodeCheckBox.IsChecked != true
-            && this.IncludeGamesCheckBox.IsChecked != true
-            && this.IncludeAppsCheckBox.IsChecked != true
-            && this.IncludeOtherCheckBox.IsChecked != true
-            && this.SafeOnlyCheckBox.IsChecked != true)
+          if (this.SundayCheckBox.IsChecked != true
+            && this.MondayCheckBox.IsChecked != true
+            && this.TuesdayCheckBox.IsChecked != true
+            && this.WednesdayCheckBox.IsChecked != true
+            && this.ThursdayCheckBox.IsChecked != true
+            && this.FridayCheckBox.IsChecked != true
+            && this.SaturdayCheckBox.IsChecked != true)
           {
             errorText += errorText == null ? TrackerData.DecryptString2(1140769399) : TrackerData.DecodeString5(30271977);
           }
@@ -107,7 +107,7 @@ namespace Views
       // every box is indeterminate, the panel passes.
       bool anyFilterChecked = false;
       bool allFiltersUndecided = true;
-      foreach (CheckBox filterBox in this.FilterPanel.Children)
+      foreach (CheckBox filterBox in this.SitePanel.Children)
       {
         if (filterBox.IsChecked == true)
         {
@@ -123,23 +123,23 @@ namespace Views
       {
         errorText += errorText == null ? TrackerData.DecodeString5(30271976) : TrackerData.DecryptString(747579897);
       }
-      if (this.OrderComboBox.SelectedItem != null)
+      if (this.HowOftenComboBox.SelectedItem != null)
       {
         bool anyOptionChecked = false;
         bool allOptionsUndecided = true;
         StackPanel optionPanel = null;
-        HowOftens howOften = (HowOftens)this.OrderComboBox.SelectedItem;
+        HowOftens howOften = (HowOftens)this.HowOftenComboBox.SelectedItem;
         if (howOften == HowOftens.Once)
         {
-          optionPanel = this.MoviePanel;
+          optionPanel = this.OnceFormatsPanel;
         }
         else if (howOften == HowOftens.Daily)
         {
-          optionPanel = this.ButtonPanel;
+          optionPanel = this.DailyFormatsPanel;
         }
         else if (howOften == HowOftens.Weekly)
         {
-          optionPanel = this.EpisodePanel;
+          optionPanel = this.WeeklyFormatsPanel;
         }
         // Assumes every child is a CheckBox and that the selected schedule is one of the three
         // handled; any other value leaves optionPanel null.
@@ -160,17 +160,17 @@ namespace Views
           errorText += errorText == null ? TrackerData.DecodeString4(1906302423) : TrackerData.DecodeString2(306486530);
         }
       }
-      if (this.LanguageComboBox.SelectedItem != null
-        && (Actions)this.LanguageComboBox.SelectedItem != Actions.None
-        && this.DubbedCheckBox.IsChecked == false)
+      if (this.ActionComboBox.SelectedItem != null
+        && (Actions)this.ActionComboBox.SelectedItem != Actions.None
+        && this.AutoActionLimitCheckBox.IsChecked == false)
       {
         // Only checked when an action is chosen and the dubbed box is explicitly false; an
         // indeterminate box skips this check.
-        if (string.IsNullOrEmpty(this.NameTextBox.Text))
+        if (string.IsNullOrEmpty(this.ManualActionLimitTextBox.Text))
         {
           errorText += errorText == null ? TrackerData.DecryptString2(1140769396) : TrackerData.DecodeString5(30271979);
         }
-        else if (this.NameTextBox.Text.SafeToInt32(int.MinValue) < TelraRix.Properties.Settings.Default.MinManualActionLimit)
+        else if (this.ManualActionLimitTextBox.Text.SafeToInt32(int.MinValue) < TelraRix.Properties.Settings.Default.MinManualActionLimit)
         {
           // The limit is read from settings and spliced into the message, e.g. a limit of 5 yields
           // text ending "...5...".
@@ -187,22 +187,22 @@ namespace Views
       }
       // Runs only after all field checks pass; if the purchase handler takes over, the action
       // resets to None and the save is refused so the user must confirm again.
-      if (this.LanguageComboBox.SelectedItem != null
-        && (Actions)this.LanguageComboBox.SelectedItem != Actions.None
+      if (this.ActionComboBox.SelectedItem != null
+        && (Actions)this.ActionComboBox.SelectedItem != Actions.None
         && AppActions.TryHandlePurchase(PurchaseReason.Automation, this))
       {
-        this.LanguageComboBox.SelectedItem = Actions.None;
+        this.ActionComboBox.SelectedItem = Actions.None;
         return false;
       }
       return true;
     }
-    private void OnActionSelectionChanged(object sender, SelectionChangedEventArgs e)
+    private void OnComboBoxSelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-      UpdateFilterState();
+      UpdateControlState();
     }
-    private void OnUpdateClicked(object sender, RoutedEventArgs e)
+    private void OnCheckBoxCheckedChanged(object sender, RoutedEventArgs e)
     {
-      UpdateFilterState();
+      UpdateControlState();
     }
   }
 }
