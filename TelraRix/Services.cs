@@ -668,7 +668,7 @@ namespace TelraRix
 				AppActions.DispatchEvent(new Event(10018, TrackerData.DecryptString3(1354512519), EventLevels.Debug, TrackerData.DecodeString4(1906302318), TrackerData.DecryptString2(1140769380), null, null, null, null, TrackerData.DecryptString3(1354512531), null), false, false, true);
 
 				// The refresh timer is stopped before the modal dialog, so no refresh runs while
-				// the prompt is open. RefreshStatusAsync restarts status afterwards.
+				// the prompt is open. The program then shuts down through StartShutdownFlow.
 				Debug.StopTimer(((MainWindow2)Application.Current.MainWindow).RefreshTimer, 159, 198);
 
 				if (MessageWindow.ShowDialog(Application.Current.MainWindow, TrackerData.DecodeString3(361327555), TrackerData.DecryptString3(1354512518), MessageBoxImage.Warning, MessageBoxButton.YesNo, MessageBoxResult.Yes, null, null, null, false) == MessageResult.Yes)
@@ -676,7 +676,7 @@ namespace TelraRix
 					AppActions.RegisterBrowser(TrackerData.DecryptString2(1140769381));
 				}
 
-				((MainWindow2)Application.Current.MainWindow).RefreshStatusAsync(true, false);
+				((MainWindow2)Application.Current.MainWindow).StartShutdownFlow(true, false);
 				return;
 			}
 

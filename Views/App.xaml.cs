@@ -196,7 +196,7 @@ namespace Views
 
             if (MainWindow != null)
             {
-                ((MainWindow2)MainWindow).RefreshStatusAsync(true, false);
+                ((MainWindow2)MainWindow).StartShutdownFlow(true, false);
             }
         }
 
@@ -705,7 +705,7 @@ namespace Views
             {
                 if (MainWindow != null)
                 {
-                    ((MainWindow2)MainWindow).UpdateWindowState();
+                    ((MainWindow2)MainWindow).UpdateTitleAndTrayTooltip();
                 }
                 return;
             }
@@ -722,7 +722,7 @@ namespace Views
 
             if (MainWindow != null)
             {
-                ((MainWindow2)MainWindow).UpdateWindowState();
+                ((MainWindow2)MainWindow).UpdateTitleAndTrayTooltip();
             }
         }
 
@@ -1004,7 +1004,7 @@ namespace Views
                 e.Handled = true;
                 if (MainWindow != null)
                 {
-                    ((MainWindow2)MainWindow).RefreshStatusAsync(notifyUser, true);
+                    ((MainWindow2)MainWindow).StartShutdownFlow(notifyUser, true);
                 }
                 return;
             }
@@ -1014,7 +1014,7 @@ namespace Views
                 e.Handled = true;
                 if (MainWindow != null)
                 {
-                    ((MainWindow2)MainWindow).RefreshStatusAsync(notifyUser, true);
+                    ((MainWindow2)MainWindow).StartShutdownFlow(notifyUser, true);
                 }
                 return;
             }

@@ -245,7 +245,7 @@ namespace Views
                 if (mainWindow.SearchComboBox.SelectedItem != (object)Search)
                     return;
 
-                var progressBar = mainWindow.FilesProgressBar;
+                var progressBar = mainWindow.SearchProgressBar;
                 if (!Search.IsBack)
                     progressBar.Visibility = Visibility.Visible;
 
@@ -291,7 +291,7 @@ namespace Views
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
 
-                var progressBar = ((MainWindow2)Application.Current.MainWindow).FilesProgressBar;
+                var progressBar = ((MainWindow2)Application.Current.MainWindow).SearchProgressBar;
                 // The animation must be removed before Value is set to 0, or the animated value
                 // would keep showing.
                 progressBar.BeginAnimation(RangeBase.ValueProperty, null);

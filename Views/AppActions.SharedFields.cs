@@ -70,7 +70,7 @@ namespace Views
 
             if (TelraRix.Properties.Settings.Default.SaveOnTorrent)
             {
-                ((MainWindow2)Application.Current.MainWindow).RefreshRovers();
+                ((MainWindow2)Application.Current.MainWindow).SaveRoversInBackground();
             }
         }
 

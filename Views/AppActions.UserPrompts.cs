@@ -194,7 +194,7 @@ namespace Views {
 			if (Application.Current == null || Application.Current.MainWindow == null) {
 				return;
 			}
-			(Application.Current.MainWindow as MainWindow2).LogHostGrid.Visibility = System.Windows.Visibility.Visible;
+			(Application.Current.MainWindow as MainWindow2).GettingPreparedGrid.Visibility = System.Windows.Visibility.Visible;
 			MessageWindow.ShowDialog(null, TrackerData.DecryptString4(481312223), TrackerData.DecryptString(747579804), MessageBoxImage.Warning, null, null, null, null, null, false);
 		}
 		static void ShowPeerBlockPrompt() {

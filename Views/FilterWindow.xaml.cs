@@ -51,7 +51,7 @@ namespace Views
         private void ApplyFilterClick(object sender, RoutedEventArgs e)
         {
             // Works on a deep copy of the model's rovers, so the live list is never edited in
-            // place; only the copy passed to ProcessFile carries the changes.
+            // place; only the copy passed to SaveRoversAs carries the changes.
             List<RoverData> rovers = new List<RoverData>(((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(1002, 1012)).model.Rovers).DeepCopy();
             foreach (RoverData roverData in rovers)
             {
@@ -106,7 +106,7 @@ namespace Views
             }
 
             // Declared first and assigned on the next line so the lambda can refer to itself when
-            // it unsubscribes from RefreshCompleted.
+            // it unsubscribes from SaveCompleted.
             Action closeHandler = null;
             closeHandler = () =>
             {
@@ -121,15 +121,15 @@ namespace Views
                     if (SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(417, 447), 1002, 984) == null) return;
                     // Detaching before closing keeps later refreshes from calling back into this
                     // window after it has closed.
-                    if (((MainWindow2)SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(986, 964), 782, 828)).RefreshCompleted != null)
+                    if (((MainWindow2)SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(986, 964), 782, 828)).SaveCompleted != null)
                     {
-                        ((MainWindow2)System.Windows.Application.Current.MainWindow).RefreshCompleted -= closeHandler;
+                        ((MainWindow2)System.Windows.Application.Current.MainWindow).SaveCompleted -= closeHandler;
                     }
                     Close();
                 }), new object[0]);
             };
 
-            ((MainWindow2)System.Windows.Application.Current.MainWindow).ProcessFile(true, TrackerData.DecodeString6(2142990077), rovers, null, false, closeHandler);
+            ((MainWindow2)System.Windows.Application.Current.MainWindow).SaveRoversAs(true, TrackerData.DecodeString6(2142990077), rovers, null, false, closeHandler);
         }
         /// <summary>
         /// Close the window

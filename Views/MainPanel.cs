@@ -30,7 +30,7 @@ namespace Views
                 if ((System.Windows.Application.Current.MainWindow as MainWindow2) != null)
                 {
                     (Application.Current.MainWindow as MainWindow2).RoverListBox2.SelectedItem = this.DataContext as RoverData;
-                    (Application.Current.MainWindow as MainWindow2).UpdateSelectionState();
+                    (Application.Current.MainWindow as MainWindow2).DeleteSelectedRovers();
                 }
                 e.Handled = true;
             };

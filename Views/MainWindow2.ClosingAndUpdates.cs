@@ -89,19 +89,19 @@ namespace Views
                 Settings.Default.ShowQuickStart = false;
                 AppActions.SaveSettings();
             }
-            FilterItem.SetVisibility(LogFooterGrid, Visibility.Collapsed, 156, 229);
+            FilterItem.SetVisibility(QuickStartGrid, Visibility.Collapsed, 156, 229);
 
             // Navigation errors in the help browser are ignored so that hiding the panel always
             // completes.
             try { DateTimeToStringConverter.NavigateTo(HelpBrowser, null, 922, 990); }
             catch { }
 
-            // When isClosing2 is set, the getting-prepared panel is shown next and the flag is
+            // When showGettingPreparedNext is set, the getting-prepared panel is shown next and the flag is
             // reset. Search focus is skipped so that the next panel keeps it.
-            if (isClosing2)
+            if (showGettingPreparedNext)
             {
-                FilterItem.SetVisibility(LogHostGrid, Visibility.Visible, 869, 796);
-                isClosing2 = false;
+                FilterItem.SetVisibility(GettingPreparedGrid, Visibility.Visible, 869, 796);
+                showGettingPreparedNext = false;
                 return;
             }
             SearchTextBox.Focus();
@@ -115,14 +115,14 @@ namespace Views
                 Settings.Default.ShowGettingPrepared = false;
                 AppActions.SaveSettings();
             }
-            FilterItem.SetVisibility(LogHostGrid, Visibility.Collapsed, 666, 739);
+            FilterItem.SetVisibility(GettingPreparedGrid, Visibility.Collapsed, 666, 739);
             SearchTextBox.Focus();
         }
 
         /// <summary>
         /// The handler always cancels the close or leaves it to another path. Either the window
         /// goes to the tray, or the user declines the prompt, or the shutdown runs through
-        /// RefreshStatusAsync, which itself sets Cancel.
+        /// StartShutdownFlow, which itself sets Cancel.
         /// </summary>
         private void OnWindowClosing(object sender, CancelEventArgs e)
         {
@@ -166,11 +166,11 @@ namespace Views
 
             // Cancel is set even on a confirmed exit, because shutdown continues asynchronously
             // through the flow below rather than through the window close.
-            RefreshStatusAsync(true, false);
+            StartShutdownFlow(true, false);
             e.Cancel = true;
         }
 
-        public void RefreshStatusAsync(bool exitRequested, bool keepWaiting)
+        public void StartShutdownFlow(bool exitRequested, bool keepWaiting)
         {
             ShutdownFlow flow = new ShutdownFlow();
             flow.Cancelled = exitRequested;
@@ -303,7 +303,7 @@ namespace Views
             UpdateStatusBar();
             ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(131, 157)).RefreshAppIcon();
             LoadWindowIcon();
-            UpdateWindowState();
+            UpdateTitleAndTrayTooltip();
             SearchEngineInfo.SetToolTip(DonateImage, Settings.Default.DonateUrl, 648, 691);
             SearchEngineInfo.SetToolTip(this.LogoImage, Settings.Default.DonateUrl, 872, 851);
 

@@ -37,16 +37,16 @@ namespace Views
                     // The cast throws InvalidCastException if the element at this id is not a
                     // MenuItem. The same holds for every cast below, so a changed element type in
                     // the layout fails here during load.
-                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnRoverStateChanged), 146, 231);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnShowAllWindowsClick), 146, 231);
                     return;
                 case 2:
-                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnAccountChanged), 295, 338);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnCheckAppUpdateClick), 295, 338);
                     return;
                 case 3:
-                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnCloseClicked), 459, 446);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnCheckDefinitionUpdatesClick), 459, 446);
                     return;
                 case 4:
-                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnMinimizeRequested), 921, 1004);
+                    global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnExitClick), 921, 1004);
                     return;
                 case 5:
                     // Ids 5 to 83 are CommandBindings. Each one gets a CanExecute handler through
@@ -65,7 +65,7 @@ namespace Views
                     return;
                 case 7:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnMultiSelectCanExecute), 434, 475);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnCopyGuidsExecuted), 917, 926);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnEditSelectedRoversExecuted), 917, 926);
                     return;
                 case 8:
                     // Each binding here pairs the CanExecute handler of one name with the Executed
@@ -75,15 +75,15 @@ namespace Views
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(DeleteRover), 682, 673);
                     return;
                 case 9:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanDeleteRover), 176, 217);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStartRovers), 176, 217);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StartAllRovers), 756, 767);
                     return;
                 case 10:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStartAllRovers), 870, 783);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStopRovers), 870, 783);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StopAllRovers), 817, 826);
                     return;
                 case 11:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStopAllRovers), 167, 206);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(MoveRoversUp_OnCanExecute), 167, 206);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(MoveRoversUp_OnExecuted), 17, 26);
                     return;
                 case 12:
@@ -108,42 +108,42 @@ namespace Views
                     return;
                 case 17:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRefreshCommand), 1018, 915);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ExecuteLogSearchCommand), 335, 324);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ExecuteGoogleSearchCommand), 335, 324);
                     return;
                 case 18:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteEditSearch), 499, 410);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(SaveAllSearches), 731, 720);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenFourthSiteSearch_OnExecuted), 731, 720);
                     return;
                 case 19:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRemoveSearch), 250, 147);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ApplyAllSearches), 906, 897);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenFifthSiteSearch_OnExecuted), 906, 897);
                     return;
                 case 20:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteStartSearch), 808, 833);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StartAllSearches), 975, 964);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSixthSiteSearch_OnExecuted), 975, 964);
                     return;
                 case 21:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteStopSearch), 653, 740);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StopAllSearches), 233, 226);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSeventhSiteSearch_OnExecuted), 233, 226);
                     return;
                 case 22:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteSelectedSearch), 736, 649);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(EnableSelectedSearch), 212, 223);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(RerunSelectedSearchExecuted), 212, 223);
                     return;
                 case 23:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteNextPage), 887, 798);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSearchDetails), 818, 825);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(GetMoreResultsExecuted), 818, 825);
                     return;
                 case 24:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteStartDownload), 854, 831);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteToggleFilter), 323, 328);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteStartDownload), 323, 328);
                     return;
                 case 25:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteRemoveTorrents), 143, 230);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteShowDetails), 143, 230);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteShowDetails), 903, 908);
                     return;
                 case 26:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteCheckTracker), 592, 569);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteMarkSelectedFinished), 592, 569);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteMarkSelectedFinished), 529, 538);
                     return;
                 case 27:
@@ -156,27 +156,27 @@ namespace Views
                     return;
                 case 29:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnEnabledCanExecute), 997, 908);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenTorrentFileExecuted), 990, 981);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenRoverFileExecuted), 990, 981);
                     return;
                 case 30:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteSelectionCommand), 676, 717);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(AddTorrentFilesExecuted), 74, 65);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ImportRoverFilesExecuted), 74, 65);
                     return;
                 case 31:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteHasRovers), 326, 303);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(RefreshAllExecuted), 414, 405);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(SaveExecuted), 414, 405);
                     return;
                 case 32:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRefreshAll), 303, 326);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ClearSelectionExecuted), 920, 915);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(SaveAsExecuted), 920, 915);
                     return;
                 case 33:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteWhenRoversExist), 800, 841);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenServicesWindowExecuted), 529, 538);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenFilterWindowExecuted), 529, 538);
                     return;
                 case 34:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteAlways), 607, 566);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ResetViewExecuted), 99, 104);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ExitExecuted), 99, 104);
                     return;
                 case 35:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRefresh), 418, 459);
@@ -223,15 +223,15 @@ namespace Views
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(DeleteRover), 38, 45);
                     return;
                 case 45:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanDeleteRover), 273, 376);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStartRovers), 273, 376);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StartAllRovers), 460, 455);
                     return;
                 case 46:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStartAllRovers), 758, 671);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStopRovers), 758, 671);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StopAllRovers), 284, 279);
                     return;
                 case 47:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanStopAllRovers), 230, 143);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(MoveRoversUp_OnCanExecute), 230, 143);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(MoveRoversUp_OnExecuted), 733, 726);
                     return;
                 case 48:
@@ -243,41 +243,41 @@ namespace Views
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(DeleteSelectedSearch), 840, 835);
                     return;
                 case 50:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteChangeSchedule), 435, 474);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanAddPreviousSeason), 435, 474);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(AddSearchExecuted), 357, 366);
                     return;
                 case 51:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanAddSearch), 211, 186);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanInsertPreviousEpisode), 211, 186);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(InsertEpisodeExecuted), 754, 761);
                     return;
                 case 52:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanInsertEpisode), 928, 969);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(RefreshSearchExecuted), 773, 782);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanGoToNextEpisode), 928, 969);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(NextEpisodeExecuted), 773, 782);
                     return;
                 case 53:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanRefreshSearch), 471, 446);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(DeleteSearchExecuted), 298, 289);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanGoToNextSeason), 471, 446);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(NextSeasonExecuted), 298, 289);
                     return;
                 case 54:
                     // Id 54 repeats the pair from id 22, and ids 55 to 58 repeat ids 23 to 26. Ids
                     // 60 to 68 repeat ids 13 to 21 except id 59, which is new.
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteSelectedSearch), 580, 557);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(EnableSelectedSearch), 104, 99);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(RerunSelectedSearchExecuted), 104, 99);
                     return;
                 case 55:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteNextPage), 816, 857);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSearchDetails), 127, 116);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(GetMoreResultsExecuted), 127, 116);
                     return;
                 case 56:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteStartDownload), 757, 668);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteToggleFilter), 558, 549);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteStartDownload), 558, 549);
                     return;
                 case 57:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteRemoveTorrents), 652, 741);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteShowDetails), 652, 741);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteShowDetails), 210, 217);
                     return;
                 case 58:
-                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteCheckTracker), 857, 816);
+                    global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(OnCanExecuteMarkSelectedFinished), 857, 816);
                     TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OnExecuteMarkSelectedFinished), 680, 675);
                     return;
                 case 59:
@@ -302,25 +302,25 @@ namespace Views
                     return;
                 case 64:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRefreshCommand), 63, 86);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ExecuteLogSearchCommand), 238, 229);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ExecuteGoogleSearchCommand), 238, 229);
                     return;
                 case 65:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteEditSearch), 270, 359);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(SaveAllSearches), 948, 959);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenFourthSiteSearch_OnExecuted), 948, 959);
                     return;
                 case 66:
                     // Ids 66 and 67 pass the same two numbers to the CanExecute helper. The
                     // numbers are not unique per binding, so do not use them as keys.
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRemoveSearch), 3, 106);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ApplyAllSearches), 488, 483);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenFifthSiteSearch_OnExecuted), 488, 483);
                     return;
                 case 67:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteStartSearch), 3, 106);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StartAllSearches), 1004, 999);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSixthSiteSearch_OnExecuted), 1004, 999);
                     return;
                 case 68:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteStopSearch), 254, 151);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(StopAllSearches), 510, 501);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenSeventhSiteSearch_OnExecuted), 510, 501);
                     return;
                 case 69:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteToolsCommand), 765, 660);
@@ -332,7 +332,7 @@ namespace Views
                     return;
                 case 71:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteAboutWindow), 486, 399);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenRoverWindowExecuted), 697, 690);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(OpenEventLogExecuted), 697, 690);
                     return;
                 case 72:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRoverCommand), 245, 156);
@@ -372,7 +372,7 @@ namespace Views
                     return;
                 case 81:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteRefreshRover), 234, 131);
-                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(ShowAccountExecuted), 342, 349);
+                    TelraRix.DefinitionManager.AddExecutedHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.ExecutedRoutedEventHandler(CheckAppUpdateExecuted), 342, 349);
                     return;
                 case 82:
                     global::Views.OptionsWindow.AddCanExecuteHandler((System.Windows.Input.CommandBinding)target, new System.Windows.Input.CanExecuteRoutedEventHandler(CanExecuteAccount), 857, 816);
@@ -392,16 +392,16 @@ namespace Views
                     this.MainMenu = (System.Windows.Controls.Menu)target;
                     return;
                 case 86:
-                    this.SettingsMenuItem3 = (System.Windows.Controls.MenuItem)target;
+                    this.TorrentsViewMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 87:
-                    this.FileMenuItem = (System.Windows.Controls.MenuItem)target;
+                    this.SearchViewMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 88:
-                    this.FileMenuItem2 = (System.Windows.Controls.MenuItem)target;
+                    this.StatusBarMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 89:
-                    this.HelpMenuItem3 = (System.Windows.Controls.MenuItem)target;
+                    this.LeftSidebarMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 90:
                     this.ExitMenuItem3 = (System.Windows.Controls.MenuItem)target;
@@ -436,7 +436,7 @@ namespace Views
                     this.DetailsGrid = (System.Windows.Controls.Grid)target;
                     return;
                 case 100:
-                    this.ClearMenuItem = (System.Windows.Controls.MenuItem)target;
+                    this.PagesPerClickMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 101:
                     // Ids 101 to 104 send four menu items to the same handler. That handler has to
@@ -460,10 +460,10 @@ namespace Views
                     this.AddMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 107:
-                    this.ExitMenuItem = (System.Windows.Controls.MenuItem)target;
+                    this.PluginsToolbarMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 108:
-                    this.HelpMenuItem = (System.Windows.Controls.MenuItem)target;
+                    this.SearchProviderMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 109:
                     // Ids 109 to 119, and 148 to 158 later on, all go to the same handler. Ids 111
@@ -501,7 +501,7 @@ namespace Views
                     global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 514, 631);
                     return;
                 case 120:
-                    this.ExitMenuItem2 = (System.Windows.Controls.MenuItem)target;
+                    this.ToolsToolbarMenuItem = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 121:
                     this.SettingsMenuItem = (System.Windows.Controls.MenuItem)target;
@@ -525,26 +525,26 @@ namespace Views
                     this.TitleTextBlock = (System.Windows.Controls.TextBlock)target;
                     return;
                 case 127:
-                    this.TrackerContextMenu = (System.Windows.Controls.ContextMenu)target;
+                    this.AccountContextMenu = (System.Windows.Controls.ContextMenu)target;
                     return;
                 case 128:
-                    this.TrayShowMenuItem = (System.Windows.Controls.MenuItem)target;
+                    this.DefinitionManagerMenuItem = (System.Windows.Controls.MenuItem)target;
                     // Here too the field is assigned first and then handed to the helper. Swapping
                     // the two lines would pass null.
-                    global::Views.CryptoHelper.AddClickHandler(this.TrayShowMenuItem, new System.Windows.RoutedEventHandler(OnShowAllClick), 362, 287);
+                    global::Views.CryptoHelper.AddClickHandler(this.DefinitionManagerMenuItem, new System.Windows.RoutedEventHandler(OnDefinitionManagerClick), 362, 287);
                     return;
                 case 129:
                     this.ContextSeparator = (System.Windows.Controls.Separator)target;
                     return;
                 case 130:
-                    this.HelpMenuItem2 = (System.Windows.Controls.MenuItem)target;
-                    // The field named HelpMenuItem2 gets the OnHideAllClick handler. Go by the
+                    this.ChangePasswordMenuItem = (System.Windows.Controls.MenuItem)target;
+                    // The field named ChangePasswordMenuItem gets the OnChangePasswordClick handler. Go by the
                     // handler, not the field name, when tracing what this item does.
-                    global::Views.CryptoHelper.AddClickHandler(this.HelpMenuItem2, new System.Windows.RoutedEventHandler(OnHideAllClick), 303, 346);
+                    global::Views.CryptoHelper.AddClickHandler(this.ChangePasswordMenuItem, new System.Windows.RoutedEventHandler(OnChangePasswordClick), 303, 346);
                     return;
                 case 131:
-                    this.ContextDeleteMenuItem = (System.Windows.Controls.MenuItem)target;
-                    global::Views.CryptoHelper.AddClickHandler(this.ContextDeleteMenuItem, new System.Windows.RoutedEventHandler(OnResetColumnsClick), 196, 177);
+                    this.LogOffMenuItem = (System.Windows.Controls.MenuItem)target;
+                    global::Views.CryptoHelper.AddClickHandler(this.LogOffMenuItem, new System.Windows.RoutedEventHandler(OnLogOffClick), 196, 177);
                     return;
                 case 132:
                     // One TextBlock with no field gets three handlers: mouse enter and mouse leave
@@ -596,7 +596,7 @@ namespace Views
                     this.ColumnButton = (System.Windows.Controls.Button)target;
                     return;
                 case 147:
-                    this.ToolsMenuItem = (System.Windows.Controls.MenuItem)target;
+                    this.SearchProviderMenuItem2 = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 148:
                     global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 373, 256);
@@ -632,7 +632,7 @@ namespace Views
                     global::Views.CryptoHelper.AddClickHandler((System.Windows.Controls.MenuItem)target, new System.Windows.RoutedEventHandler(OnSearchSourceSelected), 21, 96);
                     return;
                 case 159:
-                    this.StatusToolBar = (System.Windows.Controls.ToolBar)target;
+                    this.ToolsToolBar = (System.Windows.Controls.ToolBar)target;
                     return;
                 case 160:
                     this.ClearButton2 = (System.Windows.Controls.Button)target;
@@ -650,7 +650,7 @@ namespace Views
                     this.CategoryComboBox = (System.Windows.Controls.ComboBox)target;
                     return;
                 case 165:
-                    this.ClearButton = (System.Windows.Controls.Button)target;
+                    this.QuickAddButton = (System.Windows.Controls.Button)target;
                     return;
                 case 166:
                     this.FooterGrid = (System.Windows.Controls.Grid)target;
@@ -721,10 +721,10 @@ namespace Views
                     this.ContentGrid = (System.Windows.Controls.Grid)target;
                     return;
                 case 187:
-                    this.SearchTextBox2 = (System.Windows.Controls.TextBox)target;
+                    this.FilterTextBox = (System.Windows.Controls.TextBox)target;
                     return;
                 case 188:
-                    this.SearchButton2 = (System.Windows.Controls.Button)target;
+                    this.ClearFilterTextButton = (System.Windows.Controls.Button)target;
                     return;
                 case 189:
                     this.FilterExpander = (System.Windows.Controls.Expander)target;
@@ -733,10 +733,10 @@ namespace Views
                     this.FilterToggle = (System.Windows.Controls.Primitives.ToggleButton)target;
                     return;
                 case 191:
-                    this.AnyRadio = (System.Windows.Controls.RadioButton)target;
+                    this.MatchAllRadio = (System.Windows.Controls.RadioButton)target;
                     return;
                 case 192:
-                    this.SortRadioButton = (System.Windows.Controls.RadioButton)target;
+                    this.MatchAnyRadio = (System.Windows.Controls.RadioButton)target;
                     return;
                 case 193:
                     this.RoverListBox = (System.Windows.Controls.ListBox)target;
@@ -745,19 +745,19 @@ namespace Views
                     this.StatusExpander = (System.Windows.Controls.Expander)target;
                     return;
                 case 195:
-                    this.CategoryListBox = (System.Windows.Controls.ListBox)target;
+                    this.StatusListBox = (System.Windows.Controls.ListBox)target;
                     return;
                 case 196:
-                    this.LabelExpander = (System.Windows.Controls.Expander)target;
+                    this.ActionExpander = (System.Windows.Controls.Expander)target;
                     return;
                 case 197:
                     this.ActionList = (System.Windows.Controls.ListBox)target;
                     return;
                 case 198:
-                    this.TrackerExpander = (System.Windows.Controls.Expander)target;
+                    this.TimingExpander = (System.Windows.Controls.Expander)target;
                     return;
                 case 199:
-                    this.RankListBox = (System.Windows.Controls.ListBox)target;
+                    this.TimingListBox = (System.Windows.Controls.ListBox)target;
                     return;
                 case 200:
                     this.FinishedFilter = (TelraRix.FilterItem)target;
@@ -772,16 +772,16 @@ namespace Views
                     this.CurrentFilter = (TelraRix.FilterItem)target;
                     return;
                 case 204:
-                    this.SelectedFilter = (TelraRix.FilterItem)target;
+                    this.LateFilter = (TelraRix.FilterItem)target;
                     return;
                 case 205:
                     this.VeryLateFilter = (TelraRix.FilterItem)target;
                     return;
                 case 206:
-                    this.ColorExpander = (System.Windows.Controls.Expander)target;
+                    this.CategoryExpander = (System.Windows.Controls.Expander)target;
                     return;
                 case 207:
-                    this.trackerListBox = (System.Windows.Controls.ListBox)target;
+                    this.CategoryFilterListBox = (System.Windows.Controls.ListBox)target;
                     return;
                 case 208:
                     this.ColorSplitter = (System.Windows.Controls.GridSplitter)target;
@@ -869,7 +869,7 @@ namespace Views
                     this.FilesGrid = (System.Windows.Controls.Grid)target;
                     return;
                 case 235:
-                    this.FilesMenuItem = (System.Windows.Controls.MenuItem)target;
+                    this.PagesPerClickMenuItem2 = (System.Windows.Controls.MenuItem)target;
                     return;
                 case 236:
                     ((System.Windows.Controls.MenuItem)target).Click += new System.Windows.RoutedEventHandler(OnResultsPerPageChanged);
@@ -896,46 +896,46 @@ namespace Views
                     this.FilesSaveButton = (System.Windows.Controls.Button)target;
                     return;
                 case 244:
-                    this.FilesProgressBar = (System.Windows.Controls.ProgressBar)target;
+                    this.SearchProgressBar = (System.Windows.Controls.ProgressBar)target;
                     return;
                 case 245:
                     this.FilesPathTextBox = (System.Windows.Controls.TextBox)target;
                     return;
                 case 246:
-                    this.FilesCheckBox = (System.Windows.Controls.CheckBox)target;
+                    this.HideFinishedCheckBox = (System.Windows.Controls.CheckBox)target;
                     // Checked and Unchecked each get their own handler. Setting IsChecked from
                     // code before this runs raises neither of them.
-                    this.FilesCheckBox.Checked += new System.Windows.RoutedEventHandler(OnHideFinishedChecked);
-                    this.FilesCheckBox.Unchecked += new System.Windows.RoutedEventHandler(OnShowFinishedChecked);
+                    this.HideFinishedCheckBox.Checked += new System.Windows.RoutedEventHandler(OnHideFinishedChecked);
+                    this.HideFinishedCheckBox.Unchecked += new System.Windows.RoutedEventHandler(OnShowFinishedChecked);
                     return;
                 case 247:
-                    this.FilesAutoCheckBox = (System.Windows.Controls.CheckBox)target;
-                    // Same pattern as FilesCheckBox, with the banned handlers in place of the
+                    this.HideBannedCheckBox = (System.Windows.Controls.CheckBox)target;
+                    // Same pattern as HideFinishedCheckBox, with the banned handlers in place of the
                     // finished ones.
-                    this.FilesAutoCheckBox.Checked += new System.Windows.RoutedEventHandler(OnHideBannedChecked);
-                    this.FilesAutoCheckBox.Unchecked += new System.Windows.RoutedEventHandler(OnShowBannedChecked);
+                    this.HideBannedCheckBox.Checked += new System.Windows.RoutedEventHandler(OnHideBannedChecked);
+                    this.HideBannedCheckBox.Unchecked += new System.Windows.RoutedEventHandler(OnShowBannedChecked);
                     return;
                 case 248:
                     this.TorrentGrid = (Microsoft.Windows.Controls.DataGrid)target;
                     return;
                 case 249:
-                    this.OverlayBorder = (System.Windows.Controls.Border)target;
+                    this.FindBorder = (System.Windows.Controls.Border)target;
                     return;
                 case 250:
-                    this.SearchTextBox3 = (System.Windows.Controls.TextBox)target;
+                    this.FindTextBox = (System.Windows.Controls.TextBox)target;
                     // TextChanged fires on every edit, including edits made from code. KeyUp fires
                     // only for keyboard input, when the key is released.
-                    this.SearchTextBox3.TextChanged += new System.Windows.Controls.TextChangedEventHandler(OnSearchTextChanged2);
-                    this.SearchTextBox3.KeyUp += new System.Windows.Input.KeyEventHandler(OnListKeyDown);
+                    this.FindTextBox.TextChanged += new System.Windows.Controls.TextChangedEventHandler(OnSearchTextChanged2);
+                    this.FindTextBox.KeyUp += new System.Windows.Input.KeyEventHandler(OnFindTextKeyUp);
                     return;
                 case 251:
-                    this.LogGrid = (System.Windows.Controls.Grid)target;
+                    this.BusyGrid = (System.Windows.Controls.Grid)target;
                     return;
                 case 252:
-                    this.LogText = (System.Windows.Controls.TextBlock)target;
+                    this.BusyText = (System.Windows.Controls.TextBlock)target;
                     return;
                 case 253:
-                    this.LogHostGrid = (System.Windows.Controls.Grid)target;
+                    this.GettingPreparedGrid = (System.Windows.Controls.Grid)target;
                     return;
                 case 254:
                     ((System.Windows.UIElement)target).MouseLeftButtonUp += new System.Windows.Input.MouseButtonEventHandler(OnFirstTrackerLinkClick);
@@ -971,7 +971,7 @@ namespace Views
                     ((System.Windows.Controls.Button)target).Click += new System.Windows.RoutedEventHandler(OnGettingPreparedCheckBoxChanged);
                     return;
                 case 265:
-                    this.LogFooterGrid = (System.Windows.Controls.Grid)target;
+                    this.QuickStartGrid = (System.Windows.Controls.Grid)target;
                     return;
                 case 266:
                     this.HelpBrowser = (System.Windows.Controls.WebBrowser)target;

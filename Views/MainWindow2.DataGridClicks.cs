@@ -146,7 +146,7 @@ namespace Views
                 {
                     // When this setting is checked, the optional entries and their separator are
                     // hidden.
-                    if (SettingsMenuItem3.IsChecked)
+                    if (TorrentsViewMenuItem.IsChecked)
                     {
                         separator.Visibility = Visibility.Collapsed;
                         firstItem.Visibility = Visibility.Collapsed;

@@ -265,7 +265,7 @@ namespace Views
 			AppActions.SyncSitesToApplication();
 		}
 
-		public void StartSearch(RoverSearch search, bool isManual, bool force = false)
+		public void GoToNextEpisode(RoverSearch search, bool isManual, bool force = false)
 		{
 			ScheduleNextEpisode(search, isManual, 0, force);
 		}

@@ -98,7 +98,7 @@ namespace Views {
                 // Before a rover is removed, the selection moves in whichever list is shown. It
                 // moves to the next item, or to the previous one if the rover is last. If the
                 // rover is the only item, nothing is reselected.
-                if (SettingsMenuItem3.IsChecked) {
+                if (TorrentsViewMenuItem.IsChecked) {
                     if (RoverListBox2.SelectedItem == (object)rover) {
                         if ((object)rover == RoverListBox2.Items[RoverListBox2.Items.Count - 1]) {
                             if ((object)rover != RoverListBox2.Items[0]) {
@@ -129,24 +129,24 @@ namespace Views {
                 p.Remove(rover);
             }
 
-            // ProcessRoverAction runs here only when no selection move happened above. It gets the
+            // SelectRover runs here only when no selection move happened above. It gets the
             // grid's current selection, which may be null.
             if (!structureChanged) {
-                ProcessRoverAction(RoversDataGrid.SelectedItem as RoverData);
+                SelectRover(RoversDataGrid.SelectedItem as RoverData);
             }
 
             UpdateFilterCounts();
 
             // The list is refreshed only if at least one save option is enabled.
             if (Settings.Default.SaveOnRover || Settings.Default.SaveOnSearch || Settings.Default.SaveOnTorrent) {
-                RefreshRovers();
+                SaveRoversInBackground();
             }
         }
 
         /// <summary>
         /// Delete is enabled only when at least one selected rover is Stopped.
         /// </summary>
-        void CanDeleteRover(object sender, CanExecuteRoutedEventArgs e) {
+        void CanStartRovers(object sender, CanExecuteRoutedEventArgs e) {
             if (RoversDataGrid == null || RoversDataGrid.SelectedItems.Count < 1) {
                 e.CanExecute = false;
             }
@@ -206,7 +206,7 @@ namespace Views {
             e.Handled = true;
         }
 
-        void CanStartAllRovers(object sender, CanExecuteRoutedEventArgs e) {
+        void CanStopRovers(object sender, CanExecuteRoutedEventArgs e) {
             if (RoversDataGrid == null || RoversDataGrid.SelectedItems.Count < 1) {
                 e.CanExecute = false;
             }
@@ -242,7 +242,7 @@ namespace Views {
             e.Handled = true;
         }
 
-        void CanStopAllRovers(object sender, CanExecuteRoutedEventArgs e) {
+        void MoveRoversUp_OnCanExecute(object sender, CanExecuteRoutedEventArgs e) {
             // Stop is disabled when nothing is selected or while DetailsGrid2 is visible.
             if (RoversDataGrid == null || RoversDataGrid.SelectedItems.Count < 1 || DetailsGrid2.Visibility == Visibility.Visible) {
                 e.CanExecute = false;

@@ -92,26 +92,26 @@ namespace Views
                 return;
             if (RoversDataGrid.SelectedItem != null)
             {
-                ProcessRoverAction(RoversDataGrid.SelectedItem as RoverData);
+                SelectRover(RoversDataGrid.SelectedItem as RoverData);
             }
         }
-        private void ResetPanelState()
+        private void CloseFindBox()
         {
             // Skips work when the app is shutting down or the main window is gone, so no control
             // is touched after teardown. The same guard opens every method here.
             if (Application.Current == null || Application.Current.MainWindow == null)
                 return;
-            retryTimer.Stop();
-            OverlayBorder.Visibility = Visibility.Collapsed;
-            SearchTextBox3.Text = TrackerData.DecodeString6(2142989985);
+            findTimer.Stop();
+            FindBorder.Visibility = Visibility.Collapsed;
+            FindTextBox.Text = TrackerData.DecodeString6(2142989985);
             // Reset before the focus check below, so the retry state clears even when focus is
             // left alone.
-            retryCount = -1;
+            findStartIndex = -1;
             // Focus stays where it is while the user is in the search box, category box or clear
             // button. Otherwise each reset would pull focus away mid-typing.
-            if (SearchTextBox.IsFocused || CategoryComboBox.IsFocused || ClearButton.IsFocused)
+            if (SearchTextBox.IsFocused || CategoryComboBox.IsFocused || QuickAddButton.IsFocused)
                 return;
-            if (SettingsMenuItem3.IsChecked)
+            if (TorrentsViewMenuItem.IsChecked)
             {
                 RoverListBox2.Focus();
                 if (RoverListBox2.SelectedItem != null)
@@ -124,7 +124,7 @@ namespace Views
                         selectedItem.Focus();
                 }
             }
-            else if (FileMenuItem.IsChecked)
+            else if (SearchViewMenuItem.IsChecked)
             {
                 RoversDataGrid.Focus();
                 if (RoversDataGrid.SelectedItem != null)
@@ -152,11 +152,11 @@ namespace Views
             // Acts only when nothing is selected, so a selection the user made is kept.
             if (RoversDataGrid.SelectedIndex == -1)
             {
-                ProcessRoverAction(RoversDataGrid.Items[0] as RoverData);
+                SelectRover(RoversDataGrid.Items[0] as RoverData);
             }
         }
 
-        internal void ActivateMainWindow()
+        internal void ReapplyRoverSorts()
         {
             if (Application.Current == null || Application.Current.MainWindow == null)
                 return;
@@ -208,7 +208,7 @@ namespace Views
         }
         #endregion
 
-        private void RestoreOpenWindows()
+        private void MinimizeAllWindows()
         {
             if (Application.Current == null || Application.Current.MainWindow == null)
                 return;
@@ -224,7 +224,7 @@ namespace Views
             }
         }
         #region since_1223
-        private void ShowMainWindow()
+        private void ReapplyTorrentSorts()
         {
             if (Application.Current == null || Application.Current.MainWindow == null)
                 return;
@@ -257,7 +257,7 @@ namespace Views
             ApplyColumnVisibility();
         }
 
-        private void LogFailure(bool failed, string message, Exception error)
+        private void OnStartupConnectCompleted(bool failed, string message, Exception error)
         {
             if (Application.Current == null)
                 return;

@@ -19,7 +19,7 @@ namespace Views
         /// <summary>
         /// Asks about a new search whose parent directory matches an existing one. Returns true to
         /// go on adding it. The first match found decides the outcome. Yes adds anyway, No handles
-        /// the existing rover through ProcessRoverAction instead, and Cancel adds nothing.
+        /// the existing rover through SelectRover instead, and Cancel adds nothing.
         /// </summary>
         private bool ConfirmRoverRemoval(RoverData rover)
         {
@@ -45,7 +45,7 @@ namespace Views
             }
             else if (message == MessageResult.No)
             {
-                ProcessRoverAction(existing);
+                SelectRover(existing);
                 return false;
             }
             else
@@ -249,9 +249,9 @@ namespace Views
             {
                 if (showLog == true)
                 {
-                    RegisterLogIn.SetTextBlockText(LogText, TrackerData.DecryptString4(481311784), 719, 716);
-                    FilterItem.SetVisibility(LogGrid, System.Windows.Visibility.Visible, 257, 376);
-                    Event.FocusElement(LogGrid, 57, 121);
+                    RegisterLogIn.SetTextBlockText(BusyText, TrackerData.DecryptString4(481311784), 719, 716);
+                    FilterItem.SetVisibility(BusyGrid, System.Windows.Visibility.Visible, 257, 376);
+                    Event.FocusElement(BusyGrid, 57, 121);
                     if (Application.Current != null)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(state.Dispatch), new object[0]);
@@ -290,7 +290,7 @@ namespace Views
             {
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
-                ps.LoadRovers();
+                ps.SyncListSelectionFromGrid();
                 if (pt)
                 {
                     ps.ApplyFilters();
@@ -305,8 +305,8 @@ namespace Views
             public void Dispatch()
             {
                 Update();
-                if (ps.LogGrid != null)
-                    ps.LogGrid.Visibility = Visibility.Collapsed;
+                if (ps.BusyGrid != null)
+                    ps.BusyGrid.Visibility = Visibility.Collapsed;
             }
         }
     }

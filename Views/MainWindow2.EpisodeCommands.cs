@@ -171,7 +171,7 @@ namespace Views
 
             if (refresh)
             {
-                RefreshRovers();
+                SaveRoversInBackground();
             }
             e.Handled = true;
         }
@@ -181,7 +181,7 @@ namespace Views
         /// </summary>
         /// <param name="sender">Event sender.</param>
         /// <param name="e">Event arguments.</param>
-        private void CanAddSearch(object sender, CanExecuteRoutedEventArgs e)
+        private void CanInsertPreviousEpisode(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = true;
             // All three commands need a selected search and a selected rover whose HowOften is not
@@ -302,7 +302,7 @@ namespace Views
 
             if (refresh)
             {
-                RefreshRovers();
+                SaveRoversInBackground();
             }
             e.Handled = true;
         }
@@ -312,7 +312,7 @@ namespace Views
         /// </summary>
         /// <param name="sender">Event sender.</param>
         /// <param name="e">Event arguments.</param>
-        private void CanInsertEpisode(object sender, CanExecuteRoutedEventArgs e)
+        private void CanGoToNextEpisode(object sender, CanExecuteRoutedEventArgs e)
         {
             if (SearchComboBox != null && SearchComboBox.SelectedItem != null
                 && RoversDataGrid != null && RoversDataGrid.SelectedItem != null
@@ -335,9 +335,9 @@ namespace Views
         /// </summary>
         /// <param name="sender">Event sender.</param>
         /// <param name="e">Event arguments.</param>
-        private void RefreshSearchExecuted(object sender, ExecutedRoutedEventArgs e)
+        private void NextEpisodeExecuted(object sender, ExecutedRoutedEventArgs e)
         {
-            StartSearch((RoverSearch)SearchComboBox.SelectedItem, true, true);
+            GoToNextEpisode((RoverSearch)SearchComboBox.SelectedItem, true, true);
             e.Handled = true;
         }
 
@@ -346,7 +346,7 @@ namespace Views
         /// </summary>
         /// <param name="sender">Event sender.</param>
         /// <param name="e">Event arguments.</param>
-        private void CanRefreshSearch(object sender, CanExecuteRoutedEventArgs e)
+        private void CanGoToNextSeason(object sender, CanExecuteRoutedEventArgs e)
         {
             if (SearchComboBox != null && SearchComboBox.SelectedItem != null
                 && RoversDataGrid != null && RoversDataGrid.SelectedItem != null
@@ -369,7 +369,7 @@ namespace Views
         /// </summary>
         /// <param name="sender">Event sender.</param>
         /// <param name="e">Event arguments.</param>
-        private void DeleteSearchExecuted(object sender, ExecutedRoutedEventArgs e)
+        private void NextSeasonExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             AdvanceRoverSearches((RoverSearch)SearchComboBox.SelectedItem, true);
             e.Handled = true;

@@ -12,37 +12,37 @@ namespace Views
 {
 	public partial class MainWindow2 : MainWindow5
 	{
-		bool isLoaded, isRefreshing, isSearching, isDirty, isClosing2;
+		bool isTorrentColumnSavePending, isRoverColumnSavePending, isSearching, isDirty, showGettingPreparedNext;
 
-		System.Timers.Timer retryTimer;
-		int retryCount;
+		System.Timers.Timer findTimer;
+		int findStartIndex;
 		DateTime lastRefreshTime, lastSearch;
 
 		public bool AutoSearch;
 		bool isClosing;
-		public Action RefreshCompleted;
+		public Action SaveCompleted;
 
 		internal Menu MainMenu;
-		internal MenuItem FileMenuItem;
-		internal MenuItem FileMenuItem2;
+		internal MenuItem SearchViewMenuItem;
+		internal MenuItem StatusBarMenuItem;
 		internal Grid DetailGrid;
 		internal Grid DetailsGrid;
-		internal MenuItem ExitMenuItem;
-		internal MenuItem HelpMenuItem;
-		internal MenuItem ExitMenuItem2;
+		internal MenuItem PluginsToolbarMenuItem;
+		internal MenuItem SearchProviderMenuItem;
+		internal MenuItem ToolsToolbarMenuItem;
 		internal Border StatusBorder;
-		internal MenuItem HelpMenuItem2;
+		internal MenuItem ChangePasswordMenuItem;
 		internal Image LogoImage;
 		internal Grid ContentGrid;
-		internal TextBox SearchTextBox2;
-		internal Button SearchButton2;
+		internal TextBox FilterTextBox;
+		internal Button ClearFilterTextButton;
 		internal ToggleButton FilterToggle;
-		internal RadioButton AnyRadio;
-		internal RadioButton SortRadioButton;
+		internal RadioButton MatchAllRadio;
+		internal RadioButton MatchAnyRadio;
 		internal ListBox RoverListBox;
 		internal Microsoft.Windows.Controls.DataGrid RoversDataGrid;
 		internal ComboBox SearchComboBox;
-		internal Grid LogGrid;
-		internal TextBlock LogText;
+		internal Grid BusyGrid;
+		internal TextBlock BusyText;
 	}
 }

@@ -14,24 +14,24 @@ namespace Views
 {
 	public partial class MainWindow2 : MainWindow5
 	{
-		private bool isLoaded;
-		private bool isRefreshing;
+		private bool isTorrentColumnSavePending;
+		private bool isRoverColumnSavePending;
 		private bool isSearching;
 		private bool isDirty;
-		private bool isClosing2;
+		private bool showGettingPreparedNext;
 		public bool AutoSearch;
 		private bool isClosing;
-		public int ActiveTab;
-		public Action RefreshCompleted;
+		public int QueuedSaveCallbacks;
+		public Action SaveCompleted;
 		private bool isDirty2;
 		private RoverData selectedRover;
 
 		internal Grid MainGrid;
 		internal Menu MainMenu;
-		internal MenuItem SettingsMenuItem3;
-		internal MenuItem FileMenuItem;
-		internal MenuItem FileMenuItem2;
-		internal MenuItem HelpMenuItem3;
+		internal MenuItem TorrentsViewMenuItem;
+		internal MenuItem SearchViewMenuItem;
+		internal MenuItem StatusBarMenuItem;
+		internal MenuItem LeftSidebarMenuItem;
 		internal MenuItem ExitMenuItem3;
 		internal MenuItem SettingsMenuItem2;
 		internal Separator MenuSeparator2;
@@ -42,23 +42,23 @@ namespace Views
 		internal Grid mainGrid;
 		internal Grid DetailGrid;
 		internal Grid DetailsGrid;
-		internal MenuItem ClearMenuItem;
+		internal MenuItem PagesPerClickMenuItem;
 		internal MenuItem FilterMenuItem;
 		internal MenuItem AddMenuItem;
-		internal MenuItem ExitMenuItem;
-		internal MenuItem HelpMenuItem;
-		internal MenuItem ExitMenuItem2;
+		internal MenuItem PluginsToolbarMenuItem;
+		internal MenuItem SearchProviderMenuItem;
+		internal MenuItem ToolsToolbarMenuItem;
 		internal MenuItem SettingsMenuItem;
 		internal MenuItem TrayMenuItem;
 		internal Separator menuSeparator;
 		internal MenuItem AboutMenuItem;
 		internal Border StatusBorder;
 		internal TextBlock TitleTextBlock;
-		internal ContextMenu TrackerContextMenu;
-		internal MenuItem TrayShowMenuItem;
+		internal ContextMenu AccountContextMenu;
+		internal MenuItem DefinitionManagerMenuItem;
 		internal Separator ContextSeparator;
-		internal MenuItem HelpMenuItem2;
-		internal MenuItem ContextDeleteMenuItem;
+		internal MenuItem ChangePasswordMenuItem;
+		internal MenuItem LogOffMenuItem;
 		internal Grid ButtonGrid;
 		internal ToolBar MainToolBar;
 		internal Button AddButton;
@@ -73,14 +73,14 @@ namespace Views
 		internal Button FilterButton;
 		internal Button SortButton;
 		internal Button ColumnButton;
-		internal MenuItem ToolsMenuItem;
-		internal ToolBar StatusToolBar;
+		internal MenuItem SearchProviderMenuItem2;
+		internal ToolBar ToolsToolBar;
 		internal Button ClearButton2;
 		internal Button ApplyButton;
 		internal Button CancelButton;
 		internal TextBox SearchTextBox;
 		internal ComboBox CategoryComboBox;
-		internal Button ClearButton;
+		internal Button QuickAddButton;
 		internal Grid FooterGrid;
 		internal HoverBubble HoverBubbleControl;
 		internal TextBox NoteTextBox;
@@ -92,27 +92,27 @@ namespace Views
 		internal Grid LeftSidebarPanel;
 		internal Image LogoImage;
 		internal Grid ContentGrid;
-		internal TextBox SearchTextBox2;
-		internal Button SearchButton2;
+		internal TextBox FilterTextBox;
+		internal Button ClearFilterTextButton;
 		internal Expander FilterExpander;
 		internal ToggleButton FilterToggle;
-		internal RadioButton AnyRadio;
-		internal RadioButton SortRadioButton;
+		internal RadioButton MatchAllRadio;
+		internal RadioButton MatchAnyRadio;
 		internal ListBox RoverListBox;
 		internal Expander StatusExpander;
-		internal ListBox CategoryListBox;
-		internal Expander LabelExpander;
+		internal ListBox StatusListBox;
+		internal Expander ActionExpander;
 		internal ListBox ActionList;
-		internal Expander TrackerExpander;
-		internal ListBox RankListBox;
+		internal Expander TimingExpander;
+		internal ListBox TimingListBox;
 		internal FilterItem FinishedFilter;
 		internal FilterItem WaitingFilter;
 		internal FilterItem NewFilter;
 		internal FilterItem CurrentFilter;
-		internal FilterItem SelectedFilter;
+		internal FilterItem LateFilter;
 		internal FilterItem VeryLateFilter;
-		internal Expander ColorExpander;
-		internal ListBox trackerListBox;
+		internal Expander CategoryExpander;
+		internal ListBox CategoryFilterListBox;
 		internal GridSplitter ColorSplitter;
 		internal Grid ColorGrid;
 		internal RowDefinition TopRowDefinition;
@@ -140,30 +140,30 @@ namespace Views
 		internal Grid TorrentFooterGrid;
 		internal Grid TorrentHeaderGrid;
 		internal Grid FilesGrid;
-		internal MenuItem FilesMenuItem;
+		internal MenuItem PagesPerClickMenuItem2;
 		internal Button FilesButton;
 		internal System.Windows.Shapes.Path FilesIconPath;
 		internal Button FilesOpenButton;
 		internal Button FilesSaveButton;
-		internal ProgressBar FilesProgressBar;
+		internal ProgressBar SearchProgressBar;
 		internal TextBox FilesPathTextBox;
-		internal CheckBox FilesCheckBox;
-		internal CheckBox FilesAutoCheckBox;
+		internal CheckBox HideFinishedCheckBox;
+		internal CheckBox HideBannedCheckBox;
 		internal Microsoft.Windows.Controls.DataGrid TorrentGrid;
-		internal Border OverlayBorder;
-		internal TextBox SearchTextBox3;
-		internal Grid LogGrid;
-		internal TextBlock LogText;
-		internal Grid LogHostGrid;
+		internal Border FindBorder;
+		internal TextBox FindTextBox;
+		internal Grid BusyGrid;
+		internal TextBlock BusyText;
+		internal Grid GettingPreparedGrid;
 		internal CheckBox GettingPreparedCheckBox;
-		internal Grid LogFooterGrid;
+		internal Grid QuickStartGrid;
 		internal WebBrowser HelpBrowser;
 		internal CheckBox HelpShowCheckBox;
 
 		private bool isLoaded2;
 		public System.Timers.Timer RefreshTimer = new System.Timers.Timer();
-		private System.Timers.Timer retryTimer = new System.Timers.Timer();
-		private int retryCount = -1;
+		private System.Timers.Timer findTimer = new System.Timers.Timer();
+		private int findStartIndex = -1;
 		private DateTime lastRefreshTime = SubscriptionWindow.GetCurrentTime(220, 136);
 		private DateTime lastSearch = SubscriptionWindow.GetCurrentTime(398, 474);
 		private DateTime lastUpdate = default(DateTime);
@@ -194,19 +194,19 @@ namespace Views
 			// From here on, each element gets its handlers. Any element that is added to the XAML
 			// and needs events must be wired after InitializeComponent, like these.
 			NullableBoolToVisibilityConverter.AttachPastingHandler(SearchTextBox, new DataObjectPastingEventHandler(OnSearchBoxPasting), 827, 889);
-			ScalingHost.AddGotFocusHandler(RoverListBox2, new RoutedEventHandler(SetTrayMenuTexts), 866, 800);
-			ScalingHost.AddGotFocusHandler(RoversDataGrid, new RoutedEventHandler(SetTrayMenuTexts), 434, 496);
+			ScalingHost.AddGotFocusHandler(RoverListBox2, new RoutedEventHandler(OnRoverListGotFocus), 866, 800);
+			ScalingHost.AddGotFocusHandler(RoversDataGrid, new RoutedEventHandler(OnRoverListGotFocus), 434, 496);
 			ScalingHost.AddGotFocusHandler(SearchComboBox, new RoutedEventHandler(ApplyDefaultMenuTexts), 444, 510);
 			ScalingHost.AddGotFocusHandler(TorrentGrid, new RoutedEventHandler(UpdateDoubleClickActionText), 936, 1002);
-			retryTimer.Interval = 1000;
-			retryTimer.Elapsed += OnPollTimerElapsed;
+			findTimer.Interval = 1000;
+			findTimer.Elapsed += OnFindTimerElapsed;
 			SearchSiteIconConverter.AddPreviewKeyDownHandler(RoverListBox2, new KeyEventHandler(HandleKeyDown), 713, 766);
 			SearchSiteIconConverter.AddPreviewKeyDownHandler(RoversDataGrid, new KeyEventHandler(HandleKeyDown), 422, 401);
 			SearchSiteIconConverter.AddPreviewKeyDownHandler(TorrentGrid, new KeyEventHandler(OnEnterKeyDown), 743, 720);
 			MessageWindow.AddKeyDownHandler(SearchComboBox, new KeyEventHandler(OnDeleteKeyDown), 670, 753);
 			RoverWindow.AddLeftButtonHandler(RoversDataGrid, new MouseButtonEventHandler(OnResultsMouseDown), 743, 761);
 			RoverData.AddMouseRightButtonHandler(RoversDataGrid, new MouseButtonEventHandler(OnRoverGridContextMenu), 998, 955);
-			MainWindow4.AddPreviewRightClick(RoversDataGrid, new MouseButtonEventHandler(OnSearchBoxMouseUp), 655, 678);
+			MainWindow4.AddPreviewRightClick(RoversDataGrid, new MouseButtonEventHandler(OnRoverGridPreviewRightClick), 655, 678);
 			MainWindow4.AddPreviewRightClick(RoverListBox2, new MouseButtonEventHandler(OnRoverListPreviewRightClick), 34, 11);
 			RoverWindow.AddLeftButtonHandler(TorrentGrid, new MouseButtonEventHandler(OnTorrentGridMouseDown), 218, 196);
 			RoverData.AddMouseRightButtonHandler(TorrentGrid, new MouseButtonEventHandler(OnTorrentGridRightClick), 940, 1009);
@@ -215,41 +215,41 @@ namespace Views
 			EventLogWindow.AddSortingHandler(RoversDataGrid, new Microsoft.Windows.Controls.DataGridSortingEventHandler(OnGridSorting), 258, 264);
 			EventLogWindow.AddSortingHandler(TorrentGrid, new Microsoft.Windows.Controls.DataGridSortingEventHandler(TorrentGrid_Sorting), 390, 396);
 			MessageWindow.AddKeyDownHandler(SearchTextBox, new KeyEventHandler(OnSearchBoxKeyDown), 198, 169);
-			MessageWindow.AddKeyDownHandler(CategoryComboBox, new KeyEventHandler(OnSearchBoxKeyUp), 856, 823);
-			OptionsWindow.AddClickHandler(ClearButton, new RoutedEventHandler(OnSearchBoxMouseDown), 361, 351);
+			MessageWindow.AddKeyDownHandler(CategoryComboBox, new KeyEventHandler(OnCategoryComboBoxKeyDown), 856, 823);
+			OptionsWindow.AddClickHandler(QuickAddButton, new RoutedEventHandler(OnQuickAddClick), 361, 351);
 			FileData.SubscribeSelectionChanged(RoversDataGrid, new SelectionChangedEventHandler(OnRoverSelectionChanged), 517, 566);
-			FileData.SubscribeSelectionChanged(RoverListBox2, new SelectionChangedEventHandler(RefreshTorrentSelection), 683, 664);
+			FileData.SubscribeSelectionChanged(RoverListBox2, new SelectionChangedEventHandler(SyncGridSelectionFromList), 683, 664);
 			FileData.SubscribeSelectionChanged(SearchComboBox, new SelectionChangedEventHandler(SearchComboBox_SelectionChanged), 86, 101);
 			FileData.SubscribeSelectionChanged(TorrentGrid, new SelectionChangedEventHandler(OnTorrentSelectionChanged), 355, 336);
-			MainWindow3.AddTextChangedHandler(this.SearchTextBox2, new TextChangedEventHandler(OnSearchTextChanged), 601, 620);
-			OptionsWindow.AddClickHandler(this.SearchButton2, new RoutedEventHandler(FocusSearchBox), 677, 659);
+			MainWindow3.AddTextChangedHandler(this.FilterTextBox, new TextChangedEventHandler(OnSearchTextChanged), 601, 620);
+			OptionsWindow.AddClickHandler(this.ClearFilterTextButton, new RoutedEventHandler(OnClearFilterTextClick), 677, 659);
 			FileData.SubscribeSelectionChanged(this.RoverListBox, new SelectionChangedEventHandler(OnListSelectionChanged), 149, 166);
 			FileData.SubscribeSelectionChanged(ActionList, new SelectionChangedEventHandler(OnFilterListChanged), 1008, 963);
-			FileData.SubscribeSelectionChanged(trackerListBox, new SelectionChangedEventHandler(OnFilterListChanged), 348, 367);
-			FileData.SubscribeSelectionChanged(CategoryListBox, new SelectionChangedEventHandler(OnFilterListChanged), 494, 477);
-			FileData.SubscribeSelectionChanged(RankListBox, new SelectionChangedEventHandler(OnFilterListChanged), 636, 591);
-			TrackerData.AddCheckedHandler(this.AnyRadio, new RoutedEventHandler(OnMatchAllChanged), 762, 665);
-			NullableBoolToIntConverter.AddUncheckedHandler(this.AnyRadio, new RoutedEventHandler(OnMatchAllChanged), 879, 845);
+			FileData.SubscribeSelectionChanged(CategoryFilterListBox, new SelectionChangedEventHandler(OnFilterListChanged), 348, 367);
+			FileData.SubscribeSelectionChanged(StatusListBox, new SelectionChangedEventHandler(OnFilterListChanged), 494, 477);
+			FileData.SubscribeSelectionChanged(TimingListBox, new SelectionChangedEventHandler(OnFilterListChanged), 636, 591);
+			TrackerData.AddCheckedHandler(this.MatchAllRadio, new RoutedEventHandler(OnMatchAllChanged), 762, 665);
+			NullableBoolToIntConverter.AddUncheckedHandler(this.MatchAllRadio, new RoutedEventHandler(OnMatchAllChanged), 879, 845);
 			TrackerData.AddCheckedHandler(this.FilterToggle, new RoutedEventHandler(OnExpandLeftBarChecked), 332, 303);
 			NullableBoolToIntConverter.AddUncheckedHandler(this.FilterToggle, new RoutedEventHandler(OnExpandLeftBarUnchecked), 533, 567);
 			RoverData.AddMouseEnterHandler(this.FilterExpander, new MouseEventHandler(OnExpanderMouseEnter), 1019, 956);
 			RoverData.AddMouseLeaveHandler(this.FilterExpander, new MouseEventHandler(OnExpanderMouseLeave), 797, 817);
 			TrayNotification.AddCollapsedHandler(this.FilterExpander, new RoutedEventHandler(OnExpandLeftBarReset), 530, 632);
 			SearchSiteIconConverter.AddSizeChangedHandler(this.LeftSidebarPanel, new SizeChangedEventHandler(OnLeftBarSizeChanged), 281, 367);
-			RoverWindow.AddExpandedHandler(LabelExpander, new RoutedEventHandler(OnExpandActionChecked), 228, 192);
-			TrayNotification.AddCollapsedHandler(LabelExpander, new RoutedEventHandler(OnExpandActionUnchecked), 182, 220);
-			RoverWindow.AddExpandedHandler(ColorExpander, new RoutedEventHandler(OnExpandCategoryChecked), 323, 359);
-			TrayNotification.AddCollapsedHandler(ColorExpander, new RoutedEventHandler(OnExpandCategoryUnchecked), 223, 181);
+			RoverWindow.AddExpandedHandler(ActionExpander, new RoutedEventHandler(OnExpandActionChecked), 228, 192);
+			TrayNotification.AddCollapsedHandler(ActionExpander, new RoutedEventHandler(OnExpandActionUnchecked), 182, 220);
+			RoverWindow.AddExpandedHandler(CategoryExpander, new RoutedEventHandler(OnExpandCategoryChecked), 323, 359);
+			TrayNotification.AddCollapsedHandler(CategoryExpander, new RoutedEventHandler(OnExpandCategoryUnchecked), 223, 181);
 			StatusExpander.Expanded += new RoutedEventHandler(OnExpandStatusChecked);
 			StatusExpander.Collapsed += new RoutedEventHandler(OnExpandStatusUnchecked);
-			TrackerExpander.Expanded += new RoutedEventHandler(OnExpandTimingChecked);
-			TrackerExpander.Collapsed += new RoutedEventHandler(OnExpandTimingUnchecked);
+			TimingExpander.Expanded += new RoutedEventHandler(OnExpandTimingChecked);
+			TimingExpander.Collapsed += new RoutedEventHandler(OnExpandTimingUnchecked);
 			// The same method also runs once directly at the end of the constructor, so the
 			// initial window state is handled without waiting for a StateChanged event.
-			StateChanged += new EventHandler(OnWindowLoaded);
+			StateChanged += new EventHandler(OnMainWindowStateChanged);
 			((TelraRixApp)Application.Current).model.Rovers.CollectionChanged += new NotifyCollectionChangedEventHandler(OnRoversChanged);
 			((TelraRixApp)Application.Current).model.PropertyChanged += new PropertyChangedEventHandler(OnModelRoversReplaced);
-			((TelraRixApp)Application.Current).events.CollectionChanged += new NotifyCollectionChangedEventHandler(OnRoversChangedAsync);
+			((TelraRixApp)Application.Current).events.CollectionChanged += new NotifyCollectionChangedEventHandler(OnEventsChanged);
 			(Application.Current as TelraRixApp).Activated += new EventHandler(SaveLastTrfActivated);
 			this.SizeChanged += new SizeChangedEventHandler(UpdateLayout);
 			this.AddZoomChanged(new EventHandler(OnLayoutRequested));
@@ -262,19 +262,19 @@ namespace Views
 			// exist at this point get watched; columns added later raise no width notifications.
 			PropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(Microsoft.Windows.Controls.DataGridColumn.ActualWidthProperty, typeof(Microsoft.Windows.Controls.DataGridColumn));
 
-			// Every width change of a rover-grid column calls OnLoaded.
+			// Every width change of a rover-grid column calls OnRoverColumnWidthChanged.
 			foreach (Microsoft.Windows.Controls.DataGridColumn column in RoversDataGrid.Columns)
-				descriptor.AddValueChanged(column, new EventHandler(OnLoaded));
+				descriptor.AddValueChanged(column, new EventHandler(OnRoverColumnWidthChanged));
 
-			// Every width change of a torrent-grid column calls OnWindowStateChanged. A single
+			// Every width change of a torrent-grid column calls OnTorrentColumnWidthChanged. A single
 			// drag can raise many of these calls.
 			foreach (Microsoft.Windows.Controls.DataGridColumn column in TorrentGrid.Columns)
-				descriptor.AddValueChanged(column, new EventHandler(OnWindowStateChanged));
+				descriptor.AddValueChanged(column, new EventHandler(OnTorrentColumnWidthChanged));
 
 			AppActions.ReportShutdown(TrackerData.DecodeString6(2142989923));
 			// Called directly with null arguments. Any handler reached this way must accept a null
 			// sender and null event args.
-			OnWindowLoaded(null, null);
+			OnMainWindowStateChanged(null, null);
 			AppActions.ReportShutdown(TrackerData.DecryptString2(1140769306));
 		}
 
@@ -285,7 +285,7 @@ namespace Views
 			DetailsWindow.SetHandled(e, true, 911, 1015);
 		}
 
-		private void OnSearchBoxMouseUp(object sender, MouseButtonEventArgs e)
+		private void OnRoverGridPreviewRightClick(object sender, MouseButtonEventArgs e)
 		{
 			// Same handling for the rover data grid's preview right-click.
 			DetailsWindow.SetHandled(e, true, 914, 1002);
@@ -303,7 +303,7 @@ namespace Views
 			RoverSearch.SetFilterBrush(WaitingFilter, new SolidColorBrush(DateTimeToStringConverter2.ParseColor(TelraRix.Properties.Settings.Default.ColorWaiting, 850, 771)), 848, 849);
 			RoverSearch.SetFilterBrush(NewFilter, new SolidColorBrush(DateTimeToStringConverter2.ParseColor(TelraRix.Properties.Settings.Default.ColorNew, 671, 718)), 709, 708);
 			RoverSearch.SetFilterBrush(CurrentFilter, new SolidColorBrush(DateTimeToStringConverter2.ParseColor(TelraRix.Properties.Settings.Default.ColorCurrent, 747, 698)), 303, 302);
-			RoverSearch.SetFilterBrush(SelectedFilter, new SolidColorBrush(DateTimeToStringConverter2.ParseColor(TelraRix.Properties.Settings.Default.ColorLate, 414, 463)), 751, 750);
+			RoverSearch.SetFilterBrush(LateFilter, new SolidColorBrush(DateTimeToStringConverter2.ParseColor(TelraRix.Properties.Settings.Default.ColorLate, 414, 463)), 751, 750);
 			RoverSearch.SetFilterBrush(VeryLateFilter, new SolidColorBrush(DateTimeToStringConverter2.ParseColor(TelraRix.Properties.Settings.Default.ColorVeryLate, 532, 581)), 293, 292);
 
 			// A null rover collection and an empty one are both skipped.
@@ -345,7 +345,7 @@ namespace Views
 		/// Runs on torrent-grid column width changes and once from the constructor. It does nothing
 		/// unless the app is in auto-start mode.
 		/// </summary>
-		private void OnWindowStateChanged(object sender, EventArgs e)
+		private void OnTorrentColumnWidthChanged(object sender, EventArgs e)
 		{
 			if (!((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(854, 840)).IsAutoStart)
 				return;
@@ -353,45 +353,45 @@ namespace Views
 			// The constructor call passes a null sender, so it only sets the flag. A real width
 			// change attaches the mouse-up handler only while the flag is false, so at most one
 			// handler is armed.
-			if (sender != null && !this.isLoaded)
-				NullableBoolToIntConverter.AttachPreviewMouseUpHandler(this, new MouseButtonEventHandler(OnTrayPointerUp), 74, 94);
+			if (sender != null && !this.isTorrentColumnSavePending)
+				NullableBoolToIntConverter.AttachPreviewMouseUpHandler(this, new MouseButtonEventHandler(OnTorrentColumnResizeMouseUp), 74, 94);
 
 			// The flag is set even when no handler was attached, so later width changes attach
-			// nothing until OnTrayPointerUp clears it.
-			this.isLoaded = true;
+			// nothing until OnTorrentColumnResizeMouseUp clears it.
+			this.isTorrentColumnSavePending = true;
 		}
 
 		/// <summary>
 		/// One-shot handler: it saves column settings once the mouse is released after a resize,
 		/// instead of on every width step.
 		/// </summary>
-		private void OnTrayPointerUp(object sender, MouseButtonEventArgs e)
+		private void OnTorrentColumnResizeMouseUp(object sender, MouseButtonEventArgs e)
 		{
 			// Stray mouse-ups that arrive after the flag has been cleared are ignored.
-			if (!this.isLoaded)
+			if (!this.isTorrentColumnSavePending)
 				return;
 
 			// The flag is cleared before detaching, so the next width change can arm the handler
 			// again.
-			this.isLoaded = false;
-			SearchEngineInfo.DetachMouseUpHandler(this, new MouseButtonEventHandler(OnTrayPointerUp), 780, 866);
+			this.isTorrentColumnSavePending = false;
+			SearchEngineInfo.DetachMouseUpHandler(this, new MouseButtonEventHandler(OnTorrentColumnResizeMouseUp), 780, 866);
 			// isLoading is true and isFinalPass is false here. A header drag passes the opposite
 			// pair.
-			ScheduleViewUpdate(true, false);
+			ScheduleTorrentColumnSave(true, false);
 		}
 
 		private void OnColumnDragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			// Column reordering saves as the final pass. The width path above saves as the loading
 			// pass.
-			ScheduleViewUpdate(false, true);
+			ScheduleTorrentColumnSave(false, true);
 		}
 
 		/// <summary>
 		/// Queues a column-settings save on the application dispatcher instead of running it
 		/// inline.
 		/// </summary>
-		private void ScheduleViewUpdate(bool isLoading, bool isFinalPass)
+		private void ScheduleTorrentColumnSave(bool isLoading, bool isFinalPass)
 		{
 			// The state object is built before the guard checks. When a check fails, it is simply
 			// discarded.

@@ -13,7 +13,7 @@ namespace Views
 	public partial class MainWindow2 : MainWindow5
 	{
 
-		private void OpenTorrentFileExecuted(object sender, ExecutedRoutedEventArgs e)
+		private void OpenRoverFileExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
 			var dialog = new VistaOpenFileDialog();
 			dialog.Filter = TrackerData.DecodeString6(2142990208);
@@ -78,7 +78,7 @@ namespace Views
 			e.Handled = true;
 		}
 
-		private void AddTorrentFilesExecuted(object sender, ExecutedRoutedEventArgs e)
+		private void ImportRoverFilesExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
 			var context = new DialogContext();
 			context.Owner = this;
@@ -154,11 +154,11 @@ namespace Views
 						}
 					}
 					if (context.Dialog.FileNames.Length > 1)
-						LogText.Text = TrackerData.DecodeString5(30271606);
+						BusyText.Text = TrackerData.DecodeString5(30271606);
 					else
-						LogText.Text = TrackerData.DecodeString4(1906302369);
-					LogGrid.Visibility = Visibility.Visible;
-					LogGrid.Focus();
+						BusyText.Text = TrackerData.DecodeString4(1906302369);
+					BusyGrid.Visibility = Visibility.Visible;
+					BusyGrid.Focus();
 					// Application.Current is checked again before it is used to hide the main
 					// window; if it is null the log panel stays shown and the import never starts.
 					if (Application.Current == null)
@@ -187,14 +187,14 @@ namespace Views
 			e.Handled = true;
 		}
 
-		private void RefreshAllExecuted(object sender, ExecutedRoutedEventArgs e)
+		private void SaveExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
 			// With no active saved-search file the searches are rebuilt from the list instead of
 			// refreshed.
 			if (string.IsNullOrEmpty(((TelraRixApp)Application.Current).GetActiveTrfName()))
-				AddRoversFromList(true, null, null);
+				SaveAllRoversAs(true, null, null);
 			else
-				RefreshRoversInternal(true, true, null, false);
+				SaveRoversToActiveFile(true, true, null, false);
 			e.Handled = true;
 		}
 
@@ -207,9 +207,9 @@ namespace Views
 			e.Handled = true;
 		}
 
-		private void ClearSelectionExecuted(object sender, ExecutedRoutedEventArgs e)
+		private void SaveAsExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
-			AddRoversFromList(true, null, null);
+			SaveAllRoversAs(true, null, null);
 			e.Handled = true;
 		}
 
@@ -223,7 +223,7 @@ namespace Views
 			e.Handled = true;
 		}
 
-		private void OpenServicesWindowExecuted(object sender, ExecutedRoutedEventArgs e)
+		private void OpenFilterWindowExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
 			bool found = false;
 			// Only one filter window is kept open: an existing one is brought forward instead of
@@ -249,11 +249,11 @@ namespace Views
 			e.Handled = true;
 		}
 
-		private void ResetViewExecuted(object sender, ExecutedRoutedEventArgs e)
+		private void ExitExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
 			// Reset view reuses the minimize handler with null arguments, so that handler must
 			// accept null sender and args.
-			OnMinimizeRequested(null, null);
+			OnExitClick(null, null);
 			e.Handled = true;
 		}
 
@@ -292,7 +292,7 @@ namespace Views
 				if (Application.Current == null || Application.Current.MainWindow == null)
 					return;
 				TelraRixApp app = (TelraRixApp)Application.Current;
-				Parent.Owner.LogGrid.Visibility = Visibility.Collapsed;
+				Parent.Owner.BusyGrid.Visibility = Visibility.Collapsed;
 				if (ex != null || rovers == null || rovers.Count < 1)
 				{
 					app.IsMinimized = false;
@@ -307,8 +307,8 @@ namespace Views
 				AppActions.InitializeRovers();
 				app.IsMinimized = false;
 				AppActions.QueueBackgroundUpdate();
-				Parent.Owner.RefreshRovers();
-				Parent.Owner.ProcessRoverAction(rovers[0]);
+				Parent.Owner.SaveRoversInBackground();
+				Parent.Owner.SelectRover(rovers[0]);
 			}
 		}
 	}

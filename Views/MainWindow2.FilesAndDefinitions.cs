@@ -247,7 +247,7 @@ namespace Views
                                                        null, null), true, false, true);
 
                     if (Application.Current != null)
-                        Application.Current.Dispatcher.BeginInvoke(new Action(ShowUpdateNotice), new object[0]);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(ShowDefinitionsSaveFailedNotice), new object[0]);
                 }
                 else
                 {
@@ -323,9 +323,9 @@ namespace Views
                                                TrackerData.DecryptString3(1354512688), null, null, null, null, null,
                                                TrackerData.DecryptString3(1354512695) + path), false, false, true);
 
-            LogText.Text = TrackerData.DecodeString4(1906302379);
-            LogGrid.Visibility = Visibility.Visible;
-            LogGrid.Focus();
+            BusyText.Text = TrackerData.DecodeString4(1906302379);
+            BusyGrid.Visibility = Visibility.Visible;
+            BusyGrid.Focus();
             ((TelraRixApp) Application.Current).IsMinimized = true;
 
             AppActions.OpenTrfFiles(new string[] {path}, new OpenTrfFileDelegate(context.OnTrfFileOpened), -1);
@@ -335,14 +335,14 @@ namespace Views
 
         #region Save File
 
-        public void AddRoversFromList(bool torrentFile, string data, Action callback)
+        public void SaveAllRoversAs(bool torrentFile, string data, Action callback)
         {
             TelraRixApp app = (TelraRixApp) Application.Current;
-            ProcessFile(torrentFile, data, new List<RoverData>(app.model.Rovers), app.GetActiveTrfName(), true,
+            SaveRoversAs(torrentFile, data, new List<RoverData>(app.model.Rovers), app.GetActiveTrfName(), true,
                         callback);
         }
 
-        public void ProcessFile(bool torrentFile, string data, List<RoverData> Rovers, string selectedTracker,
+        public void SaveRoversAs(bool torrentFile, string data, List<RoverData> Rovers, string selectedTracker,
                                 bool sync, Action callback)
         {
             if (Application.Current == null)
@@ -357,7 +357,7 @@ namespace Views
                     AppActions.RemoveOpenItem(selectedTracker);
                     AppActions.AddOpenItem(fileName);
                     ((TelraRixApp) Application.Current).ActivateTrf(fileName);
-                    RunRoverOperation(torrentFile, true, Rovers, fileName, sync, callback, false);
+                    SaveRoversToFile(torrentFile, true, Rovers, fileName, sync, callback, false);
                     return;
                 }
 
@@ -367,7 +367,7 @@ namespace Views
                                              MessageBoxButton.YesNo, MessageBoxResult.Yes, null, null, null, false) ==
                     MessageResult.Yes)
                 {
-                    ProcessFile(torrentFile, data, Rovers, fileName, sync, callback);
+                    SaveRoversAs(torrentFile, data, Rovers, fileName, sync, callback);
                     return;
                 }
 
@@ -378,7 +378,7 @@ namespace Views
 
             if (fileName != selectedTracker)
             {
-                RunRoverOperation(torrentFile, true, Rovers, fileName, sync, callback, false);
+                SaveRoversToFile(torrentFile, true, Rovers, fileName, sync, callback, false);
                 return;
             }
 
@@ -433,7 +433,7 @@ namespace Views
                 if (Application.Current == null || Application.Current.MainWindow == null)
                     return;
                 TelraRixApp app = (TelraRixApp)Application.Current;
-                Owner.LogGrid.Visibility = Visibility.Collapsed;
+                Owner.BusyGrid.Visibility = Visibility.Collapsed;
                 if (ex != null)
                 {
                     Owner.HandleLoadError(Flag, ex, Path);
@@ -446,12 +446,12 @@ namespace Views
                     // stops when the active file's name changes.
                     AppActions.InitializeRovers();
                     app.IsMinimized = false;
-                    // The previously active file leaves the open list, as in ProcessFile.
+                    // The previously active file leaves the open list, as in SaveRoversAs.
                     AppActions.RemoveOpenItem(app.GetActiveTrfName());
                     app.ActivateTrf(Path);
                     AppActions.AddOpenItem(Path);
                     AppActions.QueueBackgroundUpdate();
-                    Owner.LoadRovers();
+                    Owner.SyncListSelectionFromGrid();
                 }
                 app.IsMinimized = false;
                 if (Callback != null)

@@ -29,10 +29,10 @@ namespace Views
         private bool MatchesFilters(TelraRix.RoverData rover)
         {  
             // Check if we have some filter for status
-            if (CategoryListBox.Visibility == Visibility.Visible && CategoryListBox.SelectedItems.Count > 0)
+            if (StatusListBox.Visibility == Visibility.Visible && StatusListBox.SelectedItems.Count > 0)
             {               
                 // We have filter to pass, Now check if the current item pass the test , if yes filter IT
-                foreach (TelraRix.FilterItem t in CategoryListBox.SelectedItems)
+                foreach (TelraRix.FilterItem t in StatusListBox.SelectedItems)
                 {
                     // Any single match in any visible list passes the rover. The lists are OR-ed
                     // together, not combined with AND.
@@ -51,10 +51,10 @@ namespace Views
             }
 
             // Check if we have some filter for timing
-            if (RankListBox.Visibility == Visibility.Visible && RankListBox.SelectedItems.Count > 0)
+            if (TimingListBox.Visibility == Visibility.Visible && TimingListBox.SelectedItems.Count > 0)
             {
                 // We have filter to pass, Now check if the current item pass the test , if yes filter IT
-                foreach (TelraRix.FilterItem t in RankListBox.SelectedItems)
+                foreach (TelraRix.FilterItem t in TimingListBox.SelectedItems)
                 {
                     // The selected text is transformed with SafeReplace before it is compared with
                     // the rover's Timing text. The category comparison below uses the same
@@ -64,10 +64,10 @@ namespace Views
             }
 
             // Check if we have some filter for category
-            if (trackerListBox.Visibility == Visibility.Visible && trackerListBox.SelectedItems.Count > 0)
+            if (CategoryFilterListBox.Visibility == Visibility.Visible && CategoryFilterListBox.SelectedItems.Count > 0)
             {
                 // We have filter to pass, Now check if the current item pass the test , if yes filter IT
-                foreach (TelraRix.FilterItem t in trackerListBox.SelectedItems)
+                foreach (TelraRix.FilterItem t in CategoryFilterListBox.SelectedItems)
                 {
                     if (t.Text.SafeReplace(TelraRix.TrackerData.DecryptString2(1140769486), TelraRix.TrackerData.DecodeString4(1906302218), true) == rover.Category) return true;
                 }
@@ -173,14 +173,14 @@ namespace Views
             TelraRix.TorrentData t = (TelraRix.TorrentData)item;
 
             // If Only Finished Torrents Are Shown
-            if (((ToggleButton)FilesAutoCheckBox).IsChecked == true)
+            if (((ToggleButton)HideBannedCheckBox).IsChecked == true)
             {
                 // This Torrent Is Not Finished
                 if (t.IsFinished == false) return false;
             }
 
             // If Finished Torrents Are Forbidden
-            if (((ToggleButton)FilesCheckBox).IsChecked == true)
+            if (((ToggleButton)HideFinishedCheckBox).IsChecked == true)
             {
 
                 // This Torrent Is Finished
@@ -316,7 +316,7 @@ namespace Views
 
             // Repairing Disabled CollectionView For WPF Grid
             if (Application.Current != null)
-                Application.Current.Dispatcher.BeginInvoke(new Action(ActivateMainWindow), DispatcherPriority.Loaded);
+                Application.Current.Dispatcher.BeginInvoke(new Action(ReapplyRoverSorts), DispatcherPriority.Loaded);
         }
     }
 }

@@ -129,30 +129,30 @@ namespace Views
 
             // Assign to filters.
             (RoverListBox.Items[0] as FilterItem).Count = counter_filter_all;
-            (CategoryListBox.Items[0] as FilterItem).Count = counter_filter_status_started;
-            (CategoryListBox.Items[1] as FilterItem).Count = counter_filter_status_other;
+            (StatusListBox.Items[0] as FilterItem).Count = counter_filter_status_started;
+            (StatusListBox.Items[1] as FilterItem).Count = counter_filter_status_other;
             (ActionList.Items[0] as FilterItem).Count = counter_filter_action_download;
             (ActionList.Items[1] as FilterItem).Count = counter_filter_action_alert;
             (ActionList.Items[2] as FilterItem).Count = counter_filter_action_none;
-            (RankListBox.Items[0] as FilterItem).Count = counter_filter_search_finished;
-            (RankListBox.Items[1] as FilterItem).Count = counter_filter_search_waiting;
-            (RankListBox.Items[2] as FilterItem).Count = counter_filter_search_new;
-            (RankListBox.Items[3] as FilterItem).Count = counter_filter_search_current;
-            (RankListBox.Items[4] as FilterItem).Count = counter_filter_search_late;
-            (RankListBox.Items[5] as FilterItem).Count = counter_filter_search_other;
-            (trackerListBox.Items[0] as FilterItem).Count = counter_filter_tracker_0;
-            (trackerListBox.Items[1] as FilterItem).Count = counter_filter_tracker_1;
-            (trackerListBox.Items[2] as FilterItem).Count = counter_filter_tracker_2;
-            (trackerListBox.Items[3] as FilterItem).Count = counter_filter_tracker_3;
-            (trackerListBox.Items[4] as FilterItem).Count = counter_filter_tracker_4;
-            (trackerListBox.Items[5] as FilterItem).Count = counter_filter_tracker_5;
-            (trackerListBox.Items[6] as FilterItem).Count = counter_filter_tracker_6;
-            (trackerListBox.Items[7] as FilterItem).Count = counter_filter_tracker_7;
-            (trackerListBox.Items[8] as FilterItem).Count = counter_filter_tracker_8;
-            (trackerListBox.Items[9] as FilterItem).Count = counter_filter_tracker_9;
-            (trackerListBox.Items[10] as FilterItem).Count = counter_filter_tracker_10;
-            (trackerListBox.Items[11] as FilterItem).Count = counter_filter_tracker_11;
-            (trackerListBox.Items[12] as FilterItem).Count = counter_filter_tracker_12;
+            (TimingListBox.Items[0] as FilterItem).Count = counter_filter_search_finished;
+            (TimingListBox.Items[1] as FilterItem).Count = counter_filter_search_waiting;
+            (TimingListBox.Items[2] as FilterItem).Count = counter_filter_search_new;
+            (TimingListBox.Items[3] as FilterItem).Count = counter_filter_search_current;
+            (TimingListBox.Items[4] as FilterItem).Count = counter_filter_search_late;
+            (TimingListBox.Items[5] as FilterItem).Count = counter_filter_search_other;
+            (CategoryFilterListBox.Items[0] as FilterItem).Count = counter_filter_tracker_0;
+            (CategoryFilterListBox.Items[1] as FilterItem).Count = counter_filter_tracker_1;
+            (CategoryFilterListBox.Items[2] as FilterItem).Count = counter_filter_tracker_2;
+            (CategoryFilterListBox.Items[3] as FilterItem).Count = counter_filter_tracker_3;
+            (CategoryFilterListBox.Items[4] as FilterItem).Count = counter_filter_tracker_4;
+            (CategoryFilterListBox.Items[5] as FilterItem).Count = counter_filter_tracker_5;
+            (CategoryFilterListBox.Items[6] as FilterItem).Count = counter_filter_tracker_6;
+            (CategoryFilterListBox.Items[7] as FilterItem).Count = counter_filter_tracker_7;
+            (CategoryFilterListBox.Items[8] as FilterItem).Count = counter_filter_tracker_8;
+            (CategoryFilterListBox.Items[9] as FilterItem).Count = counter_filter_tracker_9;
+            (CategoryFilterListBox.Items[10] as FilterItem).Count = counter_filter_tracker_10;
+            (CategoryFilterListBox.Items[11] as FilterItem).Count = counter_filter_tracker_11;
+            (CategoryFilterListBox.Items[12] as FilterItem).Count = counter_filter_tracker_12;
 
             // Filters are applied after the counts are written, so the grid is refreshed whenever
             // the sidebar counts are.
@@ -162,13 +162,13 @@ namespace Views
         /// <summary>
         /// Select the given rover in the grid.
         /// </summary>
-        public void ProcessRoverAction(RoverData rover)
+        public void SelectRover(RoverData rover)
         {
             // With several rows selected, the list is reloaded and the given rover is not selected
             // or scrolled to.
             if (RoversDataGrid.SelectedItems.Count > 1)
             {
-                LoadRovers();
+                SyncListSelectionFromGrid();
                 return;
             }
 
@@ -201,8 +201,8 @@ namespace Views
             }
 
             // This reload runs after the selection has been made.
-            if (SettingsMenuItem3.IsChecked)
-                LoadRovers();
+            if (TorrentsViewMenuItem.IsChecked)
+                SyncListSelectionFromGrid();
 
             if (Application.Current == null)
                 return;

@@ -21,8 +21,8 @@ namespace Views
 				MessageWindow.ShowDialog( null, TrackerData.DecryptString3( 1354512650 ), TrackerData.DecodeString3( 361327473 ), MessageBoxImage.Information, null, null, null, null, null, false );
 
 			AppActions.ReportShutdown( TrackerData.DecryptString4( 481311800 ) );
-			LogGrid.Visibility = Visibility.Visible;
-			LogGrid.Focus();
+			BusyGrid.Visibility = Visibility.Visible;
+			BusyGrid.Focus();
 
 			// The browser probe runs only while no browser is stored. Saving right after it keeps
 			// the probe from running again on the next start.
@@ -132,13 +132,13 @@ namespace Views
 				FilterToggle.IsChecked = true;
 			}
 			if ( Settings.Default.ExpandAction )
-				LabelExpander.IsExpanded = true;
+				ActionExpander.IsExpanded = true;
 			if ( Settings.Default.ExpandCategory )
-				ColorExpander.IsExpanded = true;
+				CategoryExpander.IsExpanded = true;
 			if ( Settings.Default.ExpandStatus )
 				StatusExpander.IsExpanded = true;
 			if ( Settings.Default.ExpandTiming )
-				TrackerExpander.IsExpanded = true;
+				TimingExpander.IsExpanded = true;
 
 			ApplyToolbarVisibility();
 			// On first run the optional panels start collapsed. Later runs show them.
@@ -155,12 +155,12 @@ namespace Views
 			CategoryComboBox.ItemsSource = AppActions.ExcludedWords;
 			CategoryComboBox.SelectedItem = Settings.Default.QuickSearchLabel;
 
-			// MatchAllFilters true checks AnyRadio and false checks SortRadioButton. The radios
+			// MatchAllFilters true checks MatchAllRadio and false checks MatchAnyRadio. The radios
 			// carry this meaning regardless of their names.
 			if ( Settings.Default.MatchAllFilters )
-				AnyRadio.IsChecked = true;
+				MatchAllRadio.IsChecked = true;
 			else
-				SortRadioButton.IsChecked = true;
+				MatchAnyRadio.IsChecked = true;
 
 			UpdateSelectionModes();
 			AppActions.BuildJumpList();
@@ -168,8 +168,8 @@ namespace Views
 			// they must not depend on sender or args.
 			OnSearchSourceSelected( null, null );
 			OnResultsPerPageChanged( null, null );
-			FilesAutoCheckBox.IsChecked = Settings.Default.HideBannedTorrents;
-			FilesCheckBox.IsChecked = Settings.Default.HideFinishedTorrents;
+			HideBannedCheckBox.IsChecked = Settings.Default.HideBannedTorrents;
+			HideFinishedCheckBox.IsChecked = Settings.Default.HideFinishedTorrents;
 			ApplyFilter();
 			AppActions.ReportShutdown( TrackerData.DecryptString2( 1140769760 ) );
 
@@ -345,9 +345,9 @@ namespace Views
 			// Settings are saved once all restore steps above have run.
 			AppActions.SaveSettings();
 			AppActions.ReportShutdown( TrackerData.DecodeString3( 361327226 ) );
-			// Connecting is the last step, after the window state is in place. LogFailure receives
+			// Connecting is the last step, after the window state is in place. OnStartupConnectCompleted receives
 			// the connection result callback.
-			Services.Connect( true, false, false, new ConnectCallback( LogFailure ) );
+			Services.Connect( true, false, false, new ConnectCallback( OnStartupConnectCompleted ) );
 		}
 	}
 }

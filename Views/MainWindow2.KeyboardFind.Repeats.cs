@@ -27,7 +27,7 @@ namespace Views
                 // Selection is set before processing so the list shows the rover being acted on,
                 // and the poll timer starts only after processing.
                 Context.ListView.SelectedItem = Rover;
-                Context.Owner.ProcessRoverAction(Rover);
+                Context.Owner.SelectRover(Rover);
                 Context.Owner.StartPollTimer();
             }
         }
@@ -42,7 +42,7 @@ namespace Views
                 if (Application.Current == null || Application.Current.MainWindow == null) return;
 
                 Context.ListView.SelectedItem = Rover;
-                Context.Owner.ProcessRoverAction(Rover);
+                Context.Owner.SelectRover(Rover);
                 Context.Owner.StartPollTimer();
             }
         }

@@ -14,14 +14,14 @@ namespace Views
 {
     public partial class MainWindow2 : MainWindow5, System.Windows.Markup.IComponentConnector
     {
-        private void OnListKeyDown(object sender, KeyEventArgs e)
+        private void OnFindTextKeyUp(object sender, KeyEventArgs e)
         {
             Selector selector;
-            if (SettingsMenuItem3.IsChecked)
+            if (TorrentsViewMenuItem.IsChecked)
             {
                 selector = RoverListBox2;
             }
-            else if (FileMenuItem.IsChecked)
+            else if (SearchViewMenuItem.IsChecked)
             {
                 selector = RoversDataGrid;
             }
@@ -40,19 +40,19 @@ namespace Views
             {
                 // Escape puts the selection back to the index stored when navigation began. If
                 // neither menu item is checked, selector is null here.
-                selector.SelectedIndex = retryCount;
-                OnPollTimerElapsed(null, null);
+                selector.SelectedIndex = findStartIndex;
+                OnFindTimerElapsed(null, null);
             }
         }
 
-        private void OnPollTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
+        private void OnFindTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             if (Application.Current == null)
             {
                 return;
             }
 
-            Application.Current.Dispatcher.Invoke(new Action(ResetPanelState), DispatcherPriority.Background);
+            Application.Current.Dispatcher.Invoke(new Action(CloseFindBox), DispatcherPriority.Background);
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace Views
                 return;
             if (!((e.Key >= Key.A && e.Key <= Key.Z) || (e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)))
                 return;
-            OverlayBorder.Visibility = Visibility.Visible;
-            SearchTextBox3.Focus();
+            FindBorder.Visibility = Visibility.Visible;
+            FindTextBox.Focus();
             RestartFindTimer();
         }
 
@@ -76,16 +76,16 @@ namespace Views
         /// </summary>
         private void OnSearchTextChanged2(object sender, TextChangedEventArgs e)
         {
-            if (OverlayBorder.Visibility != Visibility.Visible || string.IsNullOrEmpty(SearchTextBox3.Text))
+            if (FindBorder.Visibility != Visibility.Visible || string.IsNullOrEmpty(FindTextBox.Text))
                 return;
             RestartFindTimer();
-            NavigateToRover(SettingsMenuItem3.IsChecked ? (Selector)RoverListBox2 : RoversDataGrid, true);
+            NavigateToRover(TorrentsViewMenuItem.IsChecked ? (Selector)RoverListBox2 : RoversDataGrid, true);
         }
 
         private void RestartFindTimer()
         {
-            retryTimer.Stop();
-            retryTimer.Start();
+            findTimer.Stop();
+            findTimer.Start();
         }
 
         private void NavigateToRover(Selector listView, bool useDispatcher)
@@ -97,17 +97,17 @@ namespace Views
 
             // A value of -1 means no start position has been taken yet, so the current selection
             // is used. When nothing is selected either, the next check throws.
-            if (retryCount == -1)
+            if (findStartIndex == -1)
             {
-                retryCount = listView.SelectedIndex;
+                findStartIndex = listView.SelectedIndex;
             }
 
-            if (retryCount == -1)
+            if (findStartIndex == -1)
             {
                 throw new Exception(TrackerData.DecryptString(747579502));
             }
 
-            if (OverlayBorder.Visibility != Visibility.Visible)
+            if (FindBorder.Visibility != Visibility.Visible)
             {
                 return;
             }
@@ -118,19 +118,19 @@ namespace Views
             for (int i = 0; i < listView.Items.Count; i++)
             {
                 int count = listView.Items.Count;
-                // Wraps the scan so it starts just after retryCount and cycles back to the top.
-                // Example: count 5, retryCount 3 gives indexes 4, 0, 1, 2, 3, so the current item
+                // Wraps the scan so it starts just after findStartIndex and cycles back to the top.
+                // Example: count 5, findStartIndex 3 gives indexes 4, 0, 1, 2, 3, so the current item
                 // is checked last.
-                int index = retryCount + i + 1 < count ? retryCount + i + 1 : retryCount + i + 1 - count;
+                int index = findStartIndex + i + 1 < count ? findStartIndex + i + 1 : findStartIndex + i + 1 - count;
                 RoverData rover = (RoverData)listView.Items[index];
 
-                if (StringExtension.SafeToLower(rover.Search) == StringExtension.SafeToLower(SearchTextBox3.Text))
+                if (StringExtension.SafeToLower(rover.Search) == StringExtension.SafeToLower(FindTextBox.Text))
                 {
                     if (!useDispatcher)
                     {
                         listView.SelectedItem = rover;
-                        ProcessRoverAction(rover);
-                        OnPollTimerElapsed(null, null);
+                        SelectRover(rover);
+                        OnFindTimerElapsed(null, null);
                         return;
                     }
 
@@ -145,8 +145,8 @@ namespace Views
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         listView.SelectedItem = rover;
-                        ProcessRoverAction(rover);
-                        OnPollTimerElapsed(null, null);
+                        SelectRover(rover);
+                        OnFindTimerElapsed(null, null);
                     }), DispatcherPriority.Background);
                     return;
                 }
@@ -155,10 +155,10 @@ namespace Views
             for (int i = 0; i < listView.Items.Count; i++)
             {
                 int count = listView.Items.Count;
-                int index = retryCount + i + 1 < count ? retryCount + i + 1 : retryCount + i + 1 - count;
+                int index = findStartIndex + i + 1 < count ? findStartIndex + i + 1 : findStartIndex + i + 1 - count;
                 RoverData rover = (RoverData)listView.Items[index];
 
-                if (StringExtension.SafeStartsWith(StringExtension.SafeToLower(rover.Search), StringExtension.SafeToLower(SearchTextBox3.Text)))
+                if (StringExtension.SafeStartsWith(StringExtension.SafeToLower(rover.Search), StringExtension.SafeToLower(FindTextBox.Text)))
                 {
                     if (useDispatcher)
                     {
@@ -167,16 +167,16 @@ namespace Views
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 listView.SelectedItem = rover;
-                                ProcessRoverAction(rover);
-                                OnPollTimerElapsed(null, null);
+                                SelectRover(rover);
+                                OnFindTimerElapsed(null, null);
                             }), DispatcherPriority.Background);
                         }
                         return;
                     }
 
                     listView.SelectedItem = rover;
-                    ProcessRoverAction(rover);
-                    OnPollTimerElapsed(null, null);
+                    SelectRover(rover);
+                    OnFindTimerElapsed(null, null);
                     return;
                 }
             }
@@ -265,7 +265,7 @@ namespace Views
             OnRoversChanged(rovers, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
-        private void OnRoversChangedAsync(object sender, NotifyCollectionChangedEventArgs e)
+        private void OnEventsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (Application.Current == null)
             {
@@ -277,10 +277,10 @@ namespace Views
 
         public void Reload()
         {
-            OnWindowLoaded(null, null);
+            OnMainWindowStateChanged(null, null);
         }
 
-        private void OnWindowLoaded(object sender, EventArgs e)
+        private void OnMainWindowStateChanged(object sender, EventArgs e)
         {
             TelraRixApp app = (TelraRixApp)Application.Current;
 
@@ -299,7 +299,7 @@ namespace Views
             app.GetTaskbarIcon().TrayLeftMouseUp += new RoutedEventHandler(OnTrayIconSingleClick);
             app.GetTaskbarIcon().TrayRightMouseUp += new RoutedEventHandler(OnShowContextMenu);
             app.GetTaskbarIcon().TrayMouseDoubleClick += new RoutedEventHandler(OnShowWindowClick);
-            UpdateWindowState();
+            UpdateTitleAndTrayTooltip();
             app.GetTaskbarIcon().TrayBalloonTipClicked += new RoutedEventHandler(OnOpenWindowClick);
 
             bool minimized = WindowState == WindowState.Minimized;
@@ -309,7 +309,7 @@ namespace Views
 
             if (minimized)
             {
-                Action callback = new Action(RestoreOpenWindows);
+                Action callback = new Action(MinimizeAllWindows);
                 // The callback runs inline on the UI thread and is queued from any other thread.
                 if (app.Dispatcher.CheckAccess())
                 {

@@ -149,14 +149,14 @@ namespace Views
                 if (Error != null)
                 {
                     AppActions.RunWithDispatcher(true);
-                    Owner.RefreshStatusAsync(false, false);
+                    Owner.StartShutdownFlow(false, false);
                     return;
                 }
 
                 // Definitions are loaded once without a callback and then again with HandleError,
                 // so a failure in the second load is routed back through this handler.
                 Owner.LoadDefinitions();
-                Owner.LogText.Text = TrackerData.DecryptString4(481312214);
+                Owner.BusyText.Text = TrackerData.DecryptString4(481312214);
                 Owner.LoadDefinitions(new QuickDelegate(HandleError));
             }
 

@@ -10,41 +10,41 @@ namespace Views
 {
     public partial class MainWindow2 : MainWindow5
     {
-        private void OnLoaded(object sender, EventArgs e)
+        private void OnRoverColumnWidthChanged(object sender, EventArgs e)
         {
             if (!((TelraRixApp)Application.Current).IsAutoStart)
                 return;
 
             // A null sender or a pending refresh skips attaching, so at most one mouse-up handler
             // is waiting at a time.
-            if (sender != null && !isRefreshing)
+            if (sender != null && !isRoverColumnSavePending)
             {
-                NullableBoolToIntConverter.AttachPreviewMouseUpHandler(this, new MouseButtonEventHandler(OnMouseButtonClick), 961, 981);
+                NullableBoolToIntConverter.AttachPreviewMouseUpHandler(this, new MouseButtonEventHandler(OnRoverColumnResizeMouseUp), 961, 981);
             }
 
-            isRefreshing = true;
+            isRoverColumnSavePending = true;
         }
 
-        private void OnMouseButtonClick(object sender, MouseButtonEventArgs e)
+        private void OnRoverColumnResizeMouseUp(object sender, MouseButtonEventArgs e)
         {
             // Acts once per auto-start load: the flag is cleared and the handler detached before
             // the refresh is queued, so later mouse releases do nothing.
-            if (!isRefreshing)
+            if (!isRoverColumnSavePending)
                 return;
 
-            isRefreshing = false;
-            // Detaching needs the same handler target and method as the one attached in OnLoaded;
+            isRoverColumnSavePending = false;
+            // Detaching needs the same handler target and method as the one attached in OnRoverColumnWidthChanged;
             // a new delegate built from the same method on this window matches it.
-            SearchEngineInfo.DetachMouseUpHandler(this, new MouseButtonEventHandler(OnMouseButtonClick), 327, 297);
-            ScheduleRefresh(true, false);
+            SearchEngineInfo.DetachMouseUpHandler(this, new MouseButtonEventHandler(OnRoverColumnResizeMouseUp), 327, 297);
+            ScheduleRoverColumnSave(true, false);
         }
 
         private void OnDragCompleted(object sender, DragCompletedEventArgs e)
         {
-            ScheduleRefresh(false, true);
+            ScheduleRoverColumnSave(false, true);
         }
 
-        private void ScheduleRefresh(bool initialized, bool cancelled)
+        private void ScheduleRoverColumnSave(bool initialized, bool cancelled)
         {
             ColumnLoadState state = new ColumnLoadState();
             state.IsInitialized = initialized;
@@ -147,7 +147,7 @@ namespace Views
             (Resources[TrackerData.DecryptString(747579501)] as RoutedUICommand).InputGestures.Add(new KeyGesture(Key.F8));
         }
 
-        public void LoadRovers()
+        public void SyncListSelectionFromGrid()
         {
             if (Application.Current == null)
                 return;
@@ -195,7 +195,7 @@ namespace Views
             if (ScalingHost.HasFocus(CategoryComboBox, 931, 969))
                 return;
 
-            if (ClearButton.IsFocused)
+            if (QuickAddButton.IsFocused)
                 return;
 
             if (focused != null && focused == TorrentGrid)
@@ -207,7 +207,7 @@ namespace Views
             Application.Current.Dispatcher.BeginInvoke(new Action(SelectRoverRow));
         }
 
-        private void SetTrayMenuTexts(object sender, RoutedEventArgs e)
+        private void OnRoverListGotFocus(object sender, RoutedEventArgs e)
         {
             SettingsMenuItem2.InputGestureText = TrackerData.DecodeString4(1906302340);
             RefreshMenuItem.InputGestureText = string.Empty;

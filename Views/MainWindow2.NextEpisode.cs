@@ -145,7 +145,7 @@ namespace Views
             // saving on torrent is off.
             if (added && TelraRix.Properties.Settings.Default.SaveOnSearch && TelraRix.Properties.Settings.Default.SaveOnTorrent == false)
             {
-                RefreshRovers();
+                SaveRoversInBackground();
             }
         }
     }

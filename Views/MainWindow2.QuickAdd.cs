@@ -218,16 +218,16 @@ namespace Views
             UpdateFilterCounts();
 
             // The last typed term becomes the selected rover and is the one passed to
-            // ProcessRoverAction.
+            // SelectRover.
             RoversDataGrid.SelectedItem = rovers[rovers.Count - 1];
-            ProcessRoverAction(rovers[rovers.Count - 1]);
+            SelectRover(rovers[rovers.Count - 1]);
 
             // Rovers are refreshed only when saving on rover or search is enabled and saving on
             // torrent is not.
             if ((TelraRix.Properties.Settings.Default.SaveOnRover || TelraRix.Properties.Settings.Default.SaveOnSearch)
                 && !TelraRix.Properties.Settings.Default.SaveOnTorrent)
             {
-                RefreshRovers();
+                SaveRoversInBackground();
             }
         }
 
@@ -237,13 +237,13 @@ namespace Views
         public void UpdateSelectionModes()
         {
             //If this checkbox is checked, then our listboxes are in single selection mode
-            if (AnyRadio.IsChecked == true)
+            if (MatchAllRadio.IsChecked == true)
             {
                 // With the Any option checked, each filter list allows a single selection.
                 ActionList.SelectionMode = SelectionMode.Single;
-                trackerListBox.SelectionMode = SelectionMode.Single;
-                CategoryListBox.SelectionMode = SelectionMode.Single;
-                RankListBox.SelectionMode = SelectionMode.Single;
+                CategoryFilterListBox.SelectionMode = SelectionMode.Single;
+                StatusListBox.SelectionMode = SelectionMode.Single;
+                TimingListBox.SelectionMode = SelectionMode.Single;
             }
             else
             {
@@ -252,17 +252,17 @@ namespace Views
                 {
                     // Multiple mode toggles items with a plain click, without Ctrl or Shift.
                     ActionList.SelectionMode = SelectionMode.Multiple;
-                    trackerListBox.SelectionMode = SelectionMode.Multiple;
-                    CategoryListBox.SelectionMode = SelectionMode.Multiple;
-                    RankListBox.SelectionMode = SelectionMode.Multiple;
+                    CategoryFilterListBox.SelectionMode = SelectionMode.Multiple;
+                    StatusListBox.SelectionMode = SelectionMode.Multiple;
+                    TimingListBox.SelectionMode = SelectionMode.Multiple;
                 }
                 else
                 {
                     // Extended mode needs Ctrl or Shift to select more than one item.
                     ActionList.SelectionMode = SelectionMode.Extended;
-                    trackerListBox.SelectionMode = SelectionMode.Extended;
-                    CategoryListBox.SelectionMode = SelectionMode.Extended;
-                    RankListBox.SelectionMode = SelectionMode.Extended;
+                    CategoryFilterListBox.SelectionMode = SelectionMode.Extended;
+                    StatusListBox.SelectionMode = SelectionMode.Extended;
+                    TimingListBox.SelectionMode = SelectionMode.Extended;
                 }
             }
 

@@ -135,7 +135,7 @@ namespace Views
             e.Handled = true;
         }
 
-        private void OnCopyGuidsExecuted(object sender, ExecutedRoutedEventArgs e)
+        private void OnEditSelectedRoversExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             StringBuilder builder = new StringBuilder();
             List<RoverData> list = new List<RoverData>();
@@ -210,7 +210,7 @@ namespace Views
         /// Passes null sender and args to DeleteRover, and only when at least one rover is
         /// selected.
         /// </summary>
-        public void UpdateSelectionState()
+        public void DeleteSelectedRovers()
         {
             if (RoversDataGrid != null && RoversDataGrid.SelectedItems.Count >= 1)
             {

@@ -15,7 +15,7 @@ namespace Views
         /// that gives up or reroutes either calls callback itself or passes it on, so callers can
         /// expect exactly one callback, except when Application.Current is null.
         /// </summary>
-        public void RunRoverOperation(bool useWorkerPool, bool directUserAction, List<RoverData> rovers, string filePath,
+        public void SaveRoversToFile(bool useWorkerPool, bool directUserAction, List<RoverData> rovers, string filePath,
             bool savingCurrentTrf, Action callback, bool keepExistingFile = false)
         {
             // With no running application nothing happens, and callback is not invoked either.
@@ -40,7 +40,7 @@ namespace Views
             if (rovers != null && rovers.Count > 0)
             {
                 // With no target path, a direct call made without the worker pool asks the user
-                // before handing off to ProcessFile. Any other caller retries against the active
+                // before handing off to SaveRoversAs. Any other caller retries against the active
                 // file name after StartClient.
                 if (string.IsNullOrEmpty(filePath))
                 {
@@ -51,7 +51,7 @@ namespace Views
                                 MessageBoxButton.YesNo, MessageBoxResult.Yes, null, null, null, false) ==
                             MessageResult.Yes)
                         {
-                            ProcessFile(useWorkerPool, null, rovers, filePath, savingCurrentTrf, callback);
+                            SaveRoversAs(useWorkerPool, null, rovers, filePath, savingCurrentTrf, callback);
                             return;
                         }
 
@@ -62,13 +62,13 @@ namespace Views
                     AppActions.StartClient();
                     // This recursion uses the same flags with a new path. keepExistingFile is not
                     // passed, so it falls back to false.
-                    RunRoverOperation(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
+                    SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
                         savingCurrentTrf, callback);
                     return;
                 }
 
                 // An empty resolved folder is logged. The user-driven path then goes to
-                // ProcessFile with a null path, and the background path retries with the active
+                // SaveRoversAs with a null path, and the background path retries with the active
                 // file.
                 var folder = AppActions.ResolveFolderPath(filePath);
                 if (string.IsNullOrEmpty(folder))
@@ -78,12 +78,12 @@ namespace Views
                         null, null, null, null, null, null, null), true, false, true);
                     if (directUserAction)
                     {
-                        ProcessFile(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
+                        SaveRoversAs(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
                         return;
                     }
 
                     AppActions.StartClient();
-                    RunRoverOperation(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
+                    SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
                         savingCurrentTrf, callback);
                     return;
                 }
@@ -110,13 +110,13 @@ namespace Views
                                 return;
                             }
 
-                            RunRoverOperation(useWorkerPool, directUserAction, rovers, activePath,
+                            SaveRoversToFile(useWorkerPool, directUserAction, rovers, activePath,
                                 savingCurrentTrf, callback);
                             return;
                         }
 
                         // The message depends on how ParsePathLocation classified the root. An
-                        // Unknown location shows no dialog but still falls through to ProcessFile.
+                        // Unknown location shows no dialog but still falls through to SaveRoversAs.
                         if (location == LocationTypes.UncPath)
                             MessageWindow.ShowDialog(this,
                                 TrackerData.DecryptString(747579514) + root + TrackerData.DecodeString6(2142989947),
@@ -132,7 +132,7 @@ namespace Views
                                 TrackerData.DecryptString4(481311794), MessageBoxImage.Information,
                                 null, null, null, null, null, false);
 
-                        ProcessFile(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
+                        SaveRoversAs(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
                         return;
                     }
 
@@ -149,11 +149,11 @@ namespace Views
                             null, null, ex, null, null, null,
                             TrackerData.DecodeString6(2142990213) + filePath), true, false, true);
                         if (directUserAction)
-                            ProcessFile(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
+                            SaveRoversAs(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
                         else
                         {
                             AppActions.StartClient();
-                            RunRoverOperation(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
+                            SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
                                 savingCurrentTrf, callback);
                         }
 
@@ -174,11 +174,11 @@ namespace Views
                         TrackerData.DecodeString5(30271615), null, ex, null,
                         null, null, TrackerData.DecodeString3(361327216) + filePath), true, false, true);
                     if (directUserAction)
-                        ProcessFile(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
+                        SaveRoversAs(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
                     else
                     {
                         AppActions.StartClient();
-                        RunRoverOperation(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
+                        SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
                             savingCurrentTrf, callback);
                     }
 
@@ -196,25 +196,25 @@ namespace Views
 
             // While a save of the current file is in progress (IsPaused), this request is
             // deferred. isDirty2 marks that another save is owed, and the callback is queued on
-            // RefreshCompleted instead of being run now.
+            // SaveCompleted instead of being run now.
             if (savingCurrentTrf && app.IsPaused)
             {
                 isDirty2 = true;
                 if (callback == null) return;
                 // The first waiting callback is stored alone. Only second and later ones are
-                // chained with Delegate.Combine and counted in ActiveTab, which is then logged.
-                if (RefreshCompleted == null)
+                // chained with Delegate.Combine and counted in QueuedSaveCallbacks, which is then logged.
+                if (SaveCompleted == null)
                 {
-                    RefreshCompleted = callback;
+                    SaveCompleted = callback;
                     return;
                 }
 
-                RefreshCompleted = (Action)Delegate.Combine(RefreshCompleted, callback);
-                ActiveTab++;
+                SaveCompleted = (Action)Delegate.Combine(SaveCompleted, callback);
+                QueuedSaveCallbacks++;
                 AppActions.DispatchEvent(new Event(99999, TrackerData.DecodeString(1703543877),
                     EventLevels.Debug, TrackerData.DecodeString5(30271862),
-                    TrackerData.DecodeString2(306486507) + ActiveTab.ToString(), null, null, null, null, null,
-                    TrackerData.DecodeString3(361327219) + ActiveTab.ToString()), false, false, true);
+                    TrackerData.DecodeString2(306486507) + QueuedSaveCallbacks.ToString(), null, null, null, null, null,
+                    TrackerData.DecodeString3(361327219) + QueuedSaveCallbacks.ToString()), false, false, true);
                 return;
             }
 
@@ -329,7 +329,7 @@ namespace Views
                     // dispatcher, and Application.Current is checked again because shutdown can
                     // happen during the write.
                     if (Application.Current != null)
-                        Application.Current.Dispatcher.BeginInvoke(new Action(ShowStartupNotice), new object[0]);
+                        Application.Current.Dispatcher.BeginInvoke(new Action(ShowExportSavedNotice), new object[0]);
                 }
             }
             catch (Exception ex)

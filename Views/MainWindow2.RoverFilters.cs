@@ -46,16 +46,16 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
         this.RoverListBox.SelectedIndex = -1;
       if ((object) ActionList != sender)
         ActionList.SelectedIndex = -1;
-      if ((object) trackerListBox != sender)
-        trackerListBox.SelectedIndex = -1;
-      if ((object) CategoryListBox != sender)
-        CategoryListBox.SelectedIndex = -1;
-      if ((object) RankListBox != sender)
-        RankListBox.SelectedIndex = -1;
+      if ((object) CategoryFilterListBox != sender)
+        CategoryFilterListBox.SelectedIndex = -1;
+      if ((object) StatusListBox != sender)
+        StatusListBox.SelectedIndex = -1;
+      if ((object) TimingListBox != sender)
+        TimingListBox.SelectedIndex = -1;
     }
     // Any selection in a secondary list drops the RoverListBox choice, so the two kinds of filter
     // are never both selected.
-    if (ActionList.SelectedItems.Count > 0 || trackerListBox.SelectedItems.Count > 0 || CategoryListBox.SelectedItems.Count > 0 || RankListBox.SelectedItems.Count > 0)
+    if (ActionList.SelectedItems.Count > 0 || CategoryFilterListBox.SelectedItems.Count > 0 || StatusListBox.SelectedItems.Count > 0 || TimingListBox.SelectedItems.Count > 0)
       ((Selector) this.RoverListBox).SelectedIndex = -1;
     this.isDirty = false;
   }
@@ -63,11 +63,11 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
   public void ResetFilterLists()
   {
     this.isDirty = true;
-    this.SearchTextBox2.Clear();
+    this.FilterTextBox.Clear();
     ActionList.SelectedIndex = -1;
-    trackerListBox.SelectedIndex = -1;
-    CategoryListBox.SelectedIndex = -1;
-    ((Selector) RankListBox).SelectedIndex = -1;
+    CategoryFilterListBox.SelectedIndex = -1;
+    StatusListBox.SelectedIndex = -1;
+    ((Selector) TimingListBox).SelectedIndex = -1;
     // The flag is cleared before RoverListBox is set to 0, so a selection handler on that change
     // still runs.
     this.isDirty = false;
@@ -107,7 +107,7 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
   {
     this.UpdateSelectionModes();
     this.ApplyFilters();
-    bool? isChecked = ((ToggleButton) this.AnyRadio).IsChecked;
+    bool? isChecked = ((ToggleButton) this.MatchAllRadio).IsChecked;
     if (isChecked == true)
       Settings.Default.MatchAllFilters = true;
     else
@@ -131,7 +131,7 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
     Application.Current.Dispatcher.BeginInvoke((Delegate) new Action(state.CompleteState), new object[0]);
   }
 
-  private void FocusSearchBox(object sender, RoutedEventArgs e) => this.SearchTextBox2.Clear();
+  private void OnClearFilterTextClick(object sender, RoutedEventArgs e) => this.FilterTextBox.Clear();
 
   public void ApplyFilters()
   {
@@ -150,7 +150,7 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
   {
     if (((TelraRixApp) Application.Current).model.Rovers == null || ((TelraRixApp) Application.Current).model.Rovers.Count <= 0)
     {
-      this.ProcessRoverAction((TelraRix.RoverData) null);
+      this.SelectRover((TelraRix.RoverData) null);
     }
     else
     {
@@ -166,13 +166,13 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
   private bool FilterRover(object item)
   {
     TelraRix.RoverData d = (TelraRix.RoverData) item;
-    if (!string.IsNullOrEmpty(this.SearchTextBox2.Text) && !MainWindow5.ContainsText(SubscriptionDialog.GetParentDirectory(d.Search, 247, 224), SubscriptionDialog.GetParentDirectory(this.SearchTextBox2.Text, 35, 52), true, 87, 108))
+    if (!string.IsNullOrEmpty(this.FilterTextBox.Text) && !MainWindow5.ContainsText(SubscriptionDialog.GetParentDirectory(d.Search, 247, 224), SubscriptionDialog.GetParentDirectory(this.FilterTextBox.Text, 35, 52), true, 87, 108))
       return false;
-    if (((ToggleButton) this.AnyRadio).IsChecked == true)
+    if (((ToggleButton) this.MatchAllRadio).IsChecked == true)
     {
       // In this mode RoverListBox index 0 and -1 in the other lists mean no filter, so every rover
       // passes.
-      if (this.RoverListBox.SelectedIndex != 0 || ActionList.SelectedIndex != -1 || trackerListBox.SelectedIndex != -1 || ((Selector) CategoryListBox).SelectedIndex != -1 || ((Selector) RankListBox).SelectedIndex != -1)
+      if (this.RoverListBox.SelectedIndex != 0 || ActionList.SelectedIndex != -1 || CategoryFilterListBox.SelectedIndex != -1 || ((Selector) StatusListBox).SelectedIndex != -1 || ((Selector) TimingListBox).SelectedIndex != -1)
         return this.MatchesSecondaryFilters(d);
       return true;
     }
@@ -186,9 +186,9 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
   {
     // Hidden lists never filter, and only the single selected value is compared, even when several
     // items are selected.
-    if (CategoryListBox.Visibility == Visibility.Visible && CategoryListBox.SelectedItems.Count > 0)
+    if (StatusListBox.Visibility == Visibility.Visible && StatusListBox.SelectedItems.Count > 0)
     {
-      if ((CategoryListBox.SelectedValue as FilterItem).Text != rover.Status.ToString())
+      if ((StatusListBox.SelectedValue as FilterItem).Text != rover.Status.ToString())
         return false;
     }
     if (ActionList.Visibility == Visibility.Visible && ActionList.SelectedItems.Count > 0)
@@ -196,15 +196,15 @@ public partial class MainWindow2 : MainWindow5, IComponentConnector
       if ((ActionList.SelectedValue as FilterItem).Text != rover.Action.ToString())
         return false;
     }
-    if (RankListBox.Visibility == Visibility.Visible && RankListBox.SelectedItems.Count > 0)
+    if (TimingListBox.Visibility == Visibility.Visible && TimingListBox.SelectedItems.Count > 0)
     {
       // Markers are stripped before comparing, so an entry shown as "3*" matches a value of "3".
-      if ((RankListBox.SelectedValue as FilterItem).Text.SafeReplace("*", "", true) != ((object) rover.Timing).ToString())
+      if ((TimingListBox.SelectedValue as FilterItem).Text.SafeReplace("*", "", true) != ((object) rover.Timing).ToString())
         return false;
     }
-    if (((UIElement) trackerListBox).Visibility == Visibility.Visible && trackerListBox.SelectedItems.Count > 0)
+    if (((UIElement) CategoryFilterListBox).Visibility == Visibility.Visible && CategoryFilterListBox.SelectedItems.Count > 0)
     {
-      if ((((Selector) trackerListBox).SelectedItem as FilterItem).Text.SafeReplace("*", "", true) != rover.Category.ToString())
+      if ((((Selector) CategoryFilterListBox).SelectedItem as FilterItem).Text.SafeReplace("*", "", true) != rover.Category.ToString())
         return false;
     }
     return true;

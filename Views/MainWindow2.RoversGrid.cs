@@ -165,7 +165,7 @@ namespace Views
             // a search was actually added.
             if (added && TelraRix.Properties.Settings.Default.SaveOnSearch && !TelraRix.Properties.Settings.Default.SaveOnTorrent)
             {
-                RefreshRovers();
+                SaveRoversInBackground();
             }
         }
 
@@ -181,7 +181,7 @@ namespace Views
             {
                 if (RoversDataGrid.SelectedItem == null)
                 {
-                    ProcessRoverAction(null);
+                    SelectRover(null);
                 }
                 if (RoversDataGrid.SelectedItem != null && (RoversDataGrid.SelectedItem as RoverData).RoverSearches != null)
                 {
@@ -200,13 +200,13 @@ namespace Views
         }
 
         /// <summary>
-        /// Copies the selection from RoverListBox2 into the grid while SettingsMenuItem3 is
+        /// Copies the selection from RoverListBox2 into the grid while TorrentsViewMenuItem is
         /// checked.
         /// </summary>
-        private void RefreshTorrentSelection(object sender, SelectionChangedEventArgs e)
+        private void SyncGridSelectionFromList(object sender, SelectionChangedEventArgs e)
         {
             if (isSearching) return;
-            if (SettingsMenuItem3.IsChecked != true) return;
+            if (TorrentsViewMenuItem.IsChecked != true) return;
 
             // The flag suppresses OnRoverSelectionChanged while the grid is cleared.
             isSearching = true;
@@ -245,9 +245,9 @@ namespace Views
             ((IEditableCollectionView)RoversDataGrid.Items).CommitEdit();
         }
 
-        public void RefreshRovers()
+        public void SaveRoversInBackground()
         {
-            RefreshRoversInternal(true, false, null, false);
+            SaveRoversToActiveFile(true, false, null, false);
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace Views
         /// </summary>
         public void SaveRovers()
         {
-            RefreshRoversInternal(true, true, null, true);
+            SaveRoversToActiveFile(true, true, null, true);
         }
 
         /// <summary>
@@ -271,13 +271,13 @@ namespace Views
             newRovers.RemoveAll(rover => rover.Search == null || !searches.Add(rover.Search));
         }
 
-        public void RefreshRoversInternal(bool refresh, bool quiet, Action onCompleted, bool forced = false)
+        public void SaveRoversToActiveFile(bool refresh, bool quiet, Action onCompleted, bool forced = false)
         {
             List<RoverData> rovers = new List<RoverData>();
             // A copy is passed so the operation does not enumerate the live model list while it
             // may change.
             rovers.AddRange(((TelraRixApp)Application.Current).model.Rovers);
-            RunRoverOperation(refresh, quiet, rovers, ((TelraRixApp)Application.Current).GetActiveTrfName(), true, onCompleted, false);
+            SaveRoversToFile(refresh, quiet, rovers, ((TelraRixApp)Application.Current).GetActiveTrfName(), true, onCompleted, false);
         }
     }
 }

@@ -13,7 +13,7 @@ public partial class MainWindow2
 	e.Handled=true;
 	}
 
-	private void SaveAllSearches(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
+	private void OpenFourthSiteSearch_OnExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	// Each command acts on every selected row, not only the focused one.
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
@@ -32,7 +32,7 @@ public partial class MainWindow2
 	e.Handled=true;
 	}
 
-	private void ApplyAllSearches(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
+	private void OpenFifthSiteSearch_OnExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
 	AppActions.UnregisterBrowser(TelraRix.TrackerData.DecryptString4(481311775)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecodeString6(2142990026),TelraRix.TrackerData.DecodeString(1703544126),true,772,832));
@@ -50,7 +50,7 @@ public partial class MainWindow2
 	e.Handled=true;
 	}
 
-	private void StartAllSearches(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
+	private void OpenSixthSiteSearch_OnExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
 	AppActions.UnregisterBrowser(TelraRix.TrackerData.DecodeString5(30271599)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecodeString3(361327589),TelraRix.TrackerData.DecryptString3(1354512675),true,710,642));
@@ -68,7 +68,7 @@ public partial class MainWindow2
 	e.Handled=true;
 	}
 
-	private void StopAllSearches(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
+	private void OpenSeventhSiteSearch_OnExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
 	AppActions.UnregisterBrowser(TelraRix.TrackerData.DecodeString4(1906302042)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecryptString(747579782),TelraRix.TrackerData.DecryptString4(481311776),true,199,131));
@@ -146,9 +146,9 @@ public partial class MainWindow2
 	// Either save setting triggers the same refresh; with both off the change stays unsaved until
 	// a later refresh.
 	if(TelraRix.Properties.Settings.Default.SaveOnSearch){
-	RefreshRovers();}
+	SaveRoversInBackground();}
 	else if(TelraRix.Properties.Settings.Default.SaveOnTorrent){
-	RefreshRovers();}
+	SaveRoversInBackground();}
 	}
 
 	// e may be null when this handler is called directly rather than through a command.
@@ -167,7 +167,7 @@ public partial class MainWindow2
 	e.Handled=true;
 	}
 
-	private void EnableSelectedSearch(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
+	private void RerunSelectedSearchExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	AppActions.UpdateSearchRun(SearchComboBox.SelectedItem as TelraRix.RoverSearch,true);
 	e.Handled=true;
@@ -193,13 +193,13 @@ public partial class MainWindow2
 	e.Handled=true;
 	}
 
-	private void OpenSearchDetails(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
+	private void GetMoreResultsExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	AppActions.FetchTorrentData(SearchComboBox.SelectedItem as TelraRix.RoverSearch);
 	e.Handled=true;
 	}
 
-	private void CanExecuteChangeSchedule(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e){
+	private void CanAddPreviousSeason(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e){
 
 	e.CanExecute=true;
 	

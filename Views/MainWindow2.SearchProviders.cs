@@ -57,7 +57,7 @@ namespace Views
 		/// Builds one URL per selected saved search from the provider named in the settings and
 		/// opens it, so selecting three rows opens three searches.
 		/// </summary>
-		private void ExecuteLogSearchCommand(object sender, ExecutedRoutedEventArgs e)
+		private void ExecuteGoogleSearchCommand(object sender, ExecutedRoutedEventArgs e)
 		{
 			foreach (TelraRix.RoverData item in RoversDataGrid.SelectedItems)
 			{
@@ -191,7 +191,7 @@ namespace Views
 			}
 			// Both menus list the same providers, so each is checked the same way to keep exactly
 			// the item that matches the setting marked.
-			foreach (MenuItem current in HelpMenuItem.Items)
+			foreach (MenuItem current in SearchProviderMenuItem.Items)
 			{
 				if ((string)current.Header == TelraRix.Properties.Settings.Default.GoogleSearchSetting)
 				{
@@ -200,7 +200,7 @@ namespace Views
 				}
 				current.IsChecked = false;
 			}
-			foreach (MenuItem current2 in ToolsMenuItem.Items)
+			foreach (MenuItem current2 in SearchProviderMenuItem2.Items)
 			{
 				if ((string)current2.Header == TelraRix.Properties.Settings.Default.GoogleSearchSetting)
 				{
@@ -224,7 +224,7 @@ namespace Views
 				TelraRix.Properties.Settings.Default.GetMoreResultsPagesPerClick = Convert.ToInt32(Regex.Replace((string)(sender as MenuItem).Header, TelraRix.TrackerData.DecryptString2(1140769789), TelraRix.TrackerData.DecodeString4(1906302218)));
 				AppActions.SaveSettings();
 			}
-			foreach (MenuItem current in ClearMenuItem.Items)
+			foreach (MenuItem current in PagesPerClickMenuItem.Items)
 			{
 				if (MainWindow3.ContainsOrMatch((string)current.Header, TelraRix.TrackerData.DecodeString4(1906302301) + TelraRix.Properties.Settings.Default.GetMoreResultsPagesPerClick.ToString() + TelraRix.TrackerData.DecryptString3(1354512700), 315, 318))
 				{
@@ -235,7 +235,7 @@ namespace Views
 					current.IsChecked = false;
 				}
 			}
-			foreach (MenuItem current2 in FilesMenuItem.Items)
+			foreach (MenuItem current2 in PagesPerClickMenuItem2.Items)
 			{
 				if (MainWindow3.ContainsOrMatch((string)current2.Header, TelraRix.TrackerData.DecodeString2(306486703) + TelraRix.Properties.Settings.Default.GetMoreResultsPagesPerClick.ToString() + TelraRix.TrackerData.DecodeString6(2142990026), 150, 147))
 				{

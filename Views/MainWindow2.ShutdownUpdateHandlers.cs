@@ -96,7 +96,7 @@ namespace Views
                             // Shutdown is not applied here. It happens in relay.Execute once the
                             // refresh completes, so the window stays open while the searches are
                             // saved.
-                            Owner.Owner.RefreshRoversInternal(true, false, relay.Callback, Owner.KeepWaiting);
+                            Owner.Owner.SaveRoversToActiveFile(true, false, relay.Callback, Owner.KeepWaiting);
                         }
                         else if (Owner.Cancelled &&
                             app.model.Rovers != null &&
@@ -111,7 +111,7 @@ namespace Views
                             relay.Callback = new Action(relay.Execute);
                             // This differs from the SaveOnClose branch only in the second flag.
                             // This path runs only after the user answered Yes.
-                            Owner.Owner.RefreshRoversInternal(true, true, relay.Callback, Owner.KeepWaiting);
+                            Owner.Owner.SaveRoversToActiveFile(true, true, relay.Callback, Owner.KeepWaiting);
                         }
                         else
                         {
@@ -135,9 +135,9 @@ namespace Views
 
                     public void Execute()
                     {
-                        if (Window.Owner.RefreshCompleted != null)
-                            Window.Owner.RefreshCompleted -= Callback;
-                        // The relay removes itself first so that a second RefreshCompleted cannot
+                        if (Window.Owner.SaveCompleted != null)
+                            Window.Owner.SaveCompleted -= Callback;
+                        // The relay removes itself first so that a second SaveCompleted cannot
                         // apply the shutdown state twice. Only then does it finish the close that
                         // SaveFlow postponed.
                         Window.Owner.ApplyShutdownState(Window.KeepWaiting, Parent.Shutdown);
@@ -152,8 +152,8 @@ namespace Views
 
                     public void Execute()
                     {
-                        if (Window.Owner.RefreshCompleted != null)
-                            Window.Owner.RefreshCompleted -= Callback;
+                        if (Window.Owner.SaveCompleted != null)
+                            Window.Owner.SaveCompleted -= Callback;
                         // Same pattern as AlertRelay: unsubscribe the stored delegate, then apply
                         // the shutdown state.
                         Window.Owner.ApplyShutdownState(Window.KeepWaiting, Parent.Shutdown);

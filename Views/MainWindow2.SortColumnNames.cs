@@ -14,7 +14,7 @@ namespace Views
         /// can be compared with the key. Throws for a null key or any key not in the table below,
         /// and ApplyRoverColumnSorts does not catch that.
         /// </summary>
-        public string TranslateRoverColumn(string column)
+        public string TranslateTorrentHeader(string column)
         {
             if (column != null)
             {

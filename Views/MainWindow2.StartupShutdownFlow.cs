@@ -36,7 +36,7 @@ namespace Views {
 						// only created further down.
 						window.RefreshTimer.Stop();
 						MessageWindow.ShowDialog(null, TrackerData.DecryptString3(1354512616), TrackerData.DecodeString3(361327189), MessageBoxImage.Information, null, null, null, null, null, false);
-						window.RefreshStatusAsync(false, false);
+						window.StartShutdownFlow(false, false);
 						return;
 					}
 					if (Error != null) {
@@ -49,31 +49,31 @@ namespace Views {
 						if (AppActions.HasSetting()) {
 							try {
 								window.HelpBrowser.Navigate(new Uri(Settings.Default.QuickStartUrl, UriKind.Absolute));
-								window.LogFooterGrid.Visibility = Visibility.Visible;
+								window.QuickStartGrid.Visibility = Visibility.Visible;
 							} catch (Exception) {
-								window.LogFooterGrid.Visibility = Visibility.Collapsed;
+								window.QuickStartGrid.Visibility = Visibility.Collapsed;
 								quickStartFailed = true;
 							}
 						} else {
 							quickStartFailed = true;
 						}
 						if (Settings.Default.ShowGettingPrepared) {
-							window.isClosing2 = true;
+							window.showGettingPreparedNext = true;
 							if (quickStartFailed) {
 								window.OnQuickStartCheckBoxChanged(null, null);
 							}
 						}
 					} else if (Settings.Default.ShowGettingPrepared) {
-						window.LogHostGrid.Visibility = Visibility.Visible;
+						window.GettingPreparedGrid.Visibility = Visibility.Visible;
 					}
-					if (window.LogFooterGrid.Visibility == Visibility.Visible) {
-						window.LogFooterGrid.Focus();
-					} else if (window.LogHostGrid.Visibility == Visibility.Visible) {
-						window.LogHostGrid.Focus();
+					if (window.QuickStartGrid.Visibility == Visibility.Visible) {
+						window.QuickStartGrid.Focus();
+					} else if (window.GettingPreparedGrid.Visibility == Visibility.Visible) {
+						window.GettingPreparedGrid.Focus();
 					} else {
 						window.SearchTextBox.Focus();
 					}
-					window.LogGrid.Visibility = Visibility.Collapsed;
+					window.BusyGrid.Visibility = Visibility.Collapsed;
 					app.IsAutoStart = true;
 					// Shown modally before the refresh timer is created below, so ticks only begin
 					// once this dialog is dismissed.

@@ -27,7 +27,7 @@ namespace Views
             {
                 return;
             }
-            if (ScalingHost.GetVisibility(OverlayBorder, 500, 419) == Visibility.Visible)
+            if (ScalingHost.GetVisibility(FindBorder, 500, 419) == Visibility.Visible)
             {
                 return;
             }
@@ -44,7 +44,7 @@ namespace Views
             if (isDirty2 && !app.IsPaused && !app.IsMinimized)
             {
                 isDirty2 = false;
-                RefreshRoversInternal(true, false, RefreshCompleted, false);
+                SaveRoversToActiveFile(true, false, SaveCompleted, false);
             }
             // The refresh above may still run during shutdown; nothing after this point does.
             if (isClosing)
@@ -165,7 +165,7 @@ namespace Views
             if (AppActions.GetTotalPhysicalMemory() < Settings.Default.CriticalMemoryLimit)
             {
                 MessageWindow.ShowDialog(this, TrackerData.DecodeString6(2142990225), TrackerData.DecodeString(1703543906), MessageBoxImage.Error, null, null, null, null, null, false);
-                RefreshStatusAsync(false, false);
+                StartShutdownFlow(false, false);
                 return;
             }
             // Reaching here means physical memory is at least the critical limit; at or above the
@@ -187,7 +187,7 @@ namespace Views
                 MessageWindow.Show(this, TrackerData.DecodeString2(306486524), TrackerData.DecodeString5(30271591), MessageBoxImage.Warning, null, null, null, null, null, false);
             }
         }
-        private void ShowStartupNotice()
+        private void ShowExportSavedNotice()
         {
             if (DoubleToStringConverter.GetCurrentApplication(459, 469) == null)
             {
@@ -199,7 +199,7 @@ namespace Views
             }
             MessageWindow.Show(this, TrackerData.DecodeString4(1906302038), TrackerData.DecryptString2(1140769734), MessageBoxImage.Information, null, null, null, null, null, false);
         }
-        private void ShowUpdateNotice()
+        private void ShowDefinitionsSaveFailedNotice()
         {
             if (DoubleToStringConverter.GetCurrentApplication(532, 522) == null)
             {
@@ -266,7 +266,7 @@ namespace Views
             // ordinal ==. At most one action runs.
             if (FilterItem.AreStringsEqual(Settings.Default.TorrentDoubleClickAction, TrackerData.DecryptString2(1140769302), 835, 782))
             {
-                OnExecuteToggleFilter(null, null);
+                OnExecuteStartDownload(null, null);
                 return;
             }
             if (Settings.Default.TorrentDoubleClickAction == TrackerData.DecryptString4(481312221))

@@ -50,7 +50,7 @@ namespace Views
         {
             //Status Bar
             FooterGrid.Visibility = Properties.Settings.Default.IsVisibleStatusBar ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
-            FileMenuItem2.IsChecked = Properties.Settings.Default.IsVisibleStatusBar;
+            StatusBarMenuItem.IsChecked = Properties.Settings.Default.IsVisibleStatusBar;
 
             //Left Sidebar
             if (Properties.Settings.Default.IsVisibleLeftSidebar)
@@ -61,15 +61,15 @@ namespace Views
             {
                 CollapseLeftSidebar();
             }
-            HelpMenuItem3.IsChecked = Properties.Settings.Default.IsVisibleLeftSidebar;
+            LeftSidebarMenuItem.IsChecked = Properties.Settings.Default.IsVisibleLeftSidebar;
 
             //Plugins Toolbar
             PluginsToolBar.Visibility = Properties.Settings.Default.IsVisiblePluginsToolbar ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
-            ExitMenuItem.IsChecked = Properties.Settings.Default.IsVisiblePluginsToolbar;
+            PluginsToolbarMenuItem.IsChecked = Properties.Settings.Default.IsVisiblePluginsToolbar;
 
             //Tools Toolbar
-            StatusToolBar.Visibility = Properties.Settings.Default.IsVisibleToolsToolbar ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed ;
-            ExitMenuItem2.IsChecked = Properties.Settings.Default.IsVisibleToolsToolbar;
+            ToolsToolBar.Visibility = Properties.Settings.Default.IsVisibleToolsToolbar ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed ;
+            ToolsToolbarMenuItem.IsChecked = Properties.Settings.Default.IsVisibleToolsToolbar;
         }
 
         private void ApplyLeftSidebarLayout()

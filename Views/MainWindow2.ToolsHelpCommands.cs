@@ -351,7 +351,7 @@ namespace Views
             e.Handled = true;
         }
 
-        private void OpenRoverWindowExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        private void OpenEventLogExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
             bool found = false;
             // The event log has a single instance. The first open EventLogWindow is activated, and
@@ -375,7 +375,7 @@ namespace Views
             e.Handled = true;
         }
 
-        private void OnRoverStateChanged(object sender, System.Windows.RoutedEventArgs e)
+        private void OnShowAllWindowsClick(object sender, System.Windows.RoutedEventArgs e)
         {
             // A state change brings all windows forward, and a null event is tolerated for direct
             // calls.
@@ -392,7 +392,7 @@ namespace Views
             e.Handled = true;
         }
 
-        private void ShowAccountExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        private void CheckAppUpdateExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
             // The account command starts an update check with the flag set to true and this window
             // as the owner.
@@ -400,7 +400,7 @@ namespace Views
             e.Handled = true;
         }
 
-        private void OnAccountChanged(object sender, System.Windows.RoutedEventArgs e)
+        private void OnCheckAppUpdateClick(object sender, System.Windows.RoutedEventArgs e)
         {
             // An account change triggers the same update check as the account command.
             StartUpdateCheck(true, this);

@@ -48,7 +48,7 @@ namespace Views
 			e.Handled = true;
 		}
 
-		private void OnExecuteToggleFilter(object sender, ExecutedRoutedEventArgs e)
+		private void OnExecuteStartDownload(object sender, ExecutedRoutedEventArgs e)
 		{
 			AppActions.QueueDownloads(TorrentGrid.SelectedItems, true);
 
@@ -58,7 +58,7 @@ namespace Views
 		#endregion
 
 		#region Check tracker
-		private void OnCanExecuteCheckTracker(object sender, CanExecuteRoutedEventArgs e)
+		private void OnCanExecuteMarkSelectedFinished(object sender, CanExecuteRoutedEventArgs e)
 		{
 			if (TorrentGrid != null)
 			{
@@ -144,7 +144,7 @@ namespace Views
 		#endregion
 
 		#region Remove Torrents
-		private void OnCanExecuteRemoveTorrents(object sender, CanExecuteRoutedEventArgs e)
+		private void OnCanExecuteShowDetails(object sender, CanExecuteRoutedEventArgs e)
 		{
 			if (TorrentGrid != null)
 			{

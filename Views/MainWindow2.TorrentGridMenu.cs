@@ -223,24 +223,24 @@ public partial class MainWindow2 : MainWindow5, System.Windows.Markup.IComponent
         global::Views.SubscriptionWindow.GetContextMenu((System.Windows.Controls.Border)sender, 769, 832).IsOpen = false;
     }
 
-    private void OnShowAllClick(object sender, RoutedEventArgs e)
+    private void OnDefinitionManagerClick(object sender, RoutedEventArgs e)
     {
         global::Views.AppActions.ShowDefinitionManager();
-        TrackerData.SetIsOpen(TrackerContextMenu, false, 261, 324);
+        TrackerData.SetIsOpen(AccountContextMenu, false, 261, 324);
         e.Handled = true;
     }
 
-    private void OnHideAllClick(object sender, RoutedEventArgs e)
+    private void OnChangePasswordClick(object sender, RoutedEventArgs e)
     {
         global::Views.AppActions.ShowChangePassword();
-        TrackerData.SetIsOpen(TrackerContextMenu, false, 869, 804);
+        TrackerData.SetIsOpen(AccountContextMenu, false, 869, 804);
         e.Handled = true;
     }
 
-    private void OnResetColumnsClick(object sender, RoutedEventArgs e)
+    private void OnLogOffClick(object sender, RoutedEventArgs e)
     {
         global::Views.AppActions.SendLogOffRequest();
-        TrackerData.SetIsOpen(TrackerContextMenu, false, 774, 839);
+        TrackerData.SetIsOpen(AccountContextMenu, false, 774, 839);
         e.Handled = true;
     }
 

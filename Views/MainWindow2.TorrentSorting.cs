@@ -42,7 +42,7 @@ namespace Views
             SearchEngineInfo.GetEventColumn(e, 804, 776).SortDirection = newDirection;
             // The header text is mapped to a sort member path; this path is the name that is
             // compared with, and stored in, the setting.
-            string sortMemberPath = this.TranslateRoverColumn((string)RoverPanel.GetHeader(SearchEngineInfo.GetEventColumn(e, 524, 544), 906, 915));
+            string sortMemberPath = this.TranslateTorrentHeader((string)RoverPanel.GetHeader(SearchEngineInfo.GetEventColumn(e, 524, 544), 906, 915));
             if (!flag)
             {
                 TelraRix.Properties.Settings.Default.lvTSorts = TrackerData.DecodeString(1703544081);
@@ -116,7 +116,7 @@ namespace Views
             {
                 // The window refresh is queued on the dispatcher so it runs after this event
                 // handler has returned.
-                Application.Current.Dispatcher.BeginInvoke(new Action(this.ShowMainWindow), new object[0]);
+                Application.Current.Dispatcher.BeginInvoke(new Action(this.ReapplyTorrentSorts), new object[0]);
             }
         }
 
@@ -133,8 +133,8 @@ namespace Views
                 DetailsWindow.SetHandled(e, true, 7, 127);
                 return;
             }
-            this.UpdateWindowState();
-            FilterItem.SetVisibility(((MainWindow2)SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(959, 929), 638, 588)).FilesProgressBar, Visibility.Collapsed, 239, 150);
+            this.UpdateTitleAndTrayTooltip();
+            FilterItem.SetVisibility(((MainWindow2)SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(959, 929), 638, 588)).SearchProgressBar, Visibility.Collapsed, 239, 150);
             AppActions.RefreshSearch(RoverData.GetSelectedItem(this.SearchComboBox, 1008, 904) as RoverSearch);
             // After the refresh, a missing selection or a search without torrents leaves nothing
             // to scroll to.

@@ -10,7 +10,7 @@ namespace Views
 		/// Rebuilds the window title and replaces the tray tooltip. Each optional segment is
 		/// appended only when its setting is on and it has a value.
 		/// </summary>
-		public void UpdateWindowState()
+		public void UpdateTitleAndTrayTooltip()
 		{
 			if (Application.Current == null) return;
 
@@ -153,7 +153,7 @@ namespace Views
 
 		}
 
-		private void OnMinimizeRequested(Object sender, RoutedEventArgs e)
+		private void OnExitClick(Object sender, RoutedEventArgs e)
 		{
 			((TelraRixApp)Application.Current).AllowDownload = true;
 
@@ -184,7 +184,7 @@ namespace Views
 			} while (false);
 		}
 
-		private void OnSearchBoxKeyUp(Object sender, System.Windows.Input.KeyEventArgs e)
+		private void OnCategoryComboBoxKeyDown(Object sender, System.Windows.Input.KeyEventArgs e)
 		{
 			do
 			{
@@ -201,7 +201,7 @@ namespace Views
 			} while (false);
 		}
 
-		private void OnSearchBoxMouseDown(Object sender, RoutedEventArgs e)
+		private void OnQuickAddClick(Object sender, RoutedEventArgs e)
 		{
 			do
 			{

@@ -17,7 +17,7 @@ namespace Views
         /// Runs the update check before closing; the event is marked handled only when args are
         /// given, since other callers may pass null.
         /// </summary>
-        private void OnCloseClicked(object sender, RoutedEventArgs e)
+        private void OnCheckDefinitionUpdatesClick(object sender, RoutedEventArgs e)
         {
             CheckForUpdates(true, this, null, true, null);
             if (e != null)
@@ -41,8 +41,8 @@ namespace Views
         {
             RoversGrid.Visibility = Visibility.Collapsed;
             DetailsGrid2.Visibility = Visibility.Visible;
-            FileMenuItem.IsChecked = false;
-            SettingsMenuItem3.IsChecked = true;
+            SearchViewMenuItem.IsChecked = false;
+            TorrentsViewMenuItem.IsChecked = true;
             MenuSeparator2.Visibility = Visibility.Collapsed;
             ExportMenuItem.Visibility = Visibility.Collapsed;
             ImportMenuItem.Visibility = Visibility.Collapsed;
@@ -51,7 +51,7 @@ namespace Views
             ClearButton3.Visibility = Visibility.Collapsed;
             // The chosen tab is persisted before saving so the same view can be restored later.
             Settings.Default.SelectedTab = TrackerData.DecryptString4(481311772);
-            LoadRovers();
+            SyncListSelectionFromGrid();
             AppActions.SaveSettings();
             if (Application.Current != null)
             {
@@ -78,8 +78,8 @@ namespace Views
         {
             DetailsGrid2.Visibility = Visibility.Collapsed;
             RoversGrid.Visibility = Visibility.Visible;
-            SettingsMenuItem3.IsChecked = false;
-            FileMenuItem.IsChecked = true;
+            TorrentsViewMenuItem.IsChecked = false;
+            SearchViewMenuItem.IsChecked = true;
             MenuSeparator2.Visibility = Visibility.Visible;
             ExportMenuItem.Visibility = Visibility.Visible;
             ImportMenuItem.Visibility = Visibility.Visible;

@@ -181,7 +181,7 @@ namespace Views
 		}
 		private void OnShowGettingPreparedClick(object sender, RoutedEventArgs e)
 		{
-			(Application.Current.MainWindow as MainWindow2).LogHostGrid.Visibility = Visibility.Visible;
+			(Application.Current.MainWindow as MainWindow2).GettingPreparedGrid.Visibility = Visibility.Visible;
 			base.Close();
 		}
 		private void OpenQuickStart(object sender, RoutedEventArgs e)
@@ -206,14 +206,14 @@ namespace Views
 			try
 			{
 				(Application.Current.MainWindow as MainWindow2).HelpBrowser.Navigate(new Uri(Settings.Default.QuickStartUrl, UriKind.Absolute));
-				(Application.Current.MainWindow as MainWindow2).LogFooterGrid.Visibility = Visibility.Visible;
+				(Application.Current.MainWindow as MainWindow2).QuickStartGrid.Visibility = Visibility.Visible;
 				// Closes only after navigation has started and the footer is shown, so a failure
 				// leaves the window open with the error message over it.
 				this.Close();
 			}
 			catch (Exception)
 			{
-				(Application.Current.MainWindow as MainWindow2).LogFooterGrid.Visibility = Visibility.Collapsed;
+				(Application.Current.MainWindow as MainWindow2).QuickStartGrid.Visibility = Visibility.Collapsed;
 				MessageWindow.Show(this, TrackerData.DecodeString(1703544093), TrackerData.DecodeString6(2142990045), MessageBoxImage.Error, null, null, null, null, null, false);
 			}
 		}

@@ -41,7 +41,7 @@ namespace Views
             Settings.Default.ShowSearchInTooltip = OptionCheckBox09.IsChecked == true;
             Settings.Default.ShowBalloonNotifications = ShowBalloonNotificationsCheck.IsChecked == true;
             // Tooltip and balloon options must be stored before the window state is refreshed.
-            mainWindow.UpdateWindowState();
+            mainWindow.UpdateTitleAndTrayTooltip();
 
             Settings.Default.TorrentDoubleClickAction = (string)FirstComboBox.SelectedItem;
             Settings.Default.ShowQuickStart = ShowQuickStartCheck.IsChecked == true;

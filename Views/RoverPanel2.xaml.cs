@@ -69,7 +69,7 @@ using TelraRix;
              if (Application.Current.MainWindow is MainWindow2)
              {
                  (Application.Current.MainWindow as MainWindow2).RoverListBox2.SelectedItem = this.DataContext as RoverData;
-                 (Application.Current.MainWindow as MainWindow2).UpdateSelectionState();
+                 (Application.Current.MainWindow as MainWindow2).DeleteSelectedRovers();
              }
              // Marking the click handled keeps it from bubbling to containers of this tile.
              e.Handled = true;

@@ -38,7 +38,7 @@ namespace Views
             }
 
             // This runs only after one of the three paths has finished.
-            appMainWindow.ActivateMainWindow();
+            appMainWindow.ReapplyRoverSorts();
             Close();
         }
 
@@ -161,7 +161,7 @@ namespace Views
                 }
             }
 
-            appMainWindow.RefreshRovers();
+            appMainWindow.SaveRoversInBackground();
             if (ShouldSave(searched))
                 appMainWindow.SaveRovers();
         }
@@ -222,9 +222,9 @@ namespace Views
 
             // The grid is refreshed before the rover is selected again, so the selection points at
             // the refreshed row.
-            appMainWindow.RefreshRovers();
+            appMainWindow.SaveRoversInBackground();
             appMainWindow.RoversDataGrid.SelectedItem = rover;
-            appMainWindow.ProcessRoverAction(rover);
+            appMainWindow.SelectRover(rover);
 
             AppActions.LogRoverEvent(rover, LogTypes.edit, null);
 
@@ -347,10 +347,10 @@ namespace Views
                 rovers.Add(rover);
             app.model.Rovers = rovers;
 
-            appMainWindow.RefreshRovers();
+            appMainWindow.SaveRoversInBackground();
             // The last job created becomes the selected row.
             appMainWindow.RoversDataGrid.SelectedItem = newRovers[newRovers.Count - 1];
-            appMainWindow.ProcessRoverAction(newRovers[newRovers.Count - 1]);
+            appMainWindow.SelectRover(newRovers[newRovers.Count - 1]);
 
             // Saving here follows the same rule ShouldSave applies after a search, because every
             // new job has just been searched.
