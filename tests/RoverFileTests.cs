@@ -6,8 +6,8 @@ using Xunit;
 
 namespace TelraRix.Tests
 {
-    // The rover file job: SaveRoversWorker writes rovers.SerializeToString() (MainWindow2.RoverFileSave.cs:300),
-    // AppActions.ReadSanitizedFile cleans the text it reads (AppActions.SettingsStorage.cs:357) and ParseTrfFiles
+    // The rover file job: SaveRoversWorker writes rovers.SerializeToString() (MainWindow2.RoverFileSave.cs:307),
+    // AppActions.ReadSanitizedFile cleans the text it reads (AppActions.SettingsStorage.cs:353) and ParseTrfFiles
     // turns it into content.DeserializeFromString<List<RoverData>>() (AppActions.Networking.cs:135).
     // Those AppActions methods cannot run under Mono (see the README), so the test joins their
     // steps in the same order.
