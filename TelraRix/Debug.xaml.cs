@@ -55,7 +55,7 @@ namespace TelraRix
                 return;
 
             Close();
-            AppActions.QueueBackgroundAction(new Action(BeginSaveAll));
+            AppActions.ResetSettingsInBackground(new Action(BeginSaveAll));
             e.Handled = true;
         }
 
@@ -65,7 +65,7 @@ namespace TelraRix
                 return;
 
             Close();
-            AppActions.QueueErrorReport(new Action(BeginSaveSettings), false, (Exception)null);
+            AppActions.QueueSettingsReset(new Action(BeginSaveSettings), false, (Exception)null);
             e.Handled = true;
         }
 

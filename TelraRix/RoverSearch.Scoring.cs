@@ -260,7 +260,7 @@ namespace TelraRix
                                     || sii.NumOfFiles == int.MinValue
                                     || Math.Abs(td.NumOfFiles - sii.NumOfFiles) < 6)
                                 && (td.DateUploaded - sii.DateUploaded).Duration() < new TimeSpan(1, 0, 0, 0)
-                                && AppActions.NeedsRefresh(td.FileSizeLong, sii.FileSizeLong)
+                                && AppActions.AreSizesClose(td.FileSizeLong, sii.FileSizeLong)
                                 && AppActions.TitlesMatch(td.Title, sii.Title)
                                 && td.Rating > verifiedRating)
                                 verifiedRating = Math.Round(td.Rating).ToString().SafeToInt32(int.MinValue);

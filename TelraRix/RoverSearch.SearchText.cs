@@ -127,8 +127,8 @@ namespace TelraRix
 			for ( int i = 0; i < retVal.Count; i++ )
 			{
 				// Drops any word whose lower-cased text is found in the application's
-				// KnownFileNames.
-				if ( ((TelraRixApp)Application.Current).KnownFileNames.SafeContains( retVal[i].SafeToLower(), true ) )
+				// SearchStopWords.
+				if ( ((TelraRixApp)Application.Current).SearchStopWords.SafeContains( retVal[i].SafeToLower(), true ) )
 				{
 					retVal.Remove( retVal[i] );
 					i--;

@@ -184,7 +184,7 @@ namespace TelraRix {
                 return urlToEncode;
             // Proxy wrapping is skipped when the site may not be used for this pass, and the URL
             // is then returned unchanged.
-            if (!AppActions.CanUseSearchSite(site, pass))
+            if (!AppActions.ShouldUseProxy(site, pass))
                 return urlToEncode;
             string pattern;
             // When proxy IPs are in use, the proxy's own host inside its pattern is swapped first,

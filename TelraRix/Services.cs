@@ -578,7 +578,7 @@ namespace TelraRix
 
 				Properties.Settings.Default.UpdateStable = cr.UpdateStable;
 
-				app.SelectedIds = cr.DisabledErrorCodes;
+				app.DisabledEventIds = cr.DisabledErrorCodes;
 
 				Properties.Settings.Default.SvcContract = cr.SvcContract;
 
@@ -673,7 +673,7 @@ namespace TelraRix
 
 				if (MessageWindow.ShowDialog(Application.Current.MainWindow, TrackerData.DecodeString3(361327555), TrackerData.DecryptString3(1354512518), MessageBoxImage.Warning, MessageBoxButton.YesNo, MessageBoxResult.Yes, null, null, null, false) == MessageResult.Yes)
 				{
-					AppActions.RegisterBrowser(TrackerData.DecryptString2(1140769381));
+					AppActions.OpenPageInBrowser(TrackerData.DecryptString2(1140769381));
 				}
 
 				((MainWindow2)Application.Current.MainWindow).StartShutdownFlow(true, false);
@@ -1676,7 +1676,7 @@ namespace TelraRix
 
 			// errorResult here is only used to measure the serialized size. The request is not
 			// sent by this call.
-			if (AppActions.TrySendErrorEmail(e.SerializeToString(), out errorResult, crash) == false)
+			if (AppActions.TryEncryptMessage(e.SerializeToString(), out errorResult, crash) == false)
 			{
 				return false;
 			}
@@ -1749,7 +1749,7 @@ namespace TelraRix
 
 						e = page;
 
-						if (AppActions.TrySendErrorEmail(e.SerializeToString(), out errorResult, crash) == false)
+						if (AppActions.TryEncryptMessage(e.SerializeToString(), out errorResult, crash) == false)
 						{
 							return false;
 						}

@@ -684,9 +684,9 @@ namespace TelraRix
 
         #region Saving
 
-        // AppActions.SaveTorrentSettings refreshes (saves) the rovers; it is reached through a
+        // AppActions.SaveRoversIfEnabled refreshes (saves) the rovers; it is reached through a
         // lambda so that this class loads without AppActions.
-        private static readonly CoalescedDispatch saveRovers = new CoalescedDispatch(() => AppActions.SaveTorrentSettings());
+        private static readonly CoalescedDispatch saveRovers = new CoalescedDispatch(() => AppActions.SaveRoversIfEnabled());
 
         /// <summary>
         /// Queues one save of the rovers on the UI thread when SaveOnTorrent is on; finish

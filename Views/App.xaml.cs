@@ -69,8 +69,8 @@ namespace Views
         public bool IsTrialMode;
         public bool IsRegistered;
         public int SelectedIndex = -1;
-        public List<int> SelectedIds = new List<int>();
-        public List<string> KnownFileNames = new List<string>()
+        public List<int> DisabledEventIds = new List<int>();
+        public List<string> SearchStopWords = new List<string>()
         {
             TrackerData.DecryptString4(481312049), TrackerData.DecodeString6(2142989961), TrackerData.DecodeString5(30271856), TrackerData.DecodeString3(361327432), TrackerData.DecodeString4(1906302287), TrackerData.DecryptString(747579747), TrackerData.DecodeString(1703544147), TrackerData.DecodeString2(306486695), TrackerData.DecryptString3(1354512413), TrackerData.DecryptString2(1140769519),
             TrackerData.DecryptString4(481312046), TrackerData.DecodeString6(2142989960), TrackerData.DecodeString5(30271859), TrackerData.DecodeString3(361327435), TrackerData.DecodeString4(1906302286), TrackerData.DecryptString(747579772), TrackerData.DecodeString(1703544144), TrackerData.DecodeString2(306486712), TrackerData.DecryptString3(1354512412), TrackerData.DecryptString2(1140769516),
@@ -98,11 +98,11 @@ namespace Views
         public bool IsMinimized;
         public bool IsPaused;
         public bool IsEnabled;
-        public bool ShowTray;
+        public bool IsScanningRovers;
         public bool AllowDownload;
         public bool EnableNotifications;
-        public bool StartMinimized;
-        public bool ConfirmExit;
+        public bool SitesReachable;
+        public bool HostsReachable;
         public bool KeepHistory;
         public string SearchQuery;
         public string FilterText;
@@ -118,7 +118,7 @@ namespace Views
         public DateTime LastPingTime = default(DateTime);
         public DateTime LastScanTime = default(DateTime);
         public DateTime LastRefreshTime = default(DateTime);
-        public DateTime LastAlertTime = default(DateTime);
+        public DateTime LastRoverScanTime = default(DateTime);
         public TimeSpan AlertDelay = default(TimeSpan);
         public int AlertCount = -1;
         public DateTime ExpiryDate = default(DateTime);
@@ -184,7 +184,7 @@ namespace Views
             TelraRix.Debug.SetPostMessage(post, TrackerData.DecodeString6(2142989966), 933, 897);
             facebookPosts = new List<FacebookPost> { post };
 
-            AppActions.ReportShutdown(TrackerData.DecryptString(747579724));
+            AppActions.LogTimingCheckpoint(TrackerData.DecryptString(747579724));
             DispatcherUnhandledException += Dispatcher_UnhandledException;
             Startup += App_Startup;
             SessionEnding += App_SessionEnding;
@@ -264,13 +264,13 @@ namespace Views
 
         private void App_Startup(object sender, StartupEventArgs e)
         {
-            AppActions.ReportShutdown(TrackerData.DecodeString4(1906302333));
+            AppActions.LogTimingCheckpoint(TrackerData.DecodeString4(1906302333));
 
             if (!AppActions.IsSupportedVersionInstalled())
             {
                 if (OptionsWindow.ShowMessage(null, TrackerData.DecodeString5(30271836), TrackerData.DecodeString2(306486664), MessageBoxButton.OKCancel, MessageBoxImage.Warning, MessageBoxResult.OK, 140, 230) == MessageBoxResult.OK)
                 {
-                    AppActions.RegisterBrowser(TrackerData.DecodeString4(1906302332));
+                    AppActions.OpenPageInBrowser(TrackerData.DecodeString4(1906302332));
                 }
                 CurrentProcess.Kill();
                 return;
@@ -369,7 +369,7 @@ namespace Views
                 return;
             }
 
-            AppActions.ReportShutdown(TrackerData.DecryptString(747579727));
+            AppActions.LogTimingCheckpoint(TrackerData.DecryptString(747579727));
         }
 
         public bool EnableConnectionSettingsOverride()

@@ -9,7 +9,7 @@ namespace Views
 {
 	public static partial class AppActions
 	{
-		private static void SaveOnceFormats()
+		private static void RebuildQuickOnceFormats()
 		{
 			string text = string.Empty;
 			TelraRixApp app = (TelraRixApp)Application.Current;
@@ -44,7 +44,7 @@ namespace Views
 		{
 			if (string.IsNullOrEmpty(Settings.Default.SelectedSitesAdvanced))
 			{
-				SaveSelectedSites();
+				RebuildAdvancedSitesSetting();
 			}
 			List<long> list = new List<long>();
 			string[] array = Settings.Default.SelectedSitesAdvanced.Split(new char[] { '|' });
@@ -100,7 +100,7 @@ namespace Views
 			// Nothing usable was left, so rewrite the setting from the defaults and parse that
 			// instead, at most once. If the app has no sites at all, the setting stays empty and
 			// the caller gets null, not an empty list.
-			SaveSelectedSites();
+			RebuildAdvancedSitesSetting();
 			if (!string.IsNullOrEmpty(Settings.Default.SelectedSitesAdvanced) && !reloaded)
 			{
 				return LoadSelectedSiteIds(true);
@@ -114,7 +114,7 @@ namespace Views
 			// false tells the caller its input was replaced.
 			if (ids == null || ids.Count < 1)
 			{
-				SaveSelectedSites();
+				RebuildAdvancedSitesSetting();
 				return false;
 			}
 			string text = string.Empty;
@@ -129,7 +129,7 @@ namespace Views
 			return true;
 		}
 
-		private static void SaveSelectedSites()
+		private static void RebuildAdvancedSitesSetting()
 		{
 			string text = string.Empty;
 			TelraRixApp app = (TelraRixApp)Application.Current;
@@ -161,7 +161,7 @@ namespace Views
 		{
 			if (string.IsNullOrEmpty(Settings.Default.WeeklyFormats))
 			{
-				SaveWeeklyFormats();
+				RebuildWeeklyFormats();
 			}
 			List<long> result = new List<long>();
 			string[] array = Settings.Default.WeeklyFormats.Split(new char[] { ',' });
@@ -212,7 +212,7 @@ namespace Views
 			}
 			// Empty after filtering: save the defaults and reload them, at most once. Returns null
 			// when there are no weekly format endings at all, or when all of them are retired.
-			SaveWeeklyFormats();
+			RebuildWeeklyFormats();
 			if (!string.IsNullOrEmpty(Settings.Default.WeeklyFormats) && !reloaded)
 			{
 				return LoadWeeklyFormatIds(true);
@@ -224,7 +224,7 @@ namespace Views
 		{
 			if (ids == null || ids.Count < 1)
 			{
-				SaveWeeklyFormats();
+				RebuildWeeklyFormats();
 				return false;
 			}
 			string text = string.Empty;
@@ -237,7 +237,7 @@ namespace Views
 			return true;
 		}
 
-		private static void SaveWeeklyFormats()
+		private static void RebuildWeeklyFormats()
 		{
 			string text = string.Empty;
 			TelraRixApp app = (TelraRixApp)Application.Current;

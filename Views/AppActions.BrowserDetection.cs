@@ -178,14 +178,14 @@ namespace Views
 
         /// <summary>
         /// Always uses the browser resolved from settings or the system, with the system lookup
-        /// enabled; the last argument is the only difference from UnregisterBrowser.
+        /// enabled; the last argument is the only difference from OpenLinkInBrowser.
         /// </summary>
-        public static void RegisterBrowser(string url)
+        public static void OpenPageInBrowser(string url)
         {
             OpenInBrowser(url, GetDefaultBrowser(true), true);
         }
 
-        public static void UnregisterBrowser(string url)
+        public static void OpenLinkInBrowser(string url)
         {
             OpenInBrowser(url, GetDefaultBrowser(true), false);
         }

@@ -26,7 +26,7 @@ namespace Views
             /// Runs on the fetch thread. It only queues the work on the UI dispatcher. If
             /// Application.Current is null, the result is dropped and Completion never runs.
             /// </summary>
-            public void HandleFetchError(string url, Exception error)
+            public void OnDetailsPageFetched(string url, Exception error)
             {
                 var dispatch = new ErrorDispatch { Owner = this, Url = url, Error = error };
                 var application = Application.Current;
@@ -117,7 +117,7 @@ namespace Views
             /// <summary>
             /// The exception is not kept, because this path has no callback to pass it to.
             /// </summary>
-            public void HandlePageError(string url, Exception error)
+            public void OnUploaderCommentFetched(string url, Exception error)
             {
                 var dispatch = new PageErrorDispatch { Owner = this, Url = url };
                 var application = Application.Current;
@@ -177,7 +177,7 @@ namespace Views
             /// The window may be null when the file list was requested without a details window
             /// open. In that case results go through Callback instead.
             /// </summary>
-            public void HandleFilesError(string url, Exception error)
+            public void OnFilesPageFetched(string url, Exception error)
             {
                 var dispatch = new FilesErrorDispatch { Owner = this, Url = url, Error = error };
                 var application = Application.Current;
@@ -265,7 +265,7 @@ namespace Views
             /// <summary>
             /// Only the page text is kept for the deferred run. The exception is discarded.
             /// </summary>
-            public void HandleCommentsError(string url, Exception error)
+            public void OnTrackersPageFetched(string url, Exception error)
             {
                 var dispatch = new CommentsErrorDispatch { Owner = this, PageUrl = url };
                 var application = Application.Current;

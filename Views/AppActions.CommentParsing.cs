@@ -141,7 +141,7 @@ namespace Views
             // string, so their order is part of the format the receiving page reads. A method or
             // paySign that contains the separator would shift the fields after it.
             targetUrl = targetUrl + Limiters.Question + CryptoHelper.Encrypt(String.Concat(((TelraRixApp)Application.Current).ContentLength, Statics.Separators[1], CreateVersionInfo(true), Statics.Separators[1], paySite.ToString(), Statics.Separators[1], isDonation.ToString(Statics.culture), Statics.Separators[1], purchaseId.ToString(), Statics.Separators[1], method, Statics.Separators[1], paySign));
-            RegisterBrowser(targetUrl);
+            OpenPageInBrowser(targetUrl);
         }
 
         // Private Methods (1) 

@@ -13,7 +13,7 @@ namespace Views
         /// difference depends on how both sizes render as size text, and a size pair that matches
         /// none of the four text checks is never considered close.
         /// </summary>
-        public static bool NeedsRefresh(long size1, long size2)
+        public static bool AreSizesClose(long size1, long size2)
         {
             string sizeText1; string sizeText2;
 
@@ -176,7 +176,7 @@ namespace Views
             state.Label = SearchSiteExtensions.GetDetailsURL(state.Torrent.Site, state.Torrent, state.PageIndex);
             // The active proxy is used only when the site allows it. Otherwise the request goes
             // out with no proxy.
-            QueueSourceRequest(state.Label, CanUseSearchSite(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.HandleFetchError));
+            QueueSourceRequest(state.Label, ShouldUseProxy(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.OnDetailsPageFetched));
         }
 
         public static void FetchUploaderComment(TorrentData torrent, DetailsWindow window, int page)
@@ -190,7 +190,7 @@ namespace Views
             if (Application.Current == null) return;
 
             state.Tag = SearchSiteExtensions.GetUploaderComment(state.Torrent.Site, state.Torrent, state.PageIndex);
-            QueueSourceRequest(state.Tag, CanUseSearchSite(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.HandlePageError));
+            QueueSourceRequest(state.Tag, ShouldUseProxy(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.OnUploaderCommentFetched));
         }
 
         public static void FetchFiles(TorrentData torrent, DetailsWindow window, int page, GetTorrentFilesCallBack callback)
@@ -205,7 +205,7 @@ namespace Views
             if (Application.Current == null) return;
 
             state.Tag = SearchSiteExtensions.GetFilesURL(state.Torrent.Site, state.Torrent, state.PageIndex);
-            QueueSourceRequest(state.Tag, CanUseSearchSite(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.HandleFilesError));
+            QueueSourceRequest(state.Tag, ShouldUseProxy(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.OnFilesPageFetched));
         }
         
         public static void FetchTrackers(TorrentData torrent, DetailsWindow window, int page)
@@ -219,7 +219,7 @@ namespace Views
             if (Application.Current == null) return;
 
             state.Message = SearchSiteExtensions.GetTrackersURL(state.Torrent.Site, state.Torrent, state.PageIndex);
-            QueueSourceRequest(state.Message, CanUseSearchSite(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.HandleCommentsError));
+            QueueSourceRequest(state.Message, ShouldUseProxy(state.Torrent.Site, 1) ? GetActiveProxy() : null, state.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(state.OnTrackersPageFetched));
         }
         
         public static void FetchComments(TorrentData torrent, DetailsWindow window, int page)
@@ -246,7 +246,7 @@ namespace Views
             // A kind of -1 asks for the first comments URL. Paged requests pass an explicit kind
             // instead.
             handler.Source = SearchSiteExtensions.GetCommentsURL(context.Torrent.Site, context.Torrent, context.Attempt, -1);
-            QueueSourceRequest(handler.Source, CanUseSearchSite(context.Torrent.Site, 1) ? GetActiveProxy() : null, context.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(handler.HandleError));
+            QueueSourceRequest(handler.Source, ShouldUseProxy(context.Torrent.Site, 1) ? GetActiveProxy() : null, context.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(handler.HandleError));
         }
         
         /// <summary>
@@ -265,7 +265,7 @@ namespace Views
             if (Application.Current == null) return;
 
             handler.Label = SearchSiteExtensions.GetCommentsURL(handler.Torrent.Site, handler.Torrent, handler.Index, handler.Kind);
-            QueueSourceRequest(handler.Label, CanUseSearchSite(handler.Torrent.Site, 1) ? GetActiveProxy() : null, handler.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(handler.HandleFailure));
+            QueueSourceRequest(handler.Label, ShouldUseProxy(handler.Torrent.Site, 1) ? GetActiveProxy() : null, handler.Torrent.Site, true, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(handler.HandleFailure));
         }
     }
 }

@@ -86,10 +86,10 @@ namespace Views {
                     // FilePath is set before Show is queued so the notice can refer to the file
                     // that could not be written.
                     var notice = new PasswordNotice();
-                    notice.password = filePath;
+                    notice.unwritablePath = filePath;
                     // BeginInvoke returns at once; the notice is shown on the UI thread after this
                     // method may already have stopped the download.
-                    Application.Current.Dispatcher.BeginInvoke(new Action(notice.ShowPasswordMessage), new object[0]);
+                    Application.Current.Dispatcher.BeginInvoke(new Action(notice.ShowDiskFullMessage), new object[0]);
                 }
             } else {
                 // Fallback for every other error. The detail text includes the WebException status

@@ -127,7 +127,7 @@ namespace Views
 			{
 				local.category = TelraRix.SearchSiteExtensions.GetDownloadPageURL(local.torrent.Site, local.torrent, 1);
 			}
-			QueueSourceRequest(local.category, CanUseSearchSite(local.torrent.Site, 1) ? GetActiveProxy() : null, local.torrent.Site, false, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(local.OnTorrentResult));
+			QueueSourceRequest(local.category, ShouldUseProxy(local.torrent.Site, 1) ? GetActiveProxy() : null, local.torrent.Site, false, 1, ThreadPoolTypes.WorkerThread, new PostGetSource(local.OnTorrentResult));
 			return null;
 		}
 

@@ -169,9 +169,9 @@ namespace Views
                 var theRealEvent = sendEvent ?? app.GetLastEvent();
                 eventId = theRealEvent.Id;
 
-                // An event already in SelectedIds is skipped unless the report is forced, so the
+                // An event already in DisabledEventIds is skipped unless the report is forced, so the
                 // same event is not sent twice.
-                if (app.SelectedIds.Contains(theRealEvent.Id) && !forced)
+                if (app.DisabledEventIds.Contains(theRealEvent.Id) && !forced)
                 {
                     return true;
                 }

@@ -29,7 +29,7 @@ namespace Views
             DispatchEvent(new Event(9063, ChangePassword.ConcatStrings(TrackerData.DecryptString2(1140769401), title, 140, 254), EventLevels.Log, TrackerData.DecodeString6(2142989952), null, null, null, null, null, null, TrackerData.DecodeString5(30271967) + DetailsWindow.ToText(LogTypes.UiEvent, 74, 50) + (TelraRix.Properties.Resources.IsStringEmpty(details, 862, 866) ? TrackerData.DecryptString4(481312062) : ChangePassword.ConcatStrings(TrackerData.DecodeString2(306486559), details, 477, 431))), false, false, true);
         }
 
-        public static void ReportShutdown(string title)
+        public static void LogTimingCheckpoint(string title)
         {
             string[] parts;
             string text;
@@ -111,7 +111,7 @@ namespace Views
 
             return long.MinValue;
         }
-        public static bool HasSetting()
+        public static bool IsProgIdRegistered()
         {
             // Returns true only when the ProgID lookup resolves to a type, meaning the external
             // component is registered on this machine.

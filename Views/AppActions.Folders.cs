@@ -24,7 +24,7 @@ public static partial class AppActions
 		}
 		// The send callback is created once and cached in sendMessageCallback, so later log-off
 		// requests reuse the same delegate instead of allocating a new one.
-		TelraRix.Services.SendMessage(TelraRix.TrackerData.DecryptString(747579822), message, sendMessageCallback ?? (sendMessageCallback = new TelraRix.SendMessageCallback(LogUnhandledException)));
+		TelraRix.Services.SendMessage(TelraRix.TrackerData.DecryptString(747579822), message, sendMessageCallback ?? (sendMessageCallback = new TelraRix.SendMessageCallback(OnLogOffResponse)));
 	}
 
 	/// <summary>
@@ -42,7 +42,7 @@ public static partial class AppActions
 		// the process is always killed below, even when the service call throws.
 		try
 		{
-			RunPendingActions();
+			DisposeTrayIconOnUiThread();
 			TelraRix.Services.LogOff();
 			if (log)
 				DispatchEvent(new TelraRix.Event(2194, TelraRix.TrackerData.DecryptString2(1140769319), TelraRix.EventLevels.Debug, TelraRix.TrackerData.DecryptString(747579751), TelraRix.TrackerData.DecryptString4(481312129), null, null, null, null, null, null), true, true, false);
@@ -56,7 +56,7 @@ public static partial class AppActions
 	/// two-level folder under the default directory; an existing path only has its read-only flag
 	/// cleared.
 	/// </summary>
-	public static void StartClient()
+	public static void EnsureTrfFolder()
 	{
 		if (DoubleToStringConverter.GetCurrentApplication(57, 39) == null) return;
 		String path = ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(516, 538)).GetActiveTrfName();
@@ -124,7 +124,7 @@ public static partial class AppActions
 	}
 
 	/// <summary>
-	/// Same fallback as StartClient, but for downloads: the chosen default path is written back to
+	/// Same fallback as EnsureTrfFolder, but for downloads: the chosen default path is written back to
 	/// the settings and saved, so the fallback happens only once.
 	/// </summary>
 	public static void ApplyDownloadDirectory()

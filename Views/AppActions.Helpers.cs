@@ -16,12 +16,12 @@ namespace Views
         /// Opens the donation page. The query carries encrypted app details: a value from the app,
         /// version info, the payment site and the flag, joined by the second separator.
         /// </summary>
-        public static void ShowDonateMessage(TelraRix.PaymentSites site, bool useAlternateUrl, bool flag)
+        public static void OpenDonatePage(TelraRix.PaymentSites site, bool useAlternateUrl, bool flag)
         {
             string url = TelraRix.Properties.Settings.Default.DonateUrl;
             if (useAlternateUrl)
                 url = TelraRix.TrackerData.DecodeString3(361327551);
-            url += TelraRix.TrackerData.DecryptString4(481312236) + CryptoHelper.Encrypt(SubscriptionWindow.ConcatValues(new object[]{((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(60, 34)).ContentLength, TelraRix.Statics.Separators[1], CreateVersionInfo(true), TelraRix.Statics.Separators[1], DetailsWindow.ToText(site, 284, 356), TelraRix.Statics.Separators[1], flag.ToString()}, 35, 74)); RegisterBrowser(url);
+            url += TelraRix.TrackerData.DecryptString4(481312236) + CryptoHelper.Encrypt(SubscriptionWindow.ConcatValues(new object[]{((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(60, 34)).ContentLength, TelraRix.Statics.Separators[1], CreateVersionInfo(true), TelraRix.Statics.Separators[1], DetailsWindow.ToText(site, 284, 356), TelraRix.Statics.Separators[1], flag.ToString()}, 35, 74)); OpenPageInBrowser(url);
         }
 
         /// <summary>

@@ -34,8 +34,8 @@ namespace Views
       // addresses are never probed.
       if (IsHostReachable(GetSiteHost(0)))
       {
-        app.ConfirmExit = true;
-        app.StartMinimized = true;
+        app.HostsReachable = true;
+        app.SitesReachable = true;
         return null;
       }
       bool reachable = false;
@@ -51,16 +51,16 @@ namespace Views
       }
       if (reachable)
       {
-        app.ConfirmExit = true;
-        app.StartMinimized = true;
+        app.HostsReachable = true;
+        app.SitesReachable = true;
         return null;
       }
       // From here on no host was reachable, so exit confirmation is turned off whatever the site
       // addresses return.
-      app.ConfirmExit = false;
+      app.HostsReachable = false;
       if (IsHostReachable(GetSiteUrl(0)))
       {
-        app.StartMinimized = true;
+        app.SitesReachable = true;
         return null;
       }
       reachable = false;
@@ -72,8 +72,8 @@ namespace Views
           break;
         }
       }
-      // StartMinimized ends up true only if at least one site address answered on port 80.
-      app.StartMinimized = reachable;
+      // SitesReachable ends up true only if at least one site address answered on port 80.
+      app.SitesReachable = reachable;
       return null;
     }
 
@@ -97,7 +97,7 @@ namespace Views
     /// <summary>
     /// Deletes the startup shortcut.
     /// </summary>
-    public static void RegisterAutoStart() { File.Delete(ShortcutPath); }
+    public static void DeleteStartupShortcut() { File.Delete(ShortcutPath); }
 
     /// <summary>
     /// Queues a work item that reads the given files, parses the saved searches they hold

@@ -220,7 +220,7 @@ namespace Views
             List<long> SeriesIds = null;
             if (string.IsNullOrEmpty(Settings.Default.OnceFormatsQuick))
             {
-                SaveOnceFormats();
+                RebuildQuickOnceFormats();
             }
 
             SeriesIds = new List<long>();
@@ -282,12 +282,13 @@ namespace Views
                 }
             }
 
-            // An empty result triggers a reset through SaveOnceFormats and one fresh parse. If the
-            // reset leaves the setting empty or holds only retired formats, the method returns null.
+            // An empty result triggers a reset through RebuildQuickOnceFormats and one fresh
+            // parse. If the reset leaves the setting empty or holds only retired formats, the
+            // method returns null.
             if (SeriesIds.Count < 1)
             {
                 // 与 ParseSelectedSiteIds 相同刷新逻辑
-                SaveOnceFormats();
+                RebuildQuickOnceFormats();
                 if (!string.IsNullOrEmpty(Settings.Default.OnceFormatsQuick) && !reloaded)
                 {
                     return ParseOnceFormatIds(true);
@@ -305,7 +306,7 @@ namespace Views
             // instead of saving nothing.
             if (formatIds == null || formatIds.Count < 1)
             {
-                SaveOnceFormats();
+                RebuildQuickOnceFormats();
                 return false;
             }
 

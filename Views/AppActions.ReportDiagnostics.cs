@@ -265,7 +265,7 @@ namespace Views
         /// email is sent only when encryption throws. In that case encrypted is null and the
         /// result is false, whether or not the email goes out.
         /// </summary>
-        public static bool TrySendErrorEmail(string plainText, out string encrypted, bool isCrash)
+        public static bool TryEncryptMessage(string plainText, out string encrypted, bool isCrash)
         {
             bool succeeded;
             try

@@ -384,7 +384,7 @@ namespace Views
 						}
 						else if (string.IsNullOrEmpty(categoryText))
 						{
-							string cleaned = CleanTitle(subCategoryText, torrent, true);
+							string cleaned = ToCategoryLabel(subCategoryText, torrent, true);
 							torrent.Category = cleaned;
 							if (cleaned != TrackerData.DecodeString2(306486566)
 								&& subCategoryText != TrackerData.DecodeString6(2142990076)
@@ -399,7 +399,7 @@ namespace Views
 						}
 						else if (string.IsNullOrEmpty(subCategoryText))
 						{
-							string cleaned = CleanTitle(categoryText, torrent, true);
+							string cleaned = ToCategoryLabel(categoryText, torrent, true);
 							torrent.Category = cleaned;
 							if (cleaned != TrackerData.DecodeString3(361327560)
 								&& categoryText != TrackerData.DecodeString2(306486566)
@@ -418,8 +418,8 @@ namespace Views
 							// so that the recognised main category wins. The raw text that was not
 							// used as Category is kept as SubCategory, unless it equals the
 							// Category when compared ignoring case.
-							string mainCategory = CleanTitle(categoryText, torrent, true);
-							string otherCategory = CleanTitle(subCategoryText, torrent, false);
+							string mainCategory = ToCategoryLabel(categoryText, torrent, true);
+							string otherCategory = ToCategoryLabel(subCategoryText, torrent, false);
 							if (mainCategory != TrackerData.DecodeString3(361327563) && otherCategory == TrackerData.DecodeString2(306486567))
 							{
 								string swap = mainCategory;

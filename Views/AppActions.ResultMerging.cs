@@ -213,7 +213,7 @@ namespace Views
                 }
                 // The connectivity failure flag is set only when the app is not starting
                 // minimized.
-                search.failedDueToInternetConnectivity = !((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(33, 63)).StartMinimized;
+                search.failedDueToInternetConnectivity = !((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(33, 63)).SitesReachable;
             }
             else
             {
@@ -256,7 +256,7 @@ namespace Views
                     // every dispatch.
                     if (onProgressTick == null)
                     {
-                        onProgressTick = new Action(SaveTorrentSettings);
+                        onProgressTick = new Action(SaveRoversIfEnabled);
                     }
                     // Saving is posted asynchronously to the UI dispatcher and is not awaited
                     // here.

@@ -155,7 +155,7 @@ namespace Views
                             // queued instead of rethrowing, so a bad link never escapes to the
                             // caller.
                             DispatchEvent(new Event(9047, TrackerData.DecodeString3(361327524), EventLevels.Debug, TrackerData.DecryptString2(1140769479), null, null, e, null, null, url, TrackerData.DecryptString4(481312224) + browser), true, false, true);
-                            ScheduleUpdate();
+                            QueueBrowserErrorPrompt();
                         }
 
                         break;
@@ -166,14 +166,14 @@ namespace Views
                 // The outer catch covers the named browsers, including a failure in the recursive
                 // fallback call.
                 DispatchEvent(new Event(9048, TrackerData.DecryptString4(481312225), EventLevels.Debug, TrackerData.DecodeString(1703544280), null, null, ex, null, null, url, TrackerData.DecodeString2(306486621) + browser), true, false, true);
-                ScheduleUpdate();
+                QueueBrowserErrorPrompt();
             }
         }
 
         /// <summary>
         ///     Queues the deferred action on the application dispatcher.
         /// </summary>
-        public static void ScheduleUpdate()
+        public static void QueueBrowserErrorPrompt()
         {
             if (Application.Current == null)
             {

@@ -211,7 +211,7 @@ namespace Views
             filterWorker.query = SearchSiteExtensions.GetSearchURL(filterWorker.searchSite, filterWorker.roverSearch, filterWorker.engineInfo, worker);
             // A proxy is used only when the site allows it. Otherwise the request goes without
             // one. FilterTorrents processes the fetched source.
-            QueueSourceRequest(filterWorker.query, CanUseSearchSite(filterWorker.searchSite, 1) ? GetActiveProxy() : null, filterWorker.searchSite, true, 1, ThreadPoolType, new PostGetSource(filterWorker.FilterTorrents));
+            QueueSourceRequest(filterWorker.query, ShouldUseProxy(filterWorker.searchSite, 1) ? GetActiveProxy() : null, filterWorker.searchSite, true, 1, ThreadPoolType, new PostGetSource(filterWorker.FilterTorrents));
         }
     }
 }

@@ -92,7 +92,7 @@ namespace Views
             return BuildUniqueFileName(string.Concat(name, TelraRix.TrackerData.DecryptString3(1354512570), index, TelraRix.TrackerData.DecodeString2(306486632), extension), index + 1);
         }
 
-        public static bool IsUpdateCheckEnabled()
+        public static bool IsUpdateAvailable()
         {
             // A newer release counts for the beta channel only if the latest version beats both
             // the running build's version info and the current version.
@@ -145,9 +145,9 @@ namespace Views
                 DateTimeOffset offsetNow = NullableBoolToVisibilityConverter.GetCurrentTime(561, 577);
                 settings.LastSave = MainPanel.JoinThree(savedAt.ToString(), TelraRix.TrackerData.DecodeString5(30271957), PurchaseWindow.GetOffset(ref offsetNow, 409, 389).ToString(), 785, 840);
                 object syncRoot;
-                // eventLock serializes this write with the other settings operations below that
+                // settingsSaveLock serializes this write with the other settings operations below that
                 // take the same lock.
-                MainWindow3.LockObject(syncRoot = eventLock, 570, 637);
+                MainWindow3.LockObject(syncRoot = settingsSaveLock, 570, 637);
                 try
                 {
                     TelraRix.FileData.SaveSettings(TelraRix.Properties.Settings.Default, 1014, 927);
@@ -210,7 +210,7 @@ namespace Views
             try
             {
                 object syncRoot;
-                MainWindow3.LockObject(syncRoot = eventLock, 525, 586);
+                MainWindow3.LockObject(syncRoot = settingsSaveLock, 525, 586);
                 try
                 {
                     EventLogWindow.SaveSettings(TelraRix.Properties.Settings.Default, 524, 621);
@@ -224,7 +224,7 @@ namespace Views
             catch (Exception ex)
             {
                 DispatchEvent(new TelraRix.Event(2113, TelraRix.TrackerData.DecodeString(1703544289), EventLevels.Log, TelraRix.TrackerData.DecodeString5(30271862), TelraRix.TrackerData.DecodeString2(306486633), null, ex, null, null, null, null), true, false, true);
-                QueueErrorReport(null, true, ex);
+                QueueSettingsReset(null, true, ex);
                 result = false;
             }
             return result;
@@ -234,20 +234,20 @@ namespace Views
         /// Nothing is queued once the application is gone. Queued work runs on the application's
         /// worker pool at the highest priority.
         /// </summary>
-        public static void QueueBackgroundAction(Action action)
+        public static void ResetSettingsInBackground(Action action)
         {
             if (DoubleToStringConverter.GetCurrentApplication(82, 76) == null)
             {
                 return;
             }
-            ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(602, 580)).WorkerPool.QueueWorkItem(new WorkItemCallback(RunQueuedAction), action, WorkItemPriority.Highest);
+            ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(602, 580)).WorkerPool.QueueWorkItem(new WorkItemCallback(ResetSettingsThenRun), action, WorkItemPriority.Highest);
         }
 
         /// <summary>
-        /// The settings are reset under eventLock before the caller's action runs. If either step
+        /// The settings are reset under settingsSaveLock before the caller's action runs. If either step
         /// throws, the error is reported with the action attached as the callback.
         /// </summary>
-        private static object RunQueuedAction(object state)
+        private static object ResetSettingsThenRun(object state)
         {
             if (DoubleToStringConverter.GetCurrentApplication(29, 3) == null)
             {
@@ -261,7 +261,7 @@ namespace Views
             try
             {
                 object syncRoot;
-                MainWindow3.LockObject(syncRoot = eventLock, 655, 712);
+                MainWindow3.LockObject(syncRoot = settingsSaveLock, 655, 712);
                 try
                 {
                     CommentView.ResetSettings(TelraRix.Properties.Settings.Default, 696, 665);
@@ -277,12 +277,12 @@ namespace Views
             }
             catch (Exception exception)
             {
-                QueueErrorReport(action, true, exception);
+                QueueSettingsReset(action, true, exception);
             }
             return null;
         }
 
-        public static void QueueErrorReport(Action callback, bool showQuestion, Exception exception)
+        public static void QueueSettingsReset(Action callback, bool showQuestion, Exception exception)
         {
             if (DoubleToStringConverter.GetCurrentApplication(774, 792) == null)
             {
@@ -294,7 +294,7 @@ namespace Views
                 Callback = callback,
                 Exception = exception
             };
-            ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(994, 1020)).WorkerPool.QueueWorkItem(new WorkItemCallback(ReportErrorWorker), parameter, WorkItemPriority.Highest);
+            ((TelraRixApp)DoubleToStringConverter.GetCurrentApplication(994, 1020)).WorkerPool.QueueWorkItem(new WorkItemCallback(RunSettingsReset), parameter, WorkItemPriority.Highest);
         }
 
         /// <summary>
@@ -302,7 +302,7 @@ namespace Views
         /// on the UI dispatcher. The application is checked again
         /// after the path lookup because shutdown may happen in between.
         /// </summary>
-        private static object ReportErrorWorker(object state)
+        private static object RunSettingsReset(object state)
         {
             if (DoubleToStringConverter.GetCurrentApplication(448, 478) == null)
             {

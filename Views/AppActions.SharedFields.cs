@@ -60,7 +60,7 @@ namespace Views
         /// Refreshes rovers only when SaveOnTorrent is on. The main window must be a MainWindow2 or
         /// the cast throws.
         /// </summary>
-        internal static void SaveTorrentSettings()
+        internal static void SaveRoversIfEnabled()
         {
             if (DoubleToStringConverter.GetCurrentApplication(435, 429) == null)
                 return;
@@ -78,7 +78,7 @@ namespace Views
         /// These lists are built once when the type initializes and are public and mutable, so any
         /// caller's change is seen everywhere.
         /// </summary>
-        public static List<string> ExcludedWords = new List<string> { TelraRix.TrackerData.DecodeString5(30271809), TelraRix.TrackerData.DecodeString3(361327194), TelraRix.TrackerData.DecodeString4(1906302305), TelraRix.TrackerData.DecryptString(747579805), TelraRix.TrackerData.DecodeString(1703544228), TelraRix.TrackerData.DecodeString2(306486645), TelraRix.TrackerData.DecryptString3(1354512619), TelraRix.TrackerData.DecryptString2(1140769288), TelraRix.TrackerData.DecryptString4(481312190), TelraRix.TrackerData.DecodeString6(2142989906), TelraRix.TrackerData.DecodeString5(30271933), TelraRix.TrackerData.DecodeString3(361327197), TelraRix.TrackerData.DecodeString4(1906302349) };
+        public static List<string> CategoryLabels = new List<string> { TelraRix.TrackerData.DecodeString5(30271809), TelraRix.TrackerData.DecodeString3(361327194), TelraRix.TrackerData.DecodeString4(1906302305), TelraRix.TrackerData.DecryptString(747579805), TelraRix.TrackerData.DecodeString(1703544228), TelraRix.TrackerData.DecodeString2(306486645), TelraRix.TrackerData.DecryptString3(1354512619), TelraRix.TrackerData.DecryptString2(1140769288), TelraRix.TrackerData.DecryptString4(481312190), TelraRix.TrackerData.DecodeString6(2142989906), TelraRix.TrackerData.DecodeString5(30271933), TelraRix.TrackerData.DecodeString3(361327197), TelraRix.TrackerData.DecodeString4(1906302349) };
         public static List<string> SecondaryLookupKeys = new List<string> { TelraRix.TrackerData.DecodeString2(306486571), TelraRix.TrackerData.DecryptString3(1354512535), TelraRix.TrackerData.DecryptString2(1140769289), TelraRix.TrackerData.DecryptString4(481312220), TelraRix.TrackerData.DecodeString6(2142990068), TelraRix.TrackerData.DecodeString5(30271759), TelraRix.TrackerData.DecodeString3(361327196), TelraRix.TrackerData.DecodeString4(1906302257), TelraRix.TrackerData.DecryptString(747579806), TelraRix.TrackerData.DecodeString(1703544229) };
         public static List<string> TertiaryLookupKeys = new List<string> { TelraRix.TrackerData.DecryptString2(1140769302), TelraRix.TrackerData.DecryptString4(481312221) };
         public static List<string> QuaternaryLookupKeys = new List<string> { TelraRix.TrackerData.DecodeString3(361327199), TelraRix.TrackerData.DecodeString4(1906302348), TelraRix.TrackerData.DecryptString(747579807) };
@@ -87,7 +87,7 @@ namespace Views
         /// <summary>
         /// Private lock for the settings reset; SettingsLock is the public one for other callers.
         /// </summary>
-        static object eventLock = new object();
+        static object settingsSaveLock = new object();
         public static object SettingsLock = new object();
         /// <summary>
         /// Built once at type initialization from the Startup folder path plus a fixed suffix.
@@ -176,9 +176,9 @@ namespace Views
                     return;
                 }
 
-                // Reset, settings reset and save run under eventLock, so two resets never
+                // Reset, settings reset and save run under settingsSaveLock, so two resets never
                 // interleave; the finally releases the lock even if a step throws.
-                object lockObject = eventLock;
+                object lockObject = settingsSaveLock;
                 MainWindow3.LockObject(lockObject, 891, 828);
 
                 try
@@ -323,9 +323,9 @@ namespace Views
                 {
                     DispatchEvent(new TelraRix.Event(9021, TelraRix.TrackerData.DecryptString3(1354512493), TelraRix.EventLevels.Error, TelraRix.TrackerData.DecodeString4(1906302318), TelraRix.ShuttingDown.JoinStrings(new string[] { TelraRix.TrackerData.DecryptString3(1354512492), torrent.Title, TelraRix.TrackerData.DecryptString4(481312067), HowOftenToVisibilityConverter.GetDefinitionName(torrent.Site, 335, 257), TelraRix.TrackerData.DecodeString2(306486740) }, 616, 622), TelraRix.ChangePassword.ConcatStrings(TelraRix.TrackerData.DecryptString2(1140769430), TelraRix.TrackerData.GetExceptionMessage(error, 248, 151), 244, 134), error, torrent.Site, torrent.Format, TelraRix.TrackerData.DecryptString3(1354512531), TelraRix.ShuttingDown.JoinStrings(new string[] { TelraRix.TrackerData.DecodeString5(30271767), torrent.Title, TelraRix.TrackerData.DecodeString4(1906302262), torrent.Parent.GetSearch(RoverWindow.GetFormat(torrent.Format, 209, 250)), TelraRix.TrackerData.DecodeString2(306486741), details }, 721, 727)), false, false, true);
                     StopDownload(torrent, false);
-                    // Only the exception path calls RunWithDispatcher(false); the other failure
+                    // Only the exception path calls PromptIfHostUnreachable(false); the other failure
                     // paths return after stopping the download.
-                    RunWithDispatcher(false);
+                    PromptIfHostUnreachable(false);
                     return;
                 }
 
@@ -374,9 +374,9 @@ namespace Views
 
         private sealed class PasswordNotice
         {
-            public string password;
+            public string unwritablePath;
 
-            public void ShowPasswordMessage()
+            public void ShowDiskFullMessage()
             {
                 if (DoubleToStringConverter.GetCurrentApplication(134, 152) == null)
                     return;
@@ -385,7 +385,7 @@ namespace Views
                     return;
 
                 // The password is appended to the message text shown to the user.
-                MessageWindow.Show(SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(1013, 1003), 650, 696), TelraRix.ChangePassword.ConcatStrings(TelraRix.TrackerData.DecryptString2(1140769431), password, 891, 777), TelraRix.TrackerData.DecryptString(747579666), MessageBoxImage.Error, null, null, null, null, null, false);
+                MessageWindow.Show(SubscriptionWindow.GetMainWindow(DoubleToStringConverter.GetCurrentApplication(1013, 1003), 650, 696), TelraRix.ChangePassword.ConcatStrings(TelraRix.TrackerData.DecryptString2(1140769431), unwritablePath, 891, 777), TelraRix.TrackerData.DecryptString(747579666), MessageBoxImage.Error, null, null, null, null, null, false);
             }
         }
 

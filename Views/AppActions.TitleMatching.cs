@@ -12,19 +12,19 @@ namespace Views
     /// rules, in order, and the first rule that fires wins, so moving a rule changes which label a
     /// title gets. The torrent and flag parameters are not read here.
     /// </summary>
-    private static string CleanTitle(string title, TelraRix.TorrentData torrent, bool flag)
+    private static string ToCategoryLabel(string title, TelraRix.TorrentData torrent, bool flag)
         {   string word = default(string), match = default(string);
 
             // A title found on the exclusion list, using the true mode, is returned exactly as
             // given, before any trimming.
-            if(TelraRix.Extension.StringExtension.SafeContains(ExcludedWords, title, true))
+            if(TelraRix.Extension.StringExtension.SafeContains(CategoryLabels, title, true))
             {   return title;
             }
             // The title is trimmed before the second exclusion check and before every keyword
             // rule, so the rules below test the trimmed form, not the raw title.
             title = SubscriptionDialog.GetParentDirectory(title, 978, 965);
-            if(TelraRix.Extension.StringExtension.SafeContains(ExcludedWords, title, false))
-            {   foreach(var item in ExcludedWords)
+            if(TelraRix.Extension.StringExtension.SafeContains(CategoryLabels, title, false))
+            {   foreach(var item in CategoryLabels)
                 {   word = item;
                     // Each exclusion entry is trimmed the same way before it is compared. The
                     // untrimmed entry is returned, not the title.

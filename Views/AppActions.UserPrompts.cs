@@ -25,14 +25,14 @@ namespace Views {
 			}
 			TelraRixApp app = (TelraRixApp)Application.Current;
 			// Automatic searches run only when auto start is on and the app is not minimized;
-			// otherwise nothing, ShowTray included, is touched.
+			// otherwise nothing, IsScanningRovers included, is touched.
 			if (!app.IsAutoStart || app.IsMinimized) {
 				return null;
 			}
-			// ShowTray stays true for the scan and is reset at the end; an exception inside the
+			// IsScanningRovers stays true for the scan and is reset at the end; an exception inside the
 			// loop would leave it set.
-			app.ShowTray = true;
-			app.LastAlertTime = DateTime.Now;
+			app.IsScanningRovers = true;
+			app.LastRoverScanTime = DateTime.Now;
 			if (app.model.Rovers != null) {
 				for (int i = 0; i < app.model.Rovers.Count; i++) {
 					if (app.model.Rovers[i].LastRoverSearch != null) {
@@ -42,7 +42,7 @@ namespace Views {
 						if (app.model.Rovers[i].Status != 0 && (!app.model.Rovers[i].LastRoverSearch.IsFinished || app.model.Rovers[i].DontStop)) {
 							// A search that failed on internet connectivity is retried only when
 							// the app started minimized.
-							if (app.StartMinimized || !app.model.Rovers[i].LastRoverSearch.failedDueToInternetConnectivity) {
+							if (app.SitesReachable || !app.model.Rovers[i].LastRoverSearch.failedDueToInternetConnectivity) {
 								// Any one of three conditions starts a search: the next run time
 								// has passed, the last search never ran (DateLastRan still holds
 								// the default DateTime), or it has pending searches and is neither
@@ -68,7 +68,7 @@ namespace Views {
 					}
 				}
 			}
-			app.ShowTray = false;
+			app.IsScanningRovers = false;
 			return null;
 		}
 		public static bool IsMachineLoggedIn() {
@@ -153,7 +153,7 @@ namespace Views {
 			// reachability test follows.
 			StartBackgroundWork(false);
 			// The proxy site is tested and the error shown only when the app started minimized.
-			if (!((TelraRixApp)Application.Current).StartMinimized) {
+			if (!((TelraRixApp)Application.Current).SitesReachable) {
 				return;
 			}
 			if (IsHostReachable(Settings.Default.ProxySite)) {
@@ -166,7 +166,7 @@ namespace Views {
 				return;
 			}
 			StartBackgroundWork(false);
-			if (!((TelraRixApp)Application.Current).StartMinimized) {
+			if (!((TelraRixApp)Application.Current).SitesReachable) {
 				return;
 			}
 			if (IsHostReachable(Settings.Default.ProxySite)) {
@@ -222,7 +222,7 @@ namespace Views {
 				SaveSettings();
 			}
 		}
-		static void LogUnhandledException(string message, Exception exception) {
+		static void OnLogOffResponse(string message, Exception exception) {
 			ErrorHandler2 handler = new ErrorHandler2();
 			handler.error = exception;
 			// Handling is queued on the UI dispatcher; with no current application the error is

@@ -176,7 +176,7 @@ namespace Views
 		/// Returns false when there is no active proxy, before the mode is read. A null or
 		/// unrecognised Settings.Default.Proxy value throws rather than picking a default.
 		/// </summary>
-		public static bool CanUseSearchSite(SearchSite site, int attempt)
+		public static bool ShouldUseProxy(SearchSite site, int attempt)
 		{
 			if (GetActiveProxy() == null)
 			{
@@ -222,7 +222,7 @@ namespace Views
 		/// Returns false, with no prompt, when the host check succeeds or there is no Application.
 		/// Off the dispatcher thread, Invoke at Send priority blocks until the prompt has run.
 		/// </summary>
-		public static bool RunWithDispatcher(bool facebookConnected)
+		public static bool PromptIfHostUnreachable(bool facebookConnected)
 		{
 			FacebookPrompt prompt = new FacebookPrompt();
 			prompt.facebookConnected = facebookConnected;

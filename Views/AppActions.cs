@@ -125,7 +125,7 @@ namespace Views
         /// <summary>
         /// Runs the pending action on the UI thread.
         /// </summary>
-        public static void RunPendingActions()
+        public static void DisposeTrayIconOnUiThread()
         {
             Action action = default(Action);
 
@@ -176,7 +176,7 @@ namespace Views
         /// <summary>
         /// Queues the settings correction on the worker pool.
         /// </summary>
-        public static void QueueRefreshWorkItem()
+        public static void QueueSettingsMigration()
         {
             ((TelraRixApp) Application.Current).WorkerPool.QueueWorkItem(
                 new WorkItemCallback(MigrateLegacySettings), WorkItemPriority.Lowest);
@@ -216,7 +216,7 @@ namespace Views
             #region Enforce new defaults
 
             // Known old labels map to their replacements; any other label not accepted by
-            // ExcludedWords falls back to the same default as the last named group.
+            // CategoryLabels falls back to the same default as the last named group.
             if (Settings.Default.Label == TrackerData.DecodeString4(1906302416))
                 Settings.Default.Label = TrackerData.DecodeString6(2142989845);
             else if (Settings.Default.Label == TrackerData.DecodeString(1703544281))
@@ -227,7 +227,7 @@ namespace Views
                      || Settings.Default.Label == TrackerData.DecryptString2(1140769406)
                      || Settings.Default.Label == TrackerData.DecodeString6(2142989844))
                 Settings.Default.Label = TrackerData.DecryptString3(1354512468);
-            else if (!ExcludedWords.SafeContains(Settings.Default.Label, true))
+            else if (!CategoryLabels.SafeContains(Settings.Default.Label, true))
                 Settings.Default.Label = TrackerData.DecryptString3(1354512468);
 
             // Same rules as Label, applied to the quick search label.
@@ -241,7 +241,7 @@ namespace Views
                      || Settings.Default.QuickSearchLabel == TrackerData.DecodeString3(361327595)
                      || Settings.Default.QuickSearchLabel == TrackerData.DecryptString(747579888))
                 Settings.Default.QuickSearchLabel = TrackerData.DecodeString5(30271809);
-            else if (!ExcludedWords.SafeContains(Settings.Default.QuickSearchLabel, true))
+            else if (!CategoryLabels.SafeContains(Settings.Default.QuickSearchLabel, true))
                 Settings.Default.QuickSearchLabel = TrackerData.DecodeString5(30271809);
 
             if (Settings.Default.Action == TrackerData.DecodeString5(30271971))

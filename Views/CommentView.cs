@@ -152,7 +152,7 @@ namespace Views
             if (!SubscriptionDialog.GetParentDirectory(link, 1022, 1001).StartsWith(TrackerData.DecryptString(747579758)) && !link.SafeToLower().StartsWith(TrackerData.DecodeString3(361327451)))
                 link = TrackerData.DecryptString(747579758) + link;
 
-            AppActions.UnregisterBrowser(link);
+            AppActions.OpenLinkInBrowser(link);
         }
 
         internal static void ResetSettings(global::System.Configuration.ApplicationSettingsBase settings, int key1, int key2)

@@ -285,7 +285,7 @@ namespace Views
         {
             if (e.Uri != null && e.Uri.AbsoluteUri != null)
             {
-                AppActions.UnregisterBrowser(e.Uri.AbsoluteUri);
+                AppActions.OpenLinkInBrowser(e.Uri.AbsoluteUri);
             }
 
             e.Cancel = true;
@@ -316,7 +316,7 @@ namespace Views
         /// <param name="e"></param>
         private void Logo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            AppActions.UnregisterBrowser(_logoUrl);
+            AppActions.OpenLinkInBrowser(_logoUrl);
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace Views
         /// <param name="e"></param>
         private void LinkText_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            AppActions.UnregisterBrowser(_linkUrl);
+            AppActions.OpenLinkInBrowser(_linkUrl);
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace Views
         /// <param name="e"></param>
         private void HashText_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            AppActions.UnregisterBrowser(_hashUrl);
+            AppActions.OpenLinkInBrowser(_hashUrl);
         }
 
         /// <summary>
@@ -648,7 +648,7 @@ namespace Views
                 AppActions.DispatchEvent(new Event(2035, TrackerData.DecryptString(747579674), EventLevels.Error,
                     TrackerData.DecodeString6(2142990055), TrackerData.DecodeString(1703544107), TrackerData.DecodeString6(2142990054),
                     exception, null, null, TrackerData.DecryptString2(1140769409), null), true, false, true);
-                AppActions.RunWithDispatcher(false);
+                AppActions.PromptIfHostUnreachable(false);
             }
 
             else if (!isSuccessful)

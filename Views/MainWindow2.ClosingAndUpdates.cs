@@ -31,47 +31,47 @@ namespace Views
 
         private void OnFirstTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecryptString(747579518));
+            AppActions.OpenPageInBrowser(TrackerData.DecryptString(747579518));
         }
 
         private void OnSecondTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecodeString(1703543873));
+            AppActions.OpenPageInBrowser(TrackerData.DecodeString(1703543873));
         }
 
         private void OnThirdTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecodeString2(306486421));
+            AppActions.OpenPageInBrowser(TrackerData.DecodeString2(306486421));
         }
 
         private void OnFourthTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecryptString3(1354512654));
+            AppActions.OpenPageInBrowser(TrackerData.DecryptString3(1354512654));
         }
 
         private void OnFifthTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecryptString2(1140769773));
+            AppActions.OpenPageInBrowser(TrackerData.DecryptString2(1140769773));
         }
 
         private void OnSixthTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecryptString4(481311799));
+            AppActions.OpenPageInBrowser(TrackerData.DecryptString4(481311799));
         }
 
         private void OnSeventhTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecodeString6(2142989950));
+            AppActions.OpenPageInBrowser(TrackerData.DecodeString6(2142989950));
         }
 
         private void OnEighthTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecodeString5(30271613));
+            AppActions.OpenPageInBrowser(TrackerData.DecodeString5(30271613));
         }
 
         private void OnNinthTrackerLinkClick(object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(TrackerData.DecodeString3(361327229));
+            AppActions.OpenPageInBrowser(TrackerData.DecodeString3(361327229));
         }
 
         private void OnOpenInInternetExplorerClick(object sender, MouseButtonEventArgs e)
@@ -398,7 +398,7 @@ namespace Views
         public void CheckStartupUpdates(bool showResult, bool force, Window dialog)
         {
             TelraRixApp app = (TelraRixApp)Application.Current;
-            if (!AppActions.IsUpdateCheckEnabled())
+            if (!AppActions.IsUpdateAvailable())
             {
                 if (showResult)
                     MessageWindow.Show(dialog, "Version " + AppActions.CreateVersionInfo(false) + " is the latest version.", "Update check", MessageBoxImage.Information, null, null, null, null, null, false);

@@ -261,7 +261,7 @@ namespace Views
         {
             if (Application.Current == null)
                 return;
-            AppActions.ReportShutdown(TrackerData.DecryptString2(1140769785));
+            AppActions.LogTimingCheckpoint(TrackerData.DecryptString2(1140769785));
             // Checked again because the report above may run while the app is being closed.
             if (Application.Current == null)
                 return;

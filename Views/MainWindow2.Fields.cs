@@ -174,22 +174,22 @@ namespace Views
 		public MainWindow2()
 		{
 			// Runs before the design-mode check, so it runs in the designer as well.
-			AppActions.ReportShutdown(TrackerData.DecodeString2(306486439));
+			AppActions.LogTimingCheckpoint(TrackerData.DecodeString2(306486439));
 			// In the designer nothing below runs: no service call, no InitializeComponent and no
 			// handler wiring.
 			if (SearchSiteExtensions.IsInDesignMode(new DependencyObject(), 482, 485))
 				return;
 
-			AppActions.ReportShutdown(TrackerData.DecryptString4(481312207));
+			AppActions.LogTimingCheckpoint(TrackerData.DecryptString4(481312207));
 			TelraRix.Services.Ping();
-			AppActions.ReportShutdown(TrackerData.DecryptString(747579500));
+			AppActions.LogTimingCheckpoint(TrackerData.DecryptString(747579500));
 
 			// Every named element field is null until this call, so all handler wiring has to stay
 			// below it.
 			InitializeComponent();
-			AppActions.ReportShutdown(TrackerData.DecodeString6(2142989920));
+			AppActions.LogTimingCheckpoint(TrackerData.DecodeString6(2142989920));
 
-			AppActions.QueueRefreshWorkItem();
+			AppActions.QueueSettingsMigration();
 
 			// From here on, each element gets its handlers. Any element that is added to the XAML
 			// and needs events must be wired after InitializeComponent, like these.
@@ -271,11 +271,11 @@ namespace Views
 			foreach (Microsoft.Windows.Controls.DataGridColumn column in TorrentGrid.Columns)
 				descriptor.AddValueChanged(column, new EventHandler(OnTorrentColumnWidthChanged));
 
-			AppActions.ReportShutdown(TrackerData.DecodeString6(2142989923));
+			AppActions.LogTimingCheckpoint(TrackerData.DecodeString6(2142989923));
 			// Called directly with null arguments. Any handler reached this way must accept a null
 			// sender and null event args.
 			OnMainWindowStateChanged(null, null);
-			AppActions.ReportShutdown(TrackerData.DecryptString2(1140769306));
+			AppActions.LogTimingCheckpoint(TrackerData.DecryptString2(1140769306));
 		}
 
 		private void OnRoverListPreviewRightClick(object sender, MouseButtonEventArgs e)

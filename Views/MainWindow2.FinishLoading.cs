@@ -20,7 +20,7 @@ namespace Views
 			if ( ( (TelraRixApp)Application.Current ).IsUpgradeRequired )
 				MessageWindow.ShowDialog( null, TrackerData.DecryptString3( 1354512650 ), TrackerData.DecodeString3( 361327473 ), MessageBoxImage.Information, null, null, null, null, null, false );
 
-			AppActions.ReportShutdown( TrackerData.DecryptString4( 481311800 ) );
+			AppActions.LogTimingCheckpoint( TrackerData.DecryptString4( 481311800 ) );
 			BusyGrid.Visibility = Visibility.Visible;
 			BusyGrid.Focus();
 
@@ -152,7 +152,7 @@ namespace Views
 			if ( !Settings.Default.ShowGettingPrepared )
 				GettingPreparedCheckBox.IsChecked = true;
 
-			CategoryComboBox.ItemsSource = AppActions.ExcludedWords;
+			CategoryComboBox.ItemsSource = AppActions.CategoryLabels;
 			CategoryComboBox.SelectedItem = Settings.Default.QuickSearchLabel;
 
 			// MatchAllFilters true checks MatchAllRadio and false checks MatchAnyRadio. The radios
@@ -171,7 +171,7 @@ namespace Views
 			HideBannedCheckBox.IsChecked = Settings.Default.HideBannedTorrents;
 			HideFinishedCheckBox.IsChecked = Settings.Default.HideFinishedTorrents;
 			ApplyFilter();
-			AppActions.ReportShutdown( TrackerData.DecryptString2( 1140769760 ) );
+			AppActions.LogTimingCheckpoint( TrackerData.DecryptString2( 1140769760 ) );
 
 			// Loaded priority runs the tab selection after layout and rendering work already
 			// queued on the dispatcher.
@@ -344,7 +344,7 @@ namespace Views
 
 			// Settings are saved once all restore steps above have run.
 			AppActions.SaveSettings();
-			AppActions.ReportShutdown( TrackerData.DecodeString3( 361327226 ) );
+			AppActions.LogTimingCheckpoint( TrackerData.DecodeString3( 361327226 ) );
 			// Connecting is the last step, after the window state is in place. OnStartupConnectCompleted receives
 			// the connection result callback.
 			Services.Connect( true, false, false, new ConnectCallback( OnStartupConnectCompleted ) );

@@ -142,13 +142,13 @@ namespace Views
             {
                 if (Application.Current == null || Application.Current.MainWindow == null) return;
 
-                AppActions.ReportShutdown(TrackerData.DecryptString2(1140769299));
+                AppActions.LogTimingCheckpoint(TrackerData.DecryptString2(1140769299));
 
                 // With a startup error the definitions are not reloaded; the dispatcher is run and
                 // the status refreshed instead.
                 if (Error != null)
                 {
-                    AppActions.RunWithDispatcher(true);
+                    AppActions.PromptIfHostUnreachable(true);
                     Owner.StartShutdownFlow(false, false);
                     return;
                 }
@@ -169,7 +169,7 @@ namespace Views
                 // report may end the application before the dispatch is queued.
                 if (Application.Current == null) return;
 
-                AppActions.ReportShutdown(TrackerData.DecryptString3(1354512622));
+                AppActions.LogTimingCheckpoint(TrackerData.DecryptString3(1354512622));
 
                 if (Application.Current == null) return;
                 // The error is handled later on the dispatcher thread rather than inside the

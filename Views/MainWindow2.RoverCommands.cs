@@ -154,10 +154,10 @@ namespace Views {
                 if (rover.HowOften == HowOften.Once || ! TelraRix.Properties.Settings.Default.ShowWeeklyTorrentsListOfEpisodes) {
                     // The search text goes through ReplaceSafely before it is joined to the fixed
                     // prefix.
-                    AppActions.UnregisterBrowser(ChangePassword.ConcatStrings(TrackerData.DecodeString(1703543895), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecodeString2(306486703), TrackerData.DecodeString5(30271903), true, 925, 985), 923, 1001));
+                    AppActions.OpenLinkInBrowser(ChangePassword.ConcatStrings(TrackerData.DecodeString(1703543895), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecodeString2(306486703), TrackerData.DecodeString5(30271903), true, 925, 985), 923, 1001));
                     continue;
                 }
-                AppActions.UnregisterBrowser(MainPanel.JoinThree(TrackerData.DecryptString(747579465), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecodeString(1703543892), TrackerData.DecodeString6(2142990216), true, 647, 707), TrackerData.DecodeString5(30271601), 837, 796));
+                AppActions.OpenLinkInBrowser(MainPanel.JoinThree(TrackerData.DecryptString(747579465), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecodeString(1703543892), TrackerData.DecodeString6(2142990216), true, 647, 707), TrackerData.DecodeString5(30271601), 837, 796));
             }
             e.Handled = true;
         }
@@ -175,10 +175,10 @@ namespace Views {
             foreach (RoverData rover_ in SearchEngineInfo.GetSelectedItems(this.RoversDataGrid, 178, 220)) {
                 rover = rover_;
                 if (rover.HowOften == HowOften.Once || ! TelraRix.Properties.Settings.Default.ShowWeeklyTorrentsListOfEpisodes) {
-                    AppActions.UnregisterBrowser(ChangePassword.ConcatStrings(TrackerData.DecryptString3(1354512701), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecryptString2(1140769486), TrackerData.DecodeString4(1906302413), true, 782, 842), 677, 727));
+                    AppActions.OpenLinkInBrowser(ChangePassword.ConcatStrings(TrackerData.DecryptString3(1354512701), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecryptString2(1140769486), TrackerData.DecodeString4(1906302413), true, 782, 842), 677, 727));
                     continue;
                 }
-                AppActions.UnregisterBrowser(MainPanel.JoinThree(TrackerData.DecodeString2(306486502), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecryptString3(1354512700), TrackerData.DecodeString3(361327209), true, 589, 521), TrackerData.DecodeString4(1906302047), 155, 194));
+                AppActions.OpenLinkInBrowser(MainPanel.JoinThree(TrackerData.DecodeString2(306486502), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecryptString3(1354512700), TrackerData.DecodeString3(361327209), true, 589, 521), TrackerData.DecodeString4(1906302047), 155, 194));
             }
             e.Handled = true;
         }
@@ -197,7 +197,7 @@ namespace Views {
             RoverData rover;
             foreach (RoverData rover_ in SearchEngineInfo.GetSelectedItems(this.RoversDataGrid, 665, 759)) {
                 rover = rover_;
-                AppActions.UnregisterBrowser(ChangePassword.ConcatStrings(TrackerData.DecryptString4(481311781), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecodeString6(2142990026), TrackerData.DecodeString(1703544126), true, 429, 489), 258, 368));
+                AppActions.OpenLinkInBrowser(ChangePassword.ConcatStrings(TrackerData.DecryptString4(481311781), NullableBoolToIntConverter.ReplaceSafely(rover.Search, TrackerData.DecodeString6(2142990026), TrackerData.DecodeString(1703544126), true, 429, 489), 258, 368));
             }
             e.Handled = true;
         }

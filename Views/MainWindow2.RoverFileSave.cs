@@ -41,7 +41,7 @@ namespace Views
             {
                 // With no target path, a direct call made without the worker pool asks the user
                 // before handing off to SaveRoversAs. Any other caller retries against the active
-                // file name after StartClient.
+                // file name after EnsureTrfFolder.
                 if (string.IsNullOrEmpty(filePath))
                 {
                     if (directUserAction && !useWorkerPool)
@@ -59,7 +59,7 @@ namespace Views
                         return;
                     }
 
-                    AppActions.StartClient();
+                    AppActions.EnsureTrfFolder();
                     // This recursion uses the same flags with a new path. keepExistingFile is not
                     // passed, so it falls back to false.
                     SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
@@ -82,7 +82,7 @@ namespace Views
                         return;
                     }
 
-                    AppActions.StartClient();
+                    AppActions.EnsureTrfFolder();
                     SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
                         savingCurrentTrf, callback);
                     return;
@@ -102,7 +102,7 @@ namespace Views
                             TrackerData.DecryptString3(1354512652) + filePath), true, false, true);
                         if (!directUserAction)
                         {
-                            AppActions.StartClient();
+                            AppActions.EnsureTrfFolder();
                             var activePath = app.GetActiveTrfName();
                             if (string.Equals(activePath, filePath, StringComparison.OrdinalIgnoreCase))
                             {
@@ -152,7 +152,7 @@ namespace Views
                             SaveRoversAs(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
                         else
                         {
-                            AppActions.StartClient();
+                            AppActions.EnsureTrfFolder();
                             SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
                                 savingCurrentTrf, callback);
                         }
@@ -177,7 +177,7 @@ namespace Views
                         SaveRoversAs(useWorkerPool, null, rovers, null, savingCurrentTrf, callback);
                     else
                     {
-                        AppActions.StartClient();
+                        AppActions.EnsureTrfFolder();
                         SaveRoversToFile(useWorkerPool, directUserAction, rovers, app.GetActiveTrfName(),
                             savingCurrentTrf, callback);
                     }

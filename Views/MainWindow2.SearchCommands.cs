@@ -17,7 +17,7 @@ public partial class MainWindow2
 
 	// Each command acts on every selected row, not only the focused one.
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
-	AppActions.UnregisterBrowser(TelraRix.TrackerData.DecryptString3(1354512677)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecryptString2(1140769486),TelraRix.TrackerData.DecodeString4(1906302413),true,991,923));
+	AppActions.OpenLinkInBrowser(TelraRix.TrackerData.DecryptString3(1354512677)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecryptString2(1140769486),TelraRix.TrackerData.DecodeString4(1906302413),true,991,923));
 	}
 	e.Handled=true;
 	}
@@ -35,7 +35,7 @@ public partial class MainWindow2
 	private void OpenFifthSiteSearch_OnExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
-	AppActions.UnregisterBrowser(TelraRix.TrackerData.DecryptString4(481311775)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecodeString6(2142990026),TelraRix.TrackerData.DecodeString(1703544126),true,772,832));
+	AppActions.OpenLinkInBrowser(TelraRix.TrackerData.DecryptString4(481311775)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecodeString6(2142990026),TelraRix.TrackerData.DecodeString(1703544126),true,772,832));
 	}
 	e.Handled=true;
 	}
@@ -53,7 +53,7 @@ public partial class MainWindow2
 	private void OpenSixthSiteSearch_OnExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
-	AppActions.UnregisterBrowser(TelraRix.TrackerData.DecodeString5(30271599)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecodeString3(361327589),TelraRix.TrackerData.DecryptString3(1354512675),true,710,642));
+	AppActions.OpenLinkInBrowser(TelraRix.TrackerData.DecodeString5(30271599)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecodeString3(361327589),TelraRix.TrackerData.DecryptString3(1354512675),true,710,642));
 	}
 	e.Handled=true;
 	}
@@ -71,7 +71,7 @@ public partial class MainWindow2
 	private void OpenSeventhSiteSearch_OnExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e){
 
 	foreach(TelraRix.RoverData data in RoversDataGrid.SelectedItems){
-	AppActions.UnregisterBrowser(TelraRix.TrackerData.DecodeString4(1906302042)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecryptString(747579782),TelraRix.TrackerData.DecryptString4(481311776),true,199,131));
+	AppActions.OpenLinkInBrowser(TelraRix.TrackerData.DecodeString4(1906302042)+NullableBoolToIntConverter.ReplaceSafely(data.Search,TelraRix.TrackerData.DecryptString(747579782),TelraRix.TrackerData.DecryptString4(481311776),true,199,131));
 	}
 	e.Handled=true;
 	}

@@ -35,7 +35,7 @@ namespace Views
 		{
 			foreach (TelraRix.RoverData item in RoversDataGrid.SelectedItems)
 			{
-				AppActions.UnregisterBrowser(TelraRix.TrackerData.DecodeString5(30271600) + item.Search.SafeReplace(TelraRix.TrackerData.DecodeString3(361327589), TelraRix.TrackerData.DecryptString3(1354512675), true));
+				AppActions.OpenLinkInBrowser(TelraRix.TrackerData.DecodeString5(30271600) + item.Search.SafeReplace(TelraRix.TrackerData.DecodeString3(361327589), TelraRix.TrackerData.DecryptString3(1354512675), true));
 			}
 			e.Handled = true;
 		}
@@ -171,7 +171,7 @@ namespace Views
 				}
 				// Every branch sets text, so a URL is opened for each selected item, including
 				// those that went down the fallback.
-				AppActions.UnregisterBrowser(text);
+				AppActions.OpenLinkInBrowser(text);
 			}
 			e.Handled = true;
 		}

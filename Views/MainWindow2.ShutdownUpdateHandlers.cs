@@ -201,10 +201,10 @@ namespace Views
                     AppActions.DispatchEvent(new Event(2044, TrackerData.DecryptString2(1140769296), EventLevels.Error, TrackerData.DecryptString(747579901), TrackerData.DecryptString4(481312210), null, error, null, null, TrackerData.DecryptString2(1140769409), null), false, false, true);
 
                     // After an error the warning is shown only in Silent mode. It is also skipped
-                    // when RunWithDispatcher(false) returns true or when no application exists.
+                    // when PromptIfHostUnreachable(false) returns true or when no application exists.
                     if (!Silent)
                         return;
-                    if (AppActions.RunWithDispatcher(false))
+                    if (AppActions.PromptIfHostUnreachable(false))
                         return;
                     if (Application.Current == null)
                         return;
@@ -256,9 +256,9 @@ namespace Views
                 if (result == MessageResult.Yes)
                 {
                     if (UseBeta)
-                        AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.UpdateBeta);
+                        AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.UpdateBeta);
                     else
-                        AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.UpdateStable);
+                        AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.UpdateStable);
                     return;
                 }
 

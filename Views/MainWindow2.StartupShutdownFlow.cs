@@ -21,7 +21,7 @@ namespace Views {
 					if (Application.Current == null || Application.Current.MainWindow == null) {
 						return;
 					}
-					AppActions.ReportShutdown(TrackerData.DecodeString2(306486446));
+					AppActions.LogTimingCheckpoint(TrackerData.DecodeString2(306486446));
 					TelraRixApp app = (TelraRixApp)Application.Current;
 					MainWindow2 window = Handler.Owner;
 					// Startup stops here unless every definition list is present and non-empty:
@@ -46,7 +46,7 @@ namespace Views {
 					window.SuppressBrowserErrors();
 					if (Settings.Default.ShowQuickStart && !TelraRix.Properties.Resources.IsStringEmpty(Settings.Default.QuickStartUrl, 710, 762)) {
 						bool quickStartFailed = false;
-						if (AppActions.HasSetting()) {
+						if (AppActions.IsProgIdRegistered()) {
 							try {
 								window.HelpBrowser.Navigate(new Uri(Settings.Default.QuickStartUrl, UriKind.Absolute));
 								window.QuickStartGrid.Visibility = Visibility.Visible;
@@ -86,7 +86,7 @@ namespace Views {
 					window.RefreshTimer.Elapsed += new ElapsedEventHandler(window.OnRefreshTimerElapsed);
 					window.RefreshTimer.Interval = 1000d;
 					window.RefreshTimer.Start();
-					AppActions.ReportShutdown(TrackerData.DecryptString4(481312216));
+					AppActions.LogTimingCheckpoint(TrackerData.DecryptString4(481312216));
 					if (CachedAction == null) {
 						CachedAction = new Action(LogStartup);
 					}
@@ -127,7 +127,7 @@ namespace Views {
 				}
 
 				private static void LogStartup() {
-					AppActions.ReportShutdown(TrackerData.DecryptString4(481312217));
+					AppActions.LogTimingCheckpoint(TrackerData.DecryptString4(481312217));
 				}
 
 				private sealed class DeferredLoad {
@@ -176,7 +176,7 @@ namespace Views {
 					} else if (Owner.RefreshTimer != null) {
 						Owner.RefreshTimer.Stop();
 					}
-					AppActions.RunPendingActions();
+					AppActions.DisposeTrayIconOnUiThread();
 					if (Application.Current != null && Application.Current.Windows != null && Application.Current.Windows.Count > 0) {
 						// The main window is hidden rather than closed, as it still owns the
 						// shutdown progress window shown next.
@@ -189,7 +189,7 @@ namespace Views {
 						}
 					}
 					Owner.ShowInTaskbar = false;
-					if (KeepWaiting && AppActions.IsUpdateCheckEnabled() && Application.Current != null) {
+					if (KeepWaiting && AppActions.IsUpdateAvailable() && Application.Current != null) {
 						if (((TelraRixApp)Application.Current).IsAutoStart) {
 							MessageWindow.ShowDialog(null, TrackerData.DecryptString4(481312212), TrackerData.DecryptString(747579792), MessageBoxImage.Warning, null, null, null, null, null, false);
 						} else {

@@ -117,13 +117,13 @@ namespace Views
                     }
                 }
             }
-            if (!app.ShowTray && !app.IsMinimized)
+            if (!app.IsScanningRovers && !app.IsMinimized)
             {
                 // Refresh is scheduled when no alert time is set or more than 5 s have passed
                 // since it, and only while the large pool has fewer than 20 threads in use, so
                 // ticks do not pile up work on a busy pool.
-                if (IntValueConverter.AreDatesEqual(app.LastAlertTime, default(DateTime), 1004, 984)
-                    || RoverWindow.IsLongerThan(MainWindow4.GetElapsed(SubscriptionWindow.GetCurrentTime(101, 49), app.LastAlertTime, 626, 626), new TimeSpan(0, 0, 5), 424, 392))
+                if (IntValueConverter.AreDatesEqual(app.LastRoverScanTime, default(DateTime), 1004, 984)
+                    || RoverWindow.IsLongerThan(MainWindow4.GetElapsed(SubscriptionWindow.GetCurrentTime(101, 49), app.LastRoverScanTime, 626, 626), new TimeSpan(0, 0, 5), 424, 392))
                 {
                     SmartThreadPool pool = app.LargeWorkerPool;
                     if (Debug.GetInUseThreads(pool, 130, 168) < 20)

@@ -165,7 +165,7 @@ namespace Views
         {
             // The home page and the status-page CanExecute share TelraRix101Url, so the link
             // is only reachable from the command when it is configured.
-            AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.TelraRix101Url);
+            AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.TelraRix101Url);
 
             if (e != null)
             {
@@ -195,7 +195,7 @@ namespace Views
 
         private void NavigateFaq(object sender, System.Windows.RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.FaqUrl);
+            AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.FaqUrl);
 
             if (e != null)
             {
@@ -219,7 +219,7 @@ namespace Views
 
         private void OpenHelpExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.HelpUrl);
+            AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.HelpUrl);
             if (e != null)
             {
                 e.Handled = true;
@@ -249,7 +249,7 @@ namespace Views
 
         private void NavigateBugReport(object sender, System.Windows.RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.BugReportUrl);
+            AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.BugReportUrl);
 
             if (e != null)
             {
@@ -279,7 +279,7 @@ namespace Views
 
         private void NavigateFeatureRequest(object sender, System.Windows.RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.FeatureRequestUrl);
+            AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.FeatureRequestUrl);
 
             if (e != null)
             {

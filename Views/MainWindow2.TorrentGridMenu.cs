@@ -198,7 +198,7 @@ public partial class MainWindow2 : MainWindow5, System.Windows.Markup.IComponent
 
     private void OnHomeLinkClick(object sender, MouseButtonEventArgs e)
     {
-        global::Views.AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.HomePageUrl);
+        global::Views.AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.HomePageUrl);
         global::Views.DetailsWindow.SetHandled(e, true, 247, 143);
     }
 

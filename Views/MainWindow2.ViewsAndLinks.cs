@@ -152,7 +152,7 @@ namespace Views
             {
                 return;
             }
-            AppActions.ShowDonateMessage(PaymentSites.PayPal, false, false);
+            AppActions.OpenDonatePage(PaymentSites.PayPal, false, false);
             if (e != null)
             {
                 e.Handled = true;
@@ -169,7 +169,7 @@ namespace Views
             // than opening a blank address.
             if (!string.IsNullOrEmpty(Settings.Default.HomePageUrl))
             {
-                AppActions.RegisterBrowser(Settings.Default.HomePageUrl);
+                AppActions.OpenPageInBrowser(Settings.Default.HomePageUrl);
             }
             if (e != null)
             {
@@ -185,7 +185,7 @@ namespace Views
             }
             if (!string.IsNullOrEmpty(Settings.Default.ContactUrl))
             {
-                AppActions.RegisterBrowser(Settings.Default.ContactUrl);
+                AppActions.OpenPageInBrowser(Settings.Default.ContactUrl);
             }
             if (e != null)
             {
@@ -201,7 +201,7 @@ namespace Views
             }
             if (!string.IsNullOrEmpty(Settings.Default.ForumsUrl))
             {
-                AppActions.RegisterBrowser(Settings.Default.ForumsUrl);
+                AppActions.OpenPageInBrowser(Settings.Default.ForumsUrl);
             }
             if (e != null)
             {
@@ -217,7 +217,7 @@ namespace Views
             }
             if (!string.IsNullOrEmpty(Settings.Default.FacebookUrl))
             {
-                AppActions.RegisterBrowser(Settings.Default.FacebookUrl);
+                AppActions.OpenPageInBrowser(Settings.Default.FacebookUrl);
             }
             if (e != null)
             {
@@ -233,7 +233,7 @@ namespace Views
             }
             if (!string.IsNullOrEmpty(Settings.Default.TwitterUrl))
             {
-                AppActions.RegisterBrowser(Settings.Default.TwitterUrl);
+                AppActions.OpenPageInBrowser(Settings.Default.TwitterUrl);
             }
             if (e != null)
             {
@@ -249,7 +249,7 @@ namespace Views
             }
             if (!string.IsNullOrEmpty(Settings.Default.YoutubeUrl))
             {
-                AppActions.RegisterBrowser(Settings.Default.YoutubeUrl);
+                AppActions.OpenPageInBrowser(Settings.Default.YoutubeUrl);
             }
             if (e != null)
             {
@@ -265,7 +265,7 @@ namespace Views
             }
             if (!string.IsNullOrEmpty(Settings.Default.AlternativeToUrl))
             {
-                AppActions.RegisterBrowser(Settings.Default.AlternativeToUrl);
+                AppActions.OpenPageInBrowser(Settings.Default.AlternativeToUrl);
             }
             if (e != null)
             {

@@ -28,49 +28,49 @@ namespace Views
         }
 
         /// <summary>
-        /// Each link button passes the address it opens to AppActions.RegisterBrowser; only the
+        /// Each link button passes the address it opens to AppActions.OpenPageInBrowser; only the
         /// forums button takes its address from settings, so it can change without a rebuild.
         /// </summary>
         private void LinkButton1_Click(object sender, RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.TrackerData.DecryptString2(1140769719));
+            AppActions.OpenPageInBrowser(TelraRix.TrackerData.DecryptString2(1140769719));
             // Marking the click handled stops it bubbling to parent elements of the button.
             e.Handled = true;
         }
 
         private void LinkButton2_Click(object sender, RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.TrackerData.DecryptString4(481311844));
+            AppActions.OpenPageInBrowser(TelraRix.TrackerData.DecryptString4(481311844));
             e.Handled = true;
         }
 
         private void ForumsButton_Click(object sender, RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.Properties.Settings.Default.ForumsUrl);
+            AppActions.OpenPageInBrowser(TelraRix.Properties.Settings.Default.ForumsUrl);
             e.Handled = true;
         }
 
         private void LinkButton4_Click(object sender, RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.TrackerData.DecodeString5(30271538));
+            AppActions.OpenPageInBrowser(TelraRix.TrackerData.DecodeString5(30271538));
             e.Handled = true;
         }
 
         private void LinkButton5_Click(object sender, RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.TrackerData.DecodeString3(361327152));
+            AppActions.OpenPageInBrowser(TelraRix.TrackerData.DecodeString3(361327152));
             e.Handled = true;
         }
 
         private void LinkButton6_Click(object sender, RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.TrackerData.DecryptString(747579446));
+            AppActions.OpenPageInBrowser(TelraRix.TrackerData.DecryptString(747579446));
             e.Handled = true;
         }
 
         private void LinkButton7_Click(object sender, RoutedEventArgs e)
         {
-            AppActions.RegisterBrowser(TelraRix.TrackerData.DecodeString4(1906302050));
+            AppActions.OpenPageInBrowser(TelraRix.TrackerData.DecodeString4(1906302050));
             e.Handled = true;
         }
 
@@ -78,7 +78,7 @@ namespace Views
         {
             // Opens the donate message for PayPal; the image has no Click event, so the left
             // button release stands in for it.
-            AppActions.ShowDonateMessage(TelraRix.PaymentSites.PayPal, false, false);
+            AppActions.OpenDonatePage(TelraRix.PaymentSites.PayPal, false, false);
             e.Handled = true;
         }
 

@@ -387,7 +387,7 @@ namespace Views
         //Link clicked
         private void LinkText_Click(Object sender, MouseButtonEventArgs e)
         {
-            AppActions.RegisterBrowser(this.LinkText.Text);
+            AppActions.OpenPageInBrowser(this.LinkText.Text);
             this.awaitingAnswer = false;
             // awaitingAnswer must be cleared before Result is set, because setting Result closes
             // the window and fires Closing at once.

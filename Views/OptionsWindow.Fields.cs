@@ -193,9 +193,9 @@ namespace Views
 				MessageWindow.Show(this, TrackerData.DecryptString2(1140769468), TrackerData.DecodeString4(1906302211), MessageBoxImage.Warning, null, null, null, null, null, false);
 				return;
 			}
-			// Second precondition checked by AppActions.HasSetting; if it fails, a warning is
+			// Second precondition checked by AppActions.IsProgIdRegistered; if it fails, a warning is
 			// shown and the window stays open.
-			if (!AppActions.HasSetting())
+			if (!AppActions.IsProgIdRegistered())
 			{
 				MessageWindow.Show(this, TrackerData.DecryptString3(1354512508), TrackerData.DecodeString3(361327415), MessageBoxImage.Warning, null, null, null, null, null, false);
 				return;

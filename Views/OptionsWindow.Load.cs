@@ -122,7 +122,7 @@ namespace Views
             QueueRoverCheck.IsChecked = Settings.Default.QueueRover;
             AddToTopCheck.IsChecked = Settings.Default.AddToTop;
 
-            LabelCombo.ItemsSource = AppActions.ExcludedWords;
+            LabelCombo.ItemsSource = AppActions.CategoryLabels;
             LabelCombo.SelectedItem = Settings.Default.Label;
             if (LabelCombo.SelectedIndex == -1) LabelCombo.SelectedIndex = 0;
 
@@ -214,7 +214,7 @@ namespace Views
             // enabled.
             CheckForDefinitionUpdatesEveryXDaysBox.Text = CheckForDefinitionUpdatesEveryXDaysBox.IsEnabled ? Settings.Default.CheckForDefinitionUpdatesEveryXDays.ToString() : TrackerData.DecodeString(1703544081);
 
-            // The proxy modes AppActions.CanUseSearchSite compares, in its order.
+            // The proxy modes AppActions.ShouldUseProxy compares, in its order.
             ProxyCombo.ItemsSource = new[] { TrackerData.DecodeString3(361327499), TrackerData.DecodeString(1703544319), TrackerData.DecryptString2(1140769318), TrackerData.DecodeString5(30271937), TrackerData.DecryptString(747579820) };
             ProxyCombo.SelectedValue = Settings.Default.Proxy;
 

@@ -191,7 +191,7 @@ namespace Views
                     return;
             }
 
-            AppActions.QueueBackgroundAction(QueueRefresh);
+            AppActions.ResetSettingsInBackground(QueueRefresh);
         }
         #endregion
     }

@@ -53,7 +53,7 @@ namespace Views
             if (StartWithWindowsCheck.IsChecked == true && !((TelraRixApp)Application.Current).IsInitialized)
                 AppActions.CreateShortcut();
             else
-                AppActions.RegisterAutoStart();
+                AppActions.DeleteStartupShortcut();
 
             Settings.Default.ConfirmOnExit = ConfirmOnExitCheck.IsChecked == true;
             Settings.Default.ConfirmOnDeleteRover = ConfirmOnDeleteRoverCheck.IsChecked == true;

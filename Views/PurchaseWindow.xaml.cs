@@ -378,7 +378,7 @@ namespace Views
 			}
 
 			// On success the checkout page is opened and the dialog closes.
-			AppActions.RegisterBrowser(response.SubscribeUrl);
+			AppActions.OpenPageInBrowser(response.SubscribeUrl);
 			Close();
 		}
 

@@ -64,7 +64,7 @@ namespace Views
         {
             DataObject.AddPastingHandler(QueryTextBox, new DataObjectPastingEventHandler(OnPasteText));
             this.Loaded += PopulateControls;
-            RoverCategoryComboBox.ItemsSource = AppActions.ExcludedWords;
+            RoverCategoryComboBox.ItemsSource = AppActions.CategoryLabels;
             ResolutionComboBox.ItemsSource = AppActions.SecondaryLookupKeys;
             HowOftenComboBox.ItemsSource = Enum.GetValues(typeof(TelraRix.HowOftens));
             // The end date defaults to the current local date and time.
