@@ -577,7 +577,7 @@ namespace Views
 
         private static double ParseSearchHours(string text)
         {
-            return double.TryParse(text, out var value) ? value : double.MinValue;
+            return text.TryParseDouble(out var value) ? value : double.MinValue;
         }
     }
 }
