@@ -39,8 +39,9 @@ namespace Views
             if (e.Key == Key.Escape)
             {
                 // Escape puts the selection back to the index stored when navigation began. If
-                // neither menu item is checked, selector is null here.
-                selector.SelectedIndex = findStartIndex;
+                // neither menu item is checked, there is no list to put back, and the box closes.
+                if (selector != null)
+                    selector.SelectedIndex = findStartIndex;
                 OnFindTimerElapsed(null, null);
             }
         }
@@ -296,10 +297,16 @@ namespace Views
             }
 
             LoadWindowIcon();
+            // This runs on every state change and reload, so each handler is taken off before it
+            // is attached; one click then runs it once.
+            app.GetTaskbarIcon().TrayLeftMouseUp -= new RoutedEventHandler(OnTrayIconSingleClick);
             app.GetTaskbarIcon().TrayLeftMouseUp += new RoutedEventHandler(OnTrayIconSingleClick);
+            app.GetTaskbarIcon().TrayRightMouseUp -= new RoutedEventHandler(OnShowContextMenu);
             app.GetTaskbarIcon().TrayRightMouseUp += new RoutedEventHandler(OnShowContextMenu);
+            app.GetTaskbarIcon().TrayMouseDoubleClick -= new RoutedEventHandler(OnShowWindowClick);
             app.GetTaskbarIcon().TrayMouseDoubleClick += new RoutedEventHandler(OnShowWindowClick);
             UpdateTitleAndTrayTooltip();
+            app.GetTaskbarIcon().TrayBalloonTipClicked -= new RoutedEventHandler(OnOpenWindowClick);
             app.GetTaskbarIcon().TrayBalloonTipClicked += new RoutedEventHandler(OnOpenWindowClick);
 
             bool minimized = WindowState == WindowState.Minimized;
