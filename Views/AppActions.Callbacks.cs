@@ -67,9 +67,9 @@ namespace Views
                     }
 
                     string errorPattern = Event.GetPattern(site, 502, 400);
-                    // With no error pattern for the site, the page is neither logged as an error
-                    // nor parsed as details. Completion and the shared-page parses below still
-                    // run.
+                    // With no error pattern for the site, the page is not checked for an error and
+                    // is parsed as details, as the other pages are. Completion and the shared-page
+                    // parses below run either way.
                     if (!string.IsNullOrEmpty(errorPattern))
                     {
                         if (Regex.IsMatch(Url, errorPattern, PagePatternOptions))
@@ -86,6 +86,8 @@ namespace Views
                             ParseSiteDetailsSecondary(torrent, Url);
                         }
                     }
+                    else
+                        ParseSiteDetailsSecondary(torrent, Url);
 
                     // Completion runs before the sections that share this response are parsed.
                     // Anything it triggers sees those sections not yet filled.
