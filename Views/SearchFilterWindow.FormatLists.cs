@@ -179,8 +179,8 @@ namespace Views {
                 }
                 else
                 {
-                    // Starting unticked means a saved search with no formats and no stored weekly
-                    // ids leaves the box unticked.
+                    // Starting unticked means a saved search with no formats and no stored
+                    // one-time formats leaves the box unticked.
                     checkBox.IsChecked = false;
                     if (selectedRover != null)
                     {
@@ -190,9 +190,8 @@ namespace Views {
                         }
                         else
                         {
-                            var weeklyIds = global::Views.AppActions.LoadWeeklyFormatIds();
-                            if (weeklyIds != null && weeklyIds.Count > 0)
-                                checkBox.IsChecked = weeklyIds.Contains(formatEnding.SeriesId);
+                            if (savedIds != null && savedIds.Count > 0)
+                                checkBox.IsChecked = savedIds.Contains(formatEnding.SeriesId);
                         }
                     }
                     else if (savedIds != null && savedIds.Count > 0)
