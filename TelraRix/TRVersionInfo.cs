@@ -53,7 +53,7 @@ namespace TelraRix
         /// </value>
         public bool RequiresFullUserInstall { get; set; }
 
-        public bool DownloadUrl { get; set; }
+        public string DownloadUrl { get; set; }
 
         public string ChangeNotes { get; set; }
 

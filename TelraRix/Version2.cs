@@ -43,13 +43,14 @@ namespace TelraRix
         }
 
         /// <summary>
-        /// System.Version has no settable members for XML. VersionString carries it instead.
+        /// System.Version has no settable members for XML. VersionString carries it instead. A
+        /// two-part version is stored with Build 0, since the comparisons build three parts.
         /// </summary>
         [XmlIgnore]
         public Version Version
         {
             get { return version; }
-            set { version = value; }
+            set { version = value != null && value.Build < 0 ? new Version(value.Major, value.Minor, 0) : value; }
         }
 
         public string VersionString
@@ -74,7 +75,7 @@ namespace TelraRix
 
 
         public override string ToString() =>
-            $"{Version}{(VersionType != VersionTypes.Release ? $"-{VersionType}" : "release")}";
+            $"{Version}{(VersionType != VersionTypes.Release ? $"-{VersionType}" : "-release")}";
 
         public static bool operator <(Version2 version, Version2 version2)
         {
