@@ -49,7 +49,7 @@ namespace TelraRix {
         {
             List<object> parameters = new List<object>();
             // Parameters are passed from the outermost object to the torrent, and the pattern's
-            // placeholders are resolved against this list.
+            // placeholders are resolved against this list, the torrent's properties first.
             parameters.Add(torrent.Parent.Parent);
             parameters.Add(torrent.Parent);
             parameters.Add(torrent);

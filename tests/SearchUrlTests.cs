@@ -27,6 +27,10 @@ namespace TelraRix.Tests
 
             // The torrent URLs (GetDetailsURL and the like) pass true: unresolved ones go.
             Assert.Equal("http://site.test/t/", "http://site.test/t/{Nothing}".ParsePattern(new List<object> { rover }, null, true, true));
+            // They pass (rover, search, torrent); the rover has a GUID too, and the torrent's fills
+            // the link.
+            rover.GUID = "rover1";
+            Assert.Equal("http://site.test/t/t42", "http://site.test/t/{GUID}".ParsePattern(new List<object> { rover, null, new TorrentData { GUID = "t42" } }, null, true, true));
             Assert.Null("".ParsePattern(new List<object> { rover }, replacements, true, false));
         }
 

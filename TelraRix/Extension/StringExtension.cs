@@ -216,8 +216,9 @@ namespace TelraRix.Extension
         }
 
         /// <summary>
-        /// Fills each {Name} of a URL pattern with the value of the property Name of the first
-        /// parameter that has one; a parameter that is itself text (such as the address a proxy
+        /// Fills each {Name} of a URL pattern with the value of the property Name of the last
+        /// parameter that has one, since callers pass the innermost object last (a torrent's GUID
+        /// wins over its rover's); a parameter that is itself text (such as the address a proxy
         /// pattern wraps) fills a placeholder that no property fills. Values get the site's
         /// replacement strings and, where asked, URL encoding. With removeUnresolved, a placeholder
         /// nothing fills is dropped; else it stays for a later step (such as {IP}).
@@ -229,7 +230,7 @@ namespace TelraRix.Extension
             return Regex.Replace(pattern, @"\{(\w+)\}", match =>
             {
                 string name = match.Groups[1].Value;
-                foreach (object parameter in parameters)
+                foreach (object parameter in Enumerable.Reverse(parameters))
                 {
                     PropertyInfo property = parameter == null || parameter is string ? null : parameter.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                     if (property != null && property.GetIndexParameters().Length == 0)
