@@ -1638,7 +1638,7 @@ namespace TelraRix
 					if(year <= 0)
 						year = DateTime.Now.Year;
 					else if(year < 100)
-						year = DateTime.Parse("1/1/" + year.ToString()).Year;
+						year = DateTime.ParseExact("1/1/" + year.ToString("00"), "d'/'M'/'yy", System.Globalization.CultureInfo.CurrentCulture).Year;
 
 					// Out-of-range parts skip construction and fall through to the "could not
 					// determine" log. A day such as 31 in a 30-day month still passes this check

@@ -510,12 +510,13 @@ namespace TelraRix {
                         if (yearGroup != -1)
                             year = timeMatch.Groups[yearGroup].Value.SafeCleanHtmlReturnTags().SafeToInt32();
                     }
-                    // A missing year means the current year. A two-digit year is passed through
-                    // DateTime.Parse so that the culture's two-digit-year rule picks the century.
+                    // A missing year means the current year. A two-digit year is parsed as day/month/yy
+                    // so that the culture's two-digit-year rule picks the century, whatever order
+                    // the culture writes dates in.
                     if (year <= 0)
                         year = DateTime.Now.Year;
                     else if (year < 100)
-                        year = DateTime.Parse("1/1/" + year.ToString()).Year;
+                        year = DateTime.ParseExact("1/1/" + year.ToString("00"), "d'/'M'/'yy", System.Globalization.CultureInfo.CurrentCulture).Year;
 
                     // Out-of-range parts skip construction and fall through to event 6006. A day
                     // such as 31 in a 30-day month still throws here and is logged as 6005.
