@@ -70,24 +70,19 @@ namespace Views
                     // With no error pattern for the site, the page is not checked for an error and
                     // is parsed as details, as the other pages are. Completion and the shared-page
                     // parses below run either way.
-                    if (!string.IsNullOrEmpty(errorPattern))
+                    if (!string.IsNullOrEmpty(errorPattern) && Regex.IsMatch(Url, errorPattern, PagePatternOptions))
                     {
-                        if (Regex.IsMatch(Url, errorPattern, PagePatternOptions))
-                        {
-                            // The title is rebuilt from the torrent title each time, so a repeated
-                            // error does not stack suffixes.
-                            window.Title = window.Torrent.Title + TrackerData.DecodeString2(306486533);
-                            DispatchEvent(new Event(9042, TrackerData.DecodeString2(306486534), EventLevels.Information, site.Name,
-                                string.Concat(new string[] { TrackerData.DecodeString3(361327406), torrent.Title, TrackerData.DecryptString4(481312163), site.Name, TrackerData.DecodeString5(30271975) }),
-                                TrackerData.DecodeString4(1906302421), Error, site, torrent.Format, Owner.Label, null), false, false, true);
-                        }
-                        else
-                        {
-                            ParseSiteDetailsSecondary(torrent, Url);
-                        }
+                        // The title is rebuilt from the torrent title each time, so a repeated
+                        // error does not stack suffixes.
+                        window.Title = window.Torrent.Title + TrackerData.DecodeString2(306486533);
+                        DispatchEvent(new Event(9042, TrackerData.DecodeString2(306486534), EventLevels.Information, site.Name,
+                            string.Concat(new string[] { TrackerData.DecodeString3(361327406), torrent.Title, TrackerData.DecryptString4(481312163), site.Name, TrackerData.DecodeString5(30271975) }),
+                            TrackerData.DecodeString4(1906302421), Error, site, torrent.Format, Owner.Label, null), false, false, true);
                     }
                     else
+                    {
                         ParseSiteDetailsSecondary(torrent, Url);
+                    }
 
                     // Completion runs before the sections that share this response are parsed.
                     // Anything it triggers sees those sections not yet filled.
